@@ -1,0 +1,9 @@
+namespace BattleHost
+{
+    /// <summary>
+    /// PVP
+    /// </summary>
+    class PvpBattleController : BattleFlowController
+    {
+    }
+}

@@ -1,0 +1,11 @@
+/// <summary>
+/// Actor资源
+/// </summary>
+public class ActorResource : AssemblyResource
+{
+	public ActorResource()
+	{
+        
+	}
+	
+}

@@ -1,0 +1,34 @@
+namespace BattleClient
+{
+	using BattleInterface;
+
+	/// <summary>
+	/// One monster wave with its scene.
+	/// </summary>
+	public class BattleMosnterRoundData
+	{
+		public RoleData[] mosnterCardsData;
+		public string sceneName;
+
+		
+		public BattleMosnterRoundData()
+		{
+			if(mosnterCardsData == null)
+			{
+				// Seven slots, matching the role arrays in BattleData.
+				mosnterCardsData = new RoleData[7];
+			}
+		}
+		
+		public void Reset()
+		{
+			// Clears only slots 0 to 5, so slot 6 keeps its old value across a reset.
+			for(int i = 0;i < 6; i++)
+			{
+				mosnterCardsData[i] = null;
+			}
+			
+			sceneName = string.Empty;
+		}
+	}
+}

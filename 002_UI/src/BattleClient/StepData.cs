@@ -1,0 +1,16 @@
+namespace BattleClient
+{
+	using BattleInterface;
+	using Ionic.Zlib;
+
+	/// <summary>
+	/// Pairs the acting role with the skill it uses in one step.
+	/// </summary>
+	public class StepData
+	{
+        
+		public ClientRole stepRole = null;
+
+		public Skill stepSkill = null;
+	}
+}

@@ -1,0 +1,391 @@
+using UnityEngine;
+using System.Collections.Generic;
+/// <summary>
+/// Same recycling as OptimizeScrollHero, with 4 cells per 240-high row. Cells handed back by
+/// ClearChildList are reused the next time Init runs.
+/// </summary>
+public class OptimizeScrollPool : MonoBehaviour
+{
+    /// <summary>
+    /// Setting this back to true makes the next SetData run Init, which is the only place pooled
+    /// cells are taken back.
+    /// </summary>
+    public bool _firstSet = true;
+    private List<object> _dataList = null;
+    private System.Action<GameObject, int, object> _onItemSet;
+
+    /// <summary>
+    /// 引用UIScrollView和裁剪的UIPanel
+    /// </summary>
+    private UIScrollView _scrollView;
+    private UIPanel _panel;
+
+    /// <summary>
+    /// 格子列表
+    /// </summary>
+    private List<Transform> _childrenList = null;
+
+
+    /// <summary>
+    /// 记录裁剪panel的4个顶点到局域坐标
+    /// </summary>
+    private Vector3[] _panelCorners = null;
+
+    /// <summary>
+    /// 记录格子的高度和每行几个
+    /// </summary>
+    private float _cellHeight;
+    private int _perLine;
+
+    /// <summary>
+    /// 预设尺寸模版。使用预设生成格子
+    /// </summary>
+    private GameObject _template = null;
+
+    /// <summary>
+    /// 总的行数，根据裁剪区域的高度与格子高度差计算出来
+    /// </summary>
+    private int _lineNum;
+
+    /// <summary>
+    /// 记录裁切区域的偏差，用于线性计算拖动方向
+    /// </summary>
+    private Vector2 _panelOffset;
+
+    /// <summary>
+    /// 全部数据的个数
+    /// </summary>
+    private int _dataCnt;
+
+    // 对象池，存放Item对象
+    private List<GameObject> m_poolItems = new List<GameObject>();
+
+    /// <summary>
+    /// Runs from SetData after _template, _onItemSet and _dataList are assigned.
+    /// </summary>
+    void Init()
+    {
+        _scrollView = NGUITools.FindInParents<UIScrollView>(transform);
+
+        _panel = NGUITools.FindInParents<UIPanel>(transform);
+        // Replaces any other onClipMove handler on this panel.
+        _panel.onClipMove = new UIPanel.OnClippingMoved(this.OnMove);
+
+        _childrenList = new List<Transform>();
+
+        _panelCorners = _panel.localCorners;
+
+        // A clip 720 high gives ceil(720 / 240) + 2 = 5 rows, so 20 cells.
+        _cellHeight = 240;
+        _perLine =4;
+        if (_perLine == 0)
+        {
+            _perLine = 1;
+        }
+
+        /// 强制裁减刷新前不起作用
+        _scrollView.restrictWithinPanel = false;
+        // WrapItem sets restrictWithinPanel again on every move.
+        switch (_scrollView.movement)
+        {
+            case UIScrollView.Movement.Vertical:
+                _lineNum = Mathf.CeilToInt((_panelCorners[2].y - _panelCorners[0].y) / _cellHeight) + 2;
+                break;
+            case UIScrollView.Movement.Horizontal:
+                // Horizontal movement also divides by the 240 row height.
+                _lineNum = Mathf.CeilToInt((_panelCorners[2].x - _panelCorners[0].x) / _cellHeight) + 2;
+                break;
+            // Any other movement leaves _lineNum at 0, so no cells are created.
+            default:
+                break;
+        }
+
+        int number = _perLine * _lineNum;
+        for (int i = 0; i < number; ++i)
+        {
+            // A pooled cell is reused when one exists, otherwise _template is instantiated. Either
+            // way the cell gets a fresh name and data below.
+            GameObject cell = getItem();
+
+            // 以编号为名字方便排序
+            cell.name = string.Format("{0:D3}", i);
+
+            //根据数据个数多少确定是否隐藏
+            if (i < _dataCnt)
+            {
+                if (_onItemSet != null)
+                    _onItemSet(cell, i, _dataList[i]);
+            }
+            else
+            {
+                // getItem reactivates pooled cells, so cells past the data must be hidden again
+                // here.
+                cell.SetActive(false);
+            }
+
+         
+
+            _childrenList.Add(cell.transform);
+        }
+
+        //第一次执行时记录位置
+        _panelOffset = _panel.clipOffset;
+    }
+
+    /// <summary>
+    /// 设置数据列表
+    /// </summary>
+    /// <typeparam name="T">数据列表的类型</typeparam>
+    /// <param name="itemSet">优化滚动的回调管理器，用于给每个格子设置数据</param>
+    /// <param name="dataList">设置的数据</param>
+    /// <param name="addItem">模版对象，格子的预设</param>
+    public void SetData<T>(System.Action<GameObject, int, object> itemSet, List<T> dataList, GameObject addItem)
+    {
+        _template = addItem;
+
+        _onItemSet = itemSet;
+
+        _dataCnt = dataList.Count;
+
+        // 强转
+        _dataList = new List<object>();
+        // Copied into a new list, so later changes to the caller's list are not seen.
+        for (int i = 0; i < dataList.Count; i++)
+        {
+            object obj = dataList[i];
+            _dataList.Add(obj);
+        }
+
+        ///第一次执行时需要执行初始化
+        if (_firstSet)
+        {
+            // Later calls keep the existing cells and do not touch the pool.
+            Init();
+            _firstSet = false;
+        }
+        else
+        {
+
+            ///非第一次执行时，重组格子（clip区域越小格子数越少），设置数据
+            for (int i = 0; i < _childrenList.Count; i++)
+            {
+                // Later calls reset only names, visibility and data. Cells keep the positions
+                // WrapItem gave them.
+                GameObject obj = _childrenList[i].gameObject;
+                obj.name = string.Format("{0:D3}", i);
+
+                //根据数据个数多少确定是否隐藏
+                if (i < _dataCnt)
+                {
+                    obj.SetActive(true);
+                    if (_onItemSet != null)
+                        _onItemSet(obj, i, _dataList[i]);
+                }
+                else
+                {
+                    obj.SetActive(false);
+                }
+            }
+
+        }
+    }
+
+
+    /// <summary>
+    /// 移动事件回调
+    /// </summary>
+    /// <param name="panel">裁剪的UIPanel</param>
+    private void OnMove(UIPanel panel)
+    {
+        //调用刷新方法
+        WrapItem();
+    }
+
+
+    private void WrapItem()
+    {
+        // 获得裁切区域的4个顶点，并找到2个对角线点，计算的到中点
+        _panelCorners = _panel.localCorners;
+        // Centre of the clip area in the panel's local space.
+        Vector3 panelcenter = (_panelCorners[0] + _panelCorners[2]) * 0.5f;
+
+        ///记载有多少个格子
+        int _childCount = _perLine * _lineNum;
+
+        // 判断数据是青瓷直接还是横线排列，并判断方向
+        float _distance;
+        Vector2 offset = _panel.clipOffset;
+
+        ///NGUI里的滚动是分垂直和水平，需要对应设置
+        switch (_scrollView.movement)
+        {
+            case UIScrollView.Movement.Vertical:
+                //通过裁切区域移动的y坐标,判断是否正在拖动，并约束拖到顶部或底部时不再继续拉动。
+                bool IfDraggingPanel = (offset.y - _panelOffset.y) < 0;
+                //得到第1项和最后一项
+                string fristsName = _childrenList[_childCount - 1].name;
+                // fristsIndex is the highest index shown and lastIndex the lowest. Both depend on
+                // the name sort.
+                int fristsIndex = int.Parse(fristsName);
+                string lastName = _childrenList[0].name;
+                // Restriction holds only at the ends of the data, matching the drag direction from
+                // the offset change.
+                int lastIndex = int.Parse(lastName);
+
+                //判断约束条件
+                _scrollView.restrictWithinPanel = (lastIndex <= 0 && IfDraggingPanel == false) || (fristsIndex >= (_dataCnt)
+                    && IfDraggingPanel == true);
+
+                //获取每行的高度，以判定一定位置触发代码实现效果
+                _distance = _cellHeight * _lineNum * 0.5f;
+
+
+
+                //判断得到的当前格子卫子裁剪区域中点的距离
+                float dis = (_childrenList[0].localPosition.y + transform.localPosition.y) - panelcenter.y;
+                /*
+                 * 判断：
+                 * 一、如果距离大于0格子低于中心，且总列表数据没到底部；
+                 * 或者：
+                 * 二、如果距离小于0格子高于中心，且总列表数据不在顶部；
+                 */
+                if (dis > _distance && fristsIndex < _dataCnt)
+                {
+                    // The top row moves to the bottom once it is more than _distance from the
+                    // centre. With 5 rows, _distance is 600 and the row drops 1200. A highest
+                    // index of 19 gives new indices 20 to 23.
+                    for (var i = 0; i < _perLine; i++)
+                    {
+
+                        //取得在子列表中，需重置的格子索引号。
+                        int resetIndex = (int.Parse(fristsName) + 1 + i);
+                        Transform trans = _childrenList[i];
+                        Vector3 v3 = trans.localPosition;
+
+                        //对超出裁剪区域的格子进行重置，只重置y坐标，使格子和格子能够垂直堆叠在一起
+                        trans.localPosition = new Vector3(v3.x, v3.y - _distance * 2, v3.z);
+                        //根据裁切区域的中点，确定并修改格子的名字索引
+                        trans.name = string.Format("{0:D3}", resetIndex);
+
+                        //根据裁切区域的中点，确定并修改格子的位置索引关系
+                        if (resetIndex >= 0 && resetIndex <= _dataCnt - 1)
+                        {
+                            trans.gameObject.SetActive(true);
+                            if (_onItemSet != null) _onItemSet(trans.gameObject, resetIndex, _dataList[resetIndex]);
+
+                        }
+                        else
+                        {
+                            trans.gameObject.SetActive(false);
+                        }
+                    }
+
+                    // Re-sorting keeps entry 0 as the lowest index for the next move.
+                    _childrenList.Sort(UIGrid.SortByName);
+
+                }
+                else
+                {
+                    // The bottom row moves to the top only while index 0 is not yet shown.
+                    dis = _childrenList[_childCount - 1].localPosition.y + transform.localPosition.y - panelcenter.y;
+
+                    if (dis < -_distance && lastIndex > 0)
+                    {
+                        for (var i = 0; i < _perLine; i++)
+                        {
+                            //取得在子列表中，需重置的格子索引号。
+                            int resetIndex = int.Parse(lastName) - i - 1;
+                            // The rightmost cell gets lowest - 1, so a lowest index of 20 gives
+                            // 19, 18, 17, 16.
+                            Transform trans = _childrenList[_childCount - 1 - i];
+                            Vector3 v3 = trans.localPosition;
+
+                            //对超出裁剪区域的格子进行重置，只重置y坐标，使格子和格子能够垂直堆叠在一起
+                            trans.localPosition = new Vector3(v3.x, v3.y + _distance * 2, v3.z);
+
+                            //根据裁切区域的中点，确定并修改格子的名字索引
+                            trans.name = string.Format("{0:D3}", resetIndex);
+
+                            //刷新裁剪后格子显示的数据
+                            if (resetIndex >= 0 && resetIndex <= _dataCnt - 1)
+                            {
+                                trans.gameObject.SetActive(true);
+                                if (_onItemSet != null) _onItemSet(trans.gameObject, resetIndex, _dataList[resetIndex]);
+                            }
+                            else
+                            {
+                                trans.gameObject.SetActive(false);
+                            }
+                        }
+
+                        _childrenList.Sort(UIGrid.SortByName);
+                    }
+                }
+                break;
+            case UIScrollView.Movement.Horizontal:
+                break;
+            default:
+                break;
+        }
+
+
+        ///记载偏移量,用于进行滚动时候的逻辑判断
+        _panelOffset = _panel.clipOffset;
+    }
+
+    /// <summary>
+    /// Adds the cells to the pool without hiding them or emptying _childrenList. They stay children
+    /// of this object.
+    /// </summary>
+    public void ClearChildList()
+    {
+        if (_childrenList != null)
+        {
+            if (_childrenList.Count > 0)
+            {
+                for (int i = 0; i < _childrenList.Count; ++i)
+                {
+                    m_poolItems.Add(_childrenList[i].gameObject);
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// Drops only the references. The pooled objects remain in the scene.
+    /// </summary>
+    public void ClearPool()
+    {
+        m_poolItems.Clear();
+    }
+
+    /// <summary>
+    /// Takes from the front of the pool and reactivates the cell. With an empty pool, _template
+    /// must already be set.
+    /// </summary>
+    private GameObject getItem()
+    {
+        if (m_poolItems.Count > 0)
+        {
+            GameObject go = m_poolItems[0];
+            m_poolItems.RemoveAt(0);
+            go.SetActive(true);
+            return go;
+        }
+        return NGUITools.AddChild(this.gameObject, _template);;
+    }
+
+    /// <summary>
+    /// Only the recycled cells are searched, so a card outside the current window gives null. Every
+    /// cell must carry a HeroCard.
+    /// </summary>
+    public GameObject GetGameObjectById(int id)
+    {
+        for (int i = 0; i < _childrenList.Count; ++i)
+        {
+            if (_childrenList[i].GetComponent<HeroCard>().CardId == id)
+                return _childrenList[i].gameObject;
+        }
+        return null;
+    }
+}

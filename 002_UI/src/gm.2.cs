@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// This type has no members in the code shown.
+/// </summary>
+class gm
+{
+}
