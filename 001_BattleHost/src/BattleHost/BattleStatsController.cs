@@ -32,7 +32,7 @@ namespace BattleHost
                 // was null at reset, is dropped.
                 if (Singleton<Battle>.me.StatsHpList.ContainsKey(index))
                 {
-                    Singleton<Battle>.me.StatsHpList[index].DamageHp += UnityEngine.Mathf.Abs(ee.data.damage);
+                    Singleton<Battle>.me.StatsHpList[index].DamageHp += Mathf.Abs(ee.data.damage);
                 }
             }
             else if (evt.eventType == BattleEventType.RolePropertyChanged)
@@ -45,7 +45,7 @@ namespace BattleHost
                     int index = ee.casterrootIndex < 9 ? ee.casterrootIndex : 9 * Singleton<FlowCtrlSelector>.me.controller.banch + ee.casterrootIndex;
                     if (Singleton<Battle>.me.StatsHpList.ContainsKey(index))
                     {
-                        Singleton<Battle>.me.StatsHpList[index].DamageHp += UnityEngine.Mathf.Abs(ee.deita);
+                        Singleton<Battle>.me.StatsHpList[index].DamageHp += Mathf.Abs(ee.deita);
                     }
                 }
             }

@@ -53,7 +53,7 @@ namespace BattleHost
 				return new Buff_BossDaHuoQiu(data,caster,casterBuff);
 			case BuffStatusType.BossGangGui://钢柜
 				return new Buff_BossGangGui(data,caster,casterBuff);
-			case BuffStatusType.BossHuoYanJuLong://火焰巨龙
+			case BuffStatusType.BossHuoYanLong://火焰巨龙
 				return new Buff_BossHuoYanJuLong(data,caster,casterBuff);
 			case BuffStatusType.BossJinMu://金幕
 				return new Buff_BossJinMu(data,caster,casterBuff);
@@ -61,9 +61,9 @@ namespace BattleHost
 				return new Buff_BossKuLouWang(data,caster,casterBuff);
 			case BuffStatusType.ZiBao:
 				return new BuffZiBao(data,caster,casterBuff);
-			case BuffStatusType.BossMoGu:
+			case BuffStatusType.BossSiWangZhiMao:
 				return new Buff_BossMoGu(data,caster,casterBuff);
-			case BuffStatusType.BossShuangTouQuan://双头犬
+			case BuffStatusType.BossShuangTouGou://双头犬
 				return new Buff_BossShuangTouQuan(data,caster,casterBuff);
 			case BuffStatusType.BossYuanZhengLong://元征龙
 				return new Buff_BossYuanZhengLong(data,caster,casterBuff);

@@ -127,7 +127,7 @@ namespace BattleHost
         {
             // Fills Mp and queues a manual cast of the skill in slot Three.
             suffer.ChangePropertity(RoleProperty.Mp, 100000L);
-            Singleton<Battle>.me.EnqueueInputData(new ManualInputData(suffer.roleIndex, (int)Stations.Three));
+            Singleton<Battle>.me.EnqueueInputData(new ManualInputData(suffer.roleIndex, (int)Stations.PlayerIndex2));
         }
         
 

@@ -95,7 +95,7 @@ namespace BattleHost
             if (xianjiMonsterCount != 0)
             {
                 suffer.ChangePropertity(RoleProperty.Mp, 100000L);
-                Singleton<Battle>.me.EnqueueInputData(new ManualInputData(suffer.roleIndex, (int)Stations.Three));
+                Singleton<Battle>.me.EnqueueInputData(new ManualInputData(suffer.roleIndex, (int)Stations.PlayerIndex2));
                 xianjiMonsterCount = 0;
             }
 

@@ -71,8 +71,8 @@ namespace BattleHost
             int oldindex = suffer.data.Skill2;
             // The enraged big skill's id is the base skill2 id plus 3000.
             SkillData data = Table.GetSkillData(oldindex + 3000);
-            Skill s = new Skill(data, suffer, (int)Stations.Three);
-            suffer.ChangeSkill((int)Stations.Three, s);
+            Skill s = new Skill(data, suffer, (int)Stations.PlayerIndex2);
+            suffer.ChangeSkill((int)Stations.PlayerIndex2, s);
         }
 
     }

@@ -78,7 +78,7 @@ namespace BattleHost
             // The final skill id is skill2 plus 4000; it is cast at once with full Mp.
             InsteadBigSkill(4000);
             suffer.ChangePropertity(RoleProperty.Mp, 100000L);
-            Singleton<Battle>.me.EnqueueInputData(new ManualInputData(suffer.roleIndex, (int)Stations.Three));
+            Singleton<Battle>.me.EnqueueInputData(new ManualInputData(suffer.roleIndex, (int)Stations.PlayerIndex2));
         }
 
         private void ChangeToKuangBao()
@@ -99,8 +99,8 @@ namespace BattleHost
         {
             int oldindex = suffer.data.Skill2;
             SkillData data = Table.GetSkillData(oldindex + index);
-            Skill s = new Skill(data, suffer, (int)Stations.Three);
-            suffer.ChangeSkill((int)Stations.Three, s);
+            Skill s = new Skill(data, suffer, (int)Stations.PlayerIndex2);
+            suffer.ChangeSkill((int)Stations.PlayerIndex2, s);
         }
 
     }

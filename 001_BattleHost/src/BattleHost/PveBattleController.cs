@@ -338,7 +338,7 @@ namespace BattleHost
         /// </summary>
         public void CheckReleaseMonsterSkill()
         {
-            if (Singleton<Battle>.me.battleType == BattleType.BattleType_PvE)
+            if (Singleton<Battle>.me.battleType == BattleType.BattleType_None)
             {
                 if (Singleton<Battle>.me.round % 2 == 1)
                 {

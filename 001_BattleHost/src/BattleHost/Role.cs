@@ -681,7 +681,7 @@ namespace BattleHost
 			}
             else
             {
-                result = false;
+                result = true;
             }
 			return result;
 		}
@@ -816,7 +816,7 @@ namespace BattleHost
 				bool flag2 = this.HasBuffOfType(buff.type);
 				if (buff.type != BuffStatusType.None && flag != flag2)
 				{
-					new BattleEvent_RoleStateChanged(this, buff.caster, (!flag2) ? RoleStatusChangeType.RemoveBuff : RoleStatusChangeType.AddBuff, buff.type).post();
+					new BattleEvent_RoleStateChanged(this, buff.caster, (!flag2) ? RoleStatusChangeType.Remove : RoleStatusChangeType.Add, buff.type).post();
 				}
 				OutBuffChanged outBuffChanged = new OutBuffChanged();
 				outBuffChanged.roleIndex = this.roleIndex;
@@ -859,7 +859,7 @@ namespace BattleHost
 					bool flag2 = this.HasBuffOfType(buff.type);
 					if (buff.type != BuffStatusType.None && flag != flag2)
 					{
-						new BattleEvent_RoleStateChanged(this, buff.caster, (!flag2) ? RoleStatusChangeType.RemoveBuff : RoleStatusChangeType.AddBuff, buff.type).post();
+						new BattleEvent_RoleStateChanged(this, buff.caster, (!flag2) ? RoleStatusChangeType.Remove : RoleStatusChangeType.Add, buff.type).post();
 					}
 					OutBuffChanged outBuffChanged = new OutBuffChanged();
 					outBuffChanged.roleIndex = this.roleIndex;
@@ -990,6 +990,21 @@ namespace BattleHost
 		}
 
 		/// <summary>
+		/// 驱散：移除除 except 之外所有得失为 gainlose 的普通Buff
+		/// </summary>
+		public void ClearBuffByGainLose(GainLose gainlose, Buff except)
+		{
+			for (int i = 0; i < this.buffs.Count; i++)
+			{
+				Buff buff = this.buffs[i];
+				if (buff != null && buff != except && buff.buffType == BuffType.Normal && buff.data.Gainlose == gainlose)
+				{
+					this.RemoveBuff(buff, true);
+				}
+			}
+		}
+
+		/// <summary>
 		/// Returns false and changes nothing when the fighter is dead or when a gain is blocked. Mp
 		/// gains are blocked by Sealed, by the ids in CantChangeMpIds, and for data type 3 in
 		/// FindPVP. Hp gains are blocked by JinLiao. Losses always pass the buff checks.
@@ -1009,7 +1024,7 @@ namespace BattleHost
 			{
 				result = false;				
 			}
-			else if (roleProperty == RoleProperty.Mp && Singleton<Battle>.me.battleType == BattleType.FindPVP && data.Type == 3 && deita > 0L)
+			else if (roleProperty == RoleProperty.Mp && Singleton<Battle>.me.battleType == BattleType.BattleType_Arena && data.Type == 3 && deita > 0L)
 			{
 				result = false;
 			}

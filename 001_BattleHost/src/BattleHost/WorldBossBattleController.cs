@@ -100,7 +100,7 @@ namespace BattleHost
                 }
                 else
                 {
-                    if (BattleHostImpl.me.initData.hostType == BattleInterface.HostType.Client || BattleHostImpl.me.initData.hostType == BattleInterface.HostType.Single
+                    if (BattleHostImpl.me.initData.hostType == BattleInterface.HostType.Client || BattleHostImpl.me.initData.hostType == BattleInterface.HostType.Client
                         && Battle.me.isAutoBattle)
                     {
                         // Records the manual shot with the current step so it is kept with the

@@ -107,6 +107,8 @@ namespace BattleInterface
     /// </summary>
     public delegate void FunLogError(string message);
 
+    // The older copies of InitData and InputData: the library and the client read the ones in DataStructures.cs.
+#if OLD_INTERFACE_DATA
     /// <summary>
     /// 战斗宿主初始化数据
     /// </summary>
@@ -227,6 +229,7 @@ namespace BattleInterface
         /// </summary>
         public FuncSerialize funcSerialize = null;
     }
+#endif
 
     /// <summary>
     /// 战斗类型
@@ -406,6 +409,8 @@ namespace BattleInterface
         Queue<ManualInputData> GetManualQuue();
     }
 
+    // The older copies of InitData and InputData: the library and the client read the ones in DataStructures.cs.
+#if OLD_INTERFACE_DATA
     /// <summary>
     /// 战斗对手输出给战斗服务器的数据
     /// </summary>
@@ -487,6 +492,7 @@ namespace BattleInterface
         // 跳过第一轮
         public bool kofSkipFirstRound = false;
     }
+#endif
 
     /// <summary>
     /// 战斗输出类型

@@ -1,0 +1,191 @@
+using System.Linq;
+using BattleExample;
+using BattleHost;
+using BattleInterface;
+using Xunit;
+
+namespace Tests.Battle
+{
+    /// <summary>
+    /// The rules the battle jobs rest on: settlement, triggers, boss buffs, wave and round ends, the
+    /// result and its stars.
+    /// </summary>
+    public class BattleRuleTests
+    {
+        /// <summary>
+        /// A PVE battle started and run until the fight begins; returns the attacker (hero 0) and a
+        /// defender (monster 9) that can't dodge, with a fresh result step open.
+        /// </summary>
+        static BattleRun Started(out Role attacker, out Role defender)
+        {
+            InputData input = BattleTables.CreateInputData(BattleType.BattleType_None);
+            BattleRun run = new BattleRun(input).Run(stop: () => Singleton<BattleHost.Battle>.me.hasBattleStart);
+            attacker = Singleton<BattleHost.Battle>.me.roles[0];
+            defender = Singleton<BattleHost.Battle>.me.roles[9];
+            defender.data.Dtp = 0;
+            attacker.data.Cp = 0;
+            Singleton<ResultQueue>.me.StartStep();
+            return run;
+        }
+
+        static OutReleaseSkill Settle(Skill skill, Role attacker, Role defender)
+        {
+            Settlement.SkillSettlement(skill, attacker, defender, true, true);
+            Singleton<BattleEventSystem>.me.Update();
+            return Singleton<ResultQueue>.me.curStepData.outqueue.OfType<OutReleaseSkill>().Last();
+        }
+
+        [Fact]
+        public void AHitTakesAttackTimesEffectLessDefenceAndACriticalHalfAgain()
+        {
+            Role attacker, defender;
+            Started(out attacker, out defender);
+            long hp = defender.data.Hp;
+
+            OutReleaseSkill hit = Settle(attacker.skill0, attacker, defender);
+            long expected = attacker.data.Ap * 10000 / 10000 - defender.data.Dpp;
+            Assert.True(hit.isHit);
+            Assert.Equal(-expected, hit.damage);
+            Assert.Equal(hp - expected, defender.data.Hp);
+
+            attacker.TryAddBuffById(5002);
+            BuffData biBao = BattleTables.GetBuffData(5002);
+            biBao.Type = BuffStatusType.BiBao;
+            BuffFactory.New(biBao, attacker).TryAttach(attacker);
+            OutReleaseSkill critical = Settle(attacker.skill0, attacker, defender);
+            Assert.True(critical.isCritical);
+            Assert.Equal(-expected * 15000 / 10000, critical.damage);
+        }
+
+        [Fact]
+        public void ImmunitiesStopTheDamageOfTheirKindOnly()
+        {
+            Role attacker, defender;
+            Started(out attacker, out defender);
+            long hp = defender.data.Hp;
+
+            BuffData magImmune = BattleTables.GetBuffData(5002);
+            magImmune.Type = BuffStatusType.MagImmune;
+            BuffFactory.New(magImmune, defender).TryAttach(defender);
+            Assert.True(Settle(attacker.skill1, attacker, defender).isMagicImmune);
+            Assert.Equal(hp, defender.data.Hp);
+            Assert.True(Settle(attacker.skill0, attacker, defender).isHit);
+
+            Role other = Singleton<BattleHost.Battle>.me.roles[10];
+            other.data.Dtp = 0;
+            Assert.True(Settle(attacker.skill1, attacker, other).isHit);
+
+            defender.TryAddBuffById(110);
+            long before = defender.data.Hp;
+            OutReleaseSkill invincible = Settle(attacker.skill0, attacker, defender);
+            Assert.True(invincible.isInvincibleImmune);
+            Assert.Equal(before, defender.data.Hp);
+        }
+
+        [Fact]
+        public void ACureHealsUpToMaxHpUnlessHealingIsForbidden()
+        {
+            Role attacker, defender;
+            Started(out attacker, out defender);
+            Skill cure = Singleton<BattleHost.Battle>.me.roles[5].skill1;
+            Role hurt = Singleton<BattleHost.Battle>.me.roles[1];
+            hurt.ChangePropertity(RoleProperty.Hp, -3000);
+            long hp = hurt.data.Hp;
+
+            OutReleaseSkill healed = Settle(cure, attacker, hurt);
+            Assert.True(healed.isCure);
+            Assert.Equal(attacker.data.Ap * 8000 / 10000, healed.cure);
+            Assert.Equal(hp + healed.cure, hurt.data.Hp);
+
+            BuffData jinLiao = BattleTables.GetBuffData(5002);
+            jinLiao.Type = BuffStatusType.JinLiao;
+            BuffFactory.New(jinLiao, attacker).TryAttach(hurt);
+            hp = hurt.data.Hp;
+            Assert.True(Settle(cure, attacker, hurt).isJinLiao);
+            Assert.Equal(hp, hurt.data.Hp);
+        }
+
+        [Fact]
+        public void ADodgeLeavesHpAndPostsTheDodge()
+        {
+            Role attacker, defender;
+            Started(out attacker, out defender);
+            defender.data.Dtp = 1000000;
+            attacker.data.Tp = 0;
+            long hp = defender.data.Hp;
+
+            OutReleaseSkill[] outs = Enumerable.Range(0, 10).Select(i => Settle(attacker.skill0, attacker, defender)).ToArray();
+            Assert.Contains(outs, o => o.isDodge);
+            Assert.Equal(hp + outs.Sum(o => o.damage), defender.data.Hp);
+            Assert.All(outs.Where(o => o.isDodge), o => Assert.Equal(0, o.damage));
+        }
+
+        [Fact]
+        public void ABeHitTriggerReleasesItsBuffAtTheEndOfTheStep()
+        {
+            Role attacker, defender;
+            Started(out attacker, out defender);
+            Buff hitBack = BuffFactory.New(BattleTables.GetBuffData(5005), defender);
+            hitBack.TryAttach(defender);
+            Singleton<BattleEventSystem>.me.Update();
+            Assert.IsType<Trigger_BeHit>(hitBack.trigger);
+            int attackUps = defender.FindBuffCountById(5003);
+
+            Settle(attacker.skill0, attacker, defender);
+            Singleton<ExecQueue>.me.Update();
+
+            Assert.Contains(Singleton<ResultQueue>.me.steps.Concat(new[] { Singleton<ResultQueue>.me.curStepData }).SelectMany(s => s.outqueue).OfType<OutBuffTrigger>(), t => t.buffid == 5005);
+            Assert.Equal(attackUps + 1, defender.FindBuffCountById(5003));
+        }
+
+        [Fact]
+        public void TheSteelCabinetBossSummonsAndStaysInvincibleWhileItsMinionsLive()
+        {
+            BattleRun run = new BattleRun(BattleType.BattleType_WorldBoss).Run();
+            int boss = run.Outs<OutSpeciallBoss>().Single().roleIndex;
+
+            Assert.Contains(run.Outs<OutAddRole>(), a => a.roleData.Id == 30099 && a.roleIndex != boss);
+            Assert.Contains(run.Outs<OutReleaseSkill>(), r => r.definderIndex == boss && r.isInvincibleImmune);
+            Assert.Contains(run.Outs<OutBuffChanged>(), b => b.roleIndex == boss && b.buffid == 110 && b.gainlose == GainLose.Lose);
+            Assert.True(run.result.winlose);
+        }
+
+        [Fact]
+        public void RoundsEndWhenEveryoneHasShotAndABattleNobodyWinsEndsAtRoundTwenty()
+        {
+            InputData input = BattleTables.CreateInputData(BattleType.BattleType_None);
+            input.banchs = 1;
+            foreach (RoleData role in input.roles.Values)
+            {
+                role.Ap = 0;
+                role.Hp = role.MaxHp = 1000000;
+            }
+            BattleRun run = new BattleRun(input).Run();
+
+            Assert.Equal(Enumerable.Range(1, 20), run.steps.Select(s => s.round).Distinct());
+            Assert.Equal(20, run.result.totalRounds);
+            Assert.False(run.result.winlose);
+            Assert.Equal(0, run.result.star);
+
+            InputData arena = BattleTables.CreateInputData(BattleType.BattleType_Arena);
+            foreach (RoleData role in arena.roles.Values)
+                role.Ap = 0;
+            Assert.False(new BattleRun(arena).Run().result.winlose);
+        }
+
+        [Fact]
+        public void StarsCountTheHeroesLeftAlive()
+        {
+            new BattleRun(BattleType.BattleType_Arena).Run();
+            Role[] heroes = Singleton<BattleHost.Battle>.me.roles.Take(6).ToArray();
+            int[] stars = new int[7];
+            for (int dead = 0; dead <= 6; dead++)
+            {
+                for (int i = 0; i < 6; i++)
+                    heroes[i].isDeath = i < dead;
+                stars[dead] = Singleton<BattleHost.Battle>.me.GetBattleResult().star;
+            }
+            Assert.Equal(new[] { 3, 2, 1, 1, 1, 1, 0 }, stars);
+        }
+    }
+}
