@@ -1,4 +1,3 @@
-using FrameWork;
 using UI;
 using UnityEngine;
 

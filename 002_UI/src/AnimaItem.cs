@@ -1,7 +1,6 @@
 using Client.Data;
 using Common;
 using Facebook.Unity;
-using Game;
 using Net;
 using Net.Data;
 using UnityEngine;

@@ -3,7 +3,6 @@ using BattleHost;
 using BattleClient;
 using UI;
 using Client.Data;
-using Loader;
 using DataMgr;
 
 public class ArenaLogItem

@@ -1,3 +1,4 @@
+using BattleClient;
 /// <summary>
 /// Data for one damage instance passed to hit processing.
 /// </summary>

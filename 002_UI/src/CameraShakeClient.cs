@@ -55,7 +55,7 @@ public class CameraShakeClient : MonoBehaviour
         }
         // Time moves with the battle speed multiplier and stops while paused, because playpause is
         // cast to int.
-        time += Time.unscaledDeltaTime*Singleton<BattleClient>.me.accelerateArray[(int)Singleton<BattleClient>.me.currentAccelerate]*(int)Singleton<BattleClient>.me.playpause;
+        time += Time.unscaledDeltaTime*Singleton<BattleClient.BattleClient>.me.accelerateArray[(int)Singleton<BattleClient.BattleClient>.me.currentAccelerate]*(int)Singleton<BattleClient.BattleClient>.me.playpause;
         if(time > duation)
         {
             //停止时归位

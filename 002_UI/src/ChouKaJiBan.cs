@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Client.Data;
-using Client.Utils;
 using Common;
 using DataMgr;
 using Net.Data;

@@ -9,12 +9,14 @@ public enum BackType
     select2
 }
 
+#if DUPLICATE_DELEGATES // built from UiLabourInsBootyItem.cs and UI/UiLabourInsBootyDeItem.cs instead
 /// <summary>
 /// 点发送消息的委托
 /// </summary>
 public delegate void ClickSendMsg(int index);
 
 public delegate void ClickXiangQing(int id, int index);
+#endif
 
 public enum ERenderEfficient
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UI;
-using GameEngine.Core;
 using DataMgr;
 using Net.Data;
 

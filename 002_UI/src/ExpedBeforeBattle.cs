@@ -136,7 +136,7 @@ public class ExpedBeforeBattle : Singleton<ExpedBeforeBattle>
         battleData.Reset();
         // Seven role slots match the seven-entry formation arrays.
         battleData.roles = new BattleInterface.RoleData[7];
-        battleData.battleType = BattleInterface.BattleType.NORMAL;
+        battleData.battleType = BattleInterface.BattleType.BattleType_Exped;
         battleData.waveCount = 1;
         battleData.battleSceneForOnlyOneWave = SCENE_NAME;
         return battleData;

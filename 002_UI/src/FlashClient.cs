@@ -1,4 +1,5 @@
 using UnityEngine;
+using BattleClient;
 /// <summary>
 /// Flashes the battle camera background to color after delay, and restores it after duation.
 /// </summary>

@@ -1,17 +1,9 @@
 using UnityEngine;
 using Net;
-using UnityEngine.UI;
 using System;
 using System.Collections.Generic;
 using Client.Data;
-using Client.Data.Activity.MonthCheckin;
-using Client.Data.Activity.Expeditions.ranking;
 using DataMgr;
-using Data;
-using Client.Data.Login;
-using Client.Data.Activity;
-using Client.Component_BattleInstance;
-using BattleLogic;
 
 public class GM : Singleton<GM> {
 

@@ -765,7 +765,7 @@ public class Game : MonoBehaviour
         }
         Torlero.LxPluginAnalytics.getInstance().startSession();
         // Only the TwRelease build releases the start titles panel here.
-        if (Ins.eReleaseVersion == EReleaseVersion.TwRelease)
+        if (Ins.eReleaseVersion == EReleaseVersion.CHINATAIWAN)
         {
             PanelManage.ReleaseSingle(UI.PanelID.StartTitles, UI.PanelManage.me.GetPanel<UiTitles>(UI.PanelID.StartTitles).Root);
         }

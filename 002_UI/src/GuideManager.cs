@@ -4,12 +4,10 @@ using Client.Data;
 using System.Collections.Generic;
 using Net;
 using BattleClient;
-using DataCenter;
 using System.Timers;
 using BattleInterface;
 using DataMgr;
 using UI;
-using NorbenoDataCenter;
 using UnityEngine;
 
 /// <summary>
@@ -429,7 +427,7 @@ public class GuideManager : Singleton<GuideManager>
     public void OnStory0Finish()
     {
         BattleStartData battleStartData = new BattleStartData();
-        battleStartData.battleType = BattleType.TutorialFake;
+        battleStartData.battleType = BattleType.BattleType_FakeBattle;
         BattleManageController.Instance.StartBattle(battleStartData, OnFalseBattleBackClient);
     }
     #endregion

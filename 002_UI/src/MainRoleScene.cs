@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using UI;
 using Client.Data;
 using DataMgr;
-using SubSystem;
-using Debuger = Debuger;
 
 /// <summary>
 /// Places models for the lineup heroes on the role0 to role5 anchors of the main-city scene.

@@ -1,6 +1,5 @@
 using Client.Data;
 using Common;
-using Game;
 using UI;
 using UnityEngine;
 using Net.Data;

@@ -1,4 +1,5 @@
 using UnityEngine;
+using BattleClient;
 
 /// <summary>
 /// Handles the lift tween, the energy rings under the role, and the boss full-screen effect
@@ -83,7 +84,7 @@ public class RoleExpressionLogic
         if (evt.eventType == BattleEventType.RolePropertyChanged)
         {
             BattleEvent_RolePropertyChanged evt_role = (BattleEvent_RolePropertyChanged)evt;
-            if (evt_role.property == BattleInterface.RoleProperty.MP)
+            if (evt_role.property == BattleInterface.RoleProperty.Mp)
             {
                 //根据能量值显示底部黄色，红色光圈
                 ChangeBottomCycleMpEffect();

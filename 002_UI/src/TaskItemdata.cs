@@ -1,13 +1,8 @@
 using UnityEngine;
 using Client.Data;
 using UI;
-using Loader;
-using Framework;
 using Net.Data;
-using Mod.Log;
 using DataMgr;
-using Mod.Database;
-using Tutorial;
 
 public class TaskItemdata : UiCommon
 {

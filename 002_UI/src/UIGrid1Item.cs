@@ -30,7 +30,7 @@ public class UIGrid1Item : MonoBehaviour
     public UILabel labelCardName;
     public UILabel labelHusong;
     [HideInInspector]
-    public Card Card;
+    public Client.Data.Card Card;
     [HideInInspector]
     public int id = 0;
     [HideInInspector]
@@ -52,7 +52,7 @@ public class UIGrid1Item : MonoBehaviour
     /// 初始化数据
     /// </summary>
     /// <param name="pCard">卡牌展示用数据</param>
-    public void InitData(Card pCard, ClickDelegate onClick)
+    public void InitData(Client.Data.Card pCard, ClickDelegate onClick)
     {
         OnClickDefine = onClick;
         Card = pCard;
@@ -102,7 +102,7 @@ public class UIGrid1Item : MonoBehaviour
             objCrusadeParent.SetActive(false);
         }
     }
-    public void SetShow(Card pCard, bool isShowTuiJian, bool isGodRight = false, bool isShowName = true)
+    public void SetShow(Client.Data.Card pCard, bool isShowTuiJian, bool isGodRight = false, bool isShowName = true)
     {
         if (isGodRight)
         {
@@ -157,7 +157,7 @@ public class UIGrid1Item : MonoBehaviour
             keziEffect.SetActive(isShow);
         }
     }
-    public void SetShowForCrusade(Card mCard, bool isEnermy)
+    public void SetShowForCrusade(Client.Data.Card mCard, bool isEnermy)
     {
         objCrusadeParent.SetActive(true);
         bool isIn;
@@ -196,7 +196,7 @@ public class UIGrid1Item : MonoBehaviour
         }
     }
 
-    public void SetShowForQianCengTa(Card mCard, bool isEnermy)
+    public void SetShowForQianCengTa(Client.Data.Card mCard, bool isEnermy)
     {
         Tower tower = Singleton<UserData>.me.player.Tower;
         objCrusadeParent.SetActive(true);

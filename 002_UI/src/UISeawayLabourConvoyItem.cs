@@ -1,8 +1,8 @@
 using UnityEngine;
 using Client.Data;
-using Table_LT;
 using Net.Data;
 using DataMgr;
+using UI;
 
 public class UISeawayLabourConvoyItem : MonoBehaviour
 {

@@ -1,3 +1,4 @@
+using UI;
 public class UITwAccountBind : UI.PanelBase
 {
     private const UI.PanelID id = UI.PanelID.TwAccountBind;

@@ -1,3 +1,4 @@
+using UI;
 public class UITwAccountManager : UI.PanelBase
 {
 

@@ -1,3 +1,4 @@
+using UI;
 public class UITwBindInfo : UI.PanelBase
 {
     private const UI.PanelID id = UI.PanelID.TwBindInfo;

@@ -158,7 +158,7 @@ public class UiCardSkill : UiCommon
     int[] mSkillQualityArray = { 0, 2, 4, 7 };
 
     //技能组件列表
-    List<SkillItem> skillItems;
+    List<UI.SkillItem> skillItems;
 
     UILabel mSkillPoint;
     GameObject SkillPointButton;
@@ -166,7 +166,7 @@ public class UiCardSkill : UiCommon
     //技能提示
     UiSkillTips tips;
 
-    SkillItem m_curSkillGo;
+    UI.SkillItem m_curSkillGo;
     public GameObject m_effectGo;
     List<GameObject> m_effects;
     Queue<GameObject> m_qEffects;
@@ -175,7 +175,7 @@ public class UiCardSkill : UiCommon
     {
         base.Init();
 
-        skillItems = new List<SkillItem>();
+        skillItems = new List<UI.SkillItem>();
         m_effects = new List<GameObject>();
         m_qEffects = new Queue<GameObject>();
         // Exactly four items, one per UiCardSkillItem0..3 child; the two arrays above must have at
@@ -184,7 +184,7 @@ public class UiCardSkill : UiCommon
         {
             var go = PanelTools.Find(gameObject, "UiCardSkillItem" + i);
             
-            var skillItem = new SkillItem(go, mSkillQualityArray[i], mSkillArray[i], OnSelectClick, i, OnPressTips);
+            var skillItem = new UI.SkillItem(go, mSkillQualityArray[i], mSkillArray[i], OnSelectClick, i, OnPressTips);
 
             skillItems.Add(skillItem);
         }
@@ -230,7 +230,7 @@ public class UiCardSkill : UiCommon
         Game.Ins.SwitchPanel (SwitchPanelType.SwitchOnlyPanel, PanelID.ChangeToSkillPoint, null, true);
     }
 
-    void OnPressTips(bool b, SkillItem self, int skillId, int index)
+    void OnPressTips(bool b, UI.SkillItem self, int skillId, int index)
     {
         tips = PanelManage.me.GetPanel<UiSkillTips>(PanelID.SkillTips);
         if (b)
@@ -288,7 +288,7 @@ public class UiCardSkill : UiCommon
         }
     }
     // based on click signal to do
-    private void OnSelectClick(SkillItem self, int skillId, int mNeedCoin, int SkillType, int IsPassiveSkill, int index)
+    private void OnSelectClick(UI.SkillItem self, int skillId, int mNeedCoin, int SkillType, int IsPassiveSkill, int index)
     {
         if (isSendMsg)
         {

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Client.Utils;
-using Client.Common;
 
 /// <summary>
 /// Spawns one floating stat-gain number built from digit sprites, plays a pop animation, and

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Client.Data;
-using Common.ResNew;
 using DataMgr;
 using Net;
 using Net.Data;

@@ -29,7 +29,7 @@ public class UiEquipStrength : UiCommon
     private GameObject strengthBtn;
     private GameObject oneKeyStrengBtn;
     private EquipValue strengValue;
-    private Equip saveEquip;
+    private Client.Data.Equip saveEquip;
     private List<EquipStrengthItem> AutoItems = new List<EquipStrengthItem>();   //批量强化列表
     /// <summary>
     /// Gate shared by both upgrade buttons. It is false while an upgrade the player can afford is
@@ -52,8 +52,8 @@ public class UiEquipStrength : UiCommon
     /// </summary>
     private int level;
     //批量强化字段
-    private List<Equip> pAllEquips;
-    private Equip mequip;
+    private List<Client.Data.Equip> pAllEquips;
+    private Client.Data.Equip mequip;
 
     public UiEquipStrength()
     {

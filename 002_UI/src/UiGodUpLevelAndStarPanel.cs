@@ -3,6 +3,7 @@ using Client;
 using Client.Data;
 using System;
 using UnityEngine;
+using UI;
 
 
 /// <summary>

@@ -2,8 +2,6 @@ using UnityEngine;
 using Client.Data;
 using DataMgr;
 using UI;
-using Client.Data.Silk;
-using Client.Tool;
 
 /// <summary>
 /// One growth reward row; teamLevel is the team level tied to the reward, with three objects

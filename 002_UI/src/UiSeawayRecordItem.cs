@@ -1,5 +1,4 @@
 using UnityEngine;
-using Data;
 using Client.Data;
 using SLG;
 using UI;

@@ -1,5 +1,6 @@
 using DataMgr;
 using UnityEngine;
+using UI;
 
 /// <summary>
 /// Page shown for a creature the player does not own. It shows the creature art and description,

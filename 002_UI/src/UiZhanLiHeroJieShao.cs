@@ -1,6 +1,5 @@
 using Client.Data;
 using Common;
-using Game;
 using UI;
 using UnityEngine;
 
@@ -21,7 +20,7 @@ public class  UiZhanLiHeroJieShao : UiCommon
     {
         // The hero card is always the fixed table id 1037; the skill slots and description are not
         // filled here.
-        mModel.UpdateUi(Singleton<Client.Data.Table<CardTableData>>.me.GetById(1037));
+        mModel.UpdateUi(Singleton<Table<CardTableData>>.me.GetById(1037));
         
     }
 }

@@ -1,5 +1,4 @@
 using Common;
-using Game;
 using UI;
 using UnityEngine;
 using DataMgr;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Common;
-using Game;
 using UI;
 using UnityEngine;
 using DataMgr;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Client.Data;
 using Common;
-using Game;
 using UI;
 using UnityEngine;
 using DataMgr;
@@ -44,7 +43,7 @@ public class UiZhanLiReward : UiCommon
             return;
         // Items and data rows are paired by position, so after sorting, item i always shows sorted
         // row i; both lists must keep the same length.
-        mdataList.Sort(Client.Data.Utils.CompareByZhanLi);   
+        mdataList.Sort(Utils.CompareByZhanLi);   
         for (int i = 0; i < mItem.Count; i++)
         {
             mItem[i].UpdateRewardData(mdataList[i]);

@@ -1,4 +1,5 @@
 using UnityEngine;
+using BattleClient;
 /// <summary>
 /// Drives the hit flash: each hit sets the additive colour to white, then it fades to black over
 /// duation1 seconds.

@@ -1,4 +1,5 @@
 using UnityEngine;
+using BattleClient;
 /// <summary>
 /// Turns buff attach events into floating texts, one per effect property of the buff.
 /// </summary>
@@ -25,30 +26,30 @@ public class UpdateRolePropertity
         // positive.
         switch (rolePropertity)
         {
-            case BattleInterface.RoleProperty.reset:
+            case BattleInterface.RoleProperty.Reset:
                 UiFloatEffect.Begin(m_curRole, promopt ? FloatEffectType.ResetAdd : FloatEffectType.ResetSub, 0, false, null);
                 break;
-            case BattleInterface.RoleProperty.HP_RESUME:
+            case BattleInterface.RoleProperty.Hp:
                 UiFloatEffect.Begin(m_curRole, promopt ? FloatEffectType.HpAdd : FloatEffectType.HpSub, 0, false, null);
                 break;
-            case BattleInterface.RoleProperty.HP_LOSE:
+            case BattleInterface.RoleProperty.HpLose:
                 // For HP_LOSE the mapping is reversed: a positive value shows the DOT text and a
                 // non-positive one shows the HOT text.
                 UiFloatEffect.Begin(m_curRole, promopt ? FloatEffectType.HpDOT : FloatEffectType.HpHOT, 0, false, null);
                 break;
-            case BattleInterface.RoleProperty.ATTACK_PHYSICAL:
+            case BattleInterface.RoleProperty.Ap:
                 UiFloatEffect.Begin(m_curRole, promopt ? FloatEffectType.AttackPhysicalAdd : FloatEffectType.AttackPhysicalSub, 0, false, null);
                 break;
-            case BattleInterface.RoleProperty.ATTACK_MAGIC:
+            case BattleInterface.RoleProperty.MagicAttack:
                 UiFloatEffect.Begin(m_curRole, promopt ? FloatEffectType.AttackMagicAdd : FloatEffectType.AttackMagicSub, 0, false, null);
                 break;
-            case BattleInterface.RoleProperty.DEFENCE_PHYSICAL:
+            case BattleInterface.RoleProperty.Dpp:
                 UiFloatEffect.Begin(m_curRole, promopt ? FloatEffectType.DefencePhysicalAdd : FloatEffectType.DefencePhysicalSub, 0, false, null);
                 break;
-            case BattleInterface.RoleProperty.DEFENCE_MAGIC:
+            case BattleInterface.RoleProperty.Dmp:
                 UiFloatEffect.Begin(m_curRole, promopt ? FloatEffectType.DefenceMagicAdd : FloatEffectType.DefenceMagicSub, 0, false, null);
                 break;
-            case BattleInterface.RoleProperty.MP:
+            case BattleInterface.RoleProperty.Mp:
                 if (!promopt)
                 {
                     UiFloatEffect.Begin(m_curRole, FloatEffectType.SubEngry, 0, false, null);

@@ -1,4 +1,5 @@
 using UnityEngine;
+using BattleClient;
 
 /// <summary>
 /// Swaps skinned materials to a grey petrify shader while the role has CANT_BE_SEEN, and restores
@@ -85,7 +86,7 @@ public class UpdateRoleShader
         if (evt.eventType == BattleEventType.RoleStateChanged)
         {
             BattleEvent_RoleStateChanged sevent = (BattleEvent_RoleStateChanged)evt;
-            if (sevent.status == BattleInterface.BuffStatusType.CANT_BE_SEEN)
+            if (sevent.status == BattleInterface.BuffStatusType.ShiHua)
             {
                 if (sevent.changeType == RoleStatusChangeType.Add)
                     ChangeShaderToShiHua();

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using BattleClient;
 
 /// <summary>
 /// Tracks buff effect objects keyed by resource path; one object is kept per path even when several
@@ -65,16 +66,16 @@ public class UpdateRoleState
         {
             return;
         }
-        if (evt.property == BattleInterface.RoleProperty.MP)
+        if (evt.property == BattleInterface.RoleProperty.Mp)
         {
-            if (evt.waytype == BattleInterface.ChangePropertyByWayType.ChangePropertyByKillWho)
+            if (evt.waytype == BattleInterface.ChangePropertyByWayType.ChangeByKill)
             {
                 UiFloatEffect.Begin(evt.role, FloatEffectType.KillEnemyReward, 0, false, null);
                 return;
             }
             // MP changes make an effect only when they come from a buff; a kill reward shows only
             // its text.
-            if (evt.waytype != BattleInterface.ChangePropertyByWayType.ChangePropertyByBuff)
+            if (evt.waytype != BattleInterface.ChangePropertyByWayType.ChangeByBuff)
             {
                 return;
             }
@@ -89,12 +90,12 @@ public class UpdateRoleState
         ss[17] = "Dummy01";
         ss[52] = "NengLiangHuiFu_Buff";
         ss[53] = "Dummy01";
-        int index = (int)evt.property * 4 + (evt.gainlose == BattleInterface.GainLose.gain ? 0 : 2);
+        int index = (int)evt.property * 4 + (evt.gainlose == BattleInterface.GainLose.Gain ? 0 : 2);
 
         if (ss[index] != null)
         {
             //伤害数字飘血由伤害处理逻辑产生
-            if (evt.property == BattleInterface.RoleProperty.MP)
+            if (evt.property == BattleInterface.RoleProperty.Mp)
             {
                 UiFloatEffect.Begin(m_curRole, FloatEffectType.AddEnergy, (int)evt.deita, false, null);
             }
@@ -206,7 +207,7 @@ public class UpdateRoleState
             }
 
             // After a model swap, the effects are moved back onto the anchors of the new model.
-            if (evt2.buff.type == BattleInterface.BuffStatusType.CHANGE_MODEL_RES)
+            if (evt2.buff.type == BattleInterface.BuffStatusType.BianShenQiShi)
             {
                 foreach (EffectItem item in effectDic.Values)
                 {

@@ -1,4 +1,5 @@
 using UnityEngine;
+using BattleClient;
 /// <summary>
 /// Enables or disables the model's renderers and particle emission according to battle and mask
 /// state, and starts the death fade.
@@ -87,7 +88,7 @@ public class UpdateRoleVisible
             BattleEvent_RoleMaskChanged eventM = (BattleEvent_RoleMaskChanged)evt;
             if (eventM.mask == RoleMask.ModelVisible)
             {
-                SetVisible(eventM.gainlose == BattleInterface.GainLose.gain ? true : false);
+                SetVisible(eventM.gainlose == BattleInterface.GainLose.Gain ? true : false);
             }
         }
         else if (evt.eventType == BattleEventType.RoleDeath)

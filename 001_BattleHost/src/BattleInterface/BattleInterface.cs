@@ -566,6 +566,14 @@ namespace BattleInterface
         /// 12 never used.
         /// </summary>
         Count,                  // 属性的数量
+        /// <summary>
+        /// Buff-effect keys the client's float texts still name but the battle no longer has
+        /// (transform, HP loss as its own property, magic attack). The battle never produces them;
+        /// they sit past Count so no array sized by Count sees them.
+        /// </summary>
+        Reset,                  // 变身buff效果
+        HpLose,                 // 减血buff效果
+        MagicAttack,            // 加法攻buff效果
     }
 
 

@@ -3,7 +3,6 @@ using DataMgr;
 using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
-using TableTool;
 using UnityEngine;
 using UI;
 
@@ -121,9 +120,9 @@ namespace BattleClient
         {
             get
             {
-                if (battleType == BattleType.PVP ||
-                    battleType == BattleType.Clone ||
-                    battleType == BattleType.PVPVideo)
+                if (battleType == BattleType.BattleType_Arena ||
+                    battleType == BattleType.BattleType_EscortLand ||
+                    battleType == BattleType.BattleType_EscortShip)
                 {
                     return false;
                 }
@@ -137,14 +136,14 @@ namespace BattleClient
             // recomputed, not just the new one.
             roles[(int)station] = role;
             role.LoadModel();
-            for (int i = 0; i < (int)Stations.count; ++i)
+            for (int i = 0; i < (int)Stations.RoleCount; ++i)
             {
                 if (roles[i] != null)
                 {
                     // Dividing i * 2 by the station count maps the first half of the stations to
                     // camp 0 and the second half to camp 1. foeCamp is always the other one.
-                    roles[i].camp = camps[i * 2 / (int)Stations.count];
-                    roles[i].foeCamp = camps[1 - i * 2 / (int)Stations.count];
+                    roles[i].camp = camps[i * 2 / (int)Stations.RoleCount];
+                    roles[i].foeCamp = camps[1 - i * 2 / (int)Stations.RoleCount];
                 }
             }
             string strEnterAnim = "chuchang";
@@ -163,12 +162,12 @@ namespace BattleClient
                 role.UnloadModel();
                 roles[(int)station] = null;
             }
-            for (int i = 0; i < (int)Stations.count; ++i)
+            for (int i = 0; i < (int)Stations.RoleCount; ++i)
             {
                 if (roles[i] != null)
                 {
-                    roles[i].camp = camps[i * 2 / (int)Stations.count];
-                    roles[i].foeCamp = camps[1 - i * 2 / (int)Stations.count];
+                    roles[i].camp = camps[i * 2 / (int)Stations.RoleCount];
+                    roles[i].foeCamp = camps[1 - i * 2 / (int)Stations.RoleCount];
                 }
             }
         }
@@ -357,15 +356,15 @@ namespace BattleClient
         // 初始化战斗角色
         public void InitBattleRoles(BattleData battleData)
         {
-            roles = new ClientRole[(int)Stations.count];
+            roles = new ClientRole[(int)Stations.RoleCount];
             _InitCardRoles(battleData.roles);
-            if (battleData.battleType == BattleType.Common ||
-                battleData.battleType == BattleType.Elite ||
-                battleData.battleType == BattleType.Normal||
-                battleData.battleType == BattleType.PVEVideo||
-                battleData.battleType == BattleType.EliteVideo||
-                battleData.battleType == BattleType.NormalVideo||
-                battleData.battleType == BattleType.JinJieChangLiuChong
+            if (battleData.battleType == BattleType.BattleType_None ||
+                battleData.battleType == BattleType.BattleType_Trial ||
+                battleData.battleType == BattleType.BattleType_Trian||
+                battleData.battleType == BattleType.BattleType_GodAnimal||
+                battleData.battleType == BattleType.BattleType_LabourIns||
+                battleData.battleType == BattleType.BattleType_HeroTrain||
+                battleData.battleType == BattleType.BattleType_WorldBoss
                 )
             {
 				_InitMonsteDatas(battleData.monsterDatas[banch - 1]);
@@ -414,7 +413,7 @@ namespace BattleClient
                     // Opponent slots start at enemyMonster1 and are always the first wave's
                     // layout. The host-side wave offset from HostInitCampRoleByRoleDatas is not
                     // applied here.
-                    roleIndex = (int)Stations.enemyMonster1 + i;
+                    roleIndex = (int)Stations.MonsterIndex0 + i;
                     roleType = RoleType.Monster;
                     // 最后一个是对手封印神灵
                     if (i >= (int)Constants.TEAM_COUNT - 1)
@@ -460,7 +459,7 @@ namespace BattleClient
         public bool HasBossInBattle()
         {
             bool result = false;
-            for (int i = (int)Stations.enemyMonster1; i <= (int)Stations.enemyMonster6; ++i)
+            for (int i = (int)Stations.MonsterIndex0; i <= (int)Stations.MonsterIndex5; ++i)
             {
                 var role = roles[i];
                 if (role != null && role.data.IsBoss)
@@ -478,13 +477,13 @@ namespace BattleClient
             camps = new ClientCamp[(int)Constants.CAMP_COUNT];
             camps[0] = new ClientCamp(roles, (int)Constants.CAMP_OURS);
             camps[1] = new ClientCamp(roles, (int)Constants.CAMP_THEIRS);
-            for (int i = 0; i < (int)Stations.count; ++i)
+            for (int i = 0; i < (int)Stations.RoleCount; ++i)
             {
                 ClientRole role = roles[i];
                 if (role != null)
                 {
-                    roles[i].camp = camps[i * 2 / (int)Stations.count];
-                    roles[i].foeCamp = camps[1 - i * 2 / (int)Stations.count];
+                    roles[i].camp = camps[i * 2 / (int)Stations.RoleCount];
+                    roles[i].foeCamp = camps[1 - i * 2 / (int)Stations.RoleCount];
                 }
             }
             Debuger.Log("Initializing Battle Camps.");
@@ -492,7 +491,7 @@ namespace BattleClient
 
         public void InitRoleModels()
         {
-			for (int i = 0; i < (int)Stations.count; ++i) {
+			for (int i = 0; i < (int)Stations.RoleCount; ++i) {
 				ClientRole role = roles [i];
 				if (role != null) {
 					role.LoadModel ();
@@ -641,7 +640,7 @@ namespace BattleClient
 
         private void ResetMonsterModel()
         {
-            for (int i = (int)Stations.enemyMonster1; i <= (int)Stations.enemyMonster7; ++i)
+            for (int i = (int)Stations.MonsterIndex0; i <= (int)Stations.MonsterAnimal0; ++i)
             {
                 ClientRole role = roles[i];
                 if (role != null)
@@ -674,7 +673,7 @@ namespace BattleClient
             // full speed-up. At 2x with idle 1.2, the idle speed factor is 0.6.
             BattleEvent_RoleAnimationSpeed be = new BattleEvent_RoleAnimationSpeed("idle", RoleIdleaccelerateArray[(int)currentAccelerate] / accelerateArray[(int)currentAccelerate]);
 
-            for (int i = (int)Stations.start; i < (int)Stations.end; ++i)
+            for (int i = (int)Stations.PlayerIndex0; i < (int)Stations.RoleCount; ++i)
             {
                 ClientRole role = roles[i];
                 if (role != null)
@@ -880,9 +879,9 @@ namespace BattleClient
 
             // Normal battles place no packs. Each present monster instead carries the instance's
             // Exp, or its Coin when Exp is 0.
-            if (battleType == BattleType.Normal)
+            if (battleType == BattleType.BattleType_Trian)
             {
-                for (int stationIndex = (int)Stations.enemyMonster1; stationIndex <= (int)Stations.enemyMonster6; stationIndex++)
+                for (int stationIndex = (int)Stations.MonsterIndex0; stationIndex <= (int)Stations.MonsterIndex5; stationIndex++)
                 {
                     if (roles[stationIndex] != null)
                     {
@@ -898,7 +897,7 @@ namespace BattleClient
             else
             {
                 List<ClientRole> monsterRoles = new List<ClientRole>();
-                for (int stationIndex = (int)Stations.enemyMonster1; stationIndex <= (int)Stations.enemyMonster6; stationIndex++)
+                for (int stationIndex = (int)Stations.MonsterIndex0; stationIndex <= (int)Stations.MonsterIndex5; stationIndex++)
                 {
                     if (roles[stationIndex] != null)
                     {
@@ -928,9 +927,9 @@ namespace BattleClient
         public bool ShouldDropItems()
         {
             return BattleClientDebug.GetInstance() == null &&
-                battleType != BattleType.PVP &&
-                battleType != BattleType.White &&
-                battleType != BattleType.KOFPVE &&
+                battleType != BattleType.BattleType_Arena &&
+                battleType != BattleType.BattleType_Exped &&
+                battleType != BattleType.BattleType_KOF &&
                 currentBattleData.dropPacks != null;
         }
 
@@ -953,7 +952,7 @@ namespace BattleClient
                         role.updateRoleShader.onEvent(curEvent);
                     }
                 }
-                if (BattleClient.me.battleType != BattleType.KOFPVE)
+                if (BattleClient.me.battleType != BattleType.BattleType_KOF)
                 {
                     UIBattleXClient panel = PanelManage.me.GetPanel<UIBattleXClient>(PanelID.BattlePanelClient); 	  //获取主界面实例 
                     panel.onEvent(curEvent);
@@ -1058,13 +1057,13 @@ namespace BattleClient
             m_iOutDataIndex = 0;
             // m_bIsBanchOver is only ever set to true here. It is cleared only in InitHostLogic,
             // so it stays set across later steps until the next wave is initialised.
-            if (m_eFlowSwitchType == BattleFlowSwitchType.BanchOver)
+            if (m_eFlowSwitchType == BattleFlowSwitchType.SwitchBanchOver)
             {
                 m_bIsBanchOver = true;
             }
             List<OutBase> outqueue = m_curStepData.outqueue;
 
-            if (m_eFlowSwitchType == BattleFlowSwitchType.KOFRound)
+            if (m_eFlowSwitchType == BattleFlowSwitchType.SwitchKofRound)
             {
                 ProcessHostStepDataKOFRound(outqueue);
             }
@@ -1076,7 +1075,7 @@ namespace BattleClient
             // Called right away so that events at time 0 play in the same frame the step arrives.
             // Without it they would wait one Ticker.
             UpdateProcessOutStepData();
-            if (BattleClient.me.battleType == BattleType.KOFPVE)
+            if (BattleClient.me.battleType == BattleType.BattleType_KOF)
             {
                 var panel = PanelManage.me.GetPanel<UIBattleKOFClient>(PanelID.BattleKOFPanelClient);
                 // The KOF panel counts down from 10. Round 3 shows 7 steps left, and a round above
@@ -1094,7 +1093,7 @@ namespace BattleClient
         {
             // For any battle type other than KOFPVE, a KOFRound step adds nothing to the play
             // lists.
-            if (BattleClient.me.battleType == BattleType.KOFPVE)
+            if (BattleClient.me.battleType == BattleType.BattleType_KOF)
             {
                 bool isDieLeft = false;
                 bool isDieLeftAdd = false;
@@ -1108,19 +1107,19 @@ namespace BattleClient
                     // point on, events are split between immediate play and the KOF reserve list.
                     if (!hasKORoundAdd)
                     {
-                        if (outData.outType == OutType.BanchIn || outData.outType == OutType.BanchOut)
+                        if (outData.outType == OutType.OutRoleEnterBattle || outData.outType == OutType.OutRoleLeaveBattle)
                         {
                             hasKORoundAdd = true;
                         }
                     }
                     if (hasKORoundAdd)
                     {
-                        if (outData.outType == OutType.BanchIn)
+                        if (outData.outType == OutType.OutRoleEnterBattle)
                         {
                             // Station indices below enemyMonster1 belong to the player's side. A
                             // BanchIn on a side sets that side's "die" flag, and a BanchOut sets
                             // its "add" flag.
-                            if (outData.roleIndex < (int)Stations.enemyMonster1)
+                            if (outData.roleIndex < (int)Stations.MonsterIndex0)
                             {
                                 isDieLeft = true;
                             }
@@ -1129,9 +1128,9 @@ namespace BattleClient
                                 isDieRight = true;
                             }
                         }
-                        else if (outData.outType == OutType.BanchOut)
+                        else if (outData.outType == OutType.OutRoleLeaveBattle)
                         {
-                            if (outData.roleIndex < (int)Stations.enemyMonster1)
+                            if (outData.roleIndex < (int)Stations.MonsterIndex0)
                             {
                                 isDieLeftAdd = true;
                             }
@@ -1144,7 +1143,7 @@ namespace BattleClient
                         // Only an Inspired event on a role that is still in battle and alive plays
                         // immediately. Every other event after the group switch waits for
                         // ProcessKOFRoundDatas.
-                        if (outData.outType == OutType.Inspired)
+                        if (outData.outType == OutType.OutRolePropertityChanged)
                         {
                             ClientRole role = GetRoleFromIndex(outData.roleIndex);
                             if (role != null && role.isInBattle && role.isAlive)
@@ -1198,7 +1197,7 @@ namespace BattleClient
                             // BanchIn/BanchOut entries change which roles are on the field. They
                             // are held back for ProcessAnimalRoleInBattleDatas rather than played
                             // on their timestamp.
-                            if (outData.outType == OutType.BanchIn || outData.outType == OutType.BanchOut)
+                            if (outData.outType == OutType.OutRoleEnterBattle || outData.outType == OutType.OutRoleLeaveBattle)
                             {
                                 m_listAnimalRoleInBattleDatas.Add(outData);
                             }
@@ -1214,7 +1213,7 @@ namespace BattleClient
                     }
                     else
                     {//detail
-                        if (outData.outType == OutType.BanchIn || outData.outType == OutType.BanchOut)
+                        if (outData.outType == OutType.OutRoleEnterBattle || outData.outType == OutType.OutRoleLeaveBattle)
                         {
                             m_listAnimalRoleInBattleDatas.Add(outData);
                         }
@@ -1227,7 +1226,7 @@ namespace BattleClient
                     continue;
                 }
                 // An event whose matchingTime is neither StepStart nor StepOver is dropped here.
-                if (outData.matchingTime == MatchingTime.StepStart)
+                if (outData.matchingTime == MatchingTime.OutTime)
                 {
                     m_listOutDatas.Add(outData);
                 }
@@ -1244,9 +1243,9 @@ namespace BattleClient
             for (int i = 0; i < outqueue.Count; ++i)
             {
                 OutBase outData = outqueue[i];
-                if (outData.outType == OutType.CallAnimal || outData.outType == OutType.AnimalExit)
+                if (outData.outType == OutType.OutAnimalEnter || outData.outType == OutType.OutAnimalLeave)
                 {
-                    if (outData.outType == OutType.CallAnimal)
+                    if (outData.outType == OutType.OutAnimalEnter)
                     {
                         nIsAnimal = 1;
                     }
@@ -1305,10 +1304,10 @@ namespace BattleClient
         {
             switch (baseOut.outType)
             {
-                case OutType.RoundOver:
+                case OutType.OutBattleResult:
                     ProcessOutBattleResult(baseOut as OutBattleResult);
                     break;
-                case OutType.AddRole:
+                case OutType.OutAddRole:
                     OutAddRole outAddRole = baseOut as OutAddRole;
                     if (roles[outAddRole.roleIndex] == null)
                     {
@@ -1318,7 +1317,7 @@ namespace BattleClient
                         AddRole(station, _clientRoleNew);
                     }
                     break;
-                case OutType.RemoveRole:
+                case OutType.OutRemoveRole:
                     OutRemoveRole outRemoveRole = baseOut as OutRemoveRole;
                     Debuger.Log("ProcessOutBaseData:outType(" + outRemoveRole.outType + "),roleIndex(" + outRemoveRole.roleIndex + ")");
                     if (roles[outRemoveRole.roleIndex] != null)
@@ -1326,7 +1325,7 @@ namespace BattleClient
                         RemoveRole((Stations)outRemoveRole.roleIndex);
                     }
                     break;
-                case OutType.ShowDanger:
+                case OutType.OutShowDanger:
                     OutShowDanger outShowDanger = baseOut as OutShowDanger;
 					Debuger.Log("ProcessOutBaseData:outType("+outShowDanger.outType+")");
 					string strWarningName = string.Empty;                    
@@ -1340,14 +1339,14 @@ namespace BattleClient
                     dangerPanel.onEvent(beWarning);
                     break;
                 
-                case OutType.EnterEffect:
+                case OutType.OutAddSkill:
                     Debuger.Log("ProcessOutBaseData:outType(" + baseOut.outType + "),roleIndex(" + baseOut.roleIndex + ")");
                     break;
 
                 // 飘字处理
-                case OutType.BattleMessage:
+                case OutType.OutSpecialMessage:
                     OutBattleMessage speMessage = baseOut as OutBattleMessage;
-                    if (speMessage.messageType == SpecialMessageType.miankong)
+                    if (speMessage.messageType == SpecialMessageType.MianKongTrigger)
                     {
                         ClientRole roleMianKong = GetRoleFromIndex(baseOut.roleIndex);
                         if (roleMianKong != null)
@@ -1362,7 +1361,7 @@ namespace BattleClient
                     ClientRole roleCur = GetRoleFromIndex(baseOut.roleIndex);
                     if (roleCur != null)
                     {
-                        if (baseOut.outType == OutType.CallAnimal)
+                        if (baseOut.outType == OutType.OutAnimalEnter)
                         {
                             m_bIsAnimalEnter = true;
                             m_AnimalRole = roleCur;
@@ -1371,7 +1370,7 @@ namespace BattleClient
                                 Singleton<GuideManager>.me.CheckBattleGuide3();
 							}
                         }
-                        else if (baseOut.outType == OutType.AnimalExit)
+                        else if (baseOut.outType == OutType.OutAnimalLeave)
                         {
                             m_bIsAnimalQuit = true;
                             m_AnimalRole = roleCur;
@@ -1409,8 +1408,8 @@ namespace BattleClient
 
             // These types only keep the manual queue and summon step for later reading through
             // GetHostPVEManualQueue. No local re-check is run for them.
-            if (battleType == BattleType.JinJieChangLiuChong||
-                battleType == BattleType.EliteVideo)
+            if (battleType == BattleType.BattleType_WorldBoss||
+                battleType == BattleType.BattleType_LabourIns)
             {
                 queueManual = GetHost.Get().GetManualQueue();
                 callAnimalStep = GetHost.Get().GetCallAnimalStep();
@@ -1419,11 +1418,11 @@ namespace BattleClient
                     SingletonMonoBehaviour<NewBattleDebug>.me.BattleOverBack(queueManual, callAnimalStep);
 				}
             }
-            else if (battleType == BattleType.Normal ||
-                battleType == BattleType.Elite ||
-                battleType == BattleType.Common ||
-                battleType == BattleType.PVEVideo ||
-                battleType == BattleType.White)
+            else if (battleType == BattleType.BattleType_Trian ||
+                battleType == BattleType.BattleType_Trial ||
+                battleType == BattleType.BattleType_None ||
+                battleType == BattleType.BattleType_GodAnimal ||
+                battleType == BattleType.BattleType_Exped)
             {
 				// For these PVE types the battle is replayed locally from the same input plus the
 				// recorded manual actions and summon step. The replay is then compared with the
@@ -1537,19 +1536,19 @@ namespace BattleClient
         public RoleType GetRoleTypeFromRoleIndex(int iRoleIndex)
         {
             RoleType eType = RoleType.None;
-            if (iRoleIndex >= (int)Stations.me1 && iRoleIndex <= (int)Stations.me6)
+            if (iRoleIndex >= (int)Stations.PlayerIndex0 && iRoleIndex <= (int)Stations.PlayerIndex5)
             {
                 eType = RoleType.Card;
             }
-            else if (iRoleIndex >= (int)Stations.mineAnimal1 && iRoleIndex <= (int)Stations.mineAnimal2)
+            else if (iRoleIndex >= (int)Stations.PlayerAnimal0 && iRoleIndex <= (int)Stations.PlayerAnimal1)
             {
                 eType = RoleType.CardAnimal;
             }
-            else if (iRoleIndex >= (int)Stations.enemyMonster1 && iRoleIndex <= (int)Stations.enemyMonster6)
+            else if (iRoleIndex >= (int)Stations.MonsterIndex0 && iRoleIndex <= (int)Stations.MonsterIndex5)
             {
                 eType = RoleType.Monster;
             }
-            else if (iRoleIndex >= (int)Stations.enemyAnimal1 && iRoleIndex <= (int)Stations.enemyAnimal2)
+            else if (iRoleIndex >= (int)Stations.MonsterAnimal0 && iRoleIndex <= (int)Stations.MonsterAnimal1)
             {
                 eType = RoleType.MonsterAniaml;
             }
@@ -1625,7 +1624,7 @@ namespace BattleClient
             for (int i = 0; i < m_listReserveOutDatas.Count; ++i)
             {
                 OutBase outData = m_listReserveOutDatas[i];
-                if (outData.matchingTime == MatchingTime.StepStart)
+                if (outData.matchingTime == MatchingTime.OutTime)
                 {
                     m_listOutDatas.Add(outData);
                 }
@@ -1691,13 +1690,13 @@ namespace BattleClient
 
             HostInitCampRoleByRoleDatas(currentBattleData.roles, false, ref dataInput.roles);
 
-            if (battleData.battleType == BattleType.Common ||
-               battleData.battleType == BattleType.Elite ||
-               battleData.battleType == BattleType.Normal ||
-               battleData.battleType == BattleType.PVEVideo ||
-               battleData.battleType == BattleType.EliteVideo ||
-               battleData.battleType == BattleType.NormalVideo||
-               battleData.battleType == BattleType.JinJieChangLiuChong
+            if (battleData.battleType == BattleType.BattleType_None ||
+               battleData.battleType == BattleType.BattleType_Trial ||
+               battleData.battleType == BattleType.BattleType_Trian ||
+               battleData.battleType == BattleType.BattleType_GodAnimal ||
+               battleData.battleType == BattleType.BattleType_LabourIns ||
+               battleData.battleType == BattleType.BattleType_HeroTrain||
+               battleData.battleType == BattleType.BattleType_WorldBoss
                )
             {
                 // For wave-based types the host receives every wave up front. For other types it
@@ -1766,16 +1765,16 @@ namespace BattleClient
             // fill the role group map, and all other entries are kept for
             // ProcessBanchReserveOutDatas.
             OutStepData dataOut = GetHostNextOutStep();
-            if (dataOut.flowSwitchType == BattleFlowSwitchType.BanchSwitch)
+            if (dataOut.flowSwitchType == BattleFlowSwitchType.SwitchBanchStart)
             {
                 for (int i = 0; i < dataOut.outqueue.Count; ++i)
                 {
                     OutBase data = dataOut.outqueue[i];
-                    if (data.outType == OutType.BanchIn)
+                    if (data.outType == OutType.OutRoleEnterBattle)
                     {
                         infos[data.roleIndex] = true;
                     }
-                    else if (data.outType == OutType.BanchOut)
+                    else if (data.outType == OutType.OutRoleLeaveBattle)
                     {
                         infos[data.roleIndex] = false;
                     }
@@ -1817,7 +1816,7 @@ namespace BattleClient
             // Monster data for every wave is registered with the host at once. Each wave's enemy
             // indices are shifted by half the station count, so wave i starts at enemyMonster1 + i
             // * count / 2 and waves do not overwrite each other's keys.
-            int iIndexSkip = iCurBanch * ((int)Stations.count) / 2;        // 由于怪物是动态加载的，所以生成角色数据得偏移下角标
+            int iIndexSkip = iCurBanch * ((int)Stations.RoleCount) / 2;        // 由于怪物是动态加载的，所以生成角色数据得偏移下角标
             for (int i = 0; i < (int)Constants.TEAM_COUNT; ++i)
             {
                 roleIndex = -1;
@@ -1827,7 +1826,7 @@ namespace BattleClient
                 }
                 else
                 {
-                    roleIndex = (int)Stations.enemyMonster1 + i + iIndexSkip;
+                    roleIndex = (int)Stations.MonsterIndex0 + i + iIndexSkip;
                 }
                 // A shorter or null entry leaves that slot out of the dictionary. Dictionary.Add
                 // throws if two calls produce the same roleIndex.
@@ -1867,7 +1866,7 @@ namespace BattleClient
                 Stations s = (Stations)itr.Key;
                 // Stations below enemyMonster1 count as the player's own. Everything else,
                 // including the enemy creature slots, goes to Target.
-                if (s >= Stations.me1 && s < Stations.enemyMonster1)
+                if (s >= Stations.PlayerIndex0 && s < Stations.MonsterIndex0)
                 {
                     resultData.Self.Add(cardData);
                 }
@@ -1913,7 +1912,7 @@ namespace BattleClient
                     cardData.Hp = (int)role.data.Hp;
                     cardData.Mp = (int)role.data.Mp;
                     cardData.Id = role.data.Id;
-                    if (role.statioin >= Stations.me1 && role.statioin < Stations.enemyMonster1)
+                    if (role.statioin >= Stations.PlayerIndex0 && role.statioin < Stations.MonsterIndex0)
                     {
                         resultData.Self.Add(cardData);
                     }
@@ -1932,10 +1931,10 @@ namespace BattleClient
         }
         public bool IsHostCheckBattleType(BattleType inputBattleType)
         {
-			if (inputBattleType == BattleType.Clone||
-				inputBattleType == BattleType.PVP||
-				inputBattleType == BattleType.PVPVideo||
-				inputBattleType == BattleType.KOFPVE)
+			if (inputBattleType == BattleType.BattleType_EscortLand||
+				inputBattleType == BattleType.BattleType_Arena||
+				inputBattleType == BattleType.BattleType_EscortShip||
+				inputBattleType == BattleType.BattleType_KOF)
             {
                 return true;
             }
@@ -1944,7 +1943,7 @@ namespace BattleClient
 
         public bool IsFakeBattle()
         {
-            return battleType == BattleType.FakePVP;
+            return battleType == BattleType.BattleType_FakeBattle;
         }
 
         public void ProcessAnimalRoleInBattleDatas()
@@ -1992,7 +1991,7 @@ namespace BattleClient
             // get a reinforcement. When both or neither side is reinforced, nothing is played.
             if (isCanLeftAdd && !isCanRightAdd)
             {
-                for (int i = (int)Stations.enemyMonster1; i < (int)Stations.max; ++i)
+                for (int i = (int)Stations.MonsterIndex0; i < (int)Stations.RoleCount; ++i)
                 {
                     ClientRole role = roles[i];
                     if (role != null && role.isInBattle)
@@ -2004,7 +2003,7 @@ namespace BattleClient
             }
             else if (!isCanLeftAdd && isCanRightAdd)
             {
-                for (int i = (int)Stations.start; i < (int)Stations.enemyMonster1; ++i)
+                for (int i = (int)Stations.PlayerIndex0; i < (int)Stations.MonsterIndex0; ++i)
                 {
                     ClientRole role = roles[i];
                     if (role != null && role.isInBattle)

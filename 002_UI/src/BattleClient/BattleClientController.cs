@@ -14,36 +14,36 @@ namespace BattleClient
 		public void onEvent(BattleEvent evt) {
 			if (evt.eventType == BattleEventType.RolePropertyChanged) {
 				BattleEvent_RolePropertyChanged c = evt as BattleEvent_RolePropertyChanged;
-				if (c.property == BattleInterface.RoleProperty.HP) {
+				if (c.property == BattleInterface.RoleProperty.Hp) {
 					// Drain changes to HP show no number at all, whether gained or lost.
-					if (c.waytype == BattleInterface.ChangePropertyByWayType.ChangePropertyByWayType_Drain) {
+					if (c.waytype == BattleInterface.ChangePropertyByWayType.ChangeStrength) {
 						return;
 					}
 
-					if (c.gainlose == BattleInterface.GainLose.GL_Gain) {
+					if (c.gainlose == BattleInterface.GainLose.Gain) {
 						// A role with the dead-forbidden buff always shows a heal of 0, whatever
 						// amount was actually gained.
-						if (c.role.HasBuffOfType(BattleInterface.BuffStatusType.BST_DeadForbidden)) {
+						if (c.role.HasBuffOfType(BattleInterface.BuffStatusType.JinLiao)) {
 							UiFloatEffect.Begin(c.role, FloatEffectType.Cure, 0, true);
 						}
 						else {
 							UiFloatEffect.Begin(c.role, FloatEffectType.Cure, (int)c.deita);
 						}
 					}
-					else if (c.gainlose == BattleInterface.GainLose.GL_Lose) {
+					else if (c.gainlose == BattleInterface.GainLose.Lose) {
 						// Invincibility replaces any HP loss number with the invincible marker, so
 						// per-status loss numbers never show while it is active.
-						bool invincible = c.role.HasBuffOfType(BattleInterface.BuffStatusType.BST_Invincible);
+						bool invincible = c.role.HasBuffOfType(BattleInterface.BuffStatusType.Invincible);
 						if (!invincible) {
 							// Loss from a venom, bleed or burn status gets its own effect type;
 							// any other loss falls back to plain damage.
-							if (c.typeBuffStatus == BattleInterface.BuffStatusType.BST_Venomous) {
+							if (c.typeBuffStatus == BattleInterface.BuffStatusType.ZhongDu) {
 								UiFloatEffect.Begin(c.role, FloatEffectType.ZhongDu, (int)c.deita);
 							}
-							else if (c.typeBuffStatus == BattleInterface.BuffStatusType.BST_Bleeding) {
+							else if (c.typeBuffStatus == BattleInterface.BuffStatusType.LiuXue) {
 								UiFloatEffect.Begin(c.role, FloatEffectType.LiuXue, (int)c.deita);
 							}
-							else if (c.typeBuffStatus == BattleInterface.BuffStatusType.BST_Burning) {
+							else if (c.typeBuffStatus == BattleInterface.BuffStatusType.RanShao) {
 								UiFloatEffect.Begin(c.role, FloatEffectType.RanShao, (int)c.deita);
 							}
 							else {

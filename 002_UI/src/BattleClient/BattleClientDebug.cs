@@ -140,7 +140,7 @@ namespace BattleClient
 			roleids.Add(roleGroupData.Role2);
 			// KingOfFighting fills only the first three slots. Every other type fills seven, with
 			// Animal0 at index 6, so the target array must hold at least that many entries.
-			if(battleConfig.battleType != BattleType.KingOfFighting)
+			if(battleConfig.battleType != BattleType.BattleType_KOF)
 			{
 				roleids.Add(roleGroupData.Role3);
 				roleids.Add(roleGroupData.Role4);
@@ -215,13 +215,13 @@ namespace BattleClient
             string listScenName = scenNames[0];
 			bool checkConfigResult = CheckConfig();
 			if(checkConfigResult){
-				if(battleData.battleType == BattleType.One ||
-                   battleData.battleType == BattleType.Trial ||
-                   battleData.battleType == BattleType.MonsterTest ||
-                   battleData.battleType == BattleType.Task||
-                    battleData.battleType == BattleType.GuildCopy||
-                    battleData.battleType == BattleType.HeroTrain||
-                    battleData.battleType == BattleType.ChallengeBoss)//多波怪
+				if(battleData.battleType == BattleType.BattleType_None ||
+                   battleData.battleType == BattleType.BattleType_Trial ||
+                   battleData.battleType == BattleType.BattleType_Trian ||
+                   battleData.battleType == BattleType.BattleType_GodAnimal||
+                    battleData.battleType == BattleType.BattleType_LabourIns||
+                    battleData.battleType == BattleType.BattleType_HeroTrain||
+                    battleData.battleType == BattleType.BattleType_WorldBoss)//多波怪
 				{
 					for(int i = 0 ; i < waveCount;i++)
 					{
@@ -239,7 +239,7 @@ namespace BattleClient
                     // This needs at least one wave to have been added. If none of the configured
                     // groups is found in the table, indexing 0 throws.
                     listScenName = battleData.monsterDatas[0].sceneName;
-					if(battleData.battleType == BattleType.Trial)
+					if(battleData.battleType == BattleType.BattleType_Trial)
 					{
 						MonsterGroupData monsterGroupData = new MonsterGroupData();
 						// Every Trial monster group is built with these fixed stats.
@@ -293,7 +293,7 @@ namespace BattleClient
 			Singleton<BattleClient>.me.InitBattleSystem(currentBattleData);
 			BattleClientSystem.GetInstance.InitBattleConfigAndUI(true);
             UI.PanelManage.me.getPanelById(PanelID.BattlePanelClient).SetVisible(true);
-			if(Singleton<BattleClient>.me.battleType == BattleType.KingOfFighting)
+			if(Singleton<BattleClient>.me.battleType == BattleType.BattleType_KOF)
 			{
 				UI.PanelManage.me.GetPanel<UIBattleKOFClient>(PanelID.BattleKOFPanelClient).InitBattleKOF(currentBattleData);
 			}
@@ -339,7 +339,7 @@ namespace BattleClient
 			LoadTable();
 			BattleData battleData = new BattleData();
 			// The random test always runs as a three-wave One battle on BattleScene004.
-			battleData.battleType = BattleType.One;
+			battleData.battleType = BattleType.BattleType_None;
 			//随机怪物的id
 			for (int i = 0; i < 3; i++) 
 			{
@@ -521,7 +521,7 @@ namespace BattleClient
         {
             // This changes the shared config, so later Init presses also start KingOfFighting
             // until it is changed back.
-            battleConfig.battleType = BattleType.KingOfFighting;
+            battleConfig.battleType = BattleType.BattleType_KOF;
             StartDebugBattle();
         }
 
@@ -594,43 +594,43 @@ namespace BattleClient
             string strResult = string.Empty;
             switch(eBattleType)
             {
-                case BattleType.One:
+                case BattleType.BattleType_None:
                     strResult = "正常Pve";
                     break;
-                case BattleType.Expidition:
+                case BattleType.BattleType_Exped:
                     strResult = "远征";
                     break;
-                case BattleType.Arena:
+                case BattleType.BattleType_Arena:
                     strResult = "竞技场";
                     break;
-                case BattleType.Trial:
+                case BattleType.BattleType_Trial:
                     strResult = "试炼";
                     break;
-                case BattleType.MonsterTest:
+                case BattleType.BattleType_Trian:
                     strResult = "修行之地";
                     break;
-                case BattleType.Task:
+                case BattleType.BattleType_GodAnimal:
                     strResult = "神兽副本";
                     break;
-                case BattleType.Fake:
+                case BattleType.BattleType_FakeBattle:
                     strResult = "假战斗";
                     break;
-                case BattleType.GrandLinePlunderBattleIsland:
+                case BattleType.BattleType_EscortLand:
                     strResult = "伟大航路抢岛";
                     break;
-                case BattleType.GrandLinePlunderBattleShip:
+                case BattleType.BattleType_EscortShip:
                     strResult = "伟大航路枪船";
                     break;
-                case BattleType.KingOfFighting:
+                case BattleType.BattleType_KOF:
                     strResult = "拳皇争霸";
                     break;
-                case BattleType.GuildCopy:
+                case BattleType.BattleType_LabourIns:
                     strResult = "公会副本";
                     break;
-                case BattleType.HeroTrain:
+                case BattleType.BattleType_HeroTrain:
                     strResult = "英雄培养";
                     break;
-                case BattleType.ChallengeBoss:
+                case BattleType.BattleType_WorldBoss:
                     strResult = "世界BOSS";
                     break;
             }
@@ -643,7 +643,7 @@ namespace BattleClient
 		{
 			if(GetInstance() != null ){
 				// Only GuildCopy battles are re-simulated here.
-				if (Singleton<BattleClient>.me.battleType == BattleType.GuildCopy) {
+				if (Singleton<BattleClient>.me.battleType == BattleType.BattleType_LabourIns) {
 					Queue<BattleInterface.ManualInputData> _manualDataQueue =	BattleInterface.GetHost.Get ().GetManualQueue ();
 					DebugHostInit (true);
 					// The manual inputs recorded while the battle was played are attached to the
@@ -714,7 +714,7 @@ namespace BattleClient
 			Singleton<BattleClient>.me.InitBattleDebugSystem(currentBattleData,inputData);
 			BattleClientSystem.GetInstance.InitBattleConfigAndUI(true);
 			UI.PanelManage.me.getPanelById(PanelID.BattlePanelClient).SetVisible(true);
-			if(Singleton<BattleClient>.me.battleType == BattleType.KingOfFighting)
+			if(Singleton<BattleClient>.me.battleType == BattleType.BattleType_KOF)
 			{
 				UI.PanelManage.me.GetPanel<UIBattleKOFClient>(PanelID.BattleKOFPanelClient).InitBattleKOF(currentBattleData);
 			}

@@ -9,7 +9,7 @@ namespace BattleClient
 	[Serializable]
 	public class BattleConfig
 	{
-		public BattleType battleType = BattleType.BTP_PVE;
+		public BattleType battleType = BattleType.BattleType_None;
 		public bool Hp = false;
 		public bool Mp = false;
 		public bool Ap = false;

@@ -19,7 +19,7 @@ namespace BattleClient
 		public string			battleSceneForOnlyOneWave = string.Empty;
 		public bool				replay = false;
 
-		public BattleType		battleType = BattleType.BTP_PVE;
+		public BattleType		battleType = BattleType.BattleType_None;
 		public BattleCameraType battlecameratype = BattleCameraType.CameraMain;
 		public BattleDropPacks dropPacks ;
 
@@ -38,7 +38,7 @@ namespace BattleClient
 		{
 			replay = false;
 			randomSeed = 0;
-			battleType = BattleType.BTP_PVE;
+			battleType = BattleType.BattleType_None;
 			for (int i=0; i<roles.Length; ++i)
 			{
 				roles[i] = null;

@@ -55,7 +55,7 @@ namespace BattleClient
                     {
                         // Damage drops are off whenever the debug component exists, except in
                         // FriendMatch battles.
-                        if (BattleClientDebug.GetInstance() != null && BattleClient.me.battleType != BattleInterface.BattleType.FriendMatch)
+                        if (BattleClientDebug.GetInstance() != null && BattleClient.me.battleType != BattleInterface.BattleType.BattleType_Trian)
                             return;
 
                         BattleEvent_RoleBeDamage e = evt as BattleEvent_RoleBeDamage;
@@ -141,7 +141,7 @@ namespace BattleClient
                     resName = "g001_yilaguan0" + random;
                     break;
             }
-            obj = Framework.Core.Singleton<ObjectsPool.ObjectsPoolMgr>.me.CreateEffectObject("Model/", resName, true);  //创建掉落物
+            obj = Singleton<ObjectsPoolMgr>.me.CreateEffectObject("Model/", resName, true);  //创建掉落物
  
             if (obj != null)
             {

@@ -122,7 +122,7 @@ namespace BattleClient
                 BattleInterface.OutBase baseOut = curStepData.outqueue[i];
                 // Because AddRole is skipped, its case in ChangeOutBaseToOutSaveBase is not
                 // reached through this path.
-                if (baseOut.outType == BattleInterface.OutType.AddRole)
+                if (baseOut.outType == BattleInterface.OutType.OutAddRole)
                 {
                     continue;
                 }
@@ -142,67 +142,67 @@ namespace BattleClient
             string strContent = String.Empty;
             switch (baseOut.outType)
             {
-                case BattleInterface.OutType.FireSkill:
+                case BattleInterface.OutType.OutFireSkill:
                     strContent = Net.MsgJson.JsonSerializeObject<BattleInterface.OutFireSkill>(baseOut as BattleInterface.OutFireSkill);
                     break;
-                case BattleInterface.OutType.ReleaseSkill:
+                case BattleInterface.OutType.OutReleaseSkill:
                     strContent = Net.MsgJson.JsonSerializeObject<BattleInterface.OutReleaseSkill>(baseOut as BattleInterface.OutReleaseSkill);
                     break;
-                case BattleInterface.OutType.RolePropertityChanged:
+                case BattleInterface.OutType.OutRolePropertityChanged:
                     strContent = Net.MsgJson.JsonSerializeObject<BattleInterface.OutRolePropertityChanged>(baseOut as BattleInterface.OutRolePropertityChanged);
                     break;
-                case BattleInterface.OutType.BuffChanged:
+                case BattleInterface.OutType.OutBuffChanged:
                     strContent = Net.MsgJson.JsonSerializeObject<BattleInterface.OutBuffChanged>(baseOut as BattleInterface.OutBuffChanged);
                     break;
-                case BattleInterface.OutType.RoleDead:
+                case BattleInterface.OutType.OutRoleDeath:
                     strContent = Net.MsgJson.JsonSerializeObject<BattleInterface.OutRoleDeath>(baseOut as BattleInterface.OutRoleDeath);
                     break;
-                case BattleInterface.OutType.BattleResult:
+                case BattleInterface.OutType.OutBattleResult:
                     strContent = Net.MsgJson.JsonSerializeObject<BattleInterface.OutBattleResult>(baseOut as BattleInterface.OutBattleResult);
                     break;
-                case BattleInterface.OutType.RoleEnterBattle:
+                case BattleInterface.OutType.OutRoleEnterBattle:
                     strContent = Net.MsgJson.JsonSerializeObject<BattleInterface.OutRoleEnterBattle>(baseOut as BattleInterface.OutRoleEnterBattle);
                     break;
-                case BattleInterface.OutType.RoleLeaveBattle:
+                case BattleInterface.OutType.OutRoleLeaveBattle:
                     strContent = Net.MsgJson.JsonSerializeObject<BattleInterface.OutRoleLeaveBattle>(baseOut as BattleInterface.OutRoleLeaveBattle);
                     break;
-                case BattleInterface.OutType.AnimalEnter:
+                case BattleInterface.OutType.OutAnimalEnter:
                     strContent = Net.MsgJson.JsonSerializeObject<BattleInterface.OutAnimalEnter>(baseOut as BattleInterface.OutAnimalEnter);
                     break;
-                case BattleInterface.OutType.AnimalLeave:
+                case BattleInterface.OutType.OutAnimalLeave:
                     strContent = Net.MsgJson.JsonSerializeObject<BattleInterface.OutAnimalLeave>(baseOut as BattleInterface.OutAnimalLeave);
                     break;
-                case BattleInterface.OutType.AddRole:
+                case BattleInterface.OutType.OutAddRole:
                     strContent = Net.MsgJson.JsonSerializeObject<BattleInterface.OutAddRole>(baseOut as BattleInterface.OutAddRole);
                     break;
-                case BattleInterface.OutType.RemoveRole:
+                case BattleInterface.OutType.OutRemoveRole:
                     strContent = Net.MsgJson.JsonSerializeObject<BattleInterface.OutRemoveRole>(baseOut as BattleInterface.OutRemoveRole);
                     break;
-                case BattleInterface.OutType.AddSkill:
+                case BattleInterface.OutType.OutAddSkill:
                     strContent = Net.MsgJson.JsonSerializeObject<BattleInterface.OutAddSkill>(baseOut as BattleInterface.OutAddSkill);
                     break;
-                case BattleInterface.OutType.RemoveSkill:
+                case BattleInterface.OutType.OutRemoveSkill:
                     strContent = Net.MsgJson.JsonSerializeObject<BattleInterface.OutRemoveSkill>(baseOut as BattleInterface.OutRemoveSkill);
                     break;
-                case BattleInterface.OutType.ChangeSkill:
+                case BattleInterface.OutType.OutChangeSkill:
                     strContent = Net.MsgJson.JsonSerializeObject<BattleInterface.OutChangeSkill>(baseOut as BattleInterface.OutChangeSkill);
                     break;
-                case BattleInterface.OutType.RoleSwitchScript:
+                case BattleInterface.OutType.OutRoleSwitchScript:
                     strContent = Net.MsgJson.JsonSerializeObject<BattleInterface.OutRoleSwitchScript>(baseOut as BattleInterface.OutRoleSwitchScript);
                     break;
-                case BattleInterface.OutType.BuffTrigger:
+                case BattleInterface.OutType.OutBuffTrigger:
                     strContent = Net.MsgJson.JsonSerializeObject<BattleInterface.OutBuffTrigger>(baseOut as BattleInterface.OutBuffTrigger);
                     break;
-                case BattleInterface.OutType.Combo:
+                case BattleInterface.OutType.OutCombo:
                     strContent = Net.MsgJson.JsonSerializeObject<BattleInterface.OutCombo>(baseOut as BattleInterface.OutCombo);
                     break;
-                case BattleInterface.OutType.ShowDanger:
+                case BattleInterface.OutType.OutShowDanger:
                     strContent = Net.MsgJson.JsonSerializeObject<BattleInterface.OutShowDanger>(baseOut as BattleInterface.OutShowDanger);
                     break;
-                case BattleInterface.OutType.Sacrifice:
+                case BattleInterface.OutType.OutSacrifice:
                     strContent = Net.MsgJson.JsonSerializeObject<BattleInterface.OutSacrifice>(baseOut as BattleInterface.OutSacrifice);
                     break;
-                case BattleInterface.OutType.SpeciallBoss:
+                case BattleInterface.OutType.OutSpeciallBoss:
                     strContent = Net.MsgJson.JsonSerializeObject<BattleInterface.OutSpeciallBoss>(baseOut as BattleInterface.OutSpeciallBoss);
                     break;
                 // An unlisted type is logged but still saved, with an empty content string.
@@ -253,90 +253,90 @@ namespace BattleClient
             BattleInterface.OutBase baseOut = null;
             switch (baseSave.eOutType)
             {
-                case BattleInterface.OutType.FireSkill:
+                case BattleInterface.OutType.OutFireSkill:
                     var config1 = Net.MsgJson.JsonDeserializeObject<BattleInterface.OutFireSkill>(strContent);
                     baseOut = config1;
                     break;
-                case BattleInterface.OutType.ReleaseSkill:
+                case BattleInterface.OutType.OutReleaseSkill:
                     var config2 = Net.MsgJson.JsonDeserializeObject<BattleInterface.OutReleaseSkill>(strContent);
                     baseOut = config2;
                     break;
 
-                case BattleInterface.OutType.RolePropertityChanged:
+                case BattleInterface.OutType.OutRolePropertityChanged:
                     var config3 = Net.MsgJson.JsonDeserializeObject<BattleInterface.OutRolePropertityChanged>(strContent);
                     baseOut = config3;
                     break;
-                case BattleInterface.OutType.BuffChanged:
+                case BattleInterface.OutType.OutBuffChanged:
                     var config4 = Net.MsgJson.JsonDeserializeObject<BattleInterface.OutBuffChanged>(strContent);
                     baseOut = config4;
                     break;
-                case BattleInterface.OutType.RoleDead:
+                case BattleInterface.OutType.OutRoleDeath:
                     var config5 = Net.MsgJson.JsonDeserializeObject<BattleInterface.OutRoleDeath>(strContent);
                     baseOut = config5;
                     break;
-                case BattleInterface.OutType.BattleResult:
+                case BattleInterface.OutType.OutBattleResult:
                     var config6 = Net.MsgJson.JsonDeserializeObject<BattleInterface.OutBattleResult>(strContent);
                     baseOut = config6;
                    
                     break;
-                case BattleInterface.OutType.RoleEnterBattle:
+                case BattleInterface.OutType.OutRoleEnterBattle:
                     var config7 = Net.MsgJson.JsonDeserializeObject<BattleInterface.OutRoleEnterBattle>(strContent);
                     baseOut = config7;
                     break;
-                case BattleInterface.OutType.RoleLeaveBattle:
+                case BattleInterface.OutType.OutRoleLeaveBattle:
                     var config8 = Net.MsgJson.JsonDeserializeObject<BattleInterface.OutRoleLeaveBattle>(strContent);
                     baseOut = config8;
                     break;
-                case BattleInterface.OutType.AnimalEnter:
+                case BattleInterface.OutType.OutAnimalEnter:
                     var config9 = Net.MsgJson.JsonDeserializeObject<BattleInterface.OutAnimalEnter>(strContent);
                     baseOut = config9;
                     break;
-                case BattleInterface.OutType.AnimalLeave:
+                case BattleInterface.OutType.OutAnimalLeave:
                     var config10 = Net.MsgJson.JsonDeserializeObject<BattleInterface.OutAnimalLeave>(strContent);
                     baseOut = config10;
                     break;
-                case BattleInterface.OutType.AddRole:
+                case BattleInterface.OutType.OutAddRole:
                     var config11 = Net.MsgJson.JsonDeserializeObject<BattleInterface.OutAddRole>(strContent);
                     baseOut = config11;
                     break;
-                case BattleInterface.OutType.RemoveRole:
+                case BattleInterface.OutType.OutRemoveRole:
                     var config12 = Net.MsgJson.JsonDeserializeObject<BattleInterface.OutRemoveRole>(strContent);
                     baseOut = config12;
                     break;
-                case BattleInterface.OutType.AddSkill:
+                case BattleInterface.OutType.OutAddSkill:
                     var config13 = Net.MsgJson.JsonDeserializeObject<BattleInterface.OutAddSkill>(strContent);
                     baseOut = config13;
                     break;
-                case BattleInterface.OutType.RemoveSkill:
+                case BattleInterface.OutType.OutRemoveSkill:
                     var config14 = Net.MsgJson.JsonDeserializeObject<BattleInterface.OutRemoveSkill>(strContent);
                     baseOut = config14;
                     break;
-                case BattleInterface.OutType.ChangeSkill:
+                case BattleInterface.OutType.OutChangeSkill:
                     var config15 = Net.MsgJson.JsonDeserializeObject<BattleInterface.OutChangeSkill>(strContent);
                     baseOut = config15;
                     break;
-                case BattleInterface.OutType.RoleSwitchScript:
+                case BattleInterface.OutType.OutRoleSwitchScript:
                     var config16 = Net.MsgJson.JsonDeserializeObject<BattleInterface.OutRoleSwitchScript>(strContent);
                     baseOut = config16;
                     break;
-                case BattleInterface.OutType.BuffTrigger:
+                case BattleInterface.OutType.OutBuffTrigger:
                     var config17 = Net.MsgJson.JsonDeserializeObject<BattleInterface.OutBuffTrigger>(strContent);
                     baseOut = config17;
                     break;
-                case BattleInterface.OutType.Combo:
+                case BattleInterface.OutType.OutCombo:
                     var config18 = Net.MsgJson.JsonDeserializeObject<BattleInterface.OutCombo>(strContent);
                     baseOut = config18;
                     break;
-                case BattleInterface.OutType.ShowDanger:
+                case BattleInterface.OutType.OutShowDanger:
                     var config101 = Net.MsgJson.JsonDeserializeObject<BattleInterface.OutShowDanger>(strContent);
                     baseOut = config101;
                     break;
-                case BattleInterface.OutType.Sacrifice:
+                case BattleInterface.OutType.OutSacrifice:
                     var config102 = Net.MsgJson.JsonDeserializeObject<BattleInterface.OutSacrifice>(strContent);
                     baseOut = config102;
                     break;
 
-                case BattleInterface.OutType.SpeciallBoss:
+                case BattleInterface.OutType.OutSpeciallBoss:
                     var config103 = Net.MsgJson.JsonDeserializeObject<BattleInterface.OutSpeciallBoss>(strContent);
                     baseOut = config103;
                     break;

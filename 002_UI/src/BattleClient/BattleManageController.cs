@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Battle;
 using BattleInterface;
 using UI;
 
@@ -85,11 +84,11 @@ namespace BattleClient
             if (resultType == BattleResultType.BattleBreak)
             {
                 Game.Ins.SwitchPanel(SwitchPanelType.SwitchPanelAndClearScene, PanelID.Null, GameData.DefSceneName, true);
-                if (Singleton<BattleClient>.me.battleType == BattleType.Strength)
+                if (Singleton<BattleClient>.me.battleType == BattleType.BattleType_Exped)
                 {
                     PanelManage.me.BackPrevPanelDel(1);
                 }
-                else if (Singleton<BattleClient>.me.battleType == BattleType.QianCengTa)
+                else if (Singleton<BattleClient>.me.battleType == BattleType.BattleType_ThousandLayersTower)
                 {
                     DataMgr.DataManager.getQCTdata().stateIndex = 0;
                     DataMgr.DataManager.getQCTdata().IsFromActivity = true;
@@ -135,7 +134,7 @@ namespace BattleClient
                             Net.UrlParam.GenParams("result", pvpResultDataJson));
                     }
                 }
-                else if (Singleton<BattleClient>.me.battleType == BattleType.Strength||Singleton<BattleClient>.me.battleType==BattleType.QianCengTa)
+                else if (Singleton<BattleClient>.me.battleType == BattleType.BattleType_Exped||Singleton<BattleClient>.me.battleType==BattleType.BattleType_ThousandLayersTower)
                 {
                     // Strength and tower battles record their result only while
                     // IsStrengthBattleOver is false.
@@ -159,24 +158,24 @@ namespace BattleClient
 			// Types not listed here start nothing.
 			switch (startdata.battleType)
 			{
-                case BattleType.Instance:
-                case BattleType.PathOfTrail:
-                case BattleType.BOSSDefence:
-                case BattleType.GoldInstance:
-                case BattleType.MultiPve:
-                case BattleType.WorldBoss:
-                case BattleType.FriendBoss:                                           StartInstanceBattle(startdata); break;
+                case BattleType.BattleType_Trian:
+                case BattleType.BattleType_Trial:
+                case BattleType.BattleType_GodAnimal:
+                case BattleType.BattleType_None:
+                case BattleType.BattleType_LabourIns:
+                case BattleType.BattleType_WorldBoss:
+                case BattleType.BattleType_HeroTrain:                                           StartInstanceBattle(startdata); break;
                 // If table row 40101 is missing, BattleScene010 is used. Only AcrossServers, CPVP
                 // and ClimbTower pass the replay flag, so the other types always start as not
                 // replay.
-                case BattleType.AcrossServers: string scenename1 = "BattleScene010"; InstanceData instanceData1 = Singleton<Table<InstanceData>>.me.GetById(40101); if (instanceData1 != null) { scenename1 = instanceData1.SceneId1; } RealStartBattle(startdata.battleType, startdata.pvpData, scenename1, startdata.replay); break;
+                case BattleType.BattleType_Arena: string scenename1 = "BattleScene010"; InstanceData instanceData1 = Singleton<Table<InstanceData>>.me.GetById(40101); if (instanceData1 != null) { scenename1 = instanceData1.SceneId1; } RealStartBattle(startdata.battleType, startdata.pvpData, scenename1, startdata.replay); break;
                 // Strength loads no scene; RealStartBattle builds it in the current scene.
-                case BattleType.Strength: string scenename = "shengbeizhanzheng02"; RealStartBattle(startdata.battleType, startdata.pvpData, scenename); break;
-				case BattleType.CPVP: string scenename3 = "BattleScene010"; InstanceData instanceData3 = Singleton<Table<InstanceData>>.me.GetById(40301); if (instanceData3 != null) { scenename3 = instanceData3.SceneId1; } RealStartBattle(startdata.battleType, startdata.pvpData, scenename3, startdata.replay); break;
-                case BattleType.ClimbTower: string scenename4 = "BattleScene010"; InstanceData instanceData4 = Singleton<Table<InstanceData>>.me.GetById(40302); if (instanceData4 != null) { scenename4 = instanceData4.SceneId1; } RealStartBattle(startdata.battleType, startdata.pvpData, scenename4, startdata.replay); break;
-                case BattleType.FakeBattle: StartFakeBattle(); break;
-                case BattleType.Kof: string scenename7_ = "BattleScene010"; InstanceData instanceData8_ = Singleton<Table<InstanceData>>.me.GetById(40201); if (instanceData8_ != null) { scenename7_ = instanceData8_.SceneId1; } RealStartBattle(startdata.battleType, startdata.pvpData, scenename7_); break;
-                case BattleType.QianCengTa: string scenename9 = "qiancengta"; RealStartBattle(startdata.battleType, startdata.pvpData, scenename9); break;
+                case BattleType.BattleType_Exped: string scenename = "shengbeizhanzheng02"; RealStartBattle(startdata.battleType, startdata.pvpData, scenename); break;
+				case BattleType.BattleType_EscortLand: string scenename3 = "BattleScene010"; InstanceData instanceData3 = Singleton<Table<InstanceData>>.me.GetById(40301); if (instanceData3 != null) { scenename3 = instanceData3.SceneId1; } RealStartBattle(startdata.battleType, startdata.pvpData, scenename3, startdata.replay); break;
+                case BattleType.BattleType_EscortShip: string scenename4 = "BattleScene010"; InstanceData instanceData4 = Singleton<Table<InstanceData>>.me.GetById(40302); if (instanceData4 != null) { scenename4 = instanceData4.SceneId1; } RealStartBattle(startdata.battleType, startdata.pvpData, scenename4, startdata.replay); break;
+                case BattleType.BattleType_FakeBattle: StartFakeBattle(); break;
+                case BattleType.BattleType_KOF: string scenename7_ = "BattleScene010"; InstanceData instanceData8_ = Singleton<Table<InstanceData>>.me.GetById(40201); if (instanceData8_ != null) { scenename7_ = instanceData8_.SceneId1; } RealStartBattle(startdata.battleType, startdata.pvpData, scenename7_); break;
+                case BattleType.BattleType_ThousandLayersTower: string scenename9 = "qiancengta"; RealStartBattle(startdata.battleType, startdata.pvpData, scenename9); break;
                
             }
         }
@@ -187,7 +186,7 @@ namespace BattleClient
             // Seven slots hold six roles plus the animal. Config row 1 fills the player side and
             // row 3 fills the opponent side.
             currentBattleData.roles = new RoleData[7];
-            currentBattleData.battleType = BattleType.FakeBattle;
+            currentBattleData.battleType = BattleType.BattleType_FakeBattle;
             currentBattleData.waveCount = 1;
             currentBattleData.battleSceneForOnlyOneWave = "BattleScene024";
 			Singleton<Table<FakeBattleConfigData>>.me.LoadDirectly("Csv/FakeBattleConfig", true);
@@ -248,11 +247,11 @@ namespace BattleClient
             this.currentBattleData.waveCount = idata.StepCount;
 
             Dictionary<int, RoleData> monsterRoledatas = GetHost.Get().GetBattleHostHelper().GetBanchesMoster(serverData.pveData.MonsterGroup);
-            if (currentBattleData.battleType == BattleType.MultiPve)
+            if (currentBattleData.battleType == BattleType.BattleType_LabourIns)
             {
                 InsteadMonstersData(ref monsterRoledatas, serverData.pveData.Monsters);
             }
-            else if (currentBattleData.battleType == BattleType.GoldInstance)
+            else if (currentBattleData.battleType == BattleType.BattleType_None)
             {
                 InsteadMonstersDtpData(ref monsterRoledatas, serverData.instanceId);
             }
@@ -342,7 +341,7 @@ namespace BattleClient
             this.currentBattleData.replay = isreplay;
 
             // Strength runs setup in the current scene, with no preload and no scene load.
-            if (battleType == BattleType.Strength)
+            if (battleType == BattleType.BattleType_Exped)
             {
                 LoadBattleSceneOver();
             }
@@ -377,7 +376,7 @@ namespace BattleClient
             // which reads BattleClient.
             Singleton<BattleClient>.me.InitBattleSystem(this.currentBattleData);
             BattleClientSystem.GetInstance.InitBattleConfigAndUI(true);
-            if (Singleton<BattleClient>.me.battleType == BattleType.Kof)
+            if (Singleton<BattleClient>.me.battleType == BattleType.BattleType_KOF)
             {
                 PanelManage.me.GetPanel<UIBattleKOFClient>(PanelID.BattleKOFPanelClient).InitBattleKOF(currentBattleData);
             }

@@ -11,7 +11,7 @@ namespace BattleClient
 
 		public int instanceId;
 
-		public BattleType battleType = BattleType.BTP_PVE;
+		public BattleType battleType = BattleType.BattleType_None;
 
 		public PVEServerBattleData pveData = null;
 

@@ -8,7 +8,6 @@ using Net;
 using Net.Data;
 using System.Linq;
 using UI;
-using Convert = System.Convert;
 
 namespace BattleClient
 {
@@ -18,7 +17,7 @@ namespace BattleClient
         public int mSecondIndex = 0;
         PlayerPreName m_PlayerPreName;
         private UrlParam[] args = new UrlParam[7];
-        BattleInterface.BattleType currentBattleType = BattleInterface.BattleType.eBT_PVE_Normal;
+        BattleInterface.BattleType currentBattleType = BattleInterface.BattleType.BattleType_None;
         public bool IsStrengthBattleOver = false;
         public BattleStartEndData()
         {
@@ -44,16 +43,16 @@ namespace BattleClient
             {
                 case GridType.InstanceGrid://普通关卡
                     Singleton<PlayerPrefabManager>.me.SetToLocalIntArray(PlayerPreName.GridInstancePutongLast, GameData.Ins.m_gridTempArr);
-                    currentBattleType = BattleInterface.BattleType.eBT_PVE_Normal;
+                    currentBattleType = BattleInterface.BattleType.BattleType_None;
                     StartInstanceBattle();
                     break;
                 case GridType.ArenaChallengeGrid://竞技场
                     Singleton<PlayerPrefabManager>.me.SetToLocalIntArray(PlayerPreName.GridArenaLast, GameData.Ins.m_gridTempArr);
-                    currentBattleType = BattleInterface.BattleType.eBT_PVP_Challenge;
+                    currentBattleType = BattleInterface.BattleType.BattleType_Arena;
                     SendChallengeMsg();
                     break;
                 case GridType.CrusadeGrid://远征
-                    currentBattleType = BattleInterface.BattleType.eBT_PVP_Expd;
+                    currentBattleType = BattleInterface.BattleType.BattleType_Exped;
                     SendExpedBattleMsg();
                     break;
                 case GridType.TrialGrid://试炼
@@ -71,7 +70,7 @@ namespace BattleClient
                     {
                         Singleton<PlayerPrefabManager>.me.SetToLocalIntArray(PlayerPreName.GridTrailLast3, GameData.Ins.m_gridTempArr);
                     }
-                    currentBattleType = BattleInterface.BattleType.eBT_PVE_Trial;
+                    currentBattleType = BattleInterface.BattleType.BattleType_Trial;
                     TrialStart();
                     break;
                 case GridType.TrainGrid:
@@ -86,7 +85,7 @@ namespace BattleClient
                     {
                         Singleton<PlayerPrefabManager>.me.SetToLocalIntArray(PlayerPreName.GridTrainLast2, GameData.Ins.m_gridTempArr);
                     }
-                    currentBattleType = BattleInterface.BattleType.eBT_PVE_Train;
+                    currentBattleType = BattleInterface.BattleType.BattleType_Trian;
                     TrianStart();
                     break;
                 case GridType.GodAnimalGrid:
@@ -94,45 +93,45 @@ namespace BattleClient
                     mFirstIndex = DataManager.getActivityData().mFirstIndex;
                     mSecondIndex = DataManager.getActivityData().mSecondIndex;
                     Singleton<PlayerPrefabManager>.me.SetToLocalIntArray(PlayerPreName.GridGodAnimalLast, GameData.Ins.m_gridTempArr);
-                    currentBattleType = BattleInterface.BattleType.eBT_PVE_GodAnimal;
+                    currentBattleType = BattleInterface.BattleType.BattleType_GodAnimal;
                     SendGodAnimalStart();
                     break;
                 case GridType.EscortLandGrid://夺取资源岛
                     Singleton<PlayerPrefabManager>.me.SetToLocalIntArray(PlayerPreName.GridEscortLand, GameData.Ins.m_gridTempArr);
-                    currentBattleType = BattleInterface.BattleType.eBT_PVP_EscortLand;
+                    currentBattleType = BattleInterface.BattleType.BattleType_EscortLand;
                     SendEscortSnatchLand();
                     break;
                 case GridType.EscortShipGrid://夺取运送商船
                     Singleton<PlayerPrefabManager>.me.SetToLocalIntArray(PlayerPreName.GridEscortShip, GameData.Ins.m_gridTempArr);
-                    currentBattleType = BattleInterface.BattleType.eBT_PVP_EscortShip;
+                    currentBattleType = BattleInterface.BattleType.BattleType_EscortShip;
                     SendEscortSnatchShip();
                     break;
                 case GridType.KOFGrid:
                     Singleton<PlayerPrefabManager>.me.SetToLocalIntArray(PlayerPreName.GridFightKing, GameData.Ins.m_gridTempArr);
-                    currentBattleType = BattleInterface.BattleType.eBT_FightKing;
+                    currentBattleType = BattleInterface.BattleType.BattleType_KOF;
                     SendKOFBattleStart();
                     break;
                 case GridType.LabourIns:
                     mFirstIndex = DataManager.getLabourData().mOpenId - 300;//转为为服务器的表格编号
                     mSecondIndex = DataManager.getLabourData().mBossId;
                     Singleton<PlayerPrefabManager>.me.SetToLocalIntArray(PlayerPreName.GridLabourInstance, GameData.Ins.m_gridTempArr);
-                    currentBattleType = BattleInterface.BattleType.eBT_Labour;
+                    currentBattleType = BattleInterface.BattleType.BattleType_LabourIns;
                     SendLabourInsBattleStart();
                     break;
                 case GridType.HeroTrain:
                     //武将磨练
-                    currentBattleType = BattleInterface.BattleType.eBT_HeroTrian;
+                    currentBattleType = BattleInterface.BattleType.BattleType_HeroTrain;
                     StartHeroTrainBattle();
                     break;
                 case GridType.WorldBossGrid:
                     Singleton<PlayerPrefabManager>.me.SetToLocalIntArray(PlayerPreName.GridWorldBossAttack, DataManager.getWordBossData().m_WorldBossInfo.WorldBoss.BossID.ToString(), GameData.Ins.m_gridTempArr);
-                    currentBattleType = BattleInterface.BattleType.eBT_WorldBoss;
+                    currentBattleType = BattleInterface.BattleType.BattleType_WorldBoss;
                     StartWorldBossBattle();
                     break;
                 case GridType.ThousandLayersTower:
                     //千层塔
                     DataManager.getQCTdata().m_gridTempArr = GameData.Ins.m_gridTempArr.Clone() as int[];
-                    currentBattleType = BattleInterface.BattleType.eBT_QCT_LayersTower;
+                    currentBattleType = BattleInterface.BattleType.BattleType_ThousandLayersTower;
                     StartThousandLayersTowerBattle();
                     break;
                 default:
@@ -329,8 +328,8 @@ namespace BattleClient
                 }
             }
 
-            if (bsData.battleType != BattleInterface.BattleType.eBT_PVP_Expd && 
-                bsData.battleType != BattleInterface.BattleType.eBT_QCT_LayersTower)
+            if (bsData.battleType != BattleInterface.BattleType.BattleType_Exped && 
+                bsData.battleType != BattleInterface.BattleType.BattleType_ThousandLayersTower)
                 Debug.LogWarning(bsData.pvpResultData.ToString());
             BattleManageController.Instance.StartBattle(bsData, OnBattleClientOver);
         }
@@ -342,47 +341,47 @@ namespace BattleClient
             {
                 switch (battleResult.battleData.battleType)
                 {
-                    case BattleInterface.BattleType.eBT_PVE_Normal:
+                    case BattleInterface.BattleType.BattleType_None:
                         PanelManage.me.BackPrevPanelDel(1);
                         Game.Ins.SwitchPanel(SwitchPanelType.SwitchHidePanel, PanelID.Null, null, false);
                         break;
-                    case BattleInterface.BattleType.eBT_PVP_Challenge:
+                    case BattleInterface.BattleType.BattleType_Arena:
                         Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.ArenaPanel, null, true);
                         PanelManage.me.BackPrevPanelDel(2);
                         break;
-                    case BattleInterface.BattleType.eBT_PVP_EscortLand:
+                    case BattleInterface.BattleType.BattleType_EscortLand:
                         Game.Ins.SwitchPanel(SwitchPanelType.SwitchPanelAndClearScene, PanelID.GreatRoute, GameData.SeaWaySceneName, true);
                         PanelManage.me.BackPrevPanelDel(1);
                         break;
-                    case BattleInterface.BattleType.eBT_PVP_EscortShip:
+                    case BattleInterface.BattleType.BattleType_EscortShip:
                         Game.Ins.SwitchPanel(SwitchPanelType.SwitchPanelAndClearScene, PanelID.GreatRoute, GameData.SeaWaySceneName, true);
                         PanelManage.me.BackPrevPanelDel(1);
                         break;
-                    case BattleInterface.BattleType.eBT_PVE_Trial:
+                    case BattleInterface.BattleType.BattleType_Trial:
                         PanelManage.me.BackPrevPanelDel(1);
                         Game.Ins.SwitchPanel(SwitchPanelType.SwitchHidePanel, PanelID.Null, null, false);
                         break;
-                    case BattleInterface.BattleType.eBT_PVE_Train:
+                    case BattleInterface.BattleType.BattleType_Trian:
                         PanelManage.me.BackPrevPanelDel(1);
                         Game.Ins.SwitchPanel(SwitchPanelType.SwitchHidePanel, PanelID.Null, null, false);
                         break;
-                    case BattleInterface.BattleType.eBT_PVE_GodAnimal:
+                    case BattleInterface.BattleType.BattleType_GodAnimal:
                         PanelManage.me.BackPrevPanelDel(1);
                         Game.Ins.SwitchPanel(SwitchPanelType.SwitchHidePanel, PanelID.Null, null, false);
                         break;
-                    case BattleInterface.BattleType.eBT_PVP_Expd:
+                    case BattleInterface.BattleType.BattleType_Exped:
                         Game.Ins.SwitchPanel(SwitchPanelType.SwitchHidePanel, PanelID.Null, null, false);
                         break;
-                    case BattleInterface.BattleType.eBT_Labour:
+                    case BattleInterface.BattleType.BattleType_LabourIns:
                         Game.Ins.SwitchPanel(SwitchPanelType.SwitchHidePanel, PanelID.Null, null, false);
                         break;
-                    case BattleInterface.BattleType.eBT_HeroTrian:
+                    case BattleInterface.BattleType.BattleType_HeroTrain:
                         Game.Ins.SwitchPanel(SwitchPanelType.SwitchHidePanel, PanelID.Null, null, false);
                         break;
-                    case BattleInterface.BattleType.eBT_WorldBoss:
+                    case BattleInterface.BattleType.BattleType_WorldBoss:
                         Game.Ins.SwitchPanel(SwitchPanelType.SwitchHidePanel, PanelID.Null, null, false);
                         break;
-                    case BattleInterface.BattleType.eBT_QCT_LayersTower:
+                    case BattleInterface.BattleType.BattleType_ThousandLayersTower:
                         Game.Ins.SwitchPanel(SwitchPanelType.SwitchHidePanel, PanelID.Null, null, false);
                         break;
                     default:
@@ -391,15 +390,15 @@ namespace BattleClient
             }
             else if (battleResult.battleResultType == BattleResultType.BattleSkip)
             {
-                if (battleResult.battleData.battleType == BattleInterface.BattleType.eBT_PVP_Challenge)//是竞技场副本
+                if (battleResult.battleData.battleType == BattleInterface.BattleType.BattleType_Arena)//是竞技场副本
                 {
                     FinishArenaBattleClient(false);
                 }
-                else if (battleResult.battleData.battleType == BattleInterface.BattleType.eBT_PVP_EscortLand)
+                else if (battleResult.battleData.battleType == BattleInterface.BattleType.BattleType_EscortLand)
                 {
                     FinishEscortLandBattleClient(false);
                 }
-                else if (battleResult.battleData.battleType == BattleInterface.BattleType.eBT_PVP_EscortShip)
+                else if (battleResult.battleData.battleType == BattleInterface.BattleType.BattleType_EscortShip)
                 {
                     FinishEscortShipBattleClient(false);
                 }
@@ -411,51 +410,51 @@ namespace BattleClient
                 if(ParameterDef.s_bIsBattleCheat) 
                     SendPVEBattleCheat(battleResult.battleData.battleType);
 
-                if (battleResult.battleData.battleType == BattleInterface.BattleType.eBT_PVE_Normal)//是主关卡副本
+                if (battleResult.battleData.battleType == BattleInterface.BattleType.BattleType_None)//是主关卡副本
                 {
                     FinishInstanceBattleClient(isWinBattle);
                 }
-                else if (battleResult.battleData.battleType == BattleInterface.BattleType.eBT_PVP_Challenge)//是竞技场副本
+                else if (battleResult.battleData.battleType == BattleInterface.BattleType.BattleType_Arena)//是竞技场副本
                 {
                     FinishArenaBattleClient(isWinBattle);
                 }
-                else if (battleResult.battleData.battleType == BattleInterface.BattleType.eBT_PVP_EscortLand)
+                else if (battleResult.battleData.battleType == BattleInterface.BattleType.BattleType_EscortLand)
                 {
                     FinishEscortLandBattleClient(isWinBattle);
                 }
-                else if (battleResult.battleData.battleType == BattleInterface.BattleType.eBT_PVP_EscortShip)
+                else if (battleResult.battleData.battleType == BattleInterface.BattleType.BattleType_EscortShip)
                 {
                     FinishEscortShipBattleClient(isWinBattle);
                 }
-                else if (battleResult.battleData.battleType == BattleInterface.BattleType.eBT_PVE_Trial)//试炼副本
+                else if (battleResult.battleData.battleType == BattleInterface.BattleType.BattleType_Trial)//试炼副本
                 {
                     FinishTrialBattleClient(isWinBattle);
                 }
-                else if (battleResult.battleData.battleType == BattleInterface.BattleType.eBT_PVE_Train)//训练场
+                else if (battleResult.battleData.battleType == BattleInterface.BattleType.BattleType_Trian)//训练场
                 {
                     FinishTrianBattleClient(isWinBattle);
                 }
-                else if (battleResult.battleData.battleType == BattleInterface.BattleType.eBT_PVE_GodAnimal)//神兽副本
+                else if (battleResult.battleData.battleType == BattleInterface.BattleType.BattleType_GodAnimal)//神兽副本
                 {
                     FinishGodAnimalBattleClient(isWinBattle);
                 }
-                else if (battleResult.battleData.battleType == BattleInterface.BattleType.eBT_PVP_Expd)//远征
+                else if (battleResult.battleData.battleType == BattleInterface.BattleType.BattleType_Exped)//远征
                 {
                     FinishExpedBattleClient(isWinBattle);
                 }
-                else if (battleResult.battleData.battleType == BattleInterface.BattleType.eBT_Labour)//佣兵副本
+                else if (battleResult.battleData.battleType == BattleInterface.BattleType.BattleType_LabourIns)//佣兵副本
                 {
                     FinishLabpurInsBattleClient(isWinBattle);
                 }
-                else if (battleResult.battleData.battleType == BattleInterface.BattleType.eBT_HeroTrian)//武将磨练
+                else if (battleResult.battleData.battleType == BattleInterface.BattleType.BattleType_HeroTrain)//武将磨练
                 {
                     FinishHeroTrainBattleClient(isWinBattle);
                 }
-                else if (battleResult.battleData.battleType == BattleInterface.BattleType.eBT_WorldBoss)//世界BOSS副本
+                else if (battleResult.battleData.battleType == BattleInterface.BattleType.BattleType_WorldBoss)//世界BOSS副本
                 {
                     FinishWorldBossBattleClient(isWinBattle);
                 }
-                else if (battleResult.battleData.battleType == BattleInterface.BattleType.eBT_QCT_LayersTower)//千层塔
+                else if (battleResult.battleData.battleType == BattleInterface.BattleType.BattleType_ThousandLayersTower)//千层塔
                 {
                     FinishThousandLayersTowerBattleClient(isWinBattle);
                 }
@@ -890,17 +889,17 @@ namespace BattleClient
 
             switch (eBattleType)
             {
-            case BattleInterface.BattleType.eBT_PVE_Normal:
+            case BattleInterface.BattleType.BattleType_None:
                 nCid = (int)GameData.Ins.currentInsanceChapter + 1;
                 nIndex = (int)GameData.Ins.currentInstanceStep + 1;
                 break;
-            case BattleInterface.BattleType.eBT_PVE_Trial:
-            case BattleInterface.BattleType.eBT_PVE_Train:
-            case BattleInterface.BattleType.eBT_PVE_GodAnimal:
+            case BattleInterface.BattleType.BattleType_Trial:
+            case BattleInterface.BattleType.BattleType_Trian:
+            case BattleInterface.BattleType.BattleType_GodAnimal:
                 nCid = mFirstIndex;
                 nIndex = mSecondIndex;
                 break;
-            case BattleInterface.BattleType.eBT_PVP_Expd:
+            case BattleInterface.BattleType.BattleType_Exped:
                 nCid = DataManager.getCrusadeData().mId;
                 break;
             default:
@@ -916,21 +915,21 @@ namespace BattleClient
 
             switch (eBattleType)
             {
-            case BattleInterface.BattleType.eBT_PVE_Normal:
+            case BattleInterface.BattleType.BattleType_None:
                 eBattlePveType = BattlePveType.InstanceType;
                 if (bIsHighType)
                 { eBattlePveType = BattlePveType.InstanceHighType; }
                 break;
-            case BattleInterface.BattleType.eBT_PVE_Trial:
+            case BattleInterface.BattleType.BattleType_Trial:
                 eBattlePveType = BattlePveType.TrialType;
                 break;
-            case BattleInterface.BattleType.eBT_PVE_Train:
+            case BattleInterface.BattleType.BattleType_Trian:
                 eBattlePveType = BattlePveType.CoinAndExpType;
                 break;
-            case BattleInterface.BattleType.eBT_PVE_GodAnimal:
+            case BattleInterface.BattleType.BattleType_GodAnimal:
                 eBattlePveType = BattlePveType.GodAnimalType;
                 break;
-            case BattleInterface.BattleType.eBT_PVP_Expd:
+            case BattleInterface.BattleType.BattleType_Exped:
                 eBattlePveType = BattlePveType.CrusadeType;
                 break;
             default:

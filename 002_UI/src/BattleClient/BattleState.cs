@@ -102,7 +102,7 @@ namespace BattleClient
         protected bool CanQuitBattle()
         {
             // Quitting is allowed only while in BattleOver and only for TimeLineChapter battles.
-            if (Singleton<BattleClient>.me.currentState is BattleState_BattleOver && Singleton<BattleClient>.me.battleType == BattleType.TimeLineChapter)
+            if (Singleton<BattleClient>.me.currentState is BattleState_BattleOver && Singleton<BattleClient>.me.battleType == BattleType.BattleType_FakeBattle)
             {
                 return true;
             }
@@ -760,7 +760,7 @@ namespace BattleClient
             if (timeToShowUi.Try())
             {
                 //显示UI
-                if (Singleton<BattleClient>.me.battleType == BattleType.Kof)
+                if (Singleton<BattleClient>.me.battleType == BattleType.BattleType_KOF)
                 {
                     var panel = UI.PanelManage.me.getPanelById ( UI.PanelID.BattleKOFPanelClient );
                     panel.SetVisible(true);
@@ -777,7 +777,7 @@ namespace BattleClient
             if (timeToLeaveState.Try())
             {
                 //让角色血条显示出来
-                if (Singleton<BattleClient>.me.battleType == BattleType.Kof)
+                if (Singleton<BattleClient>.me.battleType == BattleType.BattleType_KOF)
                 {                  
                     var panel = UI.PanelManage.me.GetPanel<UI.UIBattleKOFClient>(UI.PanelID.BattleKOFPanelClient);
                     panel.SetRoundStart(1);
@@ -808,7 +808,7 @@ namespace BattleClient
         {
             // A guide battle lerps from trsRolePos to itself with zero time, so the team snaps
             // into place without running.
-            if (Singleton<BattleClient>.me.battleType == BattleType.GuideBattle)
+            if (Singleton<BattleClient>.me.battleType == BattleType.BattleType_FakeBattle)
             {
                 LerpTransform.Begin(BattleClientScene.GetInstance().objRoleDefinePos, BattleClientScene.GetInstance().trsRolePos,
                    BattleClientScene.GetInstance().trsRolePos, 0);

@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using BattleInterface;
-using UnityEngineInternal;
 using BattleHost;
 
 namespace BattleClient

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using BattleInterface;
-using DataTable;
 
 namespace BattleClient
 {

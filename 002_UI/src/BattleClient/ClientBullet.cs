@@ -1,5 +1,6 @@
 using UnityEngine;
 using BattleInterface;
+using BattleX;
 
 namespace BattleClient
 {

@@ -3,7 +3,6 @@ using BattleClient;
 using UI;
 using BattleInterface;
 using Client.Data;
-using Core;
 namespace BattleClient
 {
     public class ClientPlaystory
@@ -23,7 +22,7 @@ namespace BattleClient
             {
                 return false;
             }
-            if (Singleton<BattleClient>.me.battleType != BattleType.Instance)
+            if (Singleton<BattleClient>.me.battleType != BattleType.BattleType_None)
             {
                 return false;
             }
@@ -69,7 +68,7 @@ namespace BattleClient
                 cb();
                 return;
             }
-            if (Singleton<BattleClient>.me.battleType != BattleType.FakeBattle)
+            if (Singleton<BattleClient>.me.battleType != BattleType.BattleType_FakeBattle)
             {
                 if (cb != null)
                 {

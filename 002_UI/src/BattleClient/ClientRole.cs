@@ -1,10 +1,8 @@
 using UnityEngine;
 using System.Collections.Generic;
 using BattleInterface;
-using DataDefinition;
 using UI;
 using DataMgr;
-using table;
 
 namespace BattleClient
 {
@@ -45,7 +43,7 @@ namespace BattleClient
         public Skill lastskill = null;
         public Skill nextskill = null;
         public bool isNextSkillFirstAnimalAttack;
-        public SkillType currentSkillType = SkillType.Invalid;
+        public SkillType currentSkillType = SkillType.Normal;
 
         public bool isRemoved = false;
         public bool isSpecialBoss = false;
@@ -360,7 +358,7 @@ namespace BattleClient
         {
             // Only right-side stations are touched here. Left-side roles keep the scale set in
             // LoadModel.
-            if (roleIndex >= (int)Stations.RightMin)
+            if (roleIndex >= (int)Stations.MonsterIndex0)
             {
                 // A missing config mirrors by default. Mirroring flips the X scale negative.
                 if (mc == null || (mc != null && mc.IfMirror == 1))
@@ -514,19 +512,19 @@ namespace BattleClient
             get
             {
                 // 如果处于特殊技能动画中免疫碎死亡动作
-                if (HasBuffOfType(BuffStatusType.Special))
+                if (HasBuffOfType(BuffStatusType.Frozen))
                 {
                     return false;
                 }
 
                 // 如果处于击飞状态免疫碎死亡动作
-                if (HasBuffOfType(BuffStatusType.JiFei))
+                if (HasBuffOfType(BuffStatusType.Lifting))
                 {
                     return false;
                 }
 
                 // 如果处于霸体状态免疫碎死亡动作
-                if (HasBuffOfType(BuffStatusType.IgnoreHurt))
+                if (HasBuffOfType(BuffStatusType.ShiHua))
                 {
                     return false;
                 }
@@ -543,14 +541,14 @@ namespace BattleClient
             return
                 data.Hp > 0 &&
                 isInBattle &&
-                !HasBuffOfType(BuffStatusType.Special) && 
-                !HasBuffOfType(BuffStatusType.Sit) &&
-                !HasBuffOfType(BuffStatusType.JiFei) && 
-                !HasBuffOfType(BuffStatusType.Knock) &&           
-                !HasBuffOfType(BuffStatusType.Shield) &&    
-                !HasBuffOfType(BuffStatusType.HuanBao) && 
-                !HasBuffOfType(BuffStatusType.Silence) &&     
-                !HasBuffOfType(BuffStatusType.IgnoreHurt); 
+                !HasBuffOfType(BuffStatusType.Frozen) && 
+                !HasBuffOfType(BuffStatusType.Stagger) &&
+                !HasBuffOfType(BuffStatusType.Lifting) && 
+                !HasBuffOfType(BuffStatusType.JinGu) &&           
+                !HasBuffOfType(BuffStatusType.Shufu) &&    
+                !HasBuffOfType(BuffStatusType.BianYang) && 
+                !HasBuffOfType(BuffStatusType.DingShen) &&     
+                !HasBuffOfType(BuffStatusType.ShiHua); 
 
         }
 
@@ -568,7 +566,7 @@ namespace BattleClient
             }
 
             // 角色禁魔中
-            if (HasBuffOfType(BuffStatusType.JinMo))
+            if (HasBuffOfType(BuffStatusType.Silent))
             {
                 return false;
             }
@@ -600,7 +598,7 @@ namespace BattleClient
             }
 
             // 角色禁魔中
-            if (HasBuffOfType(BuffStatusType.JinMo))
+            if (HasBuffOfType(BuffStatusType.Silent))
             {
                 return false;
             }
@@ -630,7 +628,7 @@ namespace BattleClient
             updateRoleStateEffect.onEvent(evt);
             buffExecute.onEvent(evt);
 
-            if (Singleton<BattleClient>.me.battleType == BattleType.BattleKOF)
+            if (Singleton<BattleClient>.me.battleType == BattleType.BattleType_KOF)
             {
                 PanelManage.me.GetPanel<UIBattleKOFClient>(PanelID.BattleKOFPanelClient).SetBuff(this);
             }
@@ -650,7 +648,7 @@ namespace BattleClient
 				if(oldHasBuff != newHasBuff)
 				{
 					BattleEvent_RoleStateChanged brsce = new BattleEvent_RoleStateChanged( this, buff.caster, 
-						newHasBuff ? RoleStatusChangeType.AddRoleStatus : RoleStatusChangeType.RemoveRoleStatus,
+						newHasBuff ? RoleStatusChangeType.Add : RoleStatusChangeType.Remove,
 						buff.type);
                     this.updateRoleShader.onEvent(brsce);
 				}
@@ -697,7 +695,7 @@ namespace BattleClient
                 if(oldHasBuff!=newHasBuff)
                 {
                     BattleEvent_RoleStateChanged brsce = new BattleEvent_RoleStateChanged( this, buff.caster,                        
-                        newHasBuff ? RoleStatusChangeType.AddRoleStatus : RoleStatusChangeType.RemoveRoleStatus,
+                        newHasBuff ? RoleStatusChangeType.Add : RoleStatusChangeType.Remove,
                     buff.type);
                     this.updateRoleShader.onEvent(brsce);
                 }
@@ -708,7 +706,7 @@ namespace BattleClient
             updateRoleStateEffect.onEvent(eventRemove);
             updateRoleAnim.onEvent(eventRemove);
 
-            if (Singleton<BattleClient>.me.battleType == BattleType.BattleKOF)
+            if (Singleton<BattleClient>.me.battleType == BattleType.BattleType_KOF)
             {
                 PanelManage.me.GetPanel<UIBattleKOFClient>(PanelID.BattleKOFPanelClient).SetBuff(this);
             }
@@ -791,16 +789,16 @@ namespace BattleClient
 
             // A knock-up replaces the ordinary hit animation. The fly status picks the SkillType,
             // whose value is used directly as the skill index to cast.
-            if (beDamageData.flyStatus != FlyStatus.NoFly)
+            if (beDamageData.flyStatus != FlyStatus.Normal)
             {
-                SkillType skillUse = SkillType.JiFei;
-                if (beDamageData.flyStatus == FlyStatus.FloatingFlying)
+                SkillType skillUse = SkillType.FlyStart;
+                if (beDamageData.flyStatus == FlyStatus.RepeatFly)
                 {
-                    skillUse = SkillType.FuKong;
+                    skillUse = SkillType.FlyMiddle;
                 }
-                else if (beDamageData.flyStatus == FlyStatus.DestroyGroundFlying)
+                else if (beDamageData.flyStatus == FlyStatus.HitDown)
                 {
-                    skillUse = SkillType.ZhuiDi;
+                    skillUse = SkillType.BeHitDown;
                 }
                 ProcessDoSkill((int)skillUse, null);
             }
@@ -892,7 +890,7 @@ namespace BattleClient
 
                     updateRoleVisible.onEvent(eventRoleDeath);
 
-                    if (Singleton<BattleClient>.me.battleType != BattleType.BattleKOF)
+                    if (Singleton<BattleClient>.me.battleType != BattleType.BattleType_KOF)
                     {
                         var uc = PanelManage.me.GetPanel<UIBattleXClient>(PanelID.BattlePanelClient);
                         uc.onEvent(eventRoleDeath);
@@ -918,48 +916,48 @@ namespace BattleClient
         {
             switch (baseOut.outType)
             {
-                case OutType.FireSkill:
+                case OutType.OutFireSkill:
                     ProcessDataOutFireSkill(baseOut as OutFireSkill);
                     break;
-                case OutType.ReleaseSkill:
+                case OutType.OutReleaseSkill:
                     ProcessDataOutReleaseSkill(baseOut as OutReleaseSkill);
                     break;
-                case OutType.RolePropertityChanged:
+                case OutType.OutRolePropertityChanged:
                     ProcessDataOutPropertityChanged(baseOut as OutRolePropertityChanged);
                     break;
-                case OutType.BuffChanged:
+                case OutType.OutBuffChanged:
                     ProcessDataOutBuffChanged(baseOut as OutBuffChanged);
                     break;
-                case OutType.RoleDeath:
+                case OutType.OutRoleDeath:
                     ProcessDataOutRoleDeath(baseOut as OutRoleDeath);
                     break;
-                case OutType.Combo:
+                case OutType.OutCombo:
                     ProcessDataOutCombo(baseOut as OutCombo);
                     break;
-                case OutType.RoleEnterBattle:
+                case OutType.OutRoleEnterBattle:
                     ProcessDataOutEnterBattle(baseOut as OutRoleEnterBattle);
                     break;
-                case OutType.RoleLeaveBattle:
+                case OutType.OutRoleLeaveBattle:
                     ProcessDataOutLeaveBattle(baseOut as OutRoleLeaveBattle);
                     break;
-                case OutType.FireBullet:
+                case OutType.OutRelaseBullet:
                     break;
-                case OutType.BulletHit:
+                case OutType.OutAnimalEnter:
                     break;
-                case OutType.BulletDisappear:
+                case OutType.OutAnimalLeave:
                     break;
-                case OutType.DamageCancel:
+                case OutType.OutRemoveSkill:
                     break;
                 case OutType.OutBuffTrigger:
                     ProcessDataOutBuffTrigger(baseOut as OutBuffTrigger);
                     break;
-                case OutType.SpeciallBoss:
+                case OutType.OutSpeciallBoss:
                     ProcessDataOutSpeciallBoss(baseOut as OutSpeciallBoss);
                     break;
-                case OutType.Sacrifice:
+                case OutType.OutSacrifice:
                     ProcessDataOutSacrifice(baseOut as OutSacrifice);
                     break;
-                case OutType.ChangeSkill:
+                case OutType.OutChangeSkill:
                     ProcessDataOutChangeSkill(baseOut as OutChangeSkill);
                     break;
                 case OutType.OutRoleSwitchScript:
@@ -1072,11 +1070,11 @@ namespace BattleClient
         private void ProcessDataOutBuffTrigger(OutBuffTrigger outBuffTrigger)
         {
             var buffData = DataConvert1.ToBattle( Singleton<Table<BuffTableData>>.me.GetById(outBuffTrigger.buffid) );
-            if (buffData.BuffType == BuffType.SkillEffect)
+            if (buffData.BuffType == BuffType.PassiveSkill)
             {              
                 // EachSkillTime triggers show their float text even when the role has 0 Hp. Other
                 // triggers need the role alive.
-                if (buffData.Trigger == TriggerType.EachSkillTime || data.Hp > 0)
+                if (buffData.Trigger == TriggerType.Dead || data.Hp > 0)
                 {
                     string passivesectsStr = buffData.Id.ToString();
                     // The passive skill id is the first 8 digits of the buff id. For example, buff
@@ -1181,7 +1179,7 @@ namespace BattleClient
                 case RoleProperty.Mp:
                     this.data.Mp = dataOutPropertityChanged.current;
                     break;
-                case RoleProperty.MaxHP:
+                case RoleProperty.MaxHp:
                     this.data.MaxHp = dataOutPropertityChanged.current;
                     break;
                 case RoleProperty.MaxMp:
@@ -1212,7 +1210,7 @@ namespace BattleClient
                     this.data.Dtp = dataOutPropertityChanged.current;
                     break;
                 // The Isc property is stored in the Efb field.
-                case RoleProperty.Isc:
+                case RoleProperty.Efb:
                     this.data.Efb = dataOutPropertityChanged.current;
                     break;
                 default:
@@ -1243,13 +1241,13 @@ namespace BattleClient
 
             // 先执行sp技能 后执行buff对其伤害数值的影响
             if (dataOutPropertityChanged.reson == null ||
-                dataOutPropertityChanged.reson != null && dataOutPropertityChanged.reson.byway != BattleInterface.ChangePropertyByWayType.Buff)
+                dataOutPropertityChanged.reson != null && dataOutPropertityChanged.reson.byway != BattleInterface.ChangePropertyByWayType.ChangeByBuff)
             {
                 Singleton<BattleClient>.me.ProcessEvent(evt);
                 updateRoleStateEffect.onEvent(evt);
             }
 
-            if (Singleton<BattleClient>.me.battleType != BattleType.BattleKOF)
+            if (Singleton<BattleClient>.me.battleType != BattleType.BattleType_KOF)
             {
                 var uc = PanelManage.me.GetPanel<UIBattleXClient>(PanelID.BattlePanelClient);
                 uc.onEvent(evt);
@@ -1257,7 +1255,7 @@ namespace BattleClient
 
             DebugUiFloatEffect.Begin(this.model, dataOutPropertityChanged.roleProperty + ":" + dataOutPropertityChanged.deita);
 
-            if (Singleton<BattleClient>.me.battleType == BattleType.BattleKOF)
+            if (Singleton<BattleClient>.me.battleType == BattleType.BattleType_KOF)
             {
                 if (dataOutPropertityChanged.roleProperty == RoleProperty.Hp ||
                     dataOutPropertityChanged.roleProperty == RoleProperty.Mp)
@@ -1327,7 +1325,7 @@ namespace BattleClient
             }
 
             // KOF battles show no combo HP-bar text and play no combo sound.
-            if (Singleton<BattleClient>.me.battleType != BattleType.BattleKOF)
+            if (Singleton<BattleClient>.me.battleType != BattleType.BattleType_KOF)
             {
                 UIHpBar.SetSkillCombo(this, dataOutCombo.comboId, dataOutCombo.comboNum);
                 SingletonMonoBehaviour<AudioManager>.me.Play("Audios/ui/U_0030", AudioManager.ChannelName.Sound, false, false);
@@ -1343,7 +1341,7 @@ namespace BattleClient
             mask |= (int)RoleMask.ModelVisible;
             mask |= (int)RoleMask.ShowBuffEffect;
 
-            if (Singleton<BattleClient>.me.battleType == BattleType.BattleKOF)
+            if (Singleton<BattleClient>.me.battleType == BattleType.BattleType_KOF)
             {
                 // The spawn effect plays only after step 0, so roles placed at the start appear
                 // without it.
@@ -1354,7 +1352,7 @@ namespace BattleClient
             }
             else
             {
-                if (Singleton<BattleClient>.me.battleType == BattleType.BossAce && Singleton<BattleClient>.me.step > 0)
+                if (Singleton<BattleClient>.me.battleType == BattleType.BattleType_None && Singleton<BattleClient>.me.step > 0)
                 {
                     Singleton<BattleClient>.me.GetEffectManager().PlayEffect("s_guai_chusheng", this.model.transform.position, Quaternion.identity, 1f, "Effects/s_buff/");
                 }
@@ -1484,7 +1482,7 @@ namespace BattleClient
             }
             // In PvpConvoy, every role on the right side counts as a special boss, whatever its
             // id.
-            if (Singleton<BattleClient>.me.battleType == BattleType.PvpConvoy && roleIndex >= (int)Stations.RightMin)
+            if (Singleton<BattleClient>.me.battleType == BattleType.BattleType_EscortShip && roleIndex >= (int)Stations.MonsterIndex0)
             {
                 return true;
             }

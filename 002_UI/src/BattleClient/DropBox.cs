@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using ObjectsPool;
-using Facebook.MiniJSON;
 
 namespace BattleClient
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using BattleInterface;
-using Framework.Core;
 
 namespace BattleClient
 {

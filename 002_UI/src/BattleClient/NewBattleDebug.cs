@@ -53,7 +53,7 @@ namespace BattleClient
             // here.
             inputData.manuals = battledbugdata.manuals;
             InitData _data = HostHelper.DefaultInitData();
-            _data.hostType = HostType.Local;
+            _data.hostType = HostType.Server;
             _data.debug = true;         //调试模式
             _data.log = true;           //输出log
             _data.Log = Singleton<Logger>.me.Log;
@@ -392,7 +392,7 @@ namespace BattleClient
             isAutobattle = true;
             seed = 0;
             startbanch = 1;
-            battletype = BattleType.campaign;
+            battletype = BattleType.BattleType_None;
             manuals = null;
         }
     }

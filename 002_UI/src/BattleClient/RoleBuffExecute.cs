@@ -15,29 +15,29 @@ namespace BattleClient
                 {
                     BattleInterface.BuffStatusType buffType = roleBuffAttachedEvt.buff.type;
                     //精化
-                    if (buffType == BattleInterface.BuffStatusType.ZhanDouGuoChengBianShen)
+                    if (buffType == BattleInterface.BuffStatusType.JingHua)
                     {
                         // Each case acts on the role the event names, through that role's own
                         // buffExecute, which is not always targetRole.
                         roleBuffAttachedEvt.role.buffExecute.BuffJingHua();
                     }                    
                     //驱散buff
-                    if (buffType == BattleInterface.BuffStatusType.AddDispel)
+                    if (buffType == BattleInterface.BuffStatusType.QuSanZengYi)
                     {
                         roleBuffAttachedEvt.role.buffExecute.BuffQuSan(BattleInterface.GainLose.Gain);
                     }                    
                     //驱散障碍
-                    if (buffType == BattleInterface.BuffStatusType.Clearn)
+                    if (buffType == BattleInterface.BuffStatusType.QuSanJianYi)
                     {
                         roleBuffAttachedEvt.role.buffExecute.BuffQuSan(BattleInterface.GainLose.Lose);
                     }                    
                     //变羊
-                    if (buffType == BattleInterface.BuffStatusType.JiTuiBianYang)
+                    if (buffType == BattleInterface.BuffStatusType.BianYang)
                     {
                         roleBuffAttachedEvt.role.buffExecute.BuffBianYang();
                     }                    
                     //直接死亡
-                    if (buffType == BattleInterface.BuffStatusType.JiSiBuff)
+                    if (buffType == BattleInterface.BuffStatusType.JiSi)
                     {
                         // Instant death only shows the float effect on targetRole; the death
                         // itself is not handled here.
@@ -49,11 +49,11 @@ namespace BattleClient
             {
                 BattleEvent_RoleBuffRemoved roleBuffRemovedEvt = evt as BattleEvent_RoleBuffRemoved;
                 BattleInterface.BuffStatusType buffType = roleBuffRemovedEvt.buff.type;
-                if (buffType == BattleInterface.BuffStatusType.JiTuiBianYang)
+                if (buffType == BattleInterface.BuffStatusType.BianYang)
                 {
                     // Sheep form ends only once no sheep buff is left, so stacked copies keep the
                     // sheep model until the last one goes.
-                    if (!targetRole.HasBuffOfType(BattleInterface.BuffStatusType.JiTuiBianYang))
+                    if (!targetRole.HasBuffOfType(BattleInterface.BuffStatusType.BianYang))
                     {
                         roleBuffRemovedEvt.role.buffExecute.BuffBianYangOver();
                     }

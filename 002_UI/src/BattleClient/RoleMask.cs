@@ -1,6 +1,5 @@
 using BattleHost;
 using UnityEngine;
-using UniExtensions;
 using BattleX;
 
 namespace BattleClient

@@ -1,5 +1,3 @@
-using LZ;
-using LZ.Middle;
 using UnityEngine;
 
 namespace BattleClient

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using BattleInterface;
-using DataTable;
 
 namespace BattleClient
 {

@@ -1,7 +1,6 @@
 namespace BattleClient
 {
 	using BattleInterface;
-	using Ionic.Zlib;
 
 	/// <summary>
 	/// Pairs the acting role with the skill it uses in one step.

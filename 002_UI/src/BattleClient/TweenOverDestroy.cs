@@ -1,5 +1,4 @@
 using UnityEngine;
-using Framework.Core;
 
 namespace BattleClient
 {
@@ -27,7 +26,7 @@ namespace BattleClient
         /// </summary>
         public void DestroyRes()  //销毁资源
         {
-            ObjectsPool.ObjectsPoolMgr.me.ProcessEffectObjectDead(this.gameObject, "UIPrefab/Effect/UI_Effect/", false);  
+            ObjectsPoolMgr.me.ProcessEffectObjectDead(this.gameObject, "UIPrefab/Effect/UI_Effect/", false);  
         }
     }
 }

@@ -164,13 +164,13 @@ namespace BattleClient
             {
                 // The MP bar is hidden for monsters without skill energy and in 1v1 arena, and is
                 // never shown again here.
-                if (role.IsExistSkillExp() == false || BattleClient.me.battleType == BattleInterface.BattleType.ArenaBattle_1v1)
+                if (role.IsExistSkillExp() == false || BattleClient.me.battleType == BattleInterface.BattleType.BattleType_KOF)
                 {
                     sliderMP.gameObject.SetActive(false);
                 }
             }
 
-            if (role.type != RoleType.Missile && role.model != null)
+            if (role.type != RoleType.None && role.model != null)
             {
                 // 过渡为要读死骨骼，用普通方式查找
                 Vector3 posInModel = role.realmodel.transform.FindChild("w_top").position;

@@ -72,8 +72,8 @@ namespace BattleClient
                 {
                     CrossFade("run", 0.3f);
                 }
-                else if (m_curRole.HasBuffOfType(BattleInterface.BuffStatusType.JiTui) ||
-                    m_curRole.HasBuffOfType(BattleInterface.BuffStatusType.Hun))
+                else if (m_curRole.HasBuffOfType(BattleInterface.BuffStatusType.Lifting) ||
+                    m_curRole.HasBuffOfType(BattleInterface.BuffStatusType.Stagger))
                 {
                     //晕眩或者击退时停止所有动画
                     StopAll();
@@ -82,9 +82,9 @@ namespace BattleClient
                 {
                     string strPlayAnim = "idle";
                     bool bHasSpecialBuff = (
-                        m_curRole.HasBuffOfType(BuffStatusType.HunMuNiDan)
-                        || m_curRole.HasBuffOfType(BuffStatusType.Wait)
-                        || m_curRole.HasBuffOfType(BuffStatusType.BingDong)
+                        m_curRole.HasBuffOfType(BuffStatusType.Shufu)
+                        || m_curRole.HasBuffOfType(BuffStatusType.JinGu)
+                        || m_curRole.HasBuffOfType(BuffStatusType.Frozen)
                         || m_curRole.HasBuffOfType(BuffStatusType.DingShen)
                         || m_curRole.HasBuffOfType(BuffStatusType.ShiHua));
                     if (bHasSpecialBuff)
@@ -114,7 +114,7 @@ namespace BattleClient
                 // A model swap replaces the Animation component, so the cached one must be fetched
                 // again.
                 mAnimation = m_curRole.realmodel.GetComponent<UnityEngine.Animation>();
-                if (m_curRole.HasBuffOfType(BattleInterface.BuffStatusType.GuWuBianShen))
+                if (m_curRole.HasBuffOfType(BattleInterface.BuffStatusType.BianShenQiShi))
                 {
                     CrossFade("spell03", 0f);
                 }

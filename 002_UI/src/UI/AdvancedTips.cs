@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using UI.Data;
 using UnityEngine;
-using Common = UI.Data.Common;
 
 namespace UI
 {

@@ -1,7 +1,6 @@
 using Client.Data;
 using DataMgr;
 using UnityEngine;
-using Client.Utils;
 
 namespace UI
 {

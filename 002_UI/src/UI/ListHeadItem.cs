@@ -1,6 +1,5 @@
 using Client.Data;
 using DataMgr;
-using DungeonLogic;
 using UnityEngine;
 
 namespace UI

@@ -1,7 +1,6 @@
 using UnityEngine;
 using DataMgr;
 using Client.Data;
-using Game;
 using Deploy;
 
 namespace UI

@@ -1,8 +1,5 @@
 using Client.Data;
-using Client.Data.Item;
-using UniExtensions;
 using UnityEngine;
-using UI.Data;
 using System;
 
 namespace UI

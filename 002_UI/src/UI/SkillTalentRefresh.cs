@@ -1,11 +1,9 @@
 using System.Collections;
 using System.Collections.Generic;
 using Client.Data;
-using Client.Data.Item;
 using Net;
 using Net.Data;
 using UnityEngine;
-using Common = UI.Data.Common;
 using Con = System.Convert;
 
 namespace UI

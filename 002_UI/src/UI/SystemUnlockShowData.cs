@@ -69,7 +69,7 @@ namespace UI
             // Stage only: the level is zero and a stage id is set.
             if(TempData.NeedLevel==0 && TempData.NeedPassId!=0)
             {
-                m_openCondition = Singleton<Common.StringManager>.me.GetById(StringIndex.Name711);
+                m_openCondition = Singleton<StringManager>.me.GetById(StringIndex.Name711);
                 unlockType = UnlockType.Instance;
                 if (Singleton<Client.Data.UserData>.me.player.Instance.Instances.ContainsKey(TempData.NeedPassId))//需要关卡                
                 {
@@ -78,7 +78,7 @@ namespace UI
             }
             else if(TempData.NeedPassId == 0)
             {
-                m_openCondition = TempData.NeedLevel + Singleton<Common.StringManager>.me.GetById(StringIndex.Name829);
+                m_openCondition = TempData.NeedLevel + Singleton<StringManager>.me.GetById(StringIndex.Name829);
                 unlockType = UnlockType.Level;
                 if (Singleton<Client.Data.UserData>.me.player.TeamLevel >= TempData.NeedLevel)
                 {
@@ -87,12 +87,12 @@ namespace UI
             }
             else if(!Singleton<Client.Data.UserData>.me.player.Instance.Instances.ContainsKey(TempData.NeedPassId))//需要关卡
             {
-                m_openCondition = Singleton<Common.StringManager>.me.GetById(StringIndex.Name711);
+                m_openCondition = Singleton<StringManager>.me.GetById(StringIndex.Name711);
                 unlockType = UnlockType.Instance;
             }
             else if (Singleton<Client.Data.UserData>.me.player.TeamLevel < TempData.NeedLevel)//只需要等级
             {
-                m_openCondition = TempData.NeedLevel + Singleton<Common.StringManager>.me.GetById(StringIndex.Name829);
+                m_openCondition = TempData.NeedLevel + Singleton<StringManager>.me.GetById(StringIndex.Name829);
                 unlockType = UnlockType.Level;
             }
             else
@@ -114,17 +114,17 @@ namespace UI
             switch (type)
             {
                 case UnlockType.Level:
-                    sRet = Singleton<Common.StringManager>.me.GetById(StringIndex.Name73) + _data.NeedLevel + Singleton<Common.StringManager>.me.GetById(StringIndex.Name335);
+                    sRet = Singleton<StringManager>.me.GetById(StringIndex.Name73) + _data.NeedLevel + Singleton<StringManager>.me.GetById(StringIndex.Name335);
                     break;
                 case UnlockType.Instance:
                     // The tip reads digits 1–2 and 3–4 of the stage id as two numbers. For
                     // example, 10305 gives "03" and "05". The id needs at least five digits or
                     // Substring throws.
-                    sRet = Singleton<Common.StringManager>.me.GetById(StringIndex.Name830) + Utils.ConvertToChinese(_data.NeedPassId.ToString().Substring(1, 2)) + Singleton<Common.StringManager>.me.GetById(StringIndex.Name831) + Utils.ConvertToChinese(_data.NeedPassId.ToString().Substring(3, 2)) + Singleton<Common.StringManager>.me.GetById(StringIndex.Name832);
+                    sRet = Singleton<StringManager>.me.GetById(StringIndex.Name830) + Utils.ConvertToChinese(_data.NeedPassId.ToString().Substring(1, 2)) + Singleton<StringManager>.me.GetById(StringIndex.Name831) + Utils.ConvertToChinese(_data.NeedPassId.ToString().Substring(3, 2)) + Singleton<StringManager>.me.GetById(StringIndex.Name832);
                     break;
                 // No branch of CanOpen sets LvAndIns; it builds the same text as Instance.
                 case UnlockType.LvAndIns:
-                    sRet = Singleton<Common.StringManager>.me.GetById(StringIndex.Name830) + Utils.ConvertToChinese(_data.NeedPassId.ToString().Substring(1, 2)) + Singleton<Common.StringManager>.me.GetById(StringIndex.Name831) + Utils.ConvertToChinese(_data.NeedPassId.ToString().Substring(3, 2)) + Singleton<Common.StringManager>.me.GetById(StringIndex.Name832);
+                    sRet = Singleton<StringManager>.me.GetById(StringIndex.Name830) + Utils.ConvertToChinese(_data.NeedPassId.ToString().Substring(1, 2)) + Singleton<StringManager>.me.GetById(StringIndex.Name831) + Utils.ConvertToChinese(_data.NeedPassId.ToString().Substring(3, 2)) + Singleton<StringManager>.me.GetById(StringIndex.Name832);
                     break;
                 default:
                     break;

@@ -77,7 +77,7 @@ namespace UI
                 {
                     if (PanelManage.me.getPanelById(PanelID.TipsPanel).IsVisible() == false)
                     {
-                        UI.Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.TipsPanel);
+                        Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.TipsPanel);
                     }
                 }
             }
@@ -90,13 +90,13 @@ namespace UI
             if (!IsCanClick()) return;
             // Details view is chosen only when the clicked object's name lacks "Vip".
             PanelManage.me.GetPanel<UiVip>(PanelID.VipPanel).SetisInDetails(!go.name.Contains("Vip"));
-            UI.Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.VipPanel);
+            Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.VipPanel);
         }
 
         void ShowDiamondtoCoin(GameObject go)
         {
             if (!IsCanClick()) return;
-            UI.Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.ChangeToCoin);
+            Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.ChangeToCoin);
         }
 
         void ShowDiamondtoVigour(GameObject go)
@@ -117,12 +117,12 @@ namespace UI
             {
                 // Anchor for the tips panel, shifted 0.3 world units left of the pressed object.
                 GameData.Ins.MousePressPos = go.transform.position - new Vector3(0.3f, 0, 0);
-                UI.Game.Ins.SwitchPanel(SwitchPanelType.SwitchHidePanel, PanelID.TipsPanel);
+                Game.Ins.SwitchPanel(SwitchPanelType.SwitchHidePanel, PanelID.TipsPanel);
                 mPressTime = Time.time;
             }
             else
             {
-                UI.Game.Ins.SwitchPanel(SwitchPanelType.SwitchHidePanel, PanelID.TipsPanel);
+                Game.Ins.SwitchPanel(SwitchPanelType.SwitchHidePanel, PanelID.TipsPanel);
             }
             
         }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using SP.Tables;
 
 namespace UI
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Client.Data;
-using UI.Tujian;
 namespace UI
 {
     /// <summary>

@@ -1,10 +1,8 @@
 using BattleClient;
 using Client.Data;
-using C_MsgID;
 using DataMgr;
 using Net.Data;
 using System.Collections.Generic;
-using UI.Common;
 using UnityEngine;
 
 namespace UI

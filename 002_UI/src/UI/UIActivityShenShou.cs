@@ -192,7 +192,7 @@ namespace UI
             int[] idarr = m_arr[index];
             for (int i = 0; i < idarr.Length; i++)
             {
-                Item it = new Item();
+                Client.Data.Item it = new Client.Data.Item();
                 it.item = Singleton<Table<ItemData>>.me.GetById(idarr[i]);
 
                 var bag = PanelTools.AddChild(tmpGo, mItemPrefab);
@@ -559,7 +559,7 @@ namespace UI
             if (b)
             {
                 BagItem item = go.GetComponent<BagItem>();
-                Item itemData = Singleton<UiBagData>.me.GetItemDataById(item.ItemData.item.Id);
+                Client.Data.Item itemData = Singleton<UiBagData>.me.GetItemDataById(item.ItemData.item.Id);
                 // Items the player does not own show a count of zero.
                 int count = itemData != null ? itemData.count : 0;
                 tips.Display(count, item.ItemData.item, go, 0, 40);

@@ -396,7 +396,7 @@ namespace UI
                 int tmpTime = (int)(Client.Data.UserData.me.player.Arena.FailCD - Singleton<ServerTime>.me.serverTime);
                 if (tmpTime > 0)
                 {
-                    PanelManage.me.ShowCommonTips(Singleton<StringManager>.me.GetById(StringIndex.Name729) + Utils.GetTimeDiffFormatString(tmpTime) + Singleton<StringManager>.me.GetById(StringIndex.Name730), EnumType.ErrorID.Def);
+                    PanelManage.me.ShowCommonTips(Singleton<StringManager>.me.GetById(StringIndex.Name729) + Utils.GetTimeDiffFormatString(tmpTime) + Singleton<StringManager>.me.GetById(StringIndex.Name730), UI.ErrorID.Def);
                 }
                 else
                 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using DataMgr;
 using System.Collections.Generic;
-using Game;
 using Common;
 using Deploy;
 using BattleClient;
@@ -84,7 +83,7 @@ namespace UI
 			PanelManage.me.HideAll();
 			BattleStartData data = new BattleStartData ();
 			data.replay = true;
-			data.battleType = BattleInterface.BattleType.Pvp;
+			data.battleType = BattleInterface.BattleType.BattleType_Arena;
 			data.pvpData = pvpData;
 			// BattleType is forced to 2 on the shared pvpData object before the replay starts.
 			data.pvpData.BattleType = 2;

@@ -2,7 +2,7 @@ using UnityEngine;
 using Common;
 using DataMgr;
 using System.Collections.Generic;
-using Game;
+using Client.Data;
 
 namespace UI
 {

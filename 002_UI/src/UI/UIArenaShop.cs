@@ -3,10 +3,8 @@ using DataMgr;
 
 using Common;
 using Net;
-using Facebook.MiniJSON;
 using System.Collections.Generic;
 using Client.Data;
-using Debuger;
 
 namespace UI
 {

@@ -1,10 +1,8 @@
 using UnityEngine;
 
 using Common;
-using Debuger;
 using DataMgr;
 using Deploy;
-using Game;
 using Net;
 using Net.Data;
 using System.Collections.Generic;

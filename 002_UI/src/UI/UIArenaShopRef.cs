@@ -1,7 +1,6 @@
 using UnityEngine;
 using DataMgr;
 using Common;
-using Game;
 using Client.Data;
 
 namespace UI

@@ -508,7 +508,7 @@ public class UIBattleKOFClient : PanelBase
     /// </summary>
     public void SetBuff(BattleClient.ClientRole role)
     {
-        if (role.statioin < 8)
+        if ((int)role.statioin < 8)
         {
             RefreshBuff(role, leftBuffSprites);
         }

@@ -2,9 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 using Client.Data;
-using Server;
-using DataCenter;
-using MessageID;
 using BattleClient;
 using BattleInterface;
 using DataMgr;
@@ -204,7 +201,7 @@ namespace UI
             }
             // The middle two digits of the instance id, taken after % 70000, pick the coin icon.
             // Example: 70245 % 70000 is 245, and 245 / 100 is 2, so it uses common21.
-            if (Singleton<BattleClient.BattleClient>.me.battleType == BattleType.BattleEverydaySp && ((DataManager.getInstaceDescData().curretInstanceId % 70000) / 100) == 2)
+            if (Singleton<BattleClient.BattleClient>.me.battleType == BattleType.BattleType_Trian && ((DataManager.getInstaceDescData().curretInstanceId % 70000) / 100) == 2)
             {
                 spCoinTuBiao.spriteName="common21";
             }
@@ -252,7 +249,7 @@ namespace UI
 
         private void CheckisShowJumpObj()
         {
-            if (Singleton<BattleClient.BattleClient>.me.battleType == BattleType.BattleHero) //英雄战
+            if (Singleton<BattleClient.BattleClient>.me.battleType == BattleType.BattleType_LabourIns) //英雄战
             {
                 btnPause.SetActive(false);
                 btnJump.SetActive(false);
@@ -276,7 +273,7 @@ namespace UI
 
         private void CheckIsShowBossHp()
         {
-            if (Singleton<BattleClient.BattleClient>.me.battleType == BattleType.BattleWorldBoss) //世界BOSS战
+            if (Singleton<BattleClient.BattleClient>.me.battleType == BattleType.BattleType_WorldBoss) //世界BOSS战
             {
                 damageHp = 0;
                 labelBossDamageWorld.gameObject.SetActive(true);
@@ -308,7 +305,7 @@ namespace UI
         {
             if (Singleton<SystemUnlockShowData>.me.CanOpen(SystemUnlockType.AutoBattleOpen, false) && !Utils.getGuideCommonValue(18,Singleton<UserData>.me.player.Guide.ClickFunc))
             {
-                if (Singleton<BattleClient.BattleClient>.me.battleType != BattleType.BattlePVP)
+                if (Singleton<BattleClient.BattleClient>.me.battleType != BattleType.BattleType_Arena)
                 {
                     if(mAutoBattleTip == null)
                         mAutoBattleTip = PanelTools.AddChild(btnAuto.transform.parent.gameObject, this.mTipItem);
@@ -417,7 +414,7 @@ namespace UI
                     // whenever the boss is already damaged.
                     SetBossHp((int)rpc.role.data.Hp, (int)rpc.role.data.MaxHp, rpc.role.data.Id == 39991 || rpc.role.data.Id == 39992);
                 }
-                else if (rpc.property == RoleProperty.Hp && Singleton<BattleClient.BattleClient>.me.battleType == BattleType.BattleWorldBoss && rpc.role.roleIndex >= 9)
+                else if (rpc.property == RoleProperty.Hp && Singleton<BattleClient.BattleClient>.me.battleType == BattleType.BattleType_WorldBoss && rpc.role.roleIndex >= 9)
                 {
                     // deita is subtracted, so a negative Hp change (damage taken) adds to
                     // damageHp. Only roles at roleIndex 9 or above feed the world boss counter.
@@ -468,7 +465,7 @@ namespace UI
             if (evt.eventType == BattleClient.BattleEventType.RoleBuffAttached)
             {
                 BattleEvent_RoleBuffAttached rba = evt as BattleEvent_RoleBuffAttached;
-                if (rba != null && rba.buff.type == BuffStatusType.Show) //可视化Buff的时候才会有可视化的表现，才需要通知buffcon更新
+                if (rba != null && rba.buff.type == BuffStatusType.Silent) //可视化Buff的时候才会有可视化的表现，才需要通知buffcon更新
                 {
                     UpdateOneRole(rba.role);
                 }
@@ -476,7 +473,7 @@ namespace UI
             else if (evt.eventType == BattleClient.BattleEventType.RoleBuffRemoved)
             {
                 BattleEvent_RoleBuffRemoved rbr = evt as BattleEvent_RoleBuffRemoved;
-                if (rbr != null && rbr.buff.type == BuffStatusType.Show) //可视化Buff的时候才会有可视化的表现，才需要通知buffcon更新
+                if (rbr != null && rbr.buff.type == BuffStatusType.Silent) //可视化Buff的时候才会有可视化的表现，才需要通知buffcon更新
                 {
                     UpdateOneRole(rbr.role);
                 }
@@ -916,15 +913,15 @@ namespace UI
 
         public void SetBattleRound(int round)
         {
-            if (Singleton<BattleClient.BattleClient>.me.battleType == BattleType.BattleHero)
+            if (Singleton<BattleClient.BattleClient>.me.battleType == BattleType.BattleType_LabourIns)
             {
                 // The rounds label uses a fixed cap per battle type: 6 for hero battles, 10 for
                 // daily special and world boss battles, and 20 for everything else.
                 round = Mathf.Clamp(round, 0, 6);
                 lbBattleRounds.text = round.ToString() + "/6";
             }
-            else if (Singleton<BattleClient.BattleClient>.me.battleType == BattleType.BattleEverydaySp
-                || Singleton<BattleClient.BattleClient>.me.battleType == BattleType.BattleWorldBoss)
+            else if (Singleton<BattleClient.BattleClient>.me.battleType == BattleType.BattleType_Trian
+                || Singleton<BattleClient.BattleClient>.me.battleType == BattleType.BattleType_WorldBoss)
             {
                 round = Mathf.Clamp(round, 0, 10);
                 lbBattleRounds.text = round.ToString() + "/10";
@@ -1102,7 +1099,7 @@ namespace UI
                     }
                 }
                 #region 帝王 战引导
-                if (!bedamage && Singleton<BattleClient.BattleClient>.me.battleType == BattleType.BattlePveReplay)
+                if (!bedamage && Singleton<BattleClient.BattleClient>.me.battleType == BattleType.BattleType_FakeBattle)
                 {   
                     // In replay battles each card id gets the big-skill prompt only once per panel
                     // lifetime, because guideBigSkillCardIds is never cleared here.

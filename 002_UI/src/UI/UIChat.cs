@@ -6,8 +6,6 @@ using Net.Data;
 using Client.Data;
 using Common;
 using DataMgr;
-using Protocol;
-using Net.Protocol;
 
 
 namespace UI

@@ -1,13 +1,8 @@
 using System.Collections.Generic;
 using Client.Data;
-using Client.Utils;
 using Common;
-using Common.BasicComponent;
 using DataMgr;
-using Message.Gateway.Protocol.GError;
 using Net;
-using Net.Event;
-using UniExtensions;
 using UnityEngine;
 
 namespace UI

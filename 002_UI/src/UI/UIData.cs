@@ -1,5 +1,4 @@
 using UnityEngine;
-using DdtKnight.DataBase;
 
 namespace UI
 {

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using Common;
-using Engine.Utility;
 using Client.Data;
 
 namespace UI

@@ -28,7 +28,7 @@ namespace UI
             return "UiCursadeMain2.prefab";
         }
 
-        public override global::PanelID GetPanelID()
+        public override PanelID GetPanelID()
         {
             return id;
         }

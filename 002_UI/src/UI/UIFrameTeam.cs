@@ -1,6 +1,5 @@
 using UnityEngine;
 using UI;
-using Client.Common;
 using DataMgr;
 using System.Collections.Generic;
 using Client.Data;
@@ -12,7 +11,7 @@ namespace UI{
 	/// </summary>
 	public class UIFrameTeam : PanelBase {
 
-		const PanelID id = PanelID.Fram;
+		const PanelID id = PanelID.FrameTeamPanel;
 		
 		//滚动条
 		private GameObject m_gScrollView;

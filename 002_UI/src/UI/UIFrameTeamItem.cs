@@ -2,7 +2,6 @@ using UnityEngine;
 using Client.Data;
 using DataMgr;
 using UI;
-using Client.Common;
 
 namespace UI{
 	public class UIFrameTeamItem : MonoBehaviour {

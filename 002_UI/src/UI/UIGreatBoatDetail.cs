@@ -1,5 +1,4 @@
 using System;
-using Valmebex;
 using Client.Data;
 using DataMgr;
 using EnumType;
@@ -270,7 +269,7 @@ namespace UI
 				int[] contents = newboat.Content;
 				for (int i = 0; i < contents.Length; i++)
 				{
-					Item clientItem = null;
+					Client.Data.Item clientItem = null;
 					// For the owner's ship the icon shows Left, the amount still on board, not the
 					// full Content.
 					var previus = newboat.Left[i];
@@ -319,7 +318,7 @@ namespace UI
 					int[] contents = newboat.Content;
 					for (int i = 0; i < contents.Length; i++)
 					{
-						Item clientItem = null;
+						Client.Data.Item clientItem = null;
 						// A raid takes 15% of each slot, rounded up; e.g. 1001 gives ceil(150.15)
 						// = 151.
 						var previus = (int)Math.Ceiling ((double) contents[i] * 0.15);

@@ -2,7 +2,6 @@ using Client.Data;
 using DataMgr;
 using Net.Data;
 using UnityEngine;
-using Valmebex;
 using EnumType;
 using System.Collections.Generic;
 using System.Collections;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Valmebex;
 using System.Collections.Generic;
 using Client.Data;
 

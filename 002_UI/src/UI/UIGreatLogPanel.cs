@@ -3,7 +3,6 @@ using Client.Data;
 using Net.Data;
 using UnityEngine;
 using System.Collections.Generic;
-using Valmebex;
 using Common;
 using DataMgr;
 using UI;

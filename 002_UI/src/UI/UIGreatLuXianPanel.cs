@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Client.Data;
 using Common;
 using DataMgr;
-using UI.Data;
 using UnityEngine;
 
 namespace UI

@@ -5,7 +5,6 @@ using Client;
 using Client.Data;
 using Common;
 using DataMgr;
-using UI.Data;
 using UnityEngine;
 
 namespace UI

@@ -3,8 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 using Client;
 using Common;
-using UI.Data;
 using UnityEngine;
+using Client.Data;
 
 namespace UI
 {

@@ -2,9 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using Client.Data;
 using System.Linq;
-using Data;
 using SLG;
-using NewBattle;
 
 namespace UI
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using SLG;
 using Client.Data;
-using DATA;
 using UnityEngine;
 using Facebook.Unity;
 

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-using Cmd;
 
 using Client.Data;
 using Common;

@@ -3,16 +3,10 @@ using System.Collections.Generic;
 using BattleClient;
 using UnityEngine;
 using Client.Data;
-using Client.Utils;
 using Net;
-using Common.ProtoEnum;
-using Database;
-using Datas;
 using DataMgr;
 using Client;
-using LuaModule;
 using UI;
-using Utils;
 
 namespace UI
 {

@@ -5,6 +5,7 @@ namespace UI
     using DataMgr;
     using Net;
     using System;
+    using Convert = System.Convert;
     using System.Collections;
     using System.Collections.Generic;
     using UnityEngine;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Common;
 using SLG;
 using DataMgr;
-using Debuger = Debuger;
 
 namespace UI
 {

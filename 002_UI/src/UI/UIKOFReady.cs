@@ -4,7 +4,6 @@ using UnityEngine;
 using Client;
 using DataMgr;
 using SLG;
-using Battle;
 using Client.Data;
 
 namespace UI

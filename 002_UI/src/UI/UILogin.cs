@@ -4,7 +4,6 @@ using System.Text;
 using UnityEngine;
 using LitJson;
 using Common;
-using Mafarm;
 using DataMgr;
 using Net;
 using Torlero;

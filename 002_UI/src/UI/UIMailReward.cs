@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using Common;
 using Client.Data;
-using Table;
 using DataMgr;
 
 namespace UI

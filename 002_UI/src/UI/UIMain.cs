@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using Game;
 using Client.Data;
 using DataMgr;
 using Net.Data;
@@ -852,7 +851,7 @@ namespace UI
                         SystemUnlockType selectType = (SystemUnlockType)data[i].Id;
                         switch (selectType)
                         {
-                            case SystemUnlockType.GodTriggerOpen:
+                            case SystemUnlockType.GodSystemOpen:
                                 if (m_godTips == null)
                                 {
                                     m_godTips = PanelTools.AddChild(m_GodBtn.transform.parent.gameObject, mOpenSystemTips);
@@ -867,7 +866,7 @@ namespace UI
                                 }
                                 m_bagTips.transform.localPosition = new Vector3(0, 30, 0) + m_bagBtn.transform.localPosition;
                                 break;
-                            case SystemUnlockType.ActivitySign:
+                            case SystemUnlockType.ActivityOpen:
                                 if (m_activityTips == null)
                                 {
                                     m_activityTips = PanelTools.AddChild(m_ActivityBtn.transform.parent.gameObject, mOpenSystemTipsBig);
@@ -875,7 +874,7 @@ namespace UI
                                 m_activityTips.transform.localPosition = new Vector3(0, 42, 0) + m_ActivityBtn.transform.localPosition;
                                 m_activityTips.SetActive(true);
                                 break;
-                            case SystemUnlockType.ActivityFirstGiftBag:
+                            case SystemUnlockType.ArenaOpen:
                                 if (m_activityTips == null)
                                 {
                                     m_activityTips = PanelTools.AddChild(m_ActivityBtn.transform.parent.gameObject, mOpenSystemTipsBig);
@@ -884,9 +883,9 @@ namespace UI
                                 m_activityTips.SetActive(true);
                                 GuideManager.me.ActivityOpenGuide(3);
                                 break;
-                            case SystemUnlockType.DailyCheckIn:
+                            case SystemUnlockType.None:
                                 break;
-                            case SystemUnlockType.ActivityOnlineGift:
+                            case SystemUnlockType.TrainOpen:
                                 if (m_activityTips == null)
                                 {
                                     m_activityTips = PanelTools.AddChild(m_ActivityBtn.transform.parent.gameObject, mOpenSystemTipsBig);
@@ -895,7 +894,7 @@ namespace UI
                                 m_activityTips.SetActive(true);
                                 GuideManager.me.ActivityOpenGuide(4);
                                 break;
-                            case SystemUnlockType.Login28K:
+                            case SystemUnlockType.GodInstanceOpen:
                                 if (m_activityTips == null)
                                 {
                                     m_activityTips = PanelTools.AddChild(m_ActivityBtn.transform.parent.gameObject, mOpenSystemTipsBig);
@@ -912,7 +911,7 @@ namespace UI
                                 }
                                 m_shopTips.transform.localPosition = new Vector3(0, 30, 0) + m_ShopBtn.transform.localPosition;
                                 break;
-                            case SystemUnlockType.ActivityLevelGift:
+                            case SystemUnlockType.TrialOpen:
                                 if (m_activityTips == null)
                                 {
                                     m_activityTips = PanelTools.AddChild(m_ActivityBtn.transform.parent.gameObject, mOpenSystemTipsBig);
@@ -929,7 +928,7 @@ namespace UI
                                 m_labourTips.transform.localPosition = new Vector3(0, 30, 0) + m_LabourBtn.transform.localPosition;
                                 break;
 
-                            case SystemUnlockType.ActivityRechargeRank:
+                            case SystemUnlockType.ExpedOpen:
                                 if (m_activityTips == null)
                                 {
                                     m_activityTips = PanelTools.AddChild(m_ActivityBtn.transform.parent.gameObject, mOpenSystemTipsBig);
@@ -938,10 +937,10 @@ namespace UI
                                 m_activityTips.SetActive(true);
                                 GuideManager.me.ActivityOpenGuide(1);
                                 break;
-                            case SystemUnlockType.EquipExchange:
+                            case SystemUnlockType.EquipOpen:
                                 GuideManager.me.EquipOnGuide();
                                 break;
-                            case SystemUnlockType.DiamondShop:
+                            case SystemUnlockType.SeawayInstanceOpen:
                                 if (m_activityTips == null)
                                 {
                                     m_activityTips = PanelTools.AddChild(m_ActivityBtn.transform.parent.gameObject, mOpenSystemTipsBig);
@@ -950,7 +949,7 @@ namespace UI
                                 m_activityTips.SetActive(true);
                                 GuideManager.me.ActivityOpenGuide(0);
                                 break;
-                            case SystemUnlockType.ActivityEighth:
+                            case SystemUnlockType.KOFOpen:
                                 if (m_activityTips == null)
                                 {
                                     m_activityTips = PanelTools.AddChild(m_ActivityBtn.transform.parent.gameObject, mOpenSystemTipsBig);
@@ -971,7 +970,7 @@ namespace UI
                                     GuideManager.me.ActivityOpenGuide(8);
                                 }
                                 break;
-                            case SystemUnlockType.ActivityFree:
+                            case SystemUnlockType.QianCengT:
                                 if (m_activityTips == null)
                                 {
                                     m_activityTips = PanelTools.AddChild(m_ActivityBtn.transform.parent.gameObject, mOpenSystemTipsBig);
@@ -1084,7 +1083,7 @@ namespace UI
             if (m_godTips && m_godTips.activeSelf)
             {
                 m_godTips.SetActive(false);
-                UserData.me.player.Guide.ClickFunc = Utils.setGuideCommonValue((int)SystemUnlockType.GodTriggerOpen, UserData.me.player.Guide.ClickFunc);
+                UserData.me.player.Guide.ClickFunc = Utils.setGuideCommonValue((int)SystemUnlockType.GodSystemOpen, UserData.me.player.Guide.ClickFunc);
                 GuideManager.me.SendToSeverSave();
             }
             if (SystemUnlockShowData.me.CanOpen(SystemUnlockType.GodSystemOpen))
@@ -1188,7 +1187,7 @@ namespace UI
             if (m_activityTips && m_activityTips.activeSelf)
             {
                 m_activityTips.SetActive(false);
-                UserData.me.player.Guide.ClickFunc = Utils.setGuideCommonValue((int)SystemUnlockType.ActivitySign, UserData.me.player.Guide.ClickFunc);
+                UserData.me.player.Guide.ClickFunc = Utils.setGuideCommonValue((int)SystemUnlockType.ActivityOpen, UserData.me.player.Guide.ClickFunc);
                 GuideManager.me.SendToSeverSave();
             }
         }

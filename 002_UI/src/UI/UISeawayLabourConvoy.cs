@@ -4,7 +4,6 @@ using System.Linq;
 using UnityEngine;
 using Client.Data;
 using Net.Data;
-using Table_LT;
 using DataMgr;
 
 namespace UI

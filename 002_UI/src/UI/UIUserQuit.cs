@@ -3,7 +3,6 @@ using Client.Data;
 using DataMgr;
 using UI;
 using UnityEngine;
-using Game = DataMgr.Game;
 
 namespace UI
 {

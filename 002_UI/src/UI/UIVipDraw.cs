@@ -39,7 +39,7 @@ namespace UI
         string m_HeroIcon4;
         UILabel m_needDiamondTxt;
         UILabel m_ShiLianNeedDimTxt;
-        UiCardModel mModel;
+        global::UiCardModel mModel;
         int m_times;
         int m_type;
         /// <summary>
@@ -69,7 +69,7 @@ namespace UI
             m_vipMultCallBtn = PanelTools.Find(Root, "ZuanShiShiLianZhao");
             UIEventListener.Get(m_vipCallBtn).onClick = OnVipCallHandle;
             m_backBtn = m_clostBtn = PanelTools.Find(Root, "AnchorTopLeft/ButtonBack");
-            mModel = PanelTools.Find<UiCardModel>(Root, "UiCardModel");
+            mModel = PanelTools.Find<global::UiCardModel>(Root, "UiCardModel");
             UIEventListener.Get(m_vipMultCallBtn).onClick = OnVipShiLianZhaoHandle;
 
             tiaoFu = PanelTools.Find(m_vipMultCallBtn, "Tiao");

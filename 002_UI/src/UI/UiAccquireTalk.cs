@@ -14,7 +14,7 @@ namespace UI
         private UILabel mDesc;                   //获得的English描述
         private UILabel m_TransformTips;         //提示信息
         private CardTableData mCardData;         //English数据表
-        private UiCardModel cardModel;               //English模型
+        private global::UiCardModel cardModel;               //English模型
         private UISprite CardPro;                     //English的职业
         private UILabel CardDesc;                      //English的描述
         private UILabel HeroNameLable;
@@ -53,7 +53,7 @@ namespace UI
             mCardName = PanelTools.Find<UILabel>(Root, "MingZi/Label");
             mDesc = PanelTools.Find<UILabel>(Root, "IntroduceLbl");
             m_TransformTips = PanelTools.Find<UILabel>(Root, "TipsLable");
-            cardModel = PanelTools.FindChild<UiCardModel>(Root, "UiCardModel");
+            cardModel = PanelTools.FindChild<global::UiCardModel>(Root, "UiCardModel");
             CardPro = PanelTools.Find<UISprite>(Root, "MingZi/ZhiYe");
             CardDesc = PanelTools.Find<UILabel>(Root, "XinXi/JieShao");
             DingWeiDes = PanelTools.Find<UILabel>(Root, "Dingwei/DingweiDes");

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Debuger = Kern.Debuger;
 using UnityEngine.SceneManagement;
 using Client.Data;
 using Common;

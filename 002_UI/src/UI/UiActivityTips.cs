@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Debuger = Kern.Debuger;
 using Client.Data;
 namespace UI
 {

@@ -4,6 +4,7 @@ using Net;
 using Net.Data;
 using System.Collections.Generic;
 using UnityEngine;
+using EnumType;
 
 
 namespace UI

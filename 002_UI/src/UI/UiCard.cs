@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Client.Data;
 using Common;
-using Common.ResMgr;
 using DataMgr;
 using UnityEngine;
 
@@ -25,8 +24,8 @@ namespace UI
         public UICardQualityPanel      m_cardQualityPanel;
 
         public UICardTeZhi             uiCardTeZhi;        //ICON界面
-        public UiCardMain              uiCardMain;         //卡牌中部界面
-        public UiCardModel             uiCardModel;        //卡牌模型界面
+        public global::UiCardMain              uiCardMain;         //卡牌中部界面
+        public global::UiCardModel             uiCardModel;        //卡牌模型界面
 
         public GameObject              uplevelGo;       //右上角升星动画消息
 
@@ -76,7 +75,7 @@ namespace UI
         {
             redPoint = PanelTools.Find(Root, "UiCardTab/ButtonZhuangBei/RedPoint");
 
-            uiCardMain      = PanelTools.FindChild(Root, "UiCardMain").GetComponent<UiCardMain>();
+            uiCardMain      = PanelTools.FindChild(Root, "UiCardMain").GetComponent<global::UiCardMain>();
 
             uiCardSkill     = PanelTools.FindChild(Root, "UiCardSkill").GetComponent<UiCardSkill>();
             uiCardEquip     = PanelTools.FindChild(Root, "UiCardEquipMain").GetComponent<UICardEquipMain>();
@@ -85,7 +84,7 @@ namespace UI
             uiCardProperty  = PanelTools.FindChild(Root, "UiCardShuXing").GetComponent<UiCardProperty>();
             m_cardQualityPanel = PanelTools.FindChild(Root, "UiCardProperty").GetComponent<UICardQualityPanel>();
             uiCardTeZhi     = PanelTools.FindChild(Root, "UiCardFeature").GetComponent<UICardTeZhi>();
-            uiCardModel     = PanelTools.FindChild(Root, "UiCardModel").GetComponent<UiCardModel>();
+            uiCardModel     = PanelTools.FindChild(Root, "UiCardModel").GetComponent<global::UiCardModel>();
             uiCardTab       = PanelTools.FindChild(Root, "UiCardTab").GetComponent<UiCardTab>();
             m_PropertyScrollView = PanelTools.Find(Root, "UiCardShuXing/ScrollViewBody/ScrollView");
             m_CapacityGraphics = PanelTools.Find<UiCapacityModel>(m_PropertyScrollView, "Grid/3DModel");

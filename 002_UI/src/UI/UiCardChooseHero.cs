@@ -1,6 +1,4 @@
 using Client.Data;
-using Common.Xml;
-using LibNet;
 using Shared;
 using UnityEngine;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Net;
-using GameMain.Entities;
 using Client.Data;
 
 namespace UI

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Client.Data;
 using DataMgr;
-using LibNet;
 using Shared;
 using UnityEngine;
 
@@ -165,7 +164,7 @@ namespace UI
          
 
             // The upgrade hint shows when either star-up or class level-up is unlocked.
-            if (SystemUnlockShowData.me.CanOpen(SystemUnlockType.CardStarUp, false) || SystemUnlockShowData.me.CanOpen(SystemUnlockType.CardClassLevelUp,false))
+            if (SystemUnlockShowData.me.CanOpen(SystemUnlockType.GodSrtengthOpen, false) || SystemUnlockShowData.me.CanOpen(SystemUnlockType.CardTalent,false))
             {
                 if (btnCardUpHighHud != null)
                 {

@@ -151,7 +151,7 @@ namespace UI
         void OnItemPress(GameObject go, bool boolen)
         {
             BagItem item = go.GetComponent<BagItem>();
-            Item tmpData = item.ItemData;
+            Client.Data.Item tmpData = item.ItemData;
             tips = PanelManage.me.GetPanel<UiItemTips>(PanelID.ItemTips);
             tipscard = PanelManage.me.GetPanel<UiHeadTips>(PanelID.HeadTips);
             if (boolen)
@@ -236,7 +236,7 @@ namespace UI
             UpdateState();
         }
 
-        private void UpdateShow(int i, Item itemData)
+        private void UpdateShow(int i, Client.Data.Item itemData)
         {
             if (itemData != null)
             {
@@ -400,7 +400,7 @@ namespace UI
             UpdateState();
         }
 
-        private void UpdateShow(int i,Item itemData)
+        private void UpdateShow(int i,Client.Data.Item itemData)
         {
             if (itemData != null)
             {

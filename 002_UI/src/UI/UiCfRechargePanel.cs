@@ -190,7 +190,7 @@ namespace UI
         //显示物品信息
         private void OnItemPress(GameObject go, bool boolen)
         {
-            Item itemData = go.GetComponent<BagItem>().ItemData;
+            Client.Data.Item itemData = go.GetComponent<BagItem>().ItemData;
             tips = PanelManage.me.GetPanel<UiItemTips>(PanelID.ItemTips);
             tipscard = PanelManage.me.GetPanel<UiHeadTips>(PanelID.HeadTips);
             // A press shows a tip, and release hides both tip kinds.

@@ -6,9 +6,7 @@ using Net;
 using Client;
 using Client.Data;
 using Net.Data;
-using Debuger;
 using DataMgr;
-using UIAnimationTools;
 namespace UI
 {
     /// <summary>
@@ -21,7 +19,7 @@ namespace UI
         #region setValue
         const PanelID id = PanelID.UIChalengePanel;
         GameObject chalengeBtn;//挑战按钮上
-        UiCardModel mModel;//卡牌Model
+        global::UiCardModel mModel;//卡牌Model
         UILabel cardName;//卡牌名字
         UISprite chalengeBtnSpt;
         UISprite trainBtnSpt;
@@ -88,7 +86,7 @@ namespace UI
         /// These run when the panel object is constructed, so the card panel and the world boss
         /// panel must already be registered with PanelManage by then.
         /// </summary>
-        UiCardMain uicard = PanelManage.me.GetPanel<UiCard>(PanelID.CardPanel).uiCardMain;
+        global::UiCardMain uicard = PanelManage.me.GetPanel<UiCard>(PanelID.CardPanel).uiCardMain;
         UiWorldBossMain _panel = PanelManage.me.GetPanel<UiWorldBossMain>(PanelID.WorldBossMain);
         #endregion
         public override string GetResPath()
@@ -111,7 +109,7 @@ namespace UI
             UIEventListener.Get(propBtn).onClick = OnChanelengePorpGetWay;
             UIEventListener.Get(chalengeBtn).onClick = OnChanlengeLayOut;
             upSuccessPanel = PanelTools.Find(Root, "UpSuccess");
-            mModel = PanelTools.Find<UiCardModel>(Root, "UiCardModel");
+            mModel = PanelTools.Find<global::UiCardModel>(Root, "UiCardModel");
             cardName = PanelTools.Find<UILabel>(Root, "MiaoShu/MingZi");
             chalengeBtnSpt = PanelTools.Find<UISprite>(chalengeBtn, "Background");
             chalengeBtnBc = chalengeBtn.GetComponent<BoxCollider>();

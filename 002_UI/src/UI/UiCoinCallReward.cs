@@ -3,7 +3,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using DataMgr;
-using Net.Ban;
 using System;
 using Client.Data;
 using Common;

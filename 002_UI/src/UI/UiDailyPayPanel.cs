@@ -4,7 +4,6 @@ using System.Linq;
 using Common;
 using Client.Data;
 using Net;
-using NewActivityData;
 using System.Collections;
 using UnityEngine;
 using DataMgr;
@@ -327,11 +326,11 @@ namespace UI
             UpdateShow(4, Utils.RewardItem(data.Reward5));
             if (data.Type == 1)
             {
-                TiaoJian.text = String.Format(Singleton<Common.StringManager>.me.GetById((int)(StringIndex.Name869)), data.Value);
+                TiaoJian.text = String.Format(Singleton<StringManager>.me.GetById((int)(StringIndex.Name869)), data.Value);
             }
             else
             {
-                TiaoJian.text = String.Format(Singleton<Common.StringManager>.me.GetById((int)(StringIndex.Name870)), data.Value);
+                TiaoJian.text = String.Format(Singleton<StringManager>.me.GetById((int)(StringIndex.Name870)), data.Value);
             }
         }
 

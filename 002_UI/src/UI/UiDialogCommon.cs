@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System;
 using Client.Data;
 using System.Reflection;
-using Story;
 
 namespace UI
 {

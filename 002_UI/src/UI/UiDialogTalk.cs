@@ -1,5 +1,4 @@
 using DataMgr;
-using Game_Def;
 using UnityEngine;
 
 namespace UI

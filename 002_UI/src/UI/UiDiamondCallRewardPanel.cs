@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Common;
 using Net;
 using Client.Data;
-using NewActivityData;
 using System.Collections;
 using UnityEngine;
 using DataMgr;
@@ -209,7 +208,7 @@ namespace UI
             UpdateShow(2, Utils.RewardItem(data.Reward3));
             UpdateShow(3, Utils.RewardItem(data.Reward4));
             UpdateShow(4, Utils.RewardItem(data.Reward5));
-            TiaoJian.text = String.Format(Singleton<Common.StringManager>.me.GetById((int)(StringIndex.Name865)), data.NeedDiamond);
+            TiaoJian.text = String.Format(Singleton<StringManager>.me.GetById((int)(StringIndex.Name865)), data.NeedDiamond);
             UpdateState();
         }
 

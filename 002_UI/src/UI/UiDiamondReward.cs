@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Common;
 using Net;
 using Client.Data;
-using NewActivityData;
 using System.Collections;
 using UnityEngine;
 using DataMgr;

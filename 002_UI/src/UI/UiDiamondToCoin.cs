@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using BattleClient;
 using Client.Data;
 using DataMgr;
-using Game_Def;
 using Net;
 using Net.Data;
 using UnityEngine;

@@ -63,7 +63,7 @@ namespace UI
             // Each handler sets the type, sets the hint text and shows only its own selection
             // frame, keeping exactly one frame visible.
             current_Type = "truemoney";
-            labelTip.text = Common.Singleton<Common.StringManager>.me.GetById((int)(StringIndex.Name984));
+            labelTip.text = Singleton<StringManager>.me.GetById((int)(StringIndex.Name984));
             xuanzhongTrue.SetActive(true);
             xuanzhongOneTwo.SetActive(false);
             xuanzhongDta.SetActive(false);
@@ -72,7 +72,7 @@ namespace UI
         private void PayOnetwocallHandle(UnityEngine.GameObject go)
         {
             current_Type = "12call";
-            labelTip.text = Common.Singleton<Common.StringManager>.me.GetById((int)(StringIndex.Name985));
+            labelTip.text = Singleton<StringManager>.me.GetById((int)(StringIndex.Name985));
             xuanzhongTrue.SetActive(false);
             xuanzhongOneTwo.SetActive(true);
             xuanzhongDta.SetActive(false);
@@ -81,7 +81,7 @@ namespace UI
         private void PayDtachappyHandle(UnityEngine.GameObject go)
         {
             current_Type = "dtachappy";
-            labelTip.text = Common.Singleton<Common.StringManager>.me.GetById((int)(StringIndex.Name986));
+            labelTip.text = Singleton<StringManager>.me.GetById((int)(StringIndex.Name986));
             xuanzhongTrue.SetActive(false);
             xuanzhongOneTwo.SetActive(false);
             xuanzhongDta.SetActive(true);
@@ -103,7 +103,7 @@ namespace UI
         {
             // Passing null is fine here because the handler never reads go.
             PayTruemoneyHandle(null);
-            noLabel.text = Common.Singleton<Common.StringManager>.me.GetById((int)(StringIndex.Name987));
+            noLabel.text = Singleton<StringManager>.me.GetById((int)(StringIndex.Name987));
         }
 
 

@@ -5,7 +5,6 @@ using Client.Data;
 using DataMgr;
 using Net;
 using Common;
-using Common.ResNew;
 
 namespace UI
 {

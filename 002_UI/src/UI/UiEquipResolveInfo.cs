@@ -7,7 +7,6 @@ using DataMgr;
 using Net;
 using Net.Data;
 using Common;
-using Common.ResNew;
 
 
 namespace UI

@@ -157,7 +157,7 @@ namespace UI
 
         public void UpdateSlider()
         {
-            Card carddata = DataManager.getGodData().mCardData;
+            Client.Data.Card carddata = DataManager.getGodData().mCardData;
             int s = DataManager.getGodData().mCardData.card.Star;
             // Breakthrough rows are keyed by card id times ten plus the current star, e.g. card
             // 100001 at star 3 gives row 1000013.
@@ -198,7 +198,7 @@ namespace UI
         private void UpdateNeed()
         {
             SystemRefreshCostData diaData = Table<SystemRefreshCostData>.me.GetById(20);
-            Card carddata = DataManager.getGodData().mCardData;
+            Client.Data.Card carddata = DataManager.getGodData().mCardData;
             int num = 0;
             // Daily use counts past the end of the cost table keep charging the last price, e.g. a
             // 3-price table and 5 uses gives index 2.

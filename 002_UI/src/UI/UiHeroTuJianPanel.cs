@@ -10,7 +10,7 @@ public class UiHeroTuJianPanel : PanelBase
 {
     private const PanelID id = PanelID.HeroTuJian;
 
-    private UiCardModel mModel;
+    private global::UiCardModel mModel;
     UILabel name;
     /// <summary>
     /// Six star slots match StarClone0..5 and the six entries of starParaArr.
@@ -47,7 +47,7 @@ public class UiHeroTuJianPanel : PanelBase
 
     protected override void Initimp(List<GameObject> prefabs)
     {
-        mModel = PanelTools.Find<UiCardModel>(Root, "UiCardModel");
+        mModel = PanelTools.Find<global::UiCardModel>(Root, "UiCardModel");
 
         for (int i = 0; i < stars.Length; i++)
         {

@@ -128,7 +128,7 @@ namespace UI
 
         void UpdateGetReward()
         {
-            Item item = null;
+            Client.Data.Item item = null;
             int mIemid = 0;
             // Picks the first reward whose damage is not yet reached; if all six are reached the
             // last one stays shown.
@@ -149,7 +149,7 @@ namespace UI
             
         }
 
-        void UpdateItemIcon(Item mItem)
+        void UpdateItemIcon(Client.Data.Item mItem)
         {
             bossIcon.spriteName = mItem.item.Icon;
             mKuang.spriteName = "itemquality/pinzhi_000" + mItem.item.Quality;
@@ -216,7 +216,7 @@ namespace UI
             // Any error message in the reply stops the switch to the boss detail panel.
             for (int i = 0; i < jsonList.Count; i++)
             {
-                if (jsonList[i].MsgId == Convert.MsgId2Int(MsgId.ACK_ERROR))
+                if (jsonList[i].MsgId == Net.Convert.MsgId2Int(MsgId.ACK_ERROR))
                 {
                     return;
                 }

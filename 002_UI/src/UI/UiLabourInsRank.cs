@@ -1,6 +1,5 @@
 using DataMgr;
 using System.Collections.Generic;
-using Common.general;
 using UnityEngine;
 
 namespace UI

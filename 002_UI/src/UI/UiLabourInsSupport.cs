@@ -3,8 +3,6 @@ using DataMgr;
 using UnityEngine;
 using UI;
 using Net;
-using Net.BaseClient;
-using Net.InstanceNet.Cmd;
 using System.Collections.Generic;
 using Client.Data;
 using Net.Data;

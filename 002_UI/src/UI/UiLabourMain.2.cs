@@ -2,16 +2,12 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 using Client;
-using Stage;
 using DataMgr;
 using Net;
 using Net.Data;
 using System.Linq;
 using Client.Data;
 using UI;
-using Net.LabourNet.Cmd;
-using Net.BaseClient;
-using Client.GameLogic;
 using SLG;
 
 namespace UI

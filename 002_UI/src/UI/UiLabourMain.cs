@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using BH;
 using Common;
 using Net;
 using Net.Data;

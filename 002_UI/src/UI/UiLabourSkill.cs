@@ -7,6 +7,7 @@ using Common;
 using DataMgr;
 using Net.Data;
 using UnityEngine;
+using Net;
 
 namespace UI
 {

@@ -6,7 +6,6 @@ using Net.Data;
 using UI;
 using Client;
 using Client.Data;
-using Guide;
 
 
 namespace UI

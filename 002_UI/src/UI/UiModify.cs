@@ -4,7 +4,6 @@ using UI;
 using UnityEngine;
 using Client.Data;
 using DataMgr;
-using Res;
 using Client;
 using SLG;
 

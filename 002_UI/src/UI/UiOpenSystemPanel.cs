@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Common;
-using SP.Tables;
 using Net.Data;
 using DataMgr;
 

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Common;
 using DataMgr;
-using SP.Tables;
 
 namespace UI
 {

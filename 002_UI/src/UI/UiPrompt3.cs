@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Common;
 using DataMgr;
-using SP.Tables;
 
 namespace UI
 {
@@ -53,22 +52,22 @@ namespace UI
             errorId = _id;
             IsClose = isClose;
             label.text = _prompt;
-            TitleLabel.text = Singleton<StringManager>.me.GetById(SP.Tables.StringIndex.Name479);// "提示";
+            TitleLabel.text = Singleton<StringManager>.me.GetById(StringIndex.Name479);// "提示";
             // A full bag switches both buttons to expand and sell wording at font size 22.
             // Everything else uses 25 with OK and cancel.
             if (errorId == ErrorID.E_BAG_FULL)
             {
                 m_lOkBtnLabel.fontSize = 22;
                 m_lCancleBtnLabel.fontSize = 22;
-                m_lOkBtnLabel.text = Singleton<StringManager>.me.GetById(SP.Tables.StringIndex.Name669);// "确定扩充";
-                m_lCancleBtnLabel.text = Singleton<StringManager>.me.GetById(SP.Tables.StringIndex.Name670);// "道具出售";
+                m_lOkBtnLabel.text = Singleton<StringManager>.me.GetById(StringIndex.Name669);// "确定扩充";
+                m_lCancleBtnLabel.text = Singleton<StringManager>.me.GetById(StringIndex.Name670);// "道具出售";
             }
             else
             {
                 m_lOkBtnLabel.fontSize = 25;
                 m_lCancleBtnLabel.fontSize = 25;
-                m_lCancleBtnLabel.text = Singleton<StringManager>.me.GetById(SP.Tables.StringIndex.Name671);// "取消";
-                m_lOkBtnLabel.text = Singleton<StringManager>.me.GetById(SP.Tables.StringIndex.Name672);// "确定";
+                m_lCancleBtnLabel.text = Singleton<StringManager>.me.GetById(StringIndex.Name671);// "取消";
+                m_lOkBtnLabel.text = Singleton<StringManager>.me.GetById(StringIndex.Name672);// "确定";
             }
         }
 

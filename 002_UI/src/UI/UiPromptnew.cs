@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Common;
 using DataMgr;
-using SP.Tables;
 
 namespace UI
 {
@@ -61,20 +60,20 @@ namespace UI
             mBackFUnc = back;
             errorId = _id;
             label.text = _prompt;
-            TitleLabel.text = Singleton<StringManager>.me.GetById(SP.Tables.StringIndex.Name479);// "提示";
+            TitleLabel.text = Singleton<StringManager>.me.GetById(StringIndex.Name479);// "提示";
             if (errorId == ErrorID.E_BAG_FULL)
             {
                 m_lOkBtnLabel.fontSize = 22;
                 m_lCancleBtnLabel.fontSize = 22;
-                m_lOkBtnLabel.text = Singleton<StringManager>.me.GetById(SP.Tables.StringIndex.Name669);// "确定扩充";
-                m_lCancleBtnLabel.text = Singleton<StringManager>.me.GetById(SP.Tables.StringIndex.Name670);// "道具出售";
+                m_lOkBtnLabel.text = Singleton<StringManager>.me.GetById(StringIndex.Name669);// "确定扩充";
+                m_lCancleBtnLabel.text = Singleton<StringManager>.me.GetById(StringIndex.Name670);// "道具出售";
             }
             else
             {
                 m_lOkBtnLabel.fontSize = 25;
                 m_lCancleBtnLabel.fontSize = 25;
-                m_lCancleBtnLabel.text = Singleton<StringManager>.me.GetById(SP.Tables.StringIndex.Name671);// "取消";
-                m_lOkBtnLabel.text = Singleton<StringManager>.me.GetById(SP.Tables.StringIndex.Name672);// "确定";
+                m_lCancleBtnLabel.text = Singleton<StringManager>.me.GetById(StringIndex.Name671);// "取消";
+                m_lOkBtnLabel.text = Singleton<StringManager>.me.GetById(StringIndex.Name672);// "确定";
             }
         }
         private void OnClose(GameObject go)

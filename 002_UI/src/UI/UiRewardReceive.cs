@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using DataMgr;
-using SP.Tables;
 using Client.Data;
 
 namespace UI
@@ -70,19 +69,19 @@ namespace UI
             UILabel rLabel = rewardgo.GetComponentInChildren<UILabel>();
             switch (rIcon)
             {
-                case rewardType.Indian:
+                case rewardType.gold:
                     icoUiSprite.spriteName = "IC0001_UITASK_ME";
                     break;
-                case rewardType.ICO:
+                case rewardType.diamond:
                     icoUiSprite.spriteName = "IC0002_UITASK_ME";
                     break;
-                case rewardType.Exp:
+                case rewardType.exp:
                     icoUiSprite.spriteName = "ICEXP";
                     break;
-                case rewardType.steamed_bun:
+                case rewardType.tili:
                     icoUiSprite.spriteName = "IC0006_UITASK_ME";
                     break;
-                case rewardType.Princess:
+                case rewardType.wupin:
                     icoUiSprite.spriteName = "IC0007_UITASK_ME";
                     break;
             }

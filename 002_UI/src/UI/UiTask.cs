@@ -3,7 +3,6 @@ using UnityEngine;
 using Common;
 using Client.Data;
 using DataMgr;
-using SP.Tables;
 namespace UI
 {
     public class UiTask : PanelBase

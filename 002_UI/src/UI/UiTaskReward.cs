@@ -106,7 +106,7 @@ namespace UI
                     // fixed ids for coin.
                     _data.item.Quality = Utils.UpdateCoinOrDiamondQuality(10000, coin.Changed, 100002);
                     _data.item.Icon = "common22";
-                    _data.item.Name = Singleton<Common.StringManager>.me.GetById(StringIndex.Name174);
+                    _data.item.Name = Singleton<StringManager>.me.GetById(StringIndex.Name174);
                     UiTaskRewarditem item = tmp.GetComponent<UiTaskRewarditem>();
                     item.mSprite.atlas = Game.Ins.atlasCommon;
                     item.UpdateUi(_data,coin.Changed);
@@ -120,7 +120,7 @@ namespace UI
                     _data.item = new ItemData();
                     _data.item.Quality = 1;
                     _data.item.Icon = "common3";
-                    _data.item.Name = Singleton<Common.StringManager>.me.GetById(StringIndex.Name175);
+                    _data.item.Name = Singleton<StringManager>.me.GetById(StringIndex.Name175);
                     UiTaskRewarditem item = tmp.GetComponent<UiTaskRewarditem>();
                     item.mSprite.atlas = Game.Ins.atlasCommon;
                     item.UpdateUi(_data, ac.Changed);
@@ -134,7 +134,7 @@ namespace UI
                     _data.item = new ItemData();
                     _data.item.Quality = Utils.UpdateCoinOrDiamondQuality(10001, diamond.Changed, 100001);
                     _data.item.Icon = "common20";
-                    _data.item.Name = Singleton<Common.StringManager>.me.GetById(StringIndex.Name173);
+                    _data.item.Name = Singleton<StringManager>.me.GetById(StringIndex.Name173);
                     UiTaskRewarditem item = tmp.GetComponent<UiTaskRewarditem>();
                     item.mSprite.atlas = Game.Ins.atlasCommon;
                     item.UpdateUi(_data, diamond.Changed);
@@ -176,7 +176,7 @@ namespace UI
                     _data.item = new ItemData();
                     _data.item.Quality = 1;
                     _data.item.Icon = "100001";
-                    _data.item.Name = Singleton<Common.StringManager>.me.GetById(StringIndex.Name176);
+                    _data.item.Name = Singleton<StringManager>.me.GetById(StringIndex.Name176);
 
                     UiTaskRewarditem item = tmp.GetComponent<UiTaskRewarditem>();
                     item.UpdateUi(_data, clExp.Changed,true);

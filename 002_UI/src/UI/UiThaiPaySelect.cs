@@ -1,6 +1,5 @@
 using Client;
 using UnityEngine;
-using UnityEngine.UI;
 using Client.Data;
 
 

@@ -1,6 +1,5 @@
 using Client;
 using UnityEngine;
-using UnityEngine.UI;
 using System.Collections.Generic;
 using Client.Data;
 using Common;

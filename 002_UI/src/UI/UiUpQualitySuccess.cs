@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Client.Data;
-using EaseUnity.TweenAction;
 using UnityEngine;
 using Client;
 

@@ -248,7 +248,7 @@ namespace UI
                         {
                             DataManager.getMailData().mItemCountList[k].IsCard = true;
                             DataManager.getMailData().mItemCountList[k].item.Name = Singleton<Table<ItemData>>.me.GetById(getCardChange.Id).Name;
-                            var data = new NewCard { Card = new Card { Id = getCardChange.Id, Changed = DataManager.getMailData().mItemCountList[k].count } };
+                            var data = new NewCard { Card = new Net.Data.Card { Id = getCardChange.Id, Changed = DataManager.getMailData().mItemCountList[k].count } };
                             DataManager.getCallRewardData().mCardList.Add(data);
                             break;
                         }

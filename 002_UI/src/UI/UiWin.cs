@@ -3,10 +3,7 @@ using Client.Data;
 using DataMgr;
 using Holoville.HOTween;
 using UI;
-using UI.Battle;
 using UnityEngine;
-using Game = DataMgr.Game;
-using Table = Client.Data.Table;
 
 namespace UI
 {

@@ -3,7 +3,6 @@ using UnityEngine;
 using Client.Data;
 using System.Collections.Generic;
 using Client;
-using MusicEnums;
 
 namespace UI
 {

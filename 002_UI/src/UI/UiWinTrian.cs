@@ -4,7 +4,6 @@ using Client.Data;
 using System.Collections.Generic;
 using System.Collections;
 using Client;
-using MusicEnums;
 
 namespace UI
 {

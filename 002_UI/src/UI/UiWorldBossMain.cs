@@ -27,7 +27,7 @@ namespace UI
 
         private UILabel labelBuyUseDiamond;//花费元宝
 
-        private UiCardModel mModel;//卡牌模型
+        private global::UiCardModel mModel;//卡牌模型
         private GameObject objBossTip;//点击BOSS名字提示框
         private GameObject objHelpTip;//玩法说明
         private GameObject AutoPanel;//自动挑战界面
@@ -81,7 +81,7 @@ namespace UI
 
             AutoPanel = FindChild(Root, "UiAutomaticChallenge");
 
-            mModel = Find<UiCardModel>(Root, "UiBossModel");
+            mModel = Find<global::UiCardModel>(Root, "UiBossModel");
             objBossTip = Find(Root, "Title/BossTip");
             labelBossTip = Find<UILabel>(Root, "Title/BossTip/Label");
 

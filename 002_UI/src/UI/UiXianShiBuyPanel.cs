@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Client.Data;
 using Common;
-using Common.Data;
 using Facebook.Unity;
 using UnityEngine;
 using Net;

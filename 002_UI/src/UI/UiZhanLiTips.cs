@@ -23,7 +23,7 @@ namespace UI
         private GameObject pGrid;
 
 
-        private const PanelID id = PanelID.GetHelpInfoTip;
+        private const PanelID id = PanelID.ZhanLiBiPinTips;
 
         public override PanelID GetPanelID()
         {
@@ -126,7 +126,7 @@ namespace UI
                 {
                     cardOffset++;
 
-                    Client.Data.CardTableData card = Client.Data.Singleton<Client.Data.Table<Client.Data.CardTableData>>.me.GetById(mData.Player.Cards[j].Id);
+                    CardTableData card = Singleton<Table<CardTableData>>.me.GetById(mData.Player.Cards[j].Id);
                     GameObject card_grid = PanelTools.AddChild(Root, mGridItem);
                     mGameObjectList.Add(card_grid);
 
@@ -179,7 +179,7 @@ namespace UI
         /// <param name="datas"></param>
         /// <param name="quality"></param>
         /// <param name="iconsp"></param>
-        private void setProIcon(Client.Data.CardTableData datas, int quality, UISprite iconsp)
+        private void setProIcon(CardTableData datas, int quality, UISprite iconsp)
         {
             // Hiding on -1 does not return, so the lookup below still runs for that case.
             if (quality == -1)
@@ -192,7 +192,7 @@ namespace UI
                 return;
             }
 
-            Client.Data.ClassesData temp;
+            ClassesData temp;
             int type = 0;
             if (quality >= 1 && quality < 2)
             {
@@ -217,15 +217,15 @@ namespace UI
 
             if (type == -1)
             {
-                temp = Client.Data.Singleton<Client.Data.Table<Client.Data.ClassesData>>.me.GetById(datas.CardProf);
+                temp = Singleton<Table<ClassesData>>.me.GetById(datas.CardProf);
             }
             else if (type == 11)
             {
-                temp = Client.Data.Singleton<Client.Data.Table<Client.Data.ClassesData>>.me.GetById(datas.CardQualityProf[2]);
+                temp = Singleton<Table<ClassesData>>.me.GetById(datas.CardQualityProf[2]);
             }
             else
             {
-                temp = Client.Data.Singleton<Client.Data.Table<Client.Data.ClassesData>>.me.GetById(datas.CardQualityProf[type]);
+                temp = Singleton<Table<ClassesData>>.me.GetById(datas.CardQualityProf[type]);
             }
             // A missing profession row leaves the icon sprite as it was.
             if (temp != null)

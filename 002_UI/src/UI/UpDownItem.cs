@@ -1,6 +1,5 @@
 using UnityEngine;
 using Client.Data;
-using Common.ExtendComponent;
 
 namespace UI
 {

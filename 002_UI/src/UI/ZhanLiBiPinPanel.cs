@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Client;
 using Client.Data;
 using Common;
-using Common.Data;
 using DataMgr;
 using Facebook.Unity;
 using Net;

@@ -4,20 +4,16 @@ using System.Collections.Generic;
 using Client.Data;
 using EnumType;
 using SLG;
-using Client.Network;
 using DataMgr;
-using Aesop.Data;
-using Proto.ASMsg;
 using BattleClient;
 using Client;
-using Proto;
 
 namespace UI
 {
 	public class UIActivityTrial:PanelBase
 	{
 		
-		private const PanelID id = PanelID.ActivityTrial;
+		private const PanelID id = PanelID.ActivityTrialPanel;
 		private static Dictionary<int,int[]> m_arr;
 		
 		string[] strShowTip = {Singleton<StringManager>.me.GetById(StringIndex.Name76),Singleton<StringManager>.me.GetById(StringIndex.Name77),Singleton<StringManager>.me.GetById(StringIndex.Name78)};

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Net;
 using Net.Data;
-using Facade;
 
 
 namespace Client.Data

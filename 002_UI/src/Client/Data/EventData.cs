@@ -284,7 +284,7 @@ namespace Client.Data
                         {
                             DataManager.getMailData().mItemList[j].IsCard = true;
                             NewCard _ncard = new NewCard();
-                            _ncard.Card = new Card();
+                            _ncard.Card = new Net.Data.Card();
                             _ncard.Card.Id = _data.Id;
                             // The card's Changed value is taken from the matched item's count.
                             _ncard.Card.Changed = DataManager.getMailData().mItemList[j].count;

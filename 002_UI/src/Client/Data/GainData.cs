@@ -4,9 +4,8 @@ using System.Collections.Generic;
 using Client.Data;
 using System;
 using BattleClient;
-using Client.Table;
 using UI;
-using Client.Common;
+using DataMgr;
 
 namespace Client.Data
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Net;
-using Net.Protocol;
 using Net.Data;
 using Client.Data;
 using Bit;

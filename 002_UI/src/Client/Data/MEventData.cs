@@ -1,4 +1,3 @@
-using Client.Table;
 using Net.Data;
 namespace Client.Data
 {

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Net;
 using Net.Data;
-using Table;
 using UI;
 using UnityEngine;
 using DataMgr;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Debuger;
 using DataMgr;
 using UI;
 

@@ -48,7 +48,7 @@ namespace Client.Data
 
 		//怪物
 		
-		private MonsterGroupData monsterInfo;
+		private BattleClient.MonsterGroupData monsterInfo;
 
 		#endregion
 
@@ -98,7 +98,7 @@ namespace Client.Data
 				case 3:preStageMonsterId= mInstanceData.Step3;
 					break;
 			}
-			monsterInfo = Singleton<Table<MonsterGroupData>>.me.GetById(preStageMonsterId);
+			monsterInfo = Singleton<Table<BattleClient.MonsterGroupData>>.me.GetById(preStageMonsterId);
 			monsterQuality = monsterInfo.Quality;
 			// monsterInfo must be assigned before this call, because AddMonster reads its level,
 			// star and quality rather than the parameter's.
@@ -109,7 +109,7 @@ namespace Client.Data
 		/// 设置怪物信息.
 		/// </summary>
 		/// <param name="monsterData">Monster data.</param>
-		void setMonsterinfo(MonsterGroupData monsterData)
+		void setMonsterinfo(BattleClient.MonsterGroupData monsterData)
 		{
 			// A slot id of 0 means an empty slot. Every slot is compared with Boss1, so only the
 			// monster whose slot number equals Boss1 is marked as the boss.

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Net;
+using UI;
 
 namespace Client.Data
 {
@@ -83,10 +84,10 @@ namespace Client.Data
 			item.ShowName = false;
 			Utils.AddToArrayList(item, m_rewardItems, false);
 			
-			item = Utils.CreateClientItem(kofData.DailyDiamond, 100001, Singleton<LocalGame.StringManager>.me.GetById(StringIndex.Diamond), "ZuanShi01", 10001, false);
+			item = Utils.CreateClientItem(kofData.DailyDiamond, 100001, Singleton<StringManager>.me.GetById(StringIndex.Diamond), "ZuanShi01", 10001, false);
 			Utils.AddToArrayList(item, m_rewardItems, false);
 
-			item = Utils.CreateClientItem(kofData.DailyCoin, 100002, Singleton<LocalGame.StringManager>.me.GetById(StringIndex.Coin), "JinBi01", 10000, false);
+			item = Utils.CreateClientItem(kofData.DailyCoin, 100002, Singleton<StringManager>.me.GetById(StringIndex.Coin), "JinBi01", 10000, false);
 			Utils.AddToArrayList(item, m_rewardItems, false);
 			
 			return m_rewardItems;
@@ -127,10 +128,10 @@ namespace Client.Data
 			item.ShowName = false;
 			Utils.AddToArrayList(item, m_rewardItems, false);
 			
-			item = Utils.CreateClientItem(kofData.WeekDiamond, 100001, Singleton<LocalGame.StringManager>.me.GetById(StringIndex.Diamond), "ZuanShi01", 10001, false);
+			item = Utils.CreateClientItem(kofData.WeekDiamond, 100001, Singleton<StringManager>.me.GetById(StringIndex.Diamond), "ZuanShi01", 10001, false);
 			Utils.AddToArrayList(item, m_rewardItems, false);
 
-			item = Utils.CreateClientItem(kofData.WeekCoin, 100002, Singleton<LocalGame.StringManager>.me.GetById(StringIndex.Coin), "JinBi01", 10000, false);
+			item = Utils.CreateClientItem(kofData.WeekCoin, 100002, Singleton<StringManager>.me.GetById(StringIndex.Coin), "JinBi01", 10000, false);
 			Utils.AddToArrayList(item, m_rewardItems, false);
 			
 			return m_rewardItems;
@@ -415,10 +416,10 @@ namespace Client.Data
 			// The price shown is the first entry of refresh cost row 8.
 			if (GetKofData.BuyTimes < DataMgr.DataManager.getVipData().GetByLevel(UserData.me.player.Vip).KOF)
 			{
-				UI.PanelManage.me.ShowCommonTips_3(Singleton<LocalGame.StringManager>.me.GetById(StringIndex.Kof_Sure1) + Singleton<Table<SystemRefreshCostData>>.me.GetById( 8).NeedMoney[0]  + Singleton<LocalGame.StringManager>.me.GetById(StringIndex.Kof_Sure2), UI.ErrorID.Def, OnOkCallBack);
+				UI.PanelManage.me.ShowCommonTips_3(Singleton<StringManager>.me.GetById(StringIndex.Kof_Sure1) + Singleton<Table<SystemRefreshCostData>>.me.GetById( 8).NeedMoney[0]  + Singleton<StringManager>.me.GetById(StringIndex.Kof_Sure2), UI.ErrorID.Def, OnOkCallBack);
 			}
 			else{
-				UI.PanelManage.me.ShowCommonTips(Singleton<LocalGame.StringManager>.me.GetById(StringIndex.Kof_Tips1),UI.ErrorID.Def);
+				UI.PanelManage.me.ShowCommonTips(Singleton<StringManager>.me.GetById(StringIndex.Kof_Tips1),UI.ErrorID.Def);
 
 			}
 		}

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Client.Data;
 using Net.Data;
-using LocalGame;
+using UI;
 
 namespace Client.Data
 {

@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Net.Data;
-using Table;
 
 namespace Client.Data
 {

@@ -279,7 +279,7 @@ namespace Client.Data
 					if (mArenaLog.Logs != null)
 						mArenaLog.Logs.Sort(Utils.CompareByRecorddata);
 					else
-						mArenaLog.Logs = new System.Collections.Generic.List<ArenaLogItem>();
+						mArenaLog.Logs = new System.Collections.Generic.List<Net.Data.ArenaLogItem>();
 
 					// At this point Logs is never null; it is either sorted or empty.
 					Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.ArenaRecordPanel, null, true);
@@ -433,7 +433,7 @@ namespace Client.Data
 			return (_id & Singleton<UserData>.me.player.Arena.Reward.Bit);
 		}
 
-		public int GetArenaPosRewardType(DataMgr.ArenaPosRewardData _data)
+		public int GetArenaPosRewardType(ArenaPosRewardData _data)
 		{
 			// The bit check runs first, so a set bit returns 2 whatever the rank.
 			if (getDaysForArena(_data.Id) != 0)
@@ -473,12 +473,12 @@ namespace Client.Data
                 else if (_msgId == System.Convert.ToInt32(MsgId.ACK_ITEM))
                 {
                     Net.Data.Item _item = MsgJson.JsonDeserializeObject<Net.Data.Item>(allData[i].Data);
-                    Utils.AddToArrayList(new DataMgr.Item() { count = _item.Changed, ShowName = true, item = Singleton<Table<DataMgr.ItemData>>.me.GetById(_item.Id) }, DataManager.getMailData().mItemList);
+                    Utils.AddToArrayList(new Client.Data.Item() { count = _item.Changed, ShowName = true, item = Singleton<Table<ItemData>>.me.GetById(_item.Id) }, DataManager.getMailData().mItemList);
                 }
                 else if (_msgId == System.Convert.ToInt32(MsgId.ACK_COIN))
                 {
                     BaseNetData _baseR = MsgJson.JsonDeserializeObject<BaseNetData>(allData[i].Data);
-                    DataMgr.Item _comItem = Utils.CreateClientItem(_baseR.Changed, 100002, Singleton<StringManager>.me.GetById(StringIndex.Name577), "JinBi01", 10000, true);
+                    Client.Data.Item _comItem = Utils.CreateClientItem(_baseR.Changed, 100002, Singleton<StringManager>.me.GetById(StringIndex.Name577), "JinBi01", 10000, true);
                     Utils.AddToArrayList(_comItem, DataManager.getMailData().mItemList);
                 }
                 else if (_msgId == System.Convert.ToInt32(MsgId.ACK_DIAMOND))
@@ -488,27 +488,27 @@ namespace Client.Data
 					// listed whatever their sign.
 					if (_baseR.Changed > 0)
 					{ 
-						DataMgr.Item _itemDiamond = Utils.CreateClientItem(_baseR.Changed, 100001, Singleton<StringManager>.me.GetById(StringIndex.Name578), "ZuanShi01", 10001, true);
+						Client.Data.Item _itemDiamond = Utils.CreateClientItem(_baseR.Changed, 100001, Singleton<StringManager>.me.GetById(StringIndex.Name578), "ZuanShi01", 10001, true);
 						Utils.AddToArrayList(_itemDiamond, DataManager.getMailData().mItemList);
 					}
                 }
                 else if (_msgId == System.Convert.ToInt32(MsgId.ACK_VIGOUR))
                 {
                     VigourChange _baseR = MsgJson.JsonDeserializeObject<VigourChange>(allData[i].Data);
-                    DataMgr.Item _itemVigour = Utils.CreateClientItem(_baseR.Changed, 100010, Singleton<StringManager>.me.GetById(StringIndex.Name582), "TiLi01", 10000, true);
+                    Client.Data.Item _itemVigour = Utils.CreateClientItem(_baseR.Changed, 100010, Singleton<StringManager>.me.GetById(StringIndex.Name582), "TiLi01", 10000, true);
                     Utils.AddToArrayList(_itemVigour, DataManager.getMailData().mItemList);
                 }
                 else if (_msgId == System.Convert.ToInt32(MsgId.ACK_LEVEL_AND_EXP))
                 {
                     CardLevelAndExp _exp = MsgJson.JsonDeserializeObject<CardLevelAndExp>(allData[i].Data);
-                    DataMgr.Item _itemExp = Utils.CreateClientItem(_exp.Changed, 100005, Singleton<StringManager>.me.GetById(StringIndex.Name581), "100001", 10000, true);
+                    Client.Data.Item _itemExp = Utils.CreateClientItem(_exp.Changed, 100005, Singleton<StringManager>.me.GetById(StringIndex.Name581), "100001", 10000, true);
                     Utils.AddToArrayList(_itemExp, DataManager.getMailData().mItemList);
                 }
                 else if (_msgId == System.Convert.ToInt32(MsgId.ACK_TEAM_LEVEL))
                 {
                     // Team level reuses the exp item id, name and icon.
                     CardLevelAndExp _exp = MsgJson.JsonDeserializeObject<CardLevelAndExp>(allData[i].Data);
-                    DataMgr.Item _itemTeamExp = Utils.CreateClientItem(_exp.Changed, 100005, Singleton<StringManager>.me.GetById(StringIndex.Name581), "100001", 10000, true);
+                    Client.Data.Item _itemTeamExp = Utils.CreateClientItem(_exp.Changed, 100005, Singleton<StringManager>.me.GetById(StringIndex.Name581), "100001", 10000, true);
                     Utils.AddToArrayList(_itemTeamExp, DataManager.getMailData().mItemList);
                 }
                 else if (_msgId == System.Convert.ToInt32(MsgId.ACK_NEW_CARD))
@@ -526,7 +526,7 @@ namespace Client.Data
                 else if (_msgId == System.Convert.ToInt32(MsgId.ACK_NEW_EQUIP))
                 {
                     NewEquip _msg = MsgJson.JsonDeserializeObject<NewEquip>(allData[i].Data);
-                    Utils.AddToArrayList(new DataMgr.Equip() { equip = _msg.Equip, item = Singleton<Table<DataMgr.ItemData>>.me.GetById(_msg.Equip.EquipId), count = 1, ShowName = true }, DataManager.getMailData().mItemList);
+                    Utils.AddToArrayList(new Client.Data.Equip() { equip = _msg.Equip, item = Singleton<Table<ItemData>>.me.GetById(_msg.Equip.EquipId), count = 1, ShowName = true }, DataManager.getMailData().mItemList);
                 }
 			}
 			// Runs once after the whole batch is processed, so the panel lists every reward

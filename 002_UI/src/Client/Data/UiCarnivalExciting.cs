@@ -1,4 +1,3 @@
-using Assets.Scripts.Text;
 using Net;
 using Net.Data;
 

@@ -7,7 +7,7 @@ namespace Client.Data
 public class UiChallengeData
 {
     public CardBreakData breakData;
-    public Net.Data.Card cardData;
+    public Client.Data.Card cardData;
     public int selectIndex;
     public int trainPropertyIndex;
     public bool isFromChanlenge;
@@ -24,7 +24,7 @@ public class UiChallengeData
     {
       
     }
-    public void SetCardData(Net.Data.Card cardData)
+    public void SetCardData(Client.Data.Card cardData)
     {
         this.cardData = cardData;
         // The break row is looked up by the card's table id, so every card needs a matching

@@ -5,6 +5,7 @@ namespace Client.Data
     using Net;
     using Net.Data;
     using System;
+    using Convert = System.Convert;
     using System.Collections.Generic;
     using UI;
 
@@ -161,7 +162,7 @@ namespace Client.Data
                         {
                             DataManager.getMailData().mItemList[j].IsCard = true;
                             NewCard card2 = new NewCard();
-                            card2.Card = new Card();
+                            card2.Card = new Net.Data.Card();
                             card2.Card.Id = data4.Id;
                             card2.Card.Changed = DataManager.getMailData().mItemList[j].count;
                             DataManager.getCallRewardData().mCardList.Add(card2);

@@ -5,6 +5,7 @@ namespace Client.Data
     using Net;
     using Net.Data;
     using System;
+    using Convert = System.Convert;
     using System.Collections.Generic;
     using UI;
 
@@ -146,7 +147,7 @@ namespace Client.Data
                             DataManager.getRewardBaseData().mItemList[j].IsCard = true;
                             DataManager.getRewardBaseData().mItemList[j].item.Name = Singleton<Table<ItemData>>.me.GetById(data4.Id).Name;
                             NewCard card2 = new NewCard();
-                            card2.Card = new Card();
+                            card2.Card = new Net.Data.Card();
                             card2.Card.Id = data4.Id;
                             card2.Card.Changed = DataManager.getRewardBaseData().mItemList[j].count;
                             DataManager.getCallRewardData().mCardList.Add(card2);

@@ -3,18 +3,13 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-using Debuger = Logger;
 using MsgDefine = Net.MsgDefine;
-using Table = Client.Data;
-using DataMgr = Client.Data.DataManager;
 using PropertyName = Client.PropertyName;
 using HttpMgr = Net.HttpMgr;
 using MsgData = Net.MsgData;
 using UrlParam = Net.UrlParam;
 using UI;
 using Net.Data;
-using Table;
-using MiniJSON;
 using Net;
 
 namespace Client.Data

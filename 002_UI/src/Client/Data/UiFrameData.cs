@@ -5,6 +5,7 @@ namespace Client.Data
     using Net;
     using Net.Data;
     using System;
+    using Convert = System.Convert;
     using System.Collections.Generic;
     using UI;
 

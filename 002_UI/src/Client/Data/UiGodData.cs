@@ -12,7 +12,7 @@ namespace Client.Data
     {
         private System.Collections.ArrayList mAllCardData;
         private List<CardTableData> mCardList;
-        public Client.Data.CardTableData mCardData;
+        public CardTableData mCardData;
 
         public void Init()
         {

@@ -1,8 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Client.Data.DataMgr;
-using Client.Core.AppMain;
 using UI;
+using DataMgr;
 
 namespace Client.Data
 {

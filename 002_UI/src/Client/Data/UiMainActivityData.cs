@@ -1,5 +1,4 @@
 using UnityEngine;
-using Client.Data.DataMgr;
 using Net.Data;
 using UI;
 using Client;

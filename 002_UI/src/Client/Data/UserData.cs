@@ -4,13 +4,12 @@ using System.IO;
 using System.Collections;
 using System.Collections.Generic;
 using Net.Data;
-using Net.Protocol;
 using Client.Data;
 using Client;
 using System.Text.RegularExpressions;
-using Debuger = Debuger;
 using Formula = BattleClient.Formula;
 using JPush;
+using Net;
 
 namespace Client.Data
 {

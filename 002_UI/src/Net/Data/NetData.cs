@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
  
 using BattleClient;
-using Framework;
 
 namespace Net.Data
 {
