@@ -52,7 +52,7 @@ public class UiLabourInsBootyItem : MonoBehaviour
         // Cleared first so a stale applied state from a reused row cannot block a new application.
         isShenQing = false;
         ItemData item = Table<ItemData>.me.GetById(id);
-        suiPian.SetActive(item.ItemType == (int)ItemType.Fragment ? true : false);
+        suiPian.SetActive(item.ItemType == (int)Net.Data.ItemType.Fragment ? true : false);
         mIcon.spriteName = item.Icon;
         mkuang.spriteName = "itemquality/pinzhi_000" + (int)item.Quality;
         mDi.spriteName = GameData.m_BgQuality[item.Quality-1];

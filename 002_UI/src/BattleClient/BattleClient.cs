@@ -603,7 +603,7 @@ namespace BattleClient
         {
             if (r.type != RoleType.CardAnimal && r.type != RoleType.MonsterAniaml)
             {
-                Skill skill = r.GetSkillFromIndex((int)SkillIndex.big);
+                Skill skill = r.GetSkillFromIndex((int)SkillIndex.BigSkill);
                 if (skill != null)
                 {
                     for (int i = 1; i <= 3; i++)
@@ -752,7 +752,7 @@ namespace BattleClient
                     currentState.Enter();
                 }
 
-                if (playpause != BattlePlayPause.pause)
+                if (playpause != BattlePlayPause.Pause)
                 {
                     if (currentState != null)
                     {
@@ -2015,7 +2015,7 @@ namespace BattleClient
             }
         }
 
-        public void ManualFireSkill(int iRoleIndex, int iSkillIndex = (int)SkillIndex.big)
+        public void ManualFireSkill(int iRoleIndex, int iSkillIndex = (int)SkillIndex.BigSkill)
         {
             Debuger.Log("ManualFireSkill:iRoleIndex("+iRoleIndex+"),iSkillIndex("+iSkillIndex+")");
             GetHost.Get().ManualFireSkill(iRoleIndex, iSkillIndex);

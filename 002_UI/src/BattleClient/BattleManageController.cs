@@ -272,7 +272,7 @@ namespace BattleClient
         /// Keys from 9 up are monsters. The server list is indexed by the same key, so it must hold
         /// at least key + 1 entries.
         /// </summary>
-        void InsteadMonstersData(ref Dictionary<int, RoleData> monsterRoledatas, List<CardResultData> monsters)
+        void InsteadMonstersData(ref Dictionary<int, RoleData> monsterRoledatas, List<BattleInterface.CardResultData> monsters)
         {
             foreach (var monster in monsterRoledatas)
             {

@@ -639,7 +639,7 @@ namespace BattleClient
         private TimePoint timeToLeaveState    = new TimePoint();
 
         private bool hasFinishStory = false;
-        private BattleAccelerate m_eCurAccelerate = BattleAccelerate.BattleAccelerate_Normal;
+        private BattleAccelerate m_eCurAccelerate = BattleAccelerate.BattleAccelerate_First;
 
         public BattleState_BanchStart()
             : base("BanchStart")
@@ -705,7 +705,7 @@ namespace BattleClient
             // The current speed is saved and forced to normal while the story runs.
             // OnPlayStoryOver puts the saved speed back.
             m_eCurAccelerate = Singleton<BattleClient>.me.currentAccelerate;
-            Singleton<BattleClient>.me.SetAccelerate(BattleAccelerate.BattleAccelerate_Normal);
+            Singleton<BattleClient>.me.SetAccelerate(BattleAccelerate.BattleAccelerate_First);
             // A false return means no story plays, so the callback is run directly. Either way,
             // the UI and leave timers are armed only through OnPlayStoryOver.
             this.hasFinishStory = !ClientPlaystory.PlayInstanceStroy(Singleton<BattleClient>.me.banch - 1, OnPlayStoryOver);

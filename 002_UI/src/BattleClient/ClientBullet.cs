@@ -90,7 +90,7 @@ namespace BattleClient
 
             // The effect object has a pooled lifetime of data.Duation, so the visual ends when the
             // bullet ends.
-            GameObject obj = Singleton<ObjectsPoolMgr>.me.CreateEffectObject("Effects/", data.Model);
+            GameObject obj = Singleton<ObjectsPoolMgr>.me.CreateEffectObject("Effects/", data.Model, true);
             DestroyByTimeCtrl tempCtrl = Utils.getComponentSingleton<DestroyByTimeCtrl>(obj);
             tempCtrl.Init(true, "Effects/", 0.2f);
 
@@ -107,7 +107,7 @@ namespace BattleClient
 
             // Both tweens take the same duration as endTime, so the effect arrives just as Ticker
             // fires the explosion.
-            if (data.trackType == TrackType.Line)
+            if (data.trackType == BulletTrackType.Line)
             {
                 mTweenPosition.TweenPosition(obj, data.Duation, ct.position, pos);
             }

@@ -1466,7 +1466,7 @@ namespace BattleClient
         #endregion
 
 
-        public void AddPlayAnim(string strAnim, float fDuation, float fDelay)
+        public void AddPlayAnim(string strAnim, float fDuation, float fDelay = 0f)
         {
             updateRoleAnim.AddAnim(strAnim, fDuation, fDelay);
         }

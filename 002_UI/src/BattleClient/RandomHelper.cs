@@ -28,7 +28,7 @@ namespace BattleClient
         /// </summary>
         public void InitRandomValue(System.UInt64 seed)
         {
-            randomMT = new MT19937(seed); //根据传入的seed实例化随机数生成器
+            randomMT = new BattleHost.MT19937(seed); //根据传入的seed实例化随机数生成器
         }
 
         public RandomHelper()
@@ -62,6 +62,6 @@ namespace BattleClient
             return (int)randVal;
         }
 
-        MT19937 randomMT = null;
+        BattleHost.MT19937 randomMT = null;
     }
 }

@@ -77,7 +77,7 @@ namespace BattleClient
                 bData.casterAnchor = casterAnchor;
                 bData.targetAnchor = targetAnchor;
                 bData.trackType = bulletType;
-                bData.bulletType = BulletType.Bullet;
+                bData.bulletType = BulletType.Single;
 
                 // Caster and target are set again after construction, so both the constructor
                 // arguments and these fields carry the same roles.

@@ -160,7 +160,7 @@ namespace UI
                     PanelManage.me.GetPanel<UiCfRechargePanel>(PanelID.CfRechargePanel).SetCallBack();
                     SingletonMonoBehaviourNoCreate<HttpMgr>.me.SendMsg(
                         "event/cfgrecharge",
-                        ((NewActivityData)DataManager.getNewActivityData()).MsgBack,
+                        ((UiNewActivityData)DataManager.getNewActivityData()).MsgBack,
 
                         false,
                         //该参数就是“消费领奖”的奖励表ID

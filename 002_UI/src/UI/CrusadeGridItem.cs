@@ -10,7 +10,7 @@ namespace UI
     /// </summary>
     public class CrusadeGridItem : MonoBehaviour
     {
-        public ClickDelegate OnClickDefine;
+        public UIGrid1Item.ClickDelegate OnClickDefine;
         public Card Card;
 
         public int id;
@@ -20,7 +20,7 @@ namespace UI
         public bool IsBattle = false;
         #region event
 
-        public void InitData(Card pCard, ClickDelegate onClick)
+        public void InitData(Card pCard, UIGrid1Item.ClickDelegate onClick)
         {
             OnClickDefine = onClick;
             Card = pCard;

@@ -132,7 +132,7 @@ namespace UI
                     PanelManage.me.GetPanel<UiDiamondReward>(PanelID.DiamondReward).SetCallBack();
                     SingletonMonoBehaviourNoCreate<HttpMgr>.me.SendMsg(
                         "event/diamondroll",
-                        ((DataMgr.NewActivityData)DataManager.getNewActivityData()).MsgBack,
+                        ((UiNewActivityData)DataManager.getNewActivityData()).MsgBack,
 
                         false,
                         UrlParam.GenParams("seqid", mData.Id)

@@ -12,7 +12,7 @@ namespace UI
     public class GridCardItem : MonoBehaviour
     {
         public int Type = 1;
-        public ClickDelegate OnClickDefine;//选择Item回调界面的方法
+        public UIGrid1Item.ClickDelegate OnClickDefine;//选择Item回调界面的方法
         GameObject TipsIcon;//交战中
         GameObject HeadSp;//头像
         GameObject BgSp;//一块底图
@@ -235,7 +235,7 @@ namespace UI
         /// </summary>
         /// <param name="pCard"></param>
         /// <param name="onClick"></param>
-        public void InitData(Card pCard, ClickDelegate onClick)
+        public void InitData(Card pCard, UIGrid1Item.ClickDelegate onClick)
         {
             OnClickDefine = onClick;
             Card = pCard;

@@ -157,7 +157,7 @@ namespace UI
         protected override void OnCloseBtnClick(GameObject go)
         {
             base.OnCloseBtnClick(go);
-            if (DataManager.getGainData().m_panelType != EnumType.GainPanelType.NULL)
+            if (DataManager.getGainData().m_panelType != PanelFromType.Null)
             {
                 Game.Ins.SwitchPanel(SwitchPanelType.SwitchSceneAndPanel, PanelID.GainPanel, GameData.MainSceneName, true);
             

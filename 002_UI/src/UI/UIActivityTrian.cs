@@ -81,7 +81,7 @@ namespace UI
         {
             base.OnCloseBtnClick(go);
 
-            if (DataManager.getGainData().m_panelType != EnumType.GainPanelState.None)
+            if (DataManager.getGainData().m_panelType != PanelFromType.Null)
             {
                 Game.Ins.SwitchPanel(SwitchPanelType.SwitchSceneAndPanel, PanelID.GainPanel, GameData.MainSceneName, true);
             }

@@ -274,7 +274,7 @@ namespace UI
             base.OnCloseBtnClick(go);
 
             // Leaving from a non-default entry also switches back to the main scene's gain panel.
-            if (DataMgr.DataManager.getGainData().m_panelType != EnumType.ArenaType.Default)
+            if (DataMgr.DataManager.getGainData().m_panelType != PanelFromType.Null)
             {
                 Game.Ins.SwitchPanel(SwitchPanelType.SwitchSceneAndPanel, PanelID.GainPanel, GameData.MainSceneName);
             }

@@ -10,7 +10,7 @@ namespace UI
     /// </summary>
     public class UIArenaRankReward : PanelBase
     {
-        private const PanelID id = PanelID.ArenaRewardPanel;
+        private const PanelID id = PanelID.ArenaRankRewardPanel;
 
         private GameObject prefab1;
         const int scrollIndex = 280;
@@ -40,7 +40,7 @@ namespace UI
 
         public override PanelID GetPanelID()
         {
-            return PanelID.ArenaRewardPanel;
+            return PanelID.ArenaRankRewardPanel;
         }
 
         protected override void Initimp(List<GameObject> prefabs)

@@ -69,7 +69,7 @@ namespace UI
         }
         void OnOkHandle(ObserverEventArgs args)
         {
-            SLG.GlobalEventSet.me.removeEvent(SpecialGuideTigger.GuideStep_ExpedOver);
+            SLG.GlobalEventSet.me.removeEvent((int)SpecialGuideTigger.GuideStep_ExpedOver);
             // After the boss is beaten the player goes back to mode selection; otherwise the run
             // is reset on the server and the list closes only once the reply arrives.
             if (Singleton<UserData>.me.player.OneTime.DefeatExpdBoss)

@@ -297,7 +297,7 @@ namespace UI
                 // All three slots are taken, so a tip is shown and nothing changes.
                 if (num >= 3)
                 {
-                    GameData.Ins.ShowTips(Singleton<StringManager>.me.GetById(StringIndex.Name689), ToolTipsManager.TIPS_LEVEL.MIDDLE);
+                    GameData.Ins.ShowTips(Singleton<StringManager>.me.GetById(StringIndex.Name689));
                     return;
                 }
                 for (int i = 0; i < 3; i++)

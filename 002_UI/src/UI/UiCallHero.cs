@@ -431,7 +431,7 @@ namespace UI
             base.OnCloseBtnClick(go);
 
             // Closing returns to the gain panel unless that panel was opened from Home.
-            if (DataManager.getGainData().m_panelType != GainPanelType.Home)
+            if (DataManager.getGainData().m_panelType != PanelFromType.Null)
             {
                 Game.Ins.SwitchPanel(SwitchPanelType.SwitchSceneAndPanel, PanelID.GainPanel, GameData.MainSceneName, true);
             }

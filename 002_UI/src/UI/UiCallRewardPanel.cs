@@ -640,11 +640,11 @@ namespace UI
             }
             else
             {
-                if (x.item.ItemType == ItemType.Card && y.item.ItemType != ItemType.Card)
+                if (x.item.ItemType == (int)Net.Data.ItemType.Card && y.item.ItemType != (int)Net.Data.ItemType.Card)
                 {
                     return -1;
                 }
-                if (x.item.ItemType != ItemType.Card && y.item.ItemType == ItemType.Card)
+                if (x.item.ItemType != (int)Net.Data.ItemType.Card && y.item.ItemType == (int)Net.Data.ItemType.Card)
                 {
                     return 1;
                 }

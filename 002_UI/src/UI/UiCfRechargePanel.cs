@@ -64,7 +64,7 @@ namespace UI
         /// <param name="prefabs">The prefabs.</param>
         protected override void Initimp(List<GameObject> prefabs)
         {
-            NewActivityData AData = DataManager.getNewActivityData();
+            UiNewActivityData AData = DataManager.getNewActivityData();
             PanelTools.Find<UILabel>(Root, "Bg /Label").text =
                 AData.activityIds[4000].mData.Name;
             PanelTools.Find<UILabel>(Root, "MiaoShu").text =

@@ -77,7 +77,7 @@ namespace UI
             base.OnCloseBtnClick(go);
 
             //返回保存过的界面
-            if (DataManager.getGainData().m_panelType!=GainEnter.None)
+            if (DataManager.getGainData().m_panelType!=PanelFromType.Null)
             {
                 Game.Ins.SwitchPanel(SwitchPanelType.SwitchSceneAndPanel, PanelID.GainPanel, GameData.MainSceneName, true);
             }

@@ -37,7 +37,7 @@ namespace UI
         string jishushuxing, fix, ench;
 
         public UiLabourShopBuy()
-            : base(UIType.DestroyWithOC)
+            : base(UiType.DestroyWithOC)
         { }
 
 

@@ -26,7 +26,7 @@ namespace UI
         /// </summary>
         bool isHadClick = false;
 
-        public UiLabourShopRef() : base(UIType.DestroyWithOC)
+        public UiLabourShopRef() : base(UiType.DestroyWithOC)
         { }
 
 

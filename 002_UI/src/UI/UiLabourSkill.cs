@@ -63,7 +63,7 @@ namespace UI
         private List<Vector3> posList;
 
         public UiLabourSkill()
-            : base(UIType.DestroyWithOC)
+            : base(UiType.DestroyWithOC)
         { }
 
         public override string GetResPath()

@@ -81,16 +81,16 @@ namespace UI
             bool isUnlaw = DataMgr.DataManager.getLabourData().IsUnlawCharacter(input.label.text);
             if (input.label.text == Singleton<StringManager>.me.GetById(StringIndex.Name163))
             {
-                GameData.Ins.ShowTips(Singleton<StringManager>.me.GetById(StringIndex.Name14), NoticeType.Info);
+                GameData.Ins.ShowTips(Singleton<StringManager>.me.GetById(StringIndex.Name14), (int)NoticeType.Info);
             }
 
             else if (isUnlaw)
             {
-                GameData.Ins.ShowTips(Singleton<StringManager>.me.GetById(StringIndex.Name15), NoticeType.Info);
+                GameData.Ins.ShowTips(Singleton<StringManager>.me.GetById(StringIndex.Name15), (int)NoticeType.Info);
             }
             else if (input.label.text == UserData.me.player.Uid)
             {
-                GameData.Ins.ShowTips(Singleton<StringManager>.me.GetById(StringIndex.Name733), NoticeType.Info);
+                GameData.Ins.ShowTips(Singleton<StringManager>.me.GetById(StringIndex.Name733), (int)NoticeType.Info);
             }
             else
                 ChangeNickConfirm(input.label.text);

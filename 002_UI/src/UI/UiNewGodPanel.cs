@@ -211,7 +211,7 @@ namespace UI
             // callback again.
             DataManager.getGodData().UpdateGodRedPoint = UpdateSingleRed;
             //神兽典的跳转
-            if (DataManager.getGainData().m_panelType == UI.PanelFromType.GodAnimal)
+            if (DataManager.getGainData().m_panelType == PanelFromType.GodAnimal)
             {
                 Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.GainPanel);
             }

@@ -9,7 +9,7 @@ namespace UI
     /// </summary>
     public class UiUpStarGodPanel : PanelBase
     {
-        const PanelID id = PanelID.StarSuccessPanel;
+        const PanelID id = PanelID.GodUpStarPanel;
      
         /// <summary>
         /// 生命值
@@ -63,7 +63,7 @@ namespace UI
             return "UiUpStarSuccess.prefab";
         }
 
-        public override PanelID GetPanelID() {return PanelID.StarSuccessPanel;}
+        public override PanelID GetPanelID() {return PanelID.GodUpStarPanel;}
 
         /// <summary>
         /// prefabs[1] is the head icon template. It is instantiated twice, for the before and after

@@ -122,7 +122,7 @@ namespace UI
 		protected override void OnCloseBtnClick(GameObject go)
 		{
 			base.OnCloseBtnClick(go);
-			if(DataMgr.DataManager.getGainData().m_panelType != GainPanelType.None)
+			if(DataMgr.DataManager.getGainData().m_panelType != PanelFromType.Null)
 			{
 				Game.Ins.SwitchPanel(SwitchPanelType.SwitchSceneAndPanel, PanelID.GainPanel,GameData.MainSceneName, true);	
 			}
@@ -200,7 +200,7 @@ namespace UI
 				// One shared attempt pool for all modes: mode 0's first-stage DailyTimes plus
 				// purchased extra times, minus times used as counted under key 60000. For example,
 				// 5 base + 2 extra − 3 used leaves 4.
-				int times = GetAllCountById(0) + Singleton<UserData>.me.GetRelationExtTimes(EnumRelations.InstanceAddTimes) -  Singleton<UserData>.me.GetRelationRefTimes(60000);
+				int times = GetAllCountById(0) + Singleton<UserData>.me.GetRelationExtTimes((int)EnumRelations.InstanceAddTimes) -  Singleton<UserData>.me.GetRelationRefTimes(60000);
 				m_refreshTime.text = Singleton<StringManager>.me.GetById(StringIndex.Name71) + times;
 				// Cached so the battle and sweep handlers can refuse entry at zero without
 				// recomputing.
@@ -377,7 +377,7 @@ namespace UI
 			DataMgr.DataManager.getInstaceDescData().curretInstanceId = instanceId;
 			DataMgr.DataManager.getInstaceDescData().UpdateInstanceData();
 			DataManager.getGridData().m_gridType = Client.Data.GridType.TrialGrid;
-			GameData.Ins.mCurrentInstanceType = InstanceType.Def;
+			GameData.Ins.mCurrentInstanceType = (int)InstanceType.Def;
 			Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel,PanelID.InstanceDescPanel);
 		}
 		

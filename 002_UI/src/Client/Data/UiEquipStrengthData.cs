@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using MsgDefine = Net.MsgDefine;
-using PropertyName = Client.PropertyName;
 using HttpMgr = Net.HttpMgr;
 using MsgData = Net.MsgData;
 using UrlParam = Net.UrlParam;

@@ -1,0 +1,167 @@
+// Stand-in for the game's server (the real one is not part of this project): an HTTP server on 127.0.0.1 that answers
+// the client's requests (Net.HttpMgr posts form fields to <host>/api/<route>) so the client's code can run. Every reply
+// is the client's message list, a JSON array of {"MsgId": n, "Data": body}. "login" answers with the player record
+// (ACK_LOGIN) built from the request's uid and nick: everything else in it is zero or empty (an empty record for each
+// part the client reads, no cards, items or equipment). Every other route answers with an empty list. Nothing is stored
+// beyond the pid given to each uid while the server runs.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Text;
+using System.Text.Json.Nodes;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace GameServerStandIn
+{
+    public sealed class GameServer
+    {
+        public const int DefaultPort = 8642;
+        public const string PortVariable = "GAME_SERVER_PORT";
+
+        // The client's message ids are the positions in its Net.MsgId list (ACK_DEF = 0, ACK_ERROR = 1, ACK_LOGIN = 2).
+        public const int AckLogin = 2;
+
+        // The parts of the player record (Net.Data.Player) that are records themselves; each is sent empty.
+        static readonly string[] sRecords =
+        {
+            "Vigour", "SkillPoint", "Instance", "Quest", "DailyTimes", "DailyCDS", "Shop", "VIPShop", "Love", "Labour", "Mail",
+            "Expd", "Arena", "ExpdShop", "Privilege", "Guide", "Event", "Other", "OneTime", "Kof", "Seaway", "Ext", "Tower",
+        };
+
+        readonly HttpListener mListener = new HttpListener();
+        readonly Dictionary<string, long> mPids = new Dictionary<string, long>();
+        Task mLoop;
+
+        public int Port { get; private set; }
+
+        // The base URL the client's server setting takes (GameData.hostURL).
+        public string HostUrl { get { return "http://127.0.0.1:" + Port + "/api/"; } }
+
+        // Starts a server listening on 127.0.0.1:port.
+        public static GameServer Start(int port)
+        {
+            GameServer server = new GameServer();
+            server.Port = port;
+            server.mListener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            server.mListener.Start();
+            server.mLoop = Task.Run(server.Serve);
+            return server;
+        }
+
+        public void Stop()
+        {
+            if (!mListener.IsListening) return;
+            mListener.Stop();
+            mListener.Close();
+            try { mLoop.Wait(); } catch (AggregateException) { }
+        }
+
+        async Task Serve()
+        {
+            while (mListener.IsListening)
+            {
+                HttpListenerContext context;
+                try { context = await mListener.GetContextAsync(); }
+                catch (HttpListenerException) { return; }
+                catch (ObjectDisposedException) { return; }
+                try { Answer(context); }
+                catch (Exception e) { Console.Error.WriteLine("GameServer: " + e.Message); }
+            }
+        }
+
+        void Answer(HttpListenerContext context)
+        {
+            string route = Route(context.Request.Url.AbsolutePath);
+            Dictionary<string, string> fields = Fields(context.Request);
+            JsonArray messages = new JsonArray();
+            if (route == "login")
+            {
+                messages.Add(Message(AckLogin, Player(Value(fields, "uid"), Value(fields, "nick"))));
+            }
+            byte[] body = Encoding.UTF8.GetBytes(messages.ToJsonString());
+            context.Response.ContentType = "application/json; charset=utf-8";
+            context.Response.ContentLength64 = body.Length;
+            context.Response.OutputStream.Write(body, 0, body.Length);
+            context.Response.Close();
+        }
+
+        // "/api/login" -> "login"; "/api/kof/ready" -> "kof/ready".
+        static string Route(string path)
+        {
+            path = path.Trim('/');
+            return path.StartsWith("api/", StringComparison.Ordinal) ? path.Substring(4) : path;
+        }
+
+        // The form fields of the body and the query's fields.
+        static Dictionary<string, string> Fields(HttpListenerRequest request)
+        {
+            Dictionary<string, string> fields = new Dictionary<string, string>();
+            Parse(request.Url.Query.TrimStart('?'), fields);
+            if (request.HasEntityBody)
+                using (StreamReader reader = new StreamReader(request.InputStream, Encoding.UTF8))
+                    Parse(reader.ReadToEnd(), fields);
+            return fields;
+        }
+
+        static void Parse(string text, Dictionary<string, string> fields)
+        {
+            foreach (string pair in text.Split('&', StringSplitOptions.RemoveEmptyEntries))
+            {
+                int eq = pair.IndexOf('=');
+                string key = WebUtility.UrlDecode(eq < 0 ? pair : pair.Substring(0, eq));
+                fields[key] = eq < 0 ? "" : WebUtility.UrlDecode(pair.Substring(eq + 1));
+            }
+        }
+
+        static string Value(Dictionary<string, string> fields, string key)
+        {
+            string value;
+            return fields.TryGetValue(key, out value) ? value : "";
+        }
+
+        static JsonObject Message(int msgId, JsonNode data)
+        {
+            return new JsonObject { ["MsgId"] = msgId, ["Data"] = data };
+        }
+
+        long Pid(string uid)
+        {
+            lock (mPids)
+            {
+                long pid;
+                if (!mPids.TryGetValue(uid, out pid))
+                {
+                    pid = mPids.Count + 1;
+                    mPids[uid] = pid;
+                }
+                return pid;
+            }
+        }
+
+        // The player record of a new player: the uid, nick and pid, the server's clock, empty bit sets (an 8-byte count of
+        // 0, base64) and an empty record for each other part.
+        JsonObject Player(string uid, string nick)
+        {
+            string noBits = Convert.ToBase64String(new byte[8]);
+            JsonObject player = new JsonObject
+            {
+                ["Uid"] = uid,
+                ["Sid"] = "",
+                ["Version"] = "",
+                ["ServerTime"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds(),
+                ["User"] = new JsonObject { ["Uid"] = uid, ["Pid"] = Pid(uid), ["Nick"] = nick },
+                ["Bag"] = new JsonObject { ["Equip"] = new JsonObject(), ["Item"] = new JsonObject() },
+                ["Cards"] = new JsonObject(),
+                ["Friends"] = new JsonObject(),
+                ["Product"] = new JsonObject(),
+                ["Embattle"] = new JsonArray(0, 0, 0, 0, 0, 0, 0),
+                ["Battle"] = new JsonObject { ["ComboLog"] = noBits },
+                ["Achievements"] = new JsonObject { ["Frames"] = new JsonObject(), ["UsedFrames"] = noBits },
+            };
+            foreach (string record in sRecords) player[record] = new JsonObject();
+            return player;
+        }
+    }
+}
