@@ -46,7 +46,7 @@ public class AudioManagerTest :MonoBehaviour {
         i += 100;
         if (GUI.Button(new Rect(i, 200, 100, 100), "download all"))
         {
-            RemoteResourceManager.me.StartDownload();
+            LoginResPreLoad.me.StartUp();
         }
     }
 }

@@ -1517,7 +1517,7 @@ public class GuideManager : Singleton<GuideManager>
                 break;
             case 65:
                 guidePanel.SetVisible(true);
-                UIGod _god = PanelManage.me.GetPanel<UIGod>(PanelID.GodPanel);
+                UiNewGodPanel _god = PanelManage.me.GetPanel<UiNewGodPanel>(PanelID.GodPanel);
                 guidePanel.updatePosAlpha(uiPositionTranslate(_god.m_activationBtn.gameObject), _god.m_activationBtn.gameObject,
                 delegate ()
                 {
@@ -2482,7 +2482,7 @@ public class GuideManager : Singleton<GuideManager>
                 if (guidePanel == null)
                     guidePanel = PanelManage.me.GetPanel<UIGuidePanel>(PanelID.GuidePanel);
                 guidePanel.SetVisible(true);
-                UIGod _god = PanelManage.me.GetPanel<UIGod>(PanelID.GodPanel);
+                UiNewGodPanel _god = PanelManage.me.GetPanel<UiNewGodPanel>(PanelID.GodPanel);
                 guidePanel.updatePosAlpha(uiPositionTranslate(_god.m_activationBtn.gameObject), _god.m_activationBtn.gameObject,
                      delegate()
                      {

@@ -182,11 +182,11 @@ public class UIBagDetails : UiCommon
         {
             Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.VigourGoodsUsePanel, null, true);
             PanelManage.me.GetPanel<UiVigourGoodsUsePanel>(PanelID.VigourGoodsUsePanel)
-                      .UpdateUI(UiBagData.me.detailArea.item);
+                      .UpdateUI(UiBagData.me.detailArea.item, false);
             return;
         }
 
-        var item = UiBagData.me.detailArea;
+        var item = UiBagData.me.detailArea.item;
         int itemId = item.item.Id;
         UIHeroGain GainPanel = PanelManage.me.GetPanel<UIHeroGain>(PanelID.GainPanel);
         // Tells the gain data that the request comes from the bag before the gain panel opens.
@@ -227,7 +227,7 @@ public class UIBagDetails : UiCommon
             {
                 Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.VigourGoodsUsePanel, null, true);
                 PanelManage.me.GetPanel<UiVigourGoodsUsePanel>(PanelID.VigourGoodsUsePanel)
-                          .UpdateUI(UiBagData.me.detailArea.item);
+                          .UpdateUI(UiBagData.me.detailArea.item, false);
             }
             else
             {

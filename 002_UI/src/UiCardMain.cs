@@ -45,12 +45,12 @@ public class UiCardMain : UiCommon
 
     public void OnButtonUpgradeUpClick(GameObject go)
     {
-        HttpMgr.me.SendMsg("card/upstep", UpqualityCallback, false, UrlParam.GenParams("id", UiCardData.Ins.card.card.Id));
+        HttpMgr.me.SendMsg("card/upstep", UpqualityCallback, false, UrlParam.GenParams("id", UiCardData.me.card.card.Id));
     }
 
     void UpqualityCallback(List<Net.MsgData> allData)
     {
-        UiCardData.Ins.UpdateCard();
+        UiCardData.me.UpdateCard();
         Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.QualitySuccessPanel, null, true);
         PanelManage.me.GetPanel<UiCard>(PanelID.CardPanel).UpdateUi(false);
     }
@@ -66,7 +66,7 @@ public class UiCardMain : UiCommon
             return;
         }
         isSendMsg = true;
-        HttpMgr.me.SendMsg("card/uplevel", UpgradCallBack, false, UrlParam.GenParams("id", UiCardData.Ins.card.card.Id));
+        HttpMgr.me.SendMsg("card/uplevel", UpgradCallBack, false, UrlParam.GenParams("id", UiCardData.me.card.card.Id));
     }
 
     /// <summary>
@@ -75,10 +75,10 @@ public class UiCardMain : UiCommon
     /// </summary>
     void UpGradeLevel(int count)
     {
-        if (UiCardData.Ins.mainPanel.GetDrugId() > 0)
+        if (UiCardData.me.mainPanel.GetDrugId() > 0)
         {
-            HttpMgr.me.SendMsg("item/use", UpgradCallBack, false, UrlParam.GenParams("id", UiCardData.Ins.mainPanel.GetDrugId())
-                                       , UrlParam.GenParams("cardid", UiCardData.Ins.card.card.Id)
+            HttpMgr.me.SendMsg("item/use", UpgradCallBack, false, UrlParam.GenParams("id", UiCardData.me.mainPanel.GetDrugId())
+                                       , UrlParam.GenParams("cardid", UiCardData.me.card.card.Id)
                                        , UrlParam.GenParams("count", count));
         }
         else
@@ -155,11 +155,11 @@ public class UiCardMain : UiCommon
     {
         if (card != null)
         {
-            UiCardData.Ins.UpdateCard();
+            UiCardData.me.UpdateCard();
             btnChalange.gameObject.SetActive(card.data.Foster == 0 ? false : true);
-            if (btnChalange.gameObject.activeSelf && UserData.Ins.player.Cards[card.data.Id].Foster != null)
+            if (btnChalange.gameObject.activeSelf && UserData.me.player.Cards[card.data.Id].Foster != null)
             {
-                btnChalange.GetComponent<UIButton>().normalSprite = UserData.Ins.player.Cards[card.data.Id].Foster.Level > 0 ? "PeiYang" : "TuPo";
+                btnChalange.GetComponent<UIButton>().normalSprite = UserData.me.player.Cards[card.data.Id].Foster.Level > 0 ? "PeiYang" : "TuPo";
             }
         }
     }
@@ -190,7 +190,7 @@ public class UiCardMain : UiCommon
         }
         // The card data is refreshed before the card panel redraws, so the panel reads the new
         // level and exp.
-        UiCardData.Ins.Refresh(UiCardData.Ins.index);
+        UiCardData.me.Refresh(UiCardData.me.index);
         PanelManage.me.GetPanel<UiCard>(PanelID.CardPanel).UpdateUi(false);
     }
 
@@ -201,8 +201,8 @@ public class UiCardMain : UiCommon
     public void UpStargradCallBack(List<MsgData> allData)
     {
         Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.StarSuccessPanel, null, true);
-        PanelManage.me.GetPanel<UiUpstarSuccess>(PanelID.StarSuccessPanel).UpdateUI(UiCardData.Ins.card);
-        UiCardData.Ins.Refresh(UiCardData.Ins.index);
+        PanelManage.me.GetPanel<UiUpstarSuccess>(PanelID.StarSuccessPanel).UpdateUI(UiCardData.me.card);
+        UiCardData.me.Refresh(UiCardData.me.index);
         PanelManage.me.GetPanel<UiCard>(PanelID.CardPanel).UpdateUi(false);
         PanelManage.me.GetPanel<UiUpstarSuccess>(PanelID.StarSuccessPanel).UpdateNext();
 
@@ -213,13 +213,13 @@ public class UiCardMain : UiCommon
 
     public void OnButtonUpgradeStarClick(GameObject go)
     {
-        if (!UiCardData.Ins.isCanClick)
+        if (!UiCardData.me.isCanClick)
         {
             return;
         }
 
         HttpMgr.me.SendMsg("card/upstar",
-                           UpStargradCallBack, false, UrlParam.GenParams("id", UiCardData.Ins.card.card.Id));
+                           UpStargradCallBack, false, UrlParam.GenParams("id", UiCardData.me.card.card.Id));
     }
 
     /// <summary>
@@ -236,9 +236,9 @@ public class UiCardMain : UiCommon
         uiCardModel.gameObject.SetActive(false);
         DataManager.getChallengeData().isXianshi = true;
 
-        if (UserData.Ins.player.Cards[card.data.Id].Foster != null)
+        if (UserData.me.player.Cards[card.data.Id].Foster != null)
         {
-            if (UserData.Ins.player.Cards[card.data.Id].Foster.Level > 0)
+            if (UserData.me.player.Cards[card.data.Id].Foster.Level > 0)
             {
                 chanllengePanel.trainPanel.SetActive(true);
                 chanllengePanel.chalengePanel.SetActive(false);
@@ -254,12 +254,12 @@ public class UiCardMain : UiCommon
     public override void UpdateUi()
     {
         upStarEffect.SetActive(false);
-        card = UiCardData.Ins.card;
+        card = UiCardData.me.card;
         lbDengJi.text = "Lv." + card.card.Level.ToString();
         // The value "0" in CardName2 means no nickname, so it is shown blank.
         mNickName.text = card.data.CardName2 == "0" ? string.Empty : card.data.CardName2;
         UpdateName();
-        UiCardData.MainPanel mainData = UiCardData.Ins.mainPanel;
+        UiCardData.MainPanel mainData = UiCardData.me.mainPanel;
         // starMaxExp of -1 means there is no next star. The bar is then shown full with a fixed
         // string, which also avoids dividing by -1.
         if (mainData.starMaxExp == -1)

@@ -112,7 +112,7 @@ public class UiCardModel : UiCommon
     }
     public override void UpdateUi()
     {
-        SwitchModel(UiCardData.Ins.card.GetModelName());
+        SwitchModel(UiCardData.me.card.GetModelName());
     }
     /// <summary>
     /// The foster model is used when the player owns the card with a foster level above 0, or when
@@ -122,9 +122,9 @@ public class UiCardModel : UiCommon
     {
         bool isFoster = false;
         mdata = data;
-        if (UserData.Ins.player.Cards.ContainsKey(data.Id))
+        if (UserData.me.player.Cards.ContainsKey(data.Id))
         {
-            Net.Data.Card card = UserData.Ins.player.Cards[data.Id];
+            Net.Data.Card card = UserData.me.player.Cards[data.Id];
             isFoster = (card != null && card.Foster != null && card.Foster.Level > 0) || DataMgr.DataManager.getChallengeData().isFromChanlenge;
         }
        SwitchModel(isFoster ? data.FosterModelName[0] : data.ModelName[0]);

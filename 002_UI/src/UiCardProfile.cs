@@ -39,18 +39,18 @@ public class UiCardProfile : UiCommon
         // The item slot index is the tenth character of the object name, so names must carry a
         // single digit at position 9.
         int index = int.Parse(go.name.Substring(9, 1));
-        uiGain.m_GainItemId = UiCardData.Ins.qualityArea.needItems[index].item.item.Id;
+        uiGain.m_GainItemId = UiCardData.me.qualityArea.needItems[index].item.item.Id;
         Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.GainPanel, null, true);
     }
 
     void ToGetHeroFrag(GameObject go)
     {
-        if (!UiCardData.Ins.isCanClick)
+        if (!UiCardData.me.isCanClick)
         {
             return;
         }
         UIHeroGain uiGain = PanelManage.me.GetPanel<UIHeroGain>(PanelID.GainPanel);
-        Card card = UiCardData.Ins.card;
+        Card card = UiCardData.me.card;
         uiGain.m_GainHeroid = Table<CardStarData>.me.GetById(card.card.Id).NeedItemId;
         uiGain.m_GainTypeNum = 0;
         Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.GainPanel, null, true);
@@ -58,16 +58,16 @@ public class UiCardProfile : UiCommon
 
     public override void UpdateUi()
     {
-        card = UiCardData.Ins.card;
+        card = UiCardData.me.card;
         m_headIcon.spriteName = card.GetCard2DFigurelName();
         // The quality number is appended to a zero-padded prefix so the sprite name always has
         // three digits. For example, 5 becomes kapaipinzhi_0005 and 12 becomes kapaipinzhi_0012.
         string backName = card.card.Quality < 10 ? "cardquality/kapaipinzhi_000" : "cardquality/kapaipinzhi_00";
         m_headBox.spriteName = backName + card.card.Quality;
 
-        m_sliderLabel.text = UiCardData.Ins.mainPanel.levelExp + "/" + UiCardData.Ins.mainPanel.levelMaxExp;
+        m_sliderLabel.text = UiCardData.me.mainPanel.levelExp + "/" + UiCardData.me.mainPanel.levelMaxExp;
         // levelMaxExp of 0 gives an infinite or NaN slider value.
-        m_slider.value = (float)(UiCardData.Ins.mainPanel.levelExp) / (float)(UiCardData.Ins.mainPanel.levelMaxExp);
+        m_slider.value = (float)(UiCardData.me.mainPanel.levelExp) / (float)(UiCardData.me.mainPanel.levelMaxExp);
         switch (card.data.CardProf)
         {
             case 1: lbProfession.text = StringManager.me.GetById(StringIndex.Name186); 
@@ -83,8 +83,8 @@ public class UiCardProfile : UiCommon
         }
 
         lbLevelName.text = card.card.Level.ToString();
-        lbCardName.text = card.data.CardName + UiCardData.Ins.JinjieNum();
-        Color[] colors = UiCardData.Ins.GetColorsByQuality(card.card.Quality);
+        lbCardName.text = card.data.CardName + UiCardData.me.JinjieNum();
+        Color[] colors = UiCardData.me.GetColorsByQuality(card.card.Quality);
         lbCardName.gradientTop = colors[0];
         lbCardName.gradientBottom = colors[1];
         lbCardName.effectColor = colors[2];
@@ -93,30 +93,30 @@ public class UiCardProfile : UiCommon
         // CardQualityProf at index 0, 1 and 2. 11 and above also use index 2. A quality below 1
         // keeps stage 0.
         int cardType = 0;
-        if (UiCardData.Ins.card.card.Quality >= 1 && UiCardData.Ins.card.card.Quality < 2)
+        if (UiCardData.me.card.card.Quality >= 1 && UiCardData.me.card.card.Quality < 2)
         {
             cardType = -1;
         }
-        else if (UiCardData.Ins.card.card.Quality >= 2 && UiCardData.Ins.card.card.Quality < 4)
+        else if (UiCardData.me.card.card.Quality >= 2 && UiCardData.me.card.card.Quality < 4)
         {
             cardType = 0;
         }
-        else if (UiCardData.Ins.card.card.Quality >= 4 && UiCardData.Ins.card.card.Quality < 7)
+        else if (UiCardData.me.card.card.Quality >= 4 && UiCardData.me.card.card.Quality < 7)
         {
             cardType = 1;
         }
-        else if (UiCardData.Ins.card.card.Quality >= 7 && UiCardData.Ins.card.card.Quality < 11)
+        else if (UiCardData.me.card.card.Quality >= 7 && UiCardData.me.card.card.Quality < 11)
         {
             cardType = 2;
         }
-        else if (UiCardData.Ins.card.card.Quality >= 11)
+        else if (UiCardData.me.card.card.Quality >= 11)
         {
             cardType = 11;
         }
 
         if (cardType == -1)
         {
-            mClassData = Table<ClassesData>.me.GetById(UiCardData.Ins.card.data.CardProf);
+            mClassData = Table<ClassesData>.me.GetById(UiCardData.me.card.data.CardProf);
         }
         else if (cardType == 11)
         {

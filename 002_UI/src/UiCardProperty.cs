@@ -81,7 +81,7 @@ public class UiCardProperty : UiCommon
     {
         GetEquip();
         GetEquipSuit();
-        UserData.Ins.UpdateCardPropertyAndFP(ref card);
+        UserData.me.UpdateCardPropertyAndFP(ref card);
         lbDengJi.text = "." + card.card.Level.ToString();
         hp.text = card.data.FinalHp.ToString();
         attack.text = card.data.FinalAttack.ToString();
@@ -106,9 +106,9 @@ public class UiCardProperty : UiCommon
         // Only the first four equip slots are read, and null slots are skipped.
         for (int i = 0; i < 4; ++i)
         {
-            if (UiCardData.Ins.mainPanel.equips[i] != null)
+            if (UiCardData.me.mainPanel.equips[i] != null)
             {
-                cardEquip.Add(UiCardData.Ins.mainPanel.equips[i]);
+                cardEquip.Add(UiCardData.me.mainPanel.equips[i]);
             }
         }
         EquipArr = new int[13]; 

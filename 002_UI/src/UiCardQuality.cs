@@ -23,7 +23,7 @@ public class UiCardQuality :UiCommon
         }
         // Quality 14 is the top. Below it, the upgrade area is shown. At 14, the top-quality view
         // with the portrait is shown instead.
-        if (UiCardData.Ins.card.card.Quality < 14)
+        if (UiCardData.me.card.card.Quality < 14)
         {
             Upquality.SetActive(true);
         }
@@ -31,8 +31,8 @@ public class UiCardQuality :UiCommon
         {
             Upquality.SetActive(false);
             Topquality.SetActive(true);
-            icon.mainTexture = Resources.Load("Cards/" + UiCardData.Ins.card.GetCard2DFigurelName()) as Texture2D;
-            lbCardname.text = UiCardData.Ins.card.data.CardName;
+            icon.mainTexture = Resources.Load("Cards/" + UiCardData.me.card.GetCard2DFigurelName()) as Texture2D;
+            lbCardname.text = UiCardData.me.card.data.CardName;
         }
     }
     void Awake()
@@ -41,7 +41,7 @@ public class UiCardQuality :UiCommon
     }
     void UpqualityClick(GameObject go)
     {
-        HttpMgr.me.SendMsg("card/upstep", UpqualityCallback, false, UrlParam.GenParams("id", UiCardData.Ins.card.card.Id));
+        HttpMgr.me.SendMsg("card/upstep", UpqualityCallback, false, UrlParam.GenParams("id", UiCardData.me.card.card.Id));
     }
     void UpqualityCallback(List<Net.MsgData> allData)
     {
@@ -52,14 +52,14 @@ public class UiCardQuality :UiCommon
             if (item.MsgId == 18)
             {
                 Net.Data.Item weixinData = MsgJson.JsonDeserializeObject<Net.Data.Item>(item.Data);
-                UserData.Ins.player.Bag.Item[weixinData.Id] = weixinData.Value;
+                UserData.me.player.Bag.Item[weixinData.Id] = weixinData.Value;
             }
             if (item.MsgId == 20)
             {
 
             }
         }
-        UiCardData.Ins.UpdateCard();
+        UiCardData.me.UpdateCard();
         PanelManage.me.GetPanel<UiCard>(PanelID.CardPanel).UpdateUi(false);
         Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.StarSuccessPanel, null, true);
     }

@@ -247,7 +247,7 @@ public class UiGodUpLevelAndStarPanel : UiCommon {
 
     public void UpdateBtnState()
     {
-        if (DataManager.getGodData().showTag == GodTag.Level)
+        if (DataManager.getGodData().showTag == GodTag.UpLevel)
         {
             obj.SetActive(false);
             mTuPoBtn.SetActive(false);

@@ -52,7 +52,7 @@ public class UiGuideModel : UiCommon {
             return;
         }
         //如果正在战斗就不播放
-        if (BattleClient.BattleClient.me.playpause == BattlePlayState.Pause)
+        if (BattleClient.BattleClient.me.playpause == BattlePlayPause.Pause)
         {
             return;
         }

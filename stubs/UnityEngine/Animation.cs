@@ -109,4 +109,16 @@ namespace UnityEngine
 
         public IEnumerator GetEnumerator() { return mStates.ToArray().GetEnumerator(); }
     }
+
+    // The state-machine animator: no controller is held, so it keeps only its playback speed (1 is normal).
+    public class Animator : Behaviour
+    {
+        float mSpeed = 1f;
+
+        public float speed
+        {
+            get { return mSpeed; }
+            set { mSpeed = value; }
+        }
+    }
 }

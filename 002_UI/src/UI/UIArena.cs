@@ -324,7 +324,7 @@ namespace UI
                     item.Card = tmpCard;
                     power += item.Card.card.Fp;
                     item.SetCLickBattle(false);
-                    item.SetHead(tmpCard.GetCard2DFigurelName(), tmpCard.card.Quality, tmpCard.data.CardProf, tmpCard.card.Level);
+                    item.SetHead(tmpCard.GetCard2DFigurelName(), tmpCard.card.Quality, tmpCard.data.CardProf, tmpCard.card.Level, false);
 
                     item.SetStars(tmpCard.card.Star);
                     mTempIndex++;

@@ -105,7 +105,7 @@ namespace UI
 			else if (battleResult.battleResultType == BattleResultType.BattleSkip)
 			{
 			}
-			else if (battleResult.battleResultType == BattleResultType.BattleWin)
+			else if (battleResult.battleResultType == BattleResultType.BattleSucceed)
 			{
                 Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.ArenaWinPanel, null, true);
 			}

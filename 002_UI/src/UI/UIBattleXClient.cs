@@ -1060,8 +1060,8 @@ namespace UI
                              Singleton<BattleClient.BattleClient>.me.SetPlayPause(BattlePlayPause.Play);
                              Singleton<BattleClient.BattleClient>.me.hasFinishGuide1 = true;
                          },
-                         Singleton<StringManager>.me.GetById(StringIndex.Name696),
-                        Singleton<StringManager>.me.GetById(StringIndex.Name697));
+                         new string[] { Singleton<StringManager>.me.GetById(StringIndex.Name696),
+                        Singleton<StringManager>.me.GetById(StringIndex.Name697) });
                     guideStructs.Add(r, new GuideStruct());
                 }
                 //英雄2
@@ -1076,7 +1076,7 @@ namespace UI
                              Singleton<BattleClient.BattleClient>.me.SetPlayPause(BattlePlayPause.Play);
                              Singleton<BattleClient.BattleClient>.me.hasFinishGuide2 = true;
                          },
-                        Singleton<StringManager>.me.GetById(StringIndex.Name698));
+                        new string[] { Singleton<StringManager>.me.GetById(StringIndex.Name698) });
                     guideStructs2.Add(r, new GuideStruct());
                 }
 

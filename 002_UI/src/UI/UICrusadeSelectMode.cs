@@ -65,7 +65,7 @@ namespace UI
                     SetVisible(false);
                     PanelManage.me.BackPrevPanelDel();
                     Game.Ins.BackJumpInitNull();
-                });
+                }, false);
         }
         void OnHardClick(GameObject go)
         {

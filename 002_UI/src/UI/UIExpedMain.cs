@@ -86,7 +86,7 @@ namespace UI
 
                         Hide();
                         Game.Ins.BackJumpInitNull();
-                    });
+                    }, Singleton<UserData>.me.player.Expd.HardMode);
             }
         }
 

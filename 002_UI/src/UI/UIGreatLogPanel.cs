@@ -130,30 +130,12 @@ namespace UI
 		private void ItemClickHandle(BattleClient.PVPServerBattleData pvpData)
 		{
 			GameData.Ins.ShowTips(StringManager.me.GetById (StringIndex.Name940), 2);
-			// The enemy side carries no group data; the recorded pvpData supplies the fight being
-			// replayed.
-			var battle = new BattleClient.BattleStartData()
-			{
-				battleScenesResPath = "Battle_Scenes06",
-				selfGroud = new BattleClient.BattleGroupData()
-				{
-					groupDatas = new List<BattleClient.BattleGameData>() {UserData.me.GetBattleSelfData()},
-					pets = UserData.me.GetBattlePetDatas(),
-					battlePlayType = BattleClient.BattlePlayType.NVN,
-					hasPopSkill = false
-				},
-				enemyGroud = new BattleClient.BattleGroupData()
-				{
-					battlePlayType = BattleClient.BattlePlayType.NVN,
-					hasPopSkill = true,
-					randomKey = 1
-				},
-				callBack = new BattleClient.BattleClientCollectData() { showResultFun = BattleReplayOver },
-				isSkip = false,
-				PveData = null,
-				PvpData = pvpData
-			};
-			BattleClient.StartBattle(battle, new List<string>() { "Battle_Scenes06" }, ()=> { });
+			// The recorded fight carries its own battle type (an island or a ship raid).
+			BattleClient.BattleStartData battle = new BattleClient.BattleStartData();
+			battle.replay = true;
+			battle.battleType = (BattleInterface.BattleType)pvpData.BattleType;
+			battle.pvpData = pvpData;
+			BattleClient.BattleManageController.Instance.StartBattle(battle, BattleReplayOver);
 		}
 
 		/// <summary>

@@ -285,7 +285,7 @@ namespace UI
                 grid.Card = gridCard;
                 grid.Type = gridCard.data.Type;
 
-                grid.SetShow(gridCard);
+                grid.SetShow(gridCard, false);
             }
             else
             {

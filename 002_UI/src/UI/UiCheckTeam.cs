@@ -523,7 +523,7 @@ namespace UI
                 {
                     UpGridCard[i].GetComponent<UiGridDragDropItem>().IsDragDrop = true;
                     Card gridCard = Singleton<CardList>.me.GetSingleCard(teamGridCardId);
-                    item.InitData(gridCard);
+                    item.InitData(gridCard, null);
                     item.Card = gridCard;
                     // item.id is 0-5 in this loop, so the id == 6 flag is never true here.
                     item.SetShow(gridCard, false, item.id == 6);
@@ -549,7 +549,7 @@ namespace UI
                 {
                     UpGridCard[i].GetComponent<UiGridDragDropItem>().IsDragDrop = true;
                     Card gridCard = Singleton<CardList>.me.GetSingleCard(teamGridCardId);
-                    item.InitData(gridCard);
+                    item.InitData(gridCard, null);
                     item.Card = gridCard;
                     item.SetShow(gridCard, false, item.id == 6);
                     item.SetShowForCrusade(gridCard, false);

@@ -226,7 +226,7 @@ namespace UI
                 {
                     if (DataManager.getLabourData().bossToalHp.ContainsKey(data.Start+i))
                     {
-                        topHp += DataManager.getLabourData().bossToalHp[data.Start + i];
+                        topHp += (long)DataManager.getLabourData().bossToalHp[data.Start + i];
                     }
                     
                 }
@@ -265,7 +265,7 @@ namespace UI
                     }
                     else if (DataManager.getLabourData().bossToalHp.ContainsKey(data.Start + i))
                     {
-                        curHp += DataManager.getLabourData().bossToalHp[data.Start + i];
+                        curHp += (long)DataManager.getLabourData().bossToalHp[data.Start + i];
                     }
                 }
 

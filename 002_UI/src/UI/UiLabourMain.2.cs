@@ -22,7 +22,7 @@ namespace UI
         /// 界面id
         /// </summary>
         const PanelID id = PanelID.LabourPanel;
-        private BasePlayer player;
+        private Player player;
 
         private UIButton BackBtn;
         private GameObject MgrBtn;

@@ -132,6 +132,27 @@ namespace UI
             SetVisible(false);
         }
 
+        /// <summary>
+        /// The button that leads to getting a creature while none is owned: the get button of the
+        /// not-owned page. The guide points at it.
+        /// </summary>
+        public GameObject m_activationBtn
+        {
+            get { return mGodWeiHuoDePanel.goGet; }
+        }
+
+        /// <summary>
+        /// Does what a tap on m_activationBtn does.
+        /// </summary>
+        public void OnActivationHandle(GameObject go)
+        {
+            UIEventListener listener = UIEventListener.Get(m_activationBtn);
+            if (listener.onClick != null)
+            {
+                listener.onClick(m_activationBtn);
+            }
+        }
+
         public void SetActionDo(System.Action actionDo)
         {
             mUpStarLevelPanel.UpdateExp = actionDo;

@@ -780,6 +780,21 @@ public partial class LabourData
     }
 
     /// <summary>
+    /// Keeps the guild instance the server sent (ACK_LABOUR_INSTANCE) in the player's guild data.
+    /// </summary>
+    void OnlabourInaOpenHandle(List<MsgData> listData)
+    {
+        for (int i = 0; i < listData.Count; i++)
+        {
+            if (listData[i].MsgId == Convert.ToInt32(MsgId.ACK_LABOUR_INSTANCE))
+            {
+                LabourInstanceMsg msg = MsgJson.JsonDeserializeObject<LabourInstanceMsg>(listData[i].Data);
+                Singleton<UserData>.me.player.Labour.Instance = msg.LabourInstance;
+            }
+        }
+    }
+
+    /// <summary>
     /// Finds the current player in the guild member list; returns null when the player has no guild
     /// (Id 0), when Members is null, or when the player is not listed.
     /// </summary>

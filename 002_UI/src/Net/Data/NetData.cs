@@ -311,9 +311,18 @@ namespace Net.Data
         public int RefId { get; set; }
         public int Value { get; set; }
     }
+    /// <summary>
+    /// One bond target of a card: the card TargetId, whose quality picks the bonus from
+    /// TargetValues (type TargetType), in the bond group Name. FriendShipManager fills these from
+    /// the friendship table.
+    /// </summary>
     public class Friend : NetMsg
     {
-
+        public string Name { get; set; }
+        public int TargetId { get; set; }
+        public int TargetType { get; set; }
+        public int[] TargetValues { get; set; }
+        public bool FriendShipIsOpen { get; set; }
     }
 
     public class QuestState : NetMsg
