@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 using Client.Data;
 
@@ -55,7 +56,14 @@ namespace UI
                         PanelID id;
                         try
                         {
-                            id = ((PanelBase)Activator.CreateInstance(type)).GetPanelID();
+                            // Asked on an object whose constructor has not run, so no panel's field
+                            // initialisers (which may read player data or build other panels) run here;
+                            // a panel that keeps its id in an instance field is asked on a real one.
+                            id = ((PanelBase)RuntimeHelpers.GetUninitializedObject(type)).GetPanelID();
+                            if (id == PanelID.Null)
+                            {
+                                id = ((PanelBase)Activator.CreateInstance(type)).GetPanelID();
+                            }
                         }
                         catch (Exception e)
                         {
