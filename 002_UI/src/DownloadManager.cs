@@ -42,11 +42,16 @@ public class DownloadManager : SingletonMonoBehaviour<DownloadManager>
     }
 
     /// <summary>
-    /// The URL is fixed here. The type and name are only passed back to the callback.
+    /// The notice's address: a setting, so a start can point it at another server.
+    /// </summary>
+    public static string NotifyAddress = "http://203.0.113.6:10080/notify";
+
+    /// <summary>
+    /// Fetches NotifyAddress. The type and name are only passed back to the callback.
     /// </summary>
     public IEnumerator DownNotifyloading(ResourceType type, string name, DwonloadCallback cb)
     {
-        string strNotifyAddress = "http://203.0.113.6:10080/notify";
+        string strNotifyAddress = NotifyAddress;
         Debuger.Log("DownNotifyloading:" + strNotifyAddress);
         WWW w = new WWW(strNotifyAddress);
         yield return w;

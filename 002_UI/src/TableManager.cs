@@ -244,12 +244,11 @@ public class TableManager : Singleton< TableManager >
     }
 
     /// <summary>
-    /// Returns the field, which is set to true at its declaration and never changed in the code
-    /// shown.
+    /// The client's one resource setting, ResourceLoadConfig.IsUseBundle (false: the local copy).
     /// </summary>
     public bool IsUseBundle()
     {
-        return m_bIsUseBundle;
+        return ResourceLoadConfig.IsUseBundle();
     }
 }
 /// <summary>

@@ -27,6 +27,39 @@ public class UiCardSkill : UiCommon
     // 刷新技能
     GameObject m_gTalentRefreshBtn;
 
+    /// <summary>
+    /// The card screen tab this panel is shown under; the tab bar lights it when the skill tab
+    /// opens.
+    /// </summary>
+    public UiCardData.Tab type = UiCardData.Tab.SkillArea;
+
+    /// <summary>
+    /// Position (1 to 4 in card.skills) of the current card's first unlocked skill that can still
+    /// go up a level, judged as UiCardData.CheckSkillPointMax does but without the skill points;
+    /// 0 when none can.
+    /// </summary>
+    public int NextLevelSkillType
+    {
+        get
+        {
+            Client.Data.Card c = UiCardData.me.card;
+            for (int i = 1; i < 5; i++)
+            {
+                Skill s = c.skills[i];
+                if (s == null || c.card.Quality <= UiCardData.me.mSkillQualityArray[i - 1])
+                {
+                    continue;
+                }
+                if (i < 3 ? s.data != null && s.data.Level < c.card.Level && s.data.Level < UiCardData.me.SkillMaxLevel[i - 1]
+                          : s.passData != null && s.passData.Level + 20 * (i - 2) < c.card.Level && s.passData.Level < UiCardData.me.SkillMaxLevel[i - 1])
+                {
+                    return i;
+                }
+            }
+            return 0;
+        }
+    }
+
     public void UpdateTianFu ()
     {
         // Fills the two pursuit (talent) skill slots from the card's PursuitSkills ids; an id of 0

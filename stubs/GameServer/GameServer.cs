@@ -2,8 +2,10 @@
 // the client's requests (Net.HttpMgr posts form fields to <host>/api/<route>) so the client's code can run. Every reply
 // is the client's message list, a JSON array of {"MsgId": n, "Data": body}. "login" answers with the player record
 // (ACK_LOGIN) built from the request's uid and nick: everything else in it is zero or empty (an empty record for each
-// part the client reads, no cards, items or equipment). Every other route answers with an empty list. Nothing is stored
-// beyond the pid given to each uid while the server runs.
+// part the client reads, holding the empty lists and records it reads inside them; no cards, items or equipment).
+// Every other route answers with an empty list. "notify" (the notice text the client fetches, on "/notify" beside the
+// API as its notice address has it) answers an empty text: no notice. Nothing is stored beyond the pid given to each
+// uid while the server runs.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -28,6 +30,13 @@ namespace GameServerStandIn
         {
             "Vigour", "SkillPoint", "Instance", "Quest", "DailyTimes", "DailyCDS", "Shop", "VIPShop", "Love", "Labour", "Mail",
             "Expd", "Arena", "ExpdShop", "Privilege", "Guide", "Event", "Other", "OneTime", "Kof", "Seaway", "Ext", "Tower",
+        };
+
+        // The parts of those records that the client reads as records or lists of their own; each is sent empty too.
+        static readonly string[][] sInnerRecords =
+        {
+            new[] { "Mail", "Mails" }, new[] { "Quest", "Quests" }, new[] { "Quest", "DailyQuests" },
+            new[] { "Event", "OnlineReward" },
         };
 
         readonly HttpListener mListener = new HttpListener();
@@ -80,8 +89,9 @@ namespace GameServerStandIn
             {
                 messages.Add(Message(AckLogin, Player(Value(fields, "uid"), Value(fields, "nick"))));
             }
-            byte[] body = Encoding.UTF8.GetBytes(messages.ToJsonString());
-            context.Response.ContentType = "application/json; charset=utf-8";
+            bool notice = route == "notify";
+            byte[] body = Encoding.UTF8.GetBytes(notice ? "" : messages.ToJsonString());
+            context.Response.ContentType = notice ? "text/plain; charset=utf-8" : "application/json; charset=utf-8";
             context.Response.ContentLength64 = body.Length;
             context.Response.OutputStream.Write(body, 0, body.Length);
             context.Response.Close();
@@ -161,6 +171,7 @@ namespace GameServerStandIn
                 ["Achievements"] = new JsonObject { ["Frames"] = new JsonObject(), ["UsedFrames"] = noBits },
             };
             foreach (string record in sRecords) player[record] = new JsonObject();
+            foreach (string[] inner in sInnerRecords) player[inner[0]][inner[1]] = new JsonObject();
             return player;
         }
     }

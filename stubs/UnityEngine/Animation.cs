@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.Animation, AnimationState, AnimationCullingType and Animator (Unity engine is not part of
 // this project): a holder of animation states by clip name that tracks which one plays and for how long. No animation
-// data is held (clips are blank), so a state plays for its clip's length, and unknown names have no state.
+// data is held (clips are blank), so a state plays for its clip's length, and unknown names have no state. The clips a
+// model holds (Unity's serialized m_Animations, set in a prefab) each get a state.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -39,6 +40,17 @@ namespace UnityEngine
     {
         readonly List<AnimationState> mStates = new List<AnimationState>();
         AnimationClip mClip;
+        [SerializeField] AnimationClip[] m_Animations;
+
+        // The clips set in the prefab become states when the states are first used.
+        void TakeClips()
+        {
+            if (m_Animations == null) return;
+            AnimationClip[] clips = m_Animations;
+            m_Animations = null;
+            foreach (AnimationClip c in clips)
+                if (c != null && this[c.name] == null) mStates.Add(new AnimationState(c.name, c));
+        }
 
         public AnimationCullingType cullingType { get; set; }
 
@@ -57,6 +69,7 @@ namespace UnityEngine
         {
             get
             {
+                TakeClips();
                 foreach (AnimationState s in mStates) if (s.name == name) return s;
                 return null;
             }
@@ -72,6 +85,7 @@ namespace UnityEngine
         {
             get
             {
+                TakeClips();
                 foreach (AnimationState s in mStates) if (s.IsRunning) return true;
                 return false;
             }
@@ -99,7 +113,11 @@ namespace UnityEngine
 
         public void CrossFade(string animation, float fadeLength) { Play(animation); }
 
-        public void Stop() { foreach (AnimationState s in mStates) s.playing = false; }
+        public void Stop()
+        {
+            TakeClips();
+            foreach (AnimationState s in mStates) s.playing = false;
+        }
 
         public void Stop(string name)
         {
@@ -107,7 +125,11 @@ namespace UnityEngine
             if (s != null) s.playing = false;
         }
 
-        public IEnumerator GetEnumerator() { return mStates.ToArray().GetEnumerator(); }
+        public IEnumerator GetEnumerator()
+        {
+            TakeClips();
+            return mStates.ToArray().GetEnumerator();
+        }
     }
 
     // The state-machine animator: no controller is held, so it keeps only its playback speed (1 is normal).

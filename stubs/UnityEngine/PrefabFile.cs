@@ -4,11 +4,17 @@
 //     Bg: UISprite                      child "Bg" under the root
 //     Btn/Login: UIButton, BoxCollider  child "Login" under child "Btn" (missing objects on the way are made)
 //     Title/Label: UILabel = Some text  after "=": the first component with a writable string "text" gets it
+//     Part: TitlePart.fLifeTime = 2.5   a component's serialized field (the component is added when missing): a value
+//     Bg: Equips.items = @A/1, @A/2     (number, bool, enum name, string, or the name of a blank asset such as a clip),
+//                                       "@path" the object at that path in this prefab ("@." the root) or its component
+//                                       of the field's type; arrays and lists take values separated by ","
 // Component names are simple type names: UnityEngine's own first, then any loaded assembly's type of that name that
 // derives from Component (global namespace before namespaced ones). The result is a template: outside the scene, never
 // updated; Object.Instantiate copies it into the scene.
 using System;
+using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Text;
@@ -23,6 +29,7 @@ namespace UnityEngine
         internal static GameObject Read(string file, string rootName)
         {
             GameObject root = new GameObject(rootName, false);
+            List<Action> fieldSets = new List<Action>();
             int lineNo = 0;
             foreach (string raw in File.ReadAllLines(file, Encoding.UTF8))
             {
@@ -45,6 +52,14 @@ namespace UnityEngine
                     rest = rest.Substring(0, eq);
                 }
                 GameObject go = Walk(root, path);
+                string where = file + ":" + lineNo;
+                if (rest.IndexOf('.') >= 0 && text != null)
+                {
+                    string[] member = rest.Trim().Split('.');
+                    string value = text;
+                    fieldSets.Add(delegate { SetField(root, go, member[0].Trim(), member[1].Trim(), value, where); });
+                    continue;
+                }
                 foreach (string part in rest.Split(','))
                 {
                     string typeName = part.Trim();
@@ -60,7 +75,69 @@ namespace UnityEngine
                 }
                 if (text != null) SetText(go, text);
             }
+            // Fields are set once the whole tree stands, so "@path" may name objects of later lines.
+            foreach (Action set in fieldSets) set();
             return root;
+        }
+
+        static void SetField(GameObject root, GameObject go, string typeName, string fieldName, string value,
+                             string where)
+        {
+            const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+            Type t = ResolveComponent(typeName);
+            if (t == null)
+            {
+                Debug.LogWarning(where + ": unknown component '" + typeName + "'");
+                return;
+            }
+            Component c = go.GetComponent(t) ?? go.AddComponent(t);
+            FieldInfo f = null;
+            for (Type b = t; f == null && b != null; b = b.BaseType)
+                f = b.GetField(fieldName, flags | BindingFlags.DeclaredOnly);
+            if (c == null || f == null)
+            {
+                Debug.LogWarning(where + ": no field '" + fieldName + "' on " + typeName);
+                return;
+            }
+            Type ft = f.FieldType;
+            bool isList = ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>);
+            Type element = ft.IsArray ? ft.GetElementType() : isList ? ft.GetGenericArguments()[0] : null;
+            if (element == null)
+            {
+                f.SetValue(c, Value(root, ft, value, where));
+                return;
+            }
+            string[] parts = value.Split(',');
+            IList list = ft.IsArray ? Array.CreateInstance(element, parts.Length) : (IList)Activator.CreateInstance(ft);
+            for (int i = 0; i < parts.Length; i++)
+            {
+                object v = Value(root, element, parts[i].Trim(), where);
+                if (ft.IsArray) list[i] = v; else list.Add(v);
+            }
+            f.SetValue(c, list);
+        }
+
+        static object Value(GameObject root, Type type, string text, string where)
+        {
+            if (text.StartsWith("@"))
+            {
+                GameObject target = Walk(root, text.Substring(1).Trim());
+                if (type == typeof(GameObject) || type == typeof(Object)) return target;
+                Component c = target.GetComponent(type);
+                if (c == null) Debug.LogWarning(where + ": no " + type.Name + " at " + text);
+                return c;
+            }
+            if (typeof(Object).IsAssignableFrom(type) && !type.IsAbstract && type != typeof(GameObject)
+                && !typeof(Component).IsAssignableFrom(type))
+            {
+                // An asset (a clip, a texture): art is not in the project, so a blank one of that name.
+                Object blank = (Object)Activator.CreateInstance(type, true);
+                blank.objName = text;
+                return blank;
+            }
+            if (type == typeof(string)) return text;
+            if (type.IsEnum) return Enum.Parse(type, text);
+            return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
         }
 
         static GameObject Walk(GameObject root, string path)

@@ -22,7 +22,7 @@ namespace Tests.Battle
             Assert.True(run.result.winlose);
             Assert.Contains(run.steps, s => s.flowSwitchType == BattleFlowSwitchType.SwitchBanchOver && s.banch == 0);
             Assert.Contains(run.steps, s => s.flowSwitchType == BattleFlowSwitchType.SwitchBanchStart && s.banch == 1);
-            Assert.IsType<PveCheckBattleController>(Singleton<FlowCtrlSelector>.me.controller);
+            Assert.IsType<PveCheckBattleController>(BattleHost.Singleton<FlowCtrlSelector>.me.controller);
             Assert.Equal(run.Outs<OutBattleResult>().Single().result, run.result);
         }
 
@@ -38,7 +38,7 @@ namespace Tests.Battle
         {
             BattleRun run = new BattleRun(battleType).Run();
 
-            Assert.Equal(controller, Singleton<FlowCtrlSelector>.me.controller.GetType());
+            Assert.Equal(controller, BattleHost.Singleton<FlowCtrlSelector>.me.controller.GetType());
             Assert.Equal(ErrorCode.Succeed, run.result.errorCode);
             Assert.NotEmpty(run.Outs<OutReleaseSkill>());
         }
@@ -57,8 +57,8 @@ namespace Tests.Battle
             run.host.SwitchAutoBattle(false);
             run.Run();
 
-            Assert.IsType<ArenaBattleController>(Singleton<FlowCtrlSelector>.me.controller);
-            Assert.True(Singleton<BattleHost.Battle>.me.isAutoBattle);
+            Assert.IsType<ArenaBattleController>(BattleHost.Singleton<FlowCtrlSelector>.me.controller);
+            Assert.True(BattleHost.Singleton<BattleHost.Battle>.me.isAutoBattle);
             Assert.Equal(ErrorCode.Succeed, run.result.errorCode);
             // both camps fire big skills by themselves
             Assert.Contains(run.Outs<OutFireSkill>(), f => f.skillIndex == 2 && f.roleIndex < 9);
@@ -149,7 +149,7 @@ namespace Tests.Battle
             run.Run(stop: () => run.steps.Count == 2);
             debuger.ChangePropertity(0, RoleProperty.Hp, -100);
             debuger.AddBuff(1, 5002);
-            Role stunned = Singleton<BattleHost.Battle>.me.roles[1];
+            Role stunned = BattleHost.Singleton<BattleHost.Battle>.me.roles[1];
             int uid = stunned.FindBuffById(5002).uid;
             run.Run(stop: () => run.steps.Count == 3);
 

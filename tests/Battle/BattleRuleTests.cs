@@ -19,20 +19,20 @@ namespace Tests.Battle
         static BattleRun Started(out Role attacker, out Role defender)
         {
             InputData input = BattleTables.CreateInputData(BattleType.BattleType_None);
-            BattleRun run = new BattleRun(input).Run(stop: () => Singleton<BattleHost.Battle>.me.hasBattleStart);
-            attacker = Singleton<BattleHost.Battle>.me.roles[0];
-            defender = Singleton<BattleHost.Battle>.me.roles[9];
+            BattleRun run = new BattleRun(input).Run(stop: () => BattleHost.Singleton<BattleHost.Battle>.me.hasBattleStart);
+            attacker = BattleHost.Singleton<BattleHost.Battle>.me.roles[0];
+            defender = BattleHost.Singleton<BattleHost.Battle>.me.roles[9];
             defender.data.Dtp = 0;
             attacker.data.Cp = 0;
-            Singleton<ResultQueue>.me.StartStep();
+            BattleHost.Singleton<ResultQueue>.me.StartStep();
             return run;
         }
 
         static OutReleaseSkill Settle(Skill skill, Role attacker, Role defender)
         {
             Settlement.SkillSettlement(skill, attacker, defender, true, true);
-            Singleton<BattleEventSystem>.me.Update();
-            return Singleton<ResultQueue>.me.curStepData.outqueue.OfType<OutReleaseSkill>().Last();
+            BattleHost.Singleton<BattleEventSystem>.me.Update();
+            return BattleHost.Singleton<ResultQueue>.me.curStepData.outqueue.OfType<OutReleaseSkill>().Last();
         }
 
         [Fact]
@@ -71,7 +71,7 @@ namespace Tests.Battle
             Assert.Equal(hp, defender.data.Hp);
             Assert.True(Settle(attacker.skill0, attacker, defender).isHit);
 
-            Role other = Singleton<BattleHost.Battle>.me.roles[10];
+            Role other = BattleHost.Singleton<BattleHost.Battle>.me.roles[10];
             other.data.Dtp = 0;
             Assert.True(Settle(attacker.skill1, attacker, other).isHit);
 
@@ -87,8 +87,8 @@ namespace Tests.Battle
         {
             Role attacker, defender;
             Started(out attacker, out defender);
-            Skill cure = Singleton<BattleHost.Battle>.me.roles[5].skill1;
-            Role hurt = Singleton<BattleHost.Battle>.me.roles[1];
+            Skill cure = BattleHost.Singleton<BattleHost.Battle>.me.roles[5].skill1;
+            Role hurt = BattleHost.Singleton<BattleHost.Battle>.me.roles[1];
             hurt.ChangePropertity(RoleProperty.Hp, -3000);
             long hp = hurt.data.Hp;
 
@@ -127,14 +127,14 @@ namespace Tests.Battle
             Started(out attacker, out defender);
             Buff hitBack = BuffFactory.New(BattleTables.GetBuffData(5005), defender);
             hitBack.TryAttach(defender);
-            Singleton<BattleEventSystem>.me.Update();
+            BattleHost.Singleton<BattleEventSystem>.me.Update();
             Assert.IsType<Trigger_BeHit>(hitBack.trigger);
             int attackUps = defender.FindBuffCountById(5003);
 
             Settle(attacker.skill0, attacker, defender);
-            Singleton<ExecQueue>.me.Update();
+            BattleHost.Singleton<ExecQueue>.me.Update();
 
-            Assert.Contains(Singleton<ResultQueue>.me.steps.Concat(new[] { Singleton<ResultQueue>.me.curStepData }).SelectMany(s => s.outqueue).OfType<OutBuffTrigger>(), t => t.buffid == 5005);
+            Assert.Contains(BattleHost.Singleton<ResultQueue>.me.steps.Concat(new[] { BattleHost.Singleton<ResultQueue>.me.curStepData }).SelectMany(s => s.outqueue).OfType<OutBuffTrigger>(), t => t.buffid == 5005);
             Assert.Equal(attackUps + 1, defender.FindBuffCountById(5003));
         }
 
@@ -177,13 +177,13 @@ namespace Tests.Battle
         public void StarsCountTheHeroesLeftAlive()
         {
             new BattleRun(BattleType.BattleType_Arena).Run();
-            Role[] heroes = Singleton<BattleHost.Battle>.me.roles.Take(6).ToArray();
+            Role[] heroes = BattleHost.Singleton<BattleHost.Battle>.me.roles.Take(6).ToArray();
             int[] stars = new int[7];
             for (int dead = 0; dead <= 6; dead++)
             {
                 for (int i = 0; i < 6; i++)
                     heroes[i].isDeath = i < dead;
-                stars[dead] = Singleton<BattleHost.Battle>.me.GetBattleResult().star;
+                stars[dead] = BattleHost.Singleton<BattleHost.Battle>.me.GetBattleResult().star;
             }
             Assert.Equal(new[] { 3, 2, 1, 1, 1, 1, 0 }, stars);
         }

@@ -101,7 +101,7 @@ namespace Net
 
         static object ReadObject(JsonData data, Type type)
         {
-            object obj = Activator.CreateInstance(type, true);
+            object obj = Create(data, type);
             IDictionary dictionary = obj as IDictionary;
             if (dictionary != null)
             {
@@ -127,6 +127,36 @@ namespace Net
                 }
             }
             return obj;
+        }
+
+        /// <summary>
+        /// A new T: by its parameterless constructor, or (for a class without one, such as the
+        /// battle's step outputs) by its public constructor, each parameter read from the member of
+        /// that name.
+        /// </summary>
+        static object Create(JsonData data, Type type)
+        {
+            ConstructorInfo[] constructors = type.GetConstructors();
+            BindingFlags any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+            if (type.IsValueType || constructors.Length == 0 || type.GetConstructor(any, null, Type.EmptyTypes, null) != null)
+            {
+                return Activator.CreateInstance(type, true);
+            }
+            ParameterInfo[] parameters = constructors[0].GetParameters();
+            object[] args = new object[parameters.Length];
+            for (int i = 0; i < parameters.Length; i++)
+            {
+                JsonData value = null;
+                foreach (string key in data.Keys)
+                {
+                    if (string.Equals(key, parameters[i].Name, StringComparison.OrdinalIgnoreCase))
+                    {
+                        value = data[key];
+                    }
+                }
+                args[i] = Read(value, parameters[i].ParameterType);
+            }
+            return constructors[0].Invoke(args);
         }
     }
 }

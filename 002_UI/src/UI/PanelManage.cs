@@ -277,6 +277,18 @@ namespace UI
 
         #endregion
 
+        /// <summary>
+        /// Opens the card overview (the hero catalogue screen) on data's card, over the screen it
+        /// came from; the catalogue's hero-list flag says whether that was the hero list.
+        /// </summary>
+        public void BeginShow(CardOvewData data)
+        {
+            HeroTuJianData tuJian = DataMgr.DataManager.getHeroTuJianData();
+            tuJian.InitCardData(data.card.data.Id);
+            tuJian.IsFromHeroList = data.fromType == PanelFromType.Hero;
+            Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.HeroTuJian, null, true);
+        }
+
         #region 通用提示
 
         /// <summary>

@@ -121,6 +121,14 @@ namespace UI
             PanelManage.me.GetPanel<UiCard>(PanelID.CardPanel).UpdataRightUI();
         }
 
+        /// <summary>
+        /// The side panel of the current tab is the card panel's, so the card panel shows it.
+        /// </summary>
+        private void UpdataRightUI()
+        {
+            PanelManage.me.GetPanel<UiCard>(PanelID.CardPanel).UpdataRightUI();
+        }
+
         public void UpdateSlefData()
         {
             PanelManage.me.GetPanel<UiCard>(PanelID.CardPanel).uiCardMain.UpdateUi();

@@ -87,5 +87,16 @@ namespace Client.Data
 
 			return fig;
 		}
+
+		/// <summary>
+		/// Icon of the card's class at its quality (an "Occupation/" sprite): quality 1 has the
+		/// base class, 2 to 3 CardQualityProf[0], 4 to 6 entry 1, and 7 and above entry 2.
+		/// </summary>
+		public string GetProficiencyIcon()
+		{
+			int quality = card.Quality;
+			ClassesData classes = Singleton<Table<ClassesData>>.me.GetById(quality == 1 ? data.CardProf : data.CardQualityProf[quality < 4 ? 0 : quality < 7 ? 1 : 2]);
+			return classes != null ? classes.Icon.ToString() : string.Empty;
+		}
 	}
 }

@@ -105,6 +105,12 @@ namespace Client.Data
 
         public List<int> pRedCardId = new List<int>();
 
+        /// <summary>
+        /// Inherited skills of the current card; nothing in the client fills it, so it stays empty
+        /// until such skills come with the card.
+        /// </summary>
+        public List<InheritSkill> UpgradeFactorSkill = new List<InheritSkill>();
+
         #region 卡牌红点显示
 
         /// <summary>
@@ -935,6 +941,16 @@ namespace Client.Data
             EquipChangeArea = 4,
             TeZhiArea = 5,
             PropertyShowArea=6
+        }
+
+        /// <summary>
+        /// The card's two looks on the card screen (the tabs of UI.UiCardModel): the animated model
+        /// or the painting.
+        /// </summary>
+        public enum CardModelType
+        {
+            SpineModel = 0,
+            CardPainting = 1
         }
     }
 }

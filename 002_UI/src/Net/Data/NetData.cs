@@ -380,6 +380,7 @@ namespace Net.Data
         public int ExpStar { get; set; }
         public long UpStarTime { get; set; }
         public CardFoster Foster { get; set; }
+        public Shared.CardState State { get; set; }
     }
 
     public class RelationData : NetMsg
