@@ -75,7 +75,7 @@ namespace ClientStart
         /// The main scene's object: Game with its script and the scene's HttpMgr and DataManager, made inactive so its
         /// fields are set before Awake, as the scene's saved values are.
         /// </summary>
-        static void MakeScene(string hostUrl)
+        public static void MakeScene(string hostUrl)
         {
             GameObject go = new GameObject("Game");
             go.SetActive(false);
@@ -96,7 +96,7 @@ namespace ClientStart
         /// Runs frames (with a little real time for the HTTP replies) until done() holds or the frames of that many
         /// seconds have run (counted in frames: the game may stop its clock, Time.timeScale 0, while a guide waits).
         /// </summary>
-        static bool RunUntil(float seconds, Func<bool> done)
+        public static bool RunUntil(float seconds, Func<bool> done)
         {
             for (int frame = 0; frame < seconds / FrameTime; frame++)
             {
@@ -116,14 +116,14 @@ namespace ClientStart
         }
 
         static string sScreens;
-        static bool sFollowGuide;
+        public static bool sFollowGuide;
         static int sGuideFrames;
 
         /// <summary>
         /// As the player does while the tutorial's guide shows (a second after it shows, then each second): taps the
         /// hole over the control the hand points at when it shows, else the screen (which moves the talk on).
         /// </summary>
-        static void FollowGuide()
+        public static void FollowGuide()
         {
             if (!Visible(PanelID.GuidePanel))
             {
@@ -142,7 +142,7 @@ namespace ClientStart
         /// As the player does: closes the notice over the login screen, types into the login screen's two fields and
         /// clicks its button.
         /// </summary>
-        static void TypeAndClick(string name, string password)
+        public static void TypeAndClick(string name, string password)
         {
             if (Visible(PanelID.NoticePanel))
             {
@@ -161,12 +161,12 @@ namespace ClientStart
             UICamera.Notify(root.transform.Find("loginBtn").gameObject, "OnClick", null);
         }
 
-        static bool Visible(PanelID id)
+        public static bool Visible(PanelID id)
         {
             return PanelManage.me.IsVisiblePanelById(id);
         }
 
-        static string VisibleScreens()
+        public static string VisibleScreens()
         {
             string list = "";
             foreach (PanelID id in Enum.GetValues(typeof(PanelID)))
@@ -175,7 +175,7 @@ namespace ClientStart
         }
 
         // The repository's 002_UI/Resources, looked for above the program and the current directory.
-        static string FindResources()
+        public static string FindResources()
         {
             foreach (string start in new[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory() })
                 for (DirectoryInfo dir = new DirectoryInfo(start); dir != null; dir = dir.Parent)
@@ -186,7 +186,7 @@ namespace ClientStart
             throw new DirectoryNotFoundException("002_UI/Resources not found above " + AppContext.BaseDirectory);
         }
 
-        static int FreePort()
+        public static int FreePort()
         {
             System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
             probe.Start();
