@@ -5,20 +5,51 @@ using UI;
 namespace BattleClient
 {
     /// <summary>
+    /// A show or hide that happens once startTime has come; with a duation above 0 it is undone
+    /// after that long, and then the switch is done (by default it removes itself).
+    /// </summary>
+    public abstract class TimedVisibleSwitch : MonoBehaviour
+    {
+        protected float duation;
+        protected bool show;
+        protected float startTime;
+        protected bool switched;
+
+        void Update()
+        {
+            if (!switched && Time.time >= startTime)
+            {
+                switched = true;
+                Apply(show);
+            }
+            if (switched && Time.time >= startTime + duation)
+            {
+                if (duation > 0f)
+                {
+                    Apply(!show);
+                }
+                Done();
+            }
+        }
+
+        protected abstract void Apply(bool visible);
+
+        protected virtual void Done()
+        {
+            Destroy(this);
+        }
+    }
+    /// <summary>
     /// Shows or hides a role's model (its ModelVisible mask) once delay has passed; with a
     /// duation above 0 the change is undone after that long. A death hide (bDeath) also hides the
     /// role's buff effects, and stays on the model so that Reset can run it again for a later
     /// death; any other switch removes itself when done.
     /// </summary>
-    public class SwitchModelVisible : MonoBehaviour
+    public class SwitchModelVisible : TimedVisibleSwitch
     {
         private ClientRole role;
         private float delay;
-        private float duation;
-        private bool show;
         private bool bDeath;
-        private float startTime;
-        private bool switched;
 
         public static SwitchModelVisible Begin(ClientRole role, float delay, float duation, bool show, bool bDeath)
         {
@@ -42,31 +73,19 @@ namespace BattleClient
             enabled = true;
         }
 
-        void Update()
+        protected override void Done()
         {
-            if (!switched && Time.time >= startTime)
+            if (bDeath)
             {
-                switched = true;
-                Apply(show);
+                enabled = false;
             }
-            if (switched && Time.time >= startTime + duation)
+            else
             {
-                if (duation > 0f)
-                {
-                    Apply(!show);
-                }
-                if (bDeath)
-                {
-                    enabled = false;
-                }
-                else
-                {
-                    Destroy(this);
-                }
+                Destroy(this);
             }
         }
 
-        private void Apply(bool visible)
+        protected override void Apply(bool visible)
         {
             if (visible)
             {
@@ -88,13 +107,9 @@ namespace BattleClient
     /// the fog) once delay has passed; with a duation above 0 the change is undone after that
     /// long. Removes itself when done.
     /// </summary>
-    public class SwitchSceneVisible : MonoBehaviour
+    public class SwitchSceneVisible : TimedVisibleSwitch
     {
-        private float duation;
         private VisibleObjects objects;
-        private bool show;
-        private float startTime;
-        private bool switched;
 
         public static SwitchSceneVisible Begin(GameObject go, float delay, float duation, VisibleObjects objects, bool show)
         {
@@ -106,24 +121,7 @@ namespace BattleClient
             return ssv;
         }
 
-        void Update()
-        {
-            if (!switched && Time.time >= startTime)
-            {
-                switched = true;
-                Apply(show);
-            }
-            if (switched && Time.time >= startTime + duation)
-            {
-                if (duation > 0f)
-                {
-                    Apply(!show);
-                }
-                Destroy(this);
-            }
-        }
-
-        private void Apply(bool visible)
+        protected override void Apply(bool visible)
         {
             BattleClientScene scene = BattleClientScene.GetInstance();
             switch (objects)
@@ -149,12 +147,8 @@ namespace BattleClient
     /// UI); with a duation above 0 the change is undone after that long. The component sits on
     /// the role's model and removes itself when done.
     /// </summary>
-    public class SwitchUiVisible : MonoBehaviour
+    public class SwitchUiVisible : TimedVisibleSwitch
     {
-        private float duation;
-        private bool show;
-        private float startTime;
-        private bool switched;
 
         public static SwitchUiVisible Begin(ClientRole role, float delay, float duation, bool show)
         {
@@ -165,24 +159,7 @@ namespace BattleClient
             return suv;
         }
 
-        void Update()
-        {
-            if (!switched && Time.time >= startTime)
-            {
-                switched = true;
-                Apply(show);
-            }
-            if (switched && Time.time >= startTime + duation)
-            {
-                if (duation > 0f)
-                {
-                    Apply(!show);
-                }
-                Destroy(this);
-            }
-        }
-
-        private void Apply(bool visible)
+        protected override void Apply(bool visible)
         {
             PanelID id = Singleton<BattleClient>.me.battleType == BattleType.BattleType_KOF ? PanelID.BattleKOFPanelClient : PanelID.BattlePanelClient;
             PanelManage.me.getPanelById(id).SetVisible(visible);
