@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Threading;
 using GameServerStandIn;
@@ -12,10 +13,13 @@ namespace ClientStart
     /// 127.0.0.1, makes the object the main scene holds (Game, with the Game script and the scene's own HttpMgr and
     /// DataManager, its fields set as the scene sets them and the server setting pointed at the stand-in), and runs the
     /// engine stand-in's frames, the log and each change of the visible screens going to the console.
-    ///   dotnet run --project examples/Client -- [--login NAME [PASSWORD]] [--port N] [--seconds S]
+    ///   dotnet run --project examples/Client -- [--login NAME [PASSWORD]] [--replies DIR] [--tap CONTROL...] [--port N]
+    ///       [--seconds S]
     /// Without --login it runs until the login screen shows; with it, it plays the player: closes the notice, types the
     /// name (and password, digits) into the login screen's fields, clicks its button, follows the tutorial's guide and
-    /// runs until the main screen shows, then a few seconds more. It ends printing the visible screens.
+    /// runs until the main screen shows, then a few seconds more. --replies gives the stand-in the server's answers (a
+    /// folder of route files). --tap then taps each control in turn, "PanelID/child/path", as the player's finger does,
+    /// with two seconds of frames after each. It ends printing the visible screens and the text of their active labels.
     /// </summary>
     public static class Program
     {
@@ -24,7 +28,8 @@ namespace ClientStart
 
         public static int Main(string[] args)
         {
-            string login = null, password = "";
+            string login = null, password = "", replies = null;
+            List<string> taps = new List<string>();
             int port = 0;
             float seconds = 120f;
             for (int i = 0; i < args.Length; i++)
@@ -34,17 +39,22 @@ namespace ClientStart
                     login = args[++i];
                     if (i + 1 < args.Length && !args[i + 1].StartsWith("--")) password = args[++i];
                 }
+                else if (args[i] == "--replies" && i + 1 < args.Length) replies = args[++i];
+                else if (args[i] == "--tap")
+                {
+                    while (i + 1 < args.Length && !args[i + 1].StartsWith("--")) taps.Add(args[++i]);
+                }
                 else if (args[i] == "--port" && i + 1 < args.Length) port = int.Parse(args[++i]);
                 else if (args[i] == "--seconds" && i + 1 < args.Length) seconds = float.Parse(args[++i]);
                 else
                 {
-                    Console.WriteLine("usage: Client [--login NAME [PASSWORD]] [--port N] [--seconds S]");
+                    Console.WriteLine("usage: Client [--login NAME [PASSWORD]] [--replies DIR] [--tap CONTROL...] [--port N] [--seconds S]");
                     return 2;
                 }
             }
 
             StandIn.ResourcesRoot = FindResources();
-            GameServer server = GameServer.Start(port > 0 ? port : FreePort());
+            GameServer server = GameServer.Start(port > 0 ? port : FreePort(), replies);
             Console.WriteLine("game server stand-in: " + server.HostUrl + "; resources: "
                 + (ResourceLoadConfig.IsUseBundle() ? "bundles" : "the local copy"));
             // The client's other server addresses are settings too: the notice and the resource server, here.
@@ -61,8 +71,11 @@ namespace ClientStart
                     reached = RunUntil(seconds, delegate { return Visible(PanelID.MainPanel); });
                     // A little longer, for what the main screen starts (the main scene's load, the guide's next talk).
                     RunUntil(SettleSeconds, delegate { return false; });
+                    foreach (string control in taps)
+                        if (reached) reached = Tap(control);
                 }
                 Console.WriteLine("visible screens: " + VisibleScreens());
+                if (taps.Count > 0) PrintLabels();
                 return reached ? 0 : 1;
             }
             finally
@@ -159,6 +172,58 @@ namespace ClientStart
             passwordInput.Insert(password);
             Console.WriteLine("login: typed '" + nameInput.value + "', clicking loginBtn");
             UICamera.Notify(root.transform.Find("loginBtn").gameObject, "OnClick", null);
+        }
+
+        /// <summary>
+        /// As the player's finger does: taps the control "PanelID/child/path" (the screen's root, then a path as
+        /// Transform.Find takes it), then runs two seconds of frames. False when the control is not there: its screen not
+        /// visible, or it not found or not active.
+        /// </summary>
+        public static bool Tap(string control)
+        {
+            int slash = control.IndexOf('/');
+            PanelID id;
+            Transform target = !Enum.TryParse(slash < 0 ? control : control.Substring(0, slash), out id) || !Visible(id) ? null
+                : slash < 0 ? PanelManage.me.getPanelById(id).Root.transform
+                : PanelManage.me.getPanelById(id).Root.transform.Find(control.Substring(slash + 1));
+            if (target == null || !target.gameObject.activeInHierarchy)
+            {
+                Console.WriteLine("tap: no control " + control);
+                return false;
+            }
+            Console.WriteLine("tap: " + control);
+            UICamera.Notify(target.gameObject, "OnClick", null);
+            RunUntil(2f, delegate { return false; });
+            return true;
+        }
+
+        /// <summary>
+        /// What the player reads: the text of each active label of each visible screen, as "path: text".
+        /// </summary>
+        public static void PrintLabels()
+        {
+            foreach (PanelID id in Enum.GetValues(typeof(PanelID)))
+            {
+                if (!Visible(id)) continue;
+                Console.WriteLine("== " + id);
+                foreach (KeyValuePair<string, string> label in Labels(id)) Console.WriteLine(label.Key + ": " + label.Value);
+            }
+        }
+
+        /// <summary>
+        /// The active labels of a screen: each one's path under the screen's root and its text.
+        /// </summary>
+        public static List<KeyValuePair<string, string>> Labels(PanelID id)
+        {
+            List<KeyValuePair<string, string>> labels = new List<KeyValuePair<string, string>>();
+            Transform root = PanelManage.me.getPanelById(id).Root.transform;
+            foreach (UILabel label in root.GetComponentsInChildren<UILabel>())
+            {
+                string path = "";
+                for (Transform t = label.transform; t != root; t = t.parent) path = "/" + t.name + path;
+                labels.Add(new KeyValuePair<string, string>(path.Substring(1), label.text));
+            }
+            return labels;
         }
 
         public static bool Visible(PanelID id)

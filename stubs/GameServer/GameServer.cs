@@ -6,6 +6,10 @@
 // Every other route answers with an empty list. "notify" (the notice text the client fetches, on "/notify" beside the
 // API as its notice address has it) answers an empty text: no notice. Nothing is stored beyond the pid given to each
 // uid while the server runs.
+// The server's answers may be given as input: with a replies folder (Start's argument, else the GAME_SERVER_REPLIES
+// variable), a route "card/roll" answers the message list in DIR/card/roll.json as it stands; DIR/login.json's login
+// record (its ACK_LOGIN message) is laid over the one built from the request, whose uid, nick and pid stay, and its
+// other messages follow it. A route with no file answers as above. The files are input, not rules: nothing is kept.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -21,6 +25,7 @@ namespace GameServerStandIn
     {
         public const int DefaultPort = 8642;
         public const string PortVariable = "GAME_SERVER_PORT";
+        public const string RepliesVariable = "GAME_SERVER_REPLIES";
 
         // The client's message ids are the positions in its Net.MsgId list (ACK_DEF = 0, ACK_ERROR = 1, ACK_LOGIN = 2).
         public const int AckLogin = 2;
@@ -45,14 +50,18 @@ namespace GameServerStandIn
 
         public int Port { get; private set; }
 
+        // The folder of the answers given as input, or null.
+        public string Replies { get; private set; }
+
         // The base URL the client's server setting takes (GameData.hostURL).
         public string HostUrl { get { return "http://127.0.0.1:" + Port + "/api/"; } }
 
-        // Starts a server listening on 127.0.0.1:port.
-        public static GameServer Start(int port)
+        // Starts a server listening on 127.0.0.1:port, answering from the replies folder (else GAME_SERVER_REPLIES's).
+        public static GameServer Start(int port, string replies = null)
         {
             GameServer server = new GameServer();
             server.Port = port;
+            server.Replies = replies ?? Environment.GetEnvironmentVariable(RepliesVariable);
             server.mListener.Prefixes.Add("http://127.0.0.1:" + port + "/");
             server.mListener.Start();
             server.mLoop = Task.Run(server.Serve);
@@ -85,9 +94,25 @@ namespace GameServerStandIn
             string route = Route(context.Request.Url.AbsolutePath);
             Dictionary<string, string> fields = Fields(context.Request);
             JsonArray messages = new JsonArray();
+            string file = string.IsNullOrEmpty(Replies) ? null : Path.Combine(Replies, route + ".json");
+            JsonArray given = file != null && File.Exists(file) ? (JsonArray)JsonNode.Parse(File.ReadAllText(file)) : null;
             if (route == "login")
             {
-                messages.Add(Message(AckLogin, Player(Value(fields, "uid"), Value(fields, "nick"))));
+                JsonObject player = Player(Value(fields, "uid"), Value(fields, "nick"));
+                messages.Add(Message(AckLogin, player));
+                foreach (JsonNode message in given ?? new JsonArray())
+                {
+                    if ((int)message["MsgId"] != AckLogin) messages.Add(message.DeepClone());
+                    else LayOver(player, (JsonObject)message["Data"]);
+                }
+                player["Uid"] = Value(fields, "uid");
+                player["User"]["Uid"] = Value(fields, "uid");
+                player["User"]["Nick"] = Value(fields, "nick");
+                player["User"]["Pid"] = Pid(Value(fields, "uid"));
+            }
+            else if (given != null)
+            {
+                messages = (JsonArray)given.DeepClone();
             }
             bool notice = route == "notify";
             byte[] body = Encoding.UTF8.GetBytes(notice ? "" : messages.ToJsonString());
@@ -129,6 +154,16 @@ namespace GameServerStandIn
         {
             string value;
             return fields.TryGetValue(key, out value) ? value : "";
+        }
+
+        // Lays the given record over the built one: a record into a record, part by part; any other value replaces.
+        static void LayOver(JsonObject record, JsonObject given)
+        {
+            foreach (KeyValuePair<string, JsonNode> part in given)
+            {
+                if (part.Value is JsonObject inner && record[part.Key] is JsonObject built) LayOver(built, inner);
+                else record[part.Key] = part.Value == null ? null : part.Value.DeepClone();
+            }
         }
 
         static JsonObject Message(int msgId, JsonNode data)

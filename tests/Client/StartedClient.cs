@@ -13,9 +13,9 @@ using Xunit;
 namespace Tests.Client
 {
     /// <summary>
-    /// One client, started as examples/Client starts it, against the game server's stand-in: run to the login
-    /// screen on creation, logged in on the first call of AtMain. Records each change of the visible screens and
-    /// the table events TableManager.Init sends.
+    /// One client, started as examples/Client starts it, against the game server's stand-in (answering from a replies
+    /// folder when given one): run to the login screen on creation, logged in on the first call of AtMain. Records
+    /// each change of the visible screens and the table events TableManager.Init sends.
     /// </summary>
     public class StartedClient : IDisposable
     {
@@ -28,12 +28,16 @@ namespace Tests.Client
         bool mLoggedIn, mReachedMain;
         readonly string mPersistent = Path.Combine(Path.GetTempPath(), "client-tests-" + Guid.NewGuid().ToString("N"));
 
-        public StartedClient()
+        public StartedClient() : this(null)
+        {
+        }
+
+        protected StartedClient(string replies)
         {
             StandIn.Reset();
             StandIn.ResourcesRoot = Program.FindResources();
             StandIn.PersistentRoot = mPersistent;
-            server = GameServer.Start(Program.FreePort());
+            server = GameServer.Start(Program.FreePort(), replies);
             DownloadManager.NotifyAddress = "http://127.0.0.1:" + server.Port + "/notify";
             ResourceLoadConfig.ResourcesURLPath = "127.0.0.1:" + server.Port + "/BundleResources/android";
             ObserverEvent.AddEventListener(SLG.eEventType.LoadCsvProgress, delegate { tableProgress++; });

@@ -148,7 +148,7 @@ namespace UI
         }
 
         /// <summary>
-        /// The panel prefab "UIPrefab/&lt;GetResPath without extension&gt;" and after it the item
+        /// The panel prefab "UIPrefab/&lt;GetResPath without extension, else the PanelID&gt;" and after it the item
         /// templates saved beside it as "&lt;name&gt;_1", "&lt;name&gt;_2", ... up to the first one
         /// that is not there.
         /// </summary>
@@ -158,7 +158,8 @@ namespace UI
             string path = GetResPath();
             if (string.IsNullOrEmpty(path))
             {
-                return prefabs;
+                // A screen that names no prefab has the one named after its PanelID.
+                path = GetPanelID().ToString();
             }
             if (path.EndsWith(".prefab"))
             {
