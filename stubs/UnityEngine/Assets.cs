@@ -3,6 +3,7 @@
 // and bytes; the others are plain holders of the values set on them (art itself is not held: blank placeholders).
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Text;
 
@@ -137,12 +138,26 @@ namespace UnityEngine
     {
         public Mesh() { }
 
-        public Vector3[] vertices { get; set; }
-        public Vector3[] normals { get; set; }
-        public Vector4[] tangents { get; set; }
-        public Vector2[] uv { get; set; }
-        public Vector2[] uv2 { get; set; }
-        public int[] triangles { get; set; }
+        // As Unity's, a mesh without data answers empty arrays.
+        public Vector3[] vertices { get; set; } = new Vector3[0];
+        public Vector3[] normals { get; set; } = new Vector3[0];
+        public Vector4[] tangents { get; set; } = new Vector4[0];
+        public Vector2[] uv { get; set; } = new Vector2[0];
+        public Vector2[] uv2 { get; set; } = new Vector2[0];
+        public int[] triangles { get; set; } = new int[0];
         public int vertexCount { get { return vertices == null ? 0 : vertices.Length; } }
+
+        // A mesh asset's vertices from its file, in the Wavefront .obj text format ("v x y z" lines).
+        internal void ReadObj(string file)
+        {
+            List<Vector3> v = new List<Vector3>();
+            foreach (string line in System.IO.File.ReadAllLines(file))
+            {
+                string[] p = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                if (p.Length == 4 && p[0] == "v")
+                    v.Add(new Vector3(float.Parse(p[1], CultureInfo.InvariantCulture), float.Parse(p[2], CultureInfo.InvariantCulture), float.Parse(p[3], CultureInfo.InvariantCulture)));
+            }
+            vertices = v.ToArray();
+        }
     }
 }

@@ -127,6 +127,8 @@ namespace UnityEngine
                 if (c == null) Debug.LogWarning(where + ": no " + type.Name + " at " + text);
                 return c;
             }
+            // A mesh is read from its file under the resources root (the path is the value).
+            if (type == typeof(Mesh)) return Resources.Load<Mesh>(text);
             if (typeof(Object).IsAssignableFrom(type) && !type.IsAbstract && type != typeof(GameObject)
                 && !typeof(Component).IsAssignableFrom(type))
             {

@@ -2,7 +2,8 @@
 // StandIn.ResourcesRoot. Paths have no extension; "path.*" is looked up (folders matched ignoring case when no exact
 // match). TextAsset: the file's text and bytes (null when there is no file). GameObject: a "path.prefab" file in the
 // plain prefab format (see PrefabFile.cs), kept as an inactive template outside the scene; a blank placeholder object
-// named after the last path segment when there is none. Art, audio and other assets are blank placeholders.
+// named after the last path segment when there is none. Mesh: the vertices of a "path.obj" file. Art, audio and
+// other assets are blank placeholders.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -59,6 +60,8 @@ namespace UnityEngine
             blank.objName = name;
             Texture tex = blank as Texture;
             if (tex != null && other != null) tex.ReadSize(other);
+            Mesh mesh = blank as Mesh;
+            if (mesh != null && other != null) mesh.ReadObj(other);
             return blank;
         }
 
