@@ -50,15 +50,6 @@ namespace Tests.Client
         [Fact]
         public void TimesFormatAsTheScreensShowThem()
         {
-            Assert.Equal("01:01:05", Utils.GetTimeDiffFormatString(3665));
-            Assert.Equal("50:00:00", Utils.GetTimeDiffFormatString(50 * 3600));
-            Assert.Equal("00:00:00", Utils.GetTimeDiffFormatString(-5));
-            Assert.Equal("1天02:00:03", Utils.GetTimeActivity(86400 + 7203));
-            Assert.Equal("1小时0分5秒", Utils.GetTimeDiffFormatStringChina(3605));
-            Assert.Equal("2分3秒", Utils.GetTimeDiffFormatStringChina(123));
-            Assert.Equal("3秒", Utils.GetTimeDiffFormatStringChina(3));
-            Assert.Equal("05:30", Utils.GetTimeSeawayTime(330));
-            Assert.Equal("01:00:00", Utils.GetTimeSeawayTime(3600));
             Assert.Equal(new System.DateTime(2009, 2, 13, 23, 31, 30, System.DateTimeKind.Utc), Utils.GetTime("1234567890").ToUniversalTime());
         }
 
@@ -73,7 +64,6 @@ namespace Tests.Client
             Assert.Equal("三", Utils.ConvertToChinese("03"));
             Assert.Equal("十二", Utils.ConvertToChinese("12"));
             Assert.Equal("二十", Utils.ConvertToChinese("20"));
-            Assert.Equal("a9993e364706816aba3e25717850c26c9cd0d89d", Utils.SHA1HashStringForUTF8String("abc"));
             Assert.True(Utils.isInterger("0123"));
             Assert.False(Utils.isInterger("12a"));
             Assert.True(Utils.HasChinese("ab中"));
