@@ -585,6 +585,7 @@ public class Game : MonoBehaviour
             }
         }
         Singleton<ResourceDownManager>.me.Update();
+        DataMgr.DataManager.getTvData().showNotice();
         m_ExceptionReport.OnUpdate();
     }
     #endregion
