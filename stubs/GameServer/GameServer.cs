@@ -50,8 +50,8 @@ namespace GameServerStandIn
 
         public int Port { get; private set; }
 
-        // The folder of the answers given as input, or null.
-        public string Replies { get; private set; }
+        // The folder of the answers given as input, or null; a test may point it at a folder of its own.
+        public string Replies { get; set; }
 
         // The base URL the client's server setting takes (GameData.hostURL).
         public string HostUrl { get { return "http://127.0.0.1:" + Port + "/api/"; } }

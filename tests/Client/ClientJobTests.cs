@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.IO;
+using Client.Data;
 using BattleClient;
 using BattleInterface;
 using ClientStart;
@@ -174,6 +176,51 @@ namespace Tests.Client
             finally
             {
                 second.Stop();
+            }
+        }
+    
+        [Fact]
+        public void TheMessagesOfAReplyChangeThePlayersCardsBagAndEquipment()
+        {
+            Assert.True(client.AtMain());
+
+            Reply("test/equip", Message(MsgId.ACK_NEW_EQUIP, "{\"Equip\": {\"Id\": 2001, \"EquipId\": 30101, \"Level\": 1}}"));
+            Assert.Contains(EquipList.me.mBagEquip, e => ((Equip)e).equip.Id == 2001);
+
+            Reply("test/gifts", Message(MsgId.ACK_NEW_CARD, "{\"Card\": {\"Id\": 30001, \"Type\": 3, \"Level\": 1, "
+                + "\"Skills\": [1001, 1002, 1003], \"PassSkills\": [0, 0], \"PursuitSkills\": [0, 0], \"Equips\": [0, 0, 0, 0, 0, 0]}}")
+                + "," + Message(MsgId.ACK_ITEM, "{\"Id\": 20001, \"Value\": 7, \"Changed\": 7}")
+                + "," + Message(MsgId.ACK_DEL_EQUIP, "{\"Ids\": [2001]}"));
+
+            Assert.Contains(CardList.me.mGodCards, c => c.card.Id == 30001);
+            Assert.True(Singleton<UserData>.me.player.Cards.ContainsKey(30001));
+            Assert.Equal(7, BagList.me.mBags.Find(i => i.item.Id == 20001).count);
+            Assert.DoesNotContain(EquipList.me.mEquips, e => e.equip.Id == 2001);
+            Assert.DoesNotContain(EquipList.me.mBagEquip, e => ((Equip)e).equip.Id == 2001);
+        }
+
+        static string Message(MsgId id, string data)
+        {
+            return "{\"MsgId\": " + Net.Convert.MsgId2Int(id) + ", \"Data\": " + data + "}";
+        }
+
+        // The client sends the route, and the server stand-in answers these messages from a replies folder of the test's.
+        void Reply(string route, string messages)
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "replies-" + System.Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(folder, route)));
+            File.WriteAllText(Path.Combine(folder, route + ".json"), "[" + messages + "]");
+            client.server.Replies = folder;
+            bool answered = false;
+            try
+            {
+                HttpMgr.me.SendMsg(route, delegate { answered = true; });
+                Assert.True(client.Run(5, delegate { return answered; }));
+            }
+            finally
+            {
+                client.server.Replies = null;
+                Directory.Delete(folder, true);
             }
         }
     }
