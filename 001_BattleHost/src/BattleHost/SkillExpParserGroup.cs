@@ -31,6 +31,8 @@ namespace BattleHost
                 if (words.Length < 2)
                     continue;
                 SkillExpParser parser = New(words[0]);
+                if (parser == null)
+                    continue;
                 parser.Parse(words);
                 parsers.Add(parser);
             }
@@ -57,9 +59,9 @@ namespace BattleHost
                 case "PlayAnimation":
                     return new SkillExp_PlayAnimation();
                 default:
+                    // Only a SkillExpType's own name (not a number) gives a parser; another line is skipped.
                     SkillExpType type;
-                    Enum.TryParse(name, out type);
-                    return new SkillExpParser(type);
+                    return Enum.TryParse(name, out type) && Enum.IsDefined(typeof(SkillExpType), name) ? new SkillExpParser(type) : null;
             }
         }
 
