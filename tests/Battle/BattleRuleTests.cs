@@ -187,5 +187,23 @@ namespace Tests.Battle
             }
             Assert.Equal(new[] { 3, 2, 1, 1, 1, 1, 0 }, stars);
         }
+
+        [Fact]
+        public void EveryStepOfAKofBattleCarriesItsRound()
+        {
+            InputData input = BattleTables.CreateInputData(BattleType.BattleType_KOF, 60606);
+            // hit back: its buff comes at the end of the step, in a step that the exec queue opens
+            foreach (RoleData role in input.roles.Values)
+                role.Skill4 = 2004;
+            BattleRun run = new BattleRun(input).Run();
+            int kofround = 0;
+            foreach (OutStepData step in run.steps)
+            {
+                if (step.flowSwitchType == BattleFlowSwitchType.SwitchKofRound)
+                    kofround++;
+                Assert.Equal(kofround, step.kofround);
+            }
+            Assert.True(kofround >= 2);
+        }
     }
 }

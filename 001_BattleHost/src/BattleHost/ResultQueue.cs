@@ -29,15 +29,19 @@ namespace BattleHost
         }
 
         /// <summary>
-        /// Replaces any step still open; outputs pushed to it but not ended are lost.
+        /// Replaces any step still open; outputs pushed to it but not ended are lost. The new step
+        /// keeps the KOF round of the one before, so steps opened inside a flow step (ExecQueue)
+        /// carry the round that the flow set.
         /// </summary>
         public OutStepData StartStep()
         {
             HostDebuger.Log(string.Concat(new object[] { "BattleHost: ResultQueue.StartStep:step(", Singleton<Battle>.me.step, "),round(", Singleton<Battle>.me.round, ")" }));
+            OutStepData last = this.curStepData;
             this.curStepData = new OutStepData();
             this.curStepData.flowSwitchType = BattleFlowSwitchType.NoFlowSwitch;
             this.curStepData.step = Singleton<Battle>.me.step;
             this.curStepData.round = Singleton<Battle>.me.round;
+            this.curStepData.kofround = last == null ? 0 : last.kofround;
             this.curStepData.outqueue = new List<OutBase>();
             return this.curStepData;
         }
