@@ -176,8 +176,8 @@ namespace BattleExample
                 if (++steps == 3)
                 {
                     debuger.ChangePropertity(0, RoleProperty.Hp, -100);
-                    debuger.AddBuff(1, 5002);
-                    Console.WriteLine("debugger: role 0 hp -100, role 1 stunned, remove buff 999: " + debuger.RemoveBuff(1, 999));
+                    int uid = debuger.AddBuff(1, 107);
+                    Console.WriteLine("debugger: role 0 hp -100, role 1 attack +100 (buff uid " + uid + "), remove buff 999: " + debuger.RemoveBuff(1, 999));
                 }
             });
             return result != null ? 0 : 1;

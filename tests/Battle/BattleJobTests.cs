@@ -148,9 +148,8 @@ namespace Tests.Battle
             BattleHostDebuger debuger = run.host.GetBattleHostDebuger();
             run.Run(stop: () => run.steps.Count == 2);
             debuger.ChangePropertity(0, RoleProperty.Hp, -100);
-            debuger.AddBuff(1, 5002);
+            int uid = debuger.AddBuff(1, 5002);
             Role stunned = BattleHost.Singleton<BattleHost.Battle>.me.roles[1];
-            int uid = stunned.FindBuffById(5002).uid;
             run.Run(stop: () => run.steps.Count == 3);
 
             Assert.Contains(run.steps[2].outqueue.OfType<OutRolePropertityChanged>(), c => c.roleIndex == 0 && c.deita == -100);

@@ -189,6 +189,29 @@ namespace Tests.Battle
         }
 
         [Fact]
+        public void TheDebuggersBuffShowsInTheNextStepAndComesOffAgain()
+        {
+            BattleRun run = new BattleRun(BattleTables.CreateInputData(BattleType.BattleType_None), HostType.Client, true)
+                .Run(stop: () => BattleHost.Singleton<BattleHost.Battle>.me.hasBattleStart);
+            BattleHostDebuger debuger = run.host.GetBattleHostDebuger();
+            Role role = BattleHost.Singleton<BattleHost.Battle>.me.roles[0];
+            // the second time round the role has lost a buff before
+            for (int i = 0; i < 2; i++)
+            {
+                int uid = debuger.AddBuff(0, 107);
+                int count = run.steps.Count;
+                run.Run(stop: () => run.steps.Count > count);
+                Assert.Contains(run.steps.Last().outqueue.OfType<OutBuffChanged>(), b => b.uid == uid && b.buffid == 107);
+                Assert.Contains(run.steps.Last().outqueue.OfType<OutRolePropertityChanged>(), c => c.roleIndex == 0 && c.roleProperty == RoleProperty.Ap && c.deita == 100);
+
+                long ap = role.data.Ap;
+                Assert.True(debuger.RemoveBuff(0, uid));
+                Assert.Equal(ap - 100, role.data.Ap);
+                Assert.False(debuger.RemoveBuff(0, uid));
+            }
+        }
+
+        [Fact]
         public void EveryStepOfAKofBattleCarriesItsRound()
         {
             InputData input = BattleTables.CreateInputData(BattleType.BattleType_KOF, 60606);

@@ -18,11 +18,16 @@ namespace BattleHost
             Role role = Singleton<Battle>.me.roles[roleIndex];
             if (role != null)
             {
-                // A debug buff has no caster or parent buff.
-                Buff buff = BuffFactory.New(buffid, (Role)null, (Buff)null);
-                role.AddBuff(buff);
+                // A debug buff is cast by its role and has no parent buff. Like ChangePropertity it is
+                // queued at the end of ExecQueue, so it is attached, and shown, in the next step.
+                Buff buff = BuffFactory.New(buffid, role, (Buff)null);
+                if (buff != null)
+                {
+                    Singleton<ExecQueue>.me.PushTail(new AttachBuffToTarget(MatchingTime.StepOver, buff, role));
+                    return buff.uid;
+                }
             }
-            // Always returns 0, even when the slot is empty.
+            // 0 for an empty slot or an unknown buff id.
             return 0;
         }
 
@@ -30,8 +35,9 @@ namespace BattleHost
         {
             Role role = Singleton<Battle>.me.roles[roleIndex];
             if (role == null) return false;
-            // Looks the buff up by uid; returns false for an empty slot or an unknown uid.
-            Buff target = role.buffs.Find((Buff r) => r.uid == buffUid);
+            // Looks the buff up by uid, past the slots that removed buffs leave empty; returns false
+            // for an empty slot or an unknown uid.
+            Buff target = role.buffs.Find((Buff r) => r != null && r.uid == buffUid);
             if (target == null) return false;
             role.RemoveBuff(target, true);
             return true;
