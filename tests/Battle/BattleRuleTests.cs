@@ -188,6 +188,34 @@ namespace Tests.Battle
             Assert.Equal(new[] { 3, 2, 1, 1, 1, 1, 0 }, stars);
         }
 
+        /// <summary>
+        /// The god animals (ours at 6, the foe's at 15) get their passive and buff 103 once, when the battle
+        /// starts, as every other role present gets its passive once.
+        /// </summary>
+        [Theory]
+        [InlineData(BattleType.BattleType_None)]
+        [InlineData(BattleType.BattleType_Trian)]
+        [InlineData(BattleType.BattleType_WorldBoss)]
+        [InlineData(BattleType.BattleType_ThousandLayersTower)]
+        [InlineData(BattleType.BattleType_LabourIns)]
+        [InlineData(BattleType.BattleType_Exped)]
+        [InlineData(BattleType.BattleType_Arena)]
+        [InlineData(BattleType.BattleType_KOF)]
+        public void TheGodAnimalsGetTheirPassiveAndBuff103OnceFromTheStart(BattleType battleType)
+        {
+            InputData input = BattleTables.CreateInputData(battleType);
+            input.roles[(int)Stations.PlayerAnimal0] = BattleTables.Role(100001, 5000, 600, 80);
+            input.roles[(int)Stations.MonsterAnimal0] = BattleTables.Role(100002, 5000, 600, 80);
+            BattleRun run = new BattleRun(input).Run(stop: () => BattleHost.Singleton<BattleHost.Battle>.me.hasBattleStart);
+            Role[] roles = BattleHost.Singleton<BattleHost.Battle>.me.roles;
+            Assert.All(roles.Where(r => r != null), r => Assert.True(r.FindBuffCountById(5003) <= 1));
+            int[] animals = { (int)Stations.PlayerAnimal0, (int)Stations.MonsterAnimal0 };
+            Assert.All(animals, a => Assert.Equal(new[] { 1, 1 }, new[] { roles[a].FindBuffCountById(5003), roles[a].FindBuffCountById(103) }));
+
+            run.Run();
+            Assert.All(animals, a => Assert.Equal(new[] { 1, 1 }, new[] { 5003, 103 }.Select(id => run.Outs<OutBuffChanged>().Count(b => b.roleIndex == a && b.buffid == id && b.gainlose == GainLose.Gain))));
+        }
+
         [Fact]
         public void TheDebuggersBuffShowsInTheNextStepAndComesOffAgain()
         {

@@ -110,9 +110,10 @@ namespace BattleHost
         public void StartBattle()
         {
             HostDebuger.Log("BattleHost: Battle.StartBattle");
-            // Passive buffs must be applied before hasBattleStart becomes true.
-            this.ReleaseAllRolesPassiveSkill();
+            // hasBattleStart comes first: InitPassiveBuff gives passives only from the start on, so
+            // every role present (animals too) gets them here once.
             this.hasBattleStart = true;
+            this.ReleaseAllRolesPassiveSkill();
         }
         public void EndBattle()
         {
@@ -216,11 +217,12 @@ namespace BattleHost
         /// </summary>
         public void InitBuffs()
         {
-            // Covers all 18 slots; roles without data get no passive buffs.
+            // Covers all 18 slots: the roles in battle and the animals; roles without data get no
+            // passive buffs, and a KOF role waiting its turn gets them when it comes in.
             for (int i = 0; i < (3 * 6); i++)
             {
                 Role role = this.roles[i];
-                if (role != null && role.data != null)
+                if (role != null && role.data != null && (role.isInBattle || role.isAnimal))
                 {
                     this.InitPassiveBuff(role);
                 }
@@ -229,7 +231,7 @@ namespace BattleHost
         }
         public void InitPassiveBuff(Role r)
         {
-            if (r != null && r.data != null)
+            if (r != null && r.data != null && this.hasBattleStart)
             {
                 // Buff 103 goes to animals, and to bosses in world-boss or training battles.
                 if (!(!r.isAnimal && (this.battleType != BattleType.BattleType_WorldBoss || !r.data.IsBoss) && (this.battleType != BattleType.BattleType_Trian || !r.data.IsBoss)))

@@ -198,7 +198,7 @@ namespace BattleHost
         }
 
         /// <summary>
-        /// 给阵营六个站位的角色添加触发型被动
+        /// 给阵营六个站位的角色添加触发型被动（后续波次；开战时 Battle.StartBattle 给在场的所有角色添加一次）
         /// </summary>
         void ReleaseCampPassive(Camp camp)
         {
@@ -234,7 +234,7 @@ namespace BattleHost
         /// </summary>
         public virtual void ProcessBattleStart()
         {
-            Singleton<Battle>.me.hasBattleStart = true;
+            Singleton<Battle>.me.StartBattle();
             Singleton<Battle>.me.ResetShotQueue();
             new BattleEvent_RoundStart().post();
         }
