@@ -78,5 +78,35 @@ namespace Tests.Client
             Shown(PanelID.StarSuccessPanel);
             Assert.Equal(2, global::Client.Data.CardList.me.GetSingleCard(10001).card.Star);
         }
+
+        [Fact]
+        public void TheGodAnimalLevelsUpBreaksThroughAndStarsUp()
+        {
+            client.ToMain();
+            client.Tap("MainPanel/AnchorBottomLeft/ButtonZhaoHuanShou");
+            Shown(PanelID.GodPanel);
+            global::Client.Data.GodData gods = DataMgr.DataManager.getGodData();
+
+            // card/uplevel answers the god animal's ACK_CARD: level 4
+            client.Tap("GodPanel/UpLevelAndStar/ShengJi/Button");
+            Assert.Equal("Azure Dragon", Shown(PanelID.GodPanel)["UpLevelAndStar/Name"]);
+            Assert.Equal(4, gods.mCardData.card.Level);
+
+            // the experience items' screen: item/use answers level 5
+            client.Tap("GodPanel/UpLevelAndStar/ShengJi/JiaButton");
+            Assert.Equal("Beast Exp", Shown(PanelID.GodLevelUpPanel)["Item2/Name"]);
+            client.Tap("GodLevelUpPanel/Item1/Button");
+            Assert.Equal("Lv.5", Shown(PanelID.GodLevelUpPanel)["DengJi"]);
+            client.Tap("GodLevelUpPanel/CloseButton");
+
+            // the star tab: the break-through (card/break fills the star experience), then the star-up (card/upanimalstar)
+            client.Tap("GodPanel/BottomButtin/ShengXingButton", "GodPanel/UpLevelAndStar/ShengJi/Button", "GodPanel/UpLevelAndStar/ShengXing/Button");
+            Shown(PanelID.GodTuPoPanel);
+            client.Tap("GodTuPoPanel/JinBiButton");
+            Assert.Equal(100, gods.mCardData.card.ExpStar);
+            client.Tap("GodTuPoPanel/CloseButton", "GodPanel/UpLevelAndStar/ShengXing/Button");
+            Shown(PanelID.GodUpStarPanel);
+            Assert.Equal(2, gods.mCardData.card.Star);
+        }
     }
 }
