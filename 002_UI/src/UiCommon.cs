@@ -26,6 +26,7 @@ public class UiCommon : MonoBehaviour
     public virtual void Show()
     {
         gameObject.SetActive(true);
+        UpdateUi();
     }
 
     public virtual void Hide()

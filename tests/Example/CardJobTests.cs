@@ -53,7 +53,7 @@ namespace Tests.Client
             Dictionary<string, string> card = Shown(PanelID.CardPanel);
             Assert.Equal("Warrior", card["UiCardProfile/Name"]);
             Assert.StartsWith("Lv.", card["UiCardMain/DengJi"]);
-            Assert.Equal("+1", card["UiCardMain/UiCardEquipGroup/Equip1/Level"]);
+            Assert.Equal("+1", card["UiCardMain/UiCardEquipGroup/Equip1/EquipItem/Level"]);
 
             client.ToMain();
             client.Tap("MainPanel/AnchorBottomLeft/ButtonZhaoHuanShou");
@@ -100,13 +100,65 @@ namespace Tests.Client
             client.Tap("GodLevelUpPanel/CloseButton");
 
             // the star tab: the break-through (card/break fills the star experience), then the star-up (card/upanimalstar)
-            client.Tap("GodPanel/BottomButtin/ShengXingButton", "GodPanel/UpLevelAndStar/ShengJi/Button", "GodPanel/UpLevelAndStar/ShengXing/Button");
+            client.Tap("GodPanel/BottomButtin/ShengXingButton", "GodPanel/UpLevelAndStar/ShengXing/Button");
             Shown(PanelID.GodTuPoPanel);
             client.Tap("GodTuPoPanel/JinBiButton");
             Assert.Equal(100, gods.mCardData.card.ExpStar);
             client.Tap("GodTuPoPanel/CloseButton", "GodPanel/UpLevelAndStar/ShengXing/Button");
             Shown(PanelID.GodUpStarPanel);
             Assert.Equal(2, gods.mCardData.card.Star);
+        }
+
+        // Puts the Warrior and his Iron Sword back as the login left them (the equipment job changes both).
+        static void RestoreWarrior(string card, string sword)
+        {
+            global::Client.Data.UserData.me.player.Cards[10001] = Net.MsgJson.JsonDeserializeObject<Net.Data.Card>(card);
+            global::Client.Data.UserData.me.UpdateSingleCard(global::Client.Data.UserData.me.player.Cards[10001]);
+            global::Client.Data.EquipList.me.UpdateEquip(Net.MsgJson.JsonDeserializeObject<Net.Data.EquipOn>("{\"CardId\":10001,\"EquipId\":1001}"));
+            global::Client.Data.EquipList.me.UpdateEquip(Net.MsgJson.JsonDeserializeObject<Net.Data.Equip>(sword));
+        }
+
+        [Fact]
+        public void EquipmentIsStrengthenedStarredAndTakenOffByTheReplies()
+        {
+            client.ToMain();
+            string card = Net.MsgJson.JsonSerializeObject(global::Client.Data.UserData.me.player.Cards[10001]);
+            string sword = Net.MsgJson.JsonSerializeObject(global::Client.Data.EquipList.me.GetSingleEquip(1001).equip);
+            try
+            {
+                TakeTheEquipmentJob();
+            }
+            finally
+            {
+                RestoreWarrior(card, sword);
+            }
+        }
+
+        void TakeTheEquipmentJob()
+        {
+            client.Tap("MainPanel/AnchorBottomLeft/ButtonCard", "HeroListPanel/List/ScrollView/Grid/UiListHero_1(Clone)");
+            // the Warrior's first slot holds the Iron Sword (1001): its panel on the card screen
+            client.Tap("CardPanel/UiCardMain/UiCardEquipGroup/ZhuangBeiBg0");
+            Assert.Equal("Iron Sword", Shown(PanelID.CardPanel)["UiCardEquip2/Name"]);
+
+            // strengthen: equip/agg answers the piece at level 2
+            client.Tap("CardPanel/UiCardEquip2/ScrollViewBody/ScrollView/Grid/QiangHua/QiangHuaButton");
+            Shown(PanelID.EquipUpStar);
+            client.Tap("EquipUpStar/UiEquipStrength/QiangHuaButton");
+            Assert.Equal(2, global::Client.Data.EquipList.me.GetSingleEquip(1001).equip.Level);
+            client.Tap("EquipUpStar/AnchorTopLeft/ButtonBack");
+
+            // star up: equip/upstar answers the piece at star 10
+            client.Tap("CardPanel/UiCardEquip2/ScrollViewBody/ScrollView/Grid/ShengXing/ShengXing");
+            Shown(PanelID.EquipUpStar);
+            client.Tap("EquipUpStar/UiCommonEquipUpStar/ShowPanel/ShengXingButton");
+            Assert.Equal(10, global::Client.Data.EquipList.me.GetSingleEquip(1001).equip.Star);
+            client.Tap("EquipUpStar/AnchorTopLeft/ButtonBack");
+
+            // take off: equip/on answers the piece in the bag and the card without it
+            client.Tap("CardPanel/UiCardEquip2/XieXiaButton");
+            Assert.Equal(0, global::Client.Data.EquipList.me.GetSingleEquip(1001).equip.CardId);
+            Assert.DoesNotContain("UiCardMain/UiCardEquipGroup/Equip1/EquipItem/Level", Shown(PanelID.CardPanel).Keys);
         }
     }
 }
