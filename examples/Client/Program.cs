@@ -192,6 +192,8 @@ namespace ClientStart
                 return false;
             }
             Console.WriteLine("tap: " + control);
+            // As NGUI has it, the touched control is the hovered object while its click is sent.
+            UICamera.hoveredObject = target.gameObject;
             UICamera.Notify(target.gameObject, "OnClick", null);
             RunUntil(2f, delegate { return false; });
             return true;

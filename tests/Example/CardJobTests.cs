@@ -160,5 +160,46 @@ namespace Tests.Client
             Assert.Equal(0, global::Client.Data.EquipList.me.GetSingleEquip(1001).equip.CardId);
             Assert.DoesNotContain("UiCardMain/UiCardEquipGroup/Equip1/EquipItem/Level", Shown(PanelID.CardPanel).Keys);
         }
+
+        static int Count(int item)
+        {
+            return global::Client.Data.BagList.me.mBags.Find(i => i.item.Id == item).count;
+        }
+
+        [Fact]
+        public void TheBagSellsAndUsesItemsByTheReplies()
+        {
+            client.ToMain();
+            Net.Data.Player player = global::Client.Data.UserData.me.player;
+            try
+            {
+                client.Tap("MainPanel/AnchorBottomLeft/ButtonBag");
+                // the first row, the Star Stones (2), is on show: selling one (item/sell) leaves 1 and 200 more coins
+                Assert.Equal("Star Stone", Shown(PanelID.BagPanel)["DetailPanel/ItemName"]);
+                client.Tap("BagPanel/DetailPanel/SellBtn");
+                Shown(PanelID.BagSellPanel);
+                client.Tap("BagSellPanel/SaleBtn");
+                Assert.Equal(1, Count(20003));
+                Assert.Equal(50200, player.Coin);
+
+                // a vigour potion used (item/use): 2 left, vigour 90
+                client.Tap("BagPanel/ScrollViewList/grid/003");
+                Assert.Equal("Vigour Potion", Shown(PanelID.BagPanel)["DetailPanel/ItemName"]);
+                client.Tap("BagPanel/DetailPanel/SellBtn");
+                Shown(PanelID.VigourGoodsUsePanel);
+                client.Tap("VigourGoodsUsePanel/ShiYongBtn");
+                Assert.Equal(2, Count(20002));
+                Assert.Equal(90, player.Vigour.Value);
+                Assert.Contains("2", Texts(PanelID.BagPanel));
+            }
+            finally
+            {
+                // the example's counts back for the other jobs
+                global::Client.Data.BagList.me.UpdateCountOrAddOrDel(20003, 2);
+                global::Client.Data.BagList.me.UpdateCountOrAddOrDel(20002, 3);
+                player.Coin = 50000;
+                player.Vigour.Value = 60;
+            }
+        }
     }
 }
