@@ -19,7 +19,7 @@ namespace ClientStart
     /// name (and password, digits) into the login screen's fields, clicks its button, follows the tutorial's guide and
     /// runs until the main screen shows, then a few seconds more. --replies gives the stand-in the server's answers (a
     /// folder of route files). --tap then taps each control in turn, "PanelID/child/path", as the player's finger does,
-    /// with two seconds of frames after each. It ends printing the visible screens and the text of their active labels.
+    /// with two seconds of frames after each (waiting up to --seconds for a control not there yet). It ends printing the visible screens and the text of their active labels.
     /// </summary>
     public static class Program
     {
@@ -45,7 +45,7 @@ namespace ClientStart
                     while (i + 1 < args.Length && !args[i + 1].StartsWith("--")) taps.Add(args[++i]);
                 }
                 else if (args[i] == "--port" && i + 1 < args.Length) port = int.Parse(args[++i]);
-                else if (args[i] == "--seconds" && i + 1 < args.Length) seconds = float.Parse(args[++i]);
+                else if (args[i] == "--seconds" && i + 1 < args.Length) sTapSeconds = seconds = float.Parse(args[++i]);
                 else
                 {
                     Console.WriteLine("usage: Client [--login NAME [PASSWORD]] [--replies DIR] [--tap CONTROL...] [--port N] [--seconds S]");
@@ -181,12 +181,10 @@ namespace ClientStart
         /// </summary>
         public static bool Tap(string control)
         {
-            int slash = control.IndexOf('/');
-            PanelID id;
-            Transform target = !Enum.TryParse(slash < 0 ? control : control.Substring(0, slash), out id) || !Visible(id) ? null
-                : slash < 0 ? PanelManage.me.getPanelById(id).Root.transform
-                : PanelManage.me.getPanelById(id).Root.transform.Find(control.Substring(slash + 1));
-            if (target == null || !target.gameObject.activeInHierarchy)
+            Transform target = Control(control);
+            // Not there yet (a battle still playing, a reply on its way): the player waits for it, up to --seconds.
+            if (target == null) RunUntil(sTapSeconds, delegate { return (target = Control(control)) != null; });
+            if (target == null)
             {
                 Console.WriteLine("tap: no control " + control);
                 return false;
@@ -195,6 +193,18 @@ namespace ClientStart
             UICamera.Notify(target.gameObject, "OnClick", null);
             RunUntil(2f, delegate { return false; });
             return true;
+        }
+
+        static float sTapSeconds = 120f;
+
+        static Transform Control(string control)
+        {
+            int slash = control.IndexOf('/');
+            PanelID id;
+            Transform target = !Enum.TryParse(slash < 0 ? control : control.Substring(0, slash), out id) || !Visible(id) ? null
+                : slash < 0 ? PanelManage.me.getPanelById(id).Root.transform
+                : PanelManage.me.getPanelById(id).Root.transform.Find(control.Substring(slash + 1));
+            return target == null || !target.gameObject.activeInHierarchy ? null : target;
         }
 
         /// <summary>

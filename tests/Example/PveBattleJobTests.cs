@@ -1,0 +1,50 @@
+using System.Collections.Generic;
+using Client.Data;
+using ClientStart;
+using UI;
+using Xunit;
+
+namespace Tests.Client
+{
+    /// <summary>
+    /// The campaign and the PVE battles from their screens, played on the battle library from the start reply's seed.
+    /// </summary>
+    [Collection("example")]
+    public class PveBattleJobTests
+    {
+        readonly ExampleClient client;
+
+        public PveBattleJobTests(ExampleClient client)
+        {
+            this.client = client;
+        }
+
+        const string Cards = "GridInstancePanel/ContentList/ScrollViewList/Scroll View/grid/UiGridItem_";
+
+        [Fact]
+        public void ACampaignBattlePlaysToTheWinScreenAndRecordsTheStage()
+        {
+            client.ToMain();
+            client.Tap("MainPanel/AnchorBottomRight/ButtonJuQing", "InstancePanel/Items/InstanceItem101/Mission2");
+            Assert.Equal("Wolf Den", client.Labels(PanelID.InstanceDescPanel)["Title"]);
+            client.Tap("InstanceDescPanel/StartBattle", Cards + "10001", Cards + "10002", Cards + "10003",
+                "GridInstancePanel/StartBattle", "GridEnemyCheck/StartBattle", "BattlePanelClient/Content/ButtonAuto");
+
+            Assert.True(client.Run(300, delegate { return Program.Visible(PanelID.BattleWinPanel) || Program.Visible(PanelID.BattleFailPanel); }));
+            client.Run(5, delegate { return false; });
+            Assert.True(Program.Visible(PanelID.BattleWinPanel));
+            Assert.Equal(3, Singleton<UserData>.me.player.Instance.Instances[10102]);
+            Assert.Equal("400", client.Labels(PanelID.BattleWinPanel)["Atrribute/Gold/Label"]);
+            Restore();
+        }
+
+        // The example player as the other tests expect it: the stage record, the coins and the bag before the reply's drops.
+        void Restore()
+        {
+            Net.Data.Player player = Singleton<UserData>.me.player;
+            player.Instance.Instances.Remove(10102);
+            player.Coin = 50000;
+            BagList.me.UpdateCountOrAddOrDel(20001, 5);
+        }
+    }
+}
