@@ -1,0 +1,53 @@
+using Client.Data;
+using UI;
+using Xunit;
+
+namespace Tests.Client
+{
+    /// <summary>
+    /// The exchanges on the example's input: diamonds to coins and to vigour (item/exchange), from the main screen's plus buttons.
+    /// </summary>
+    [Collection("example")]
+    public class ExchangeJobTests
+    {
+        readonly ExampleClient client;
+
+        public ExchangeJobTests(ExampleClient client)
+        {
+            this.client = client;
+        }
+
+        [Fact]
+        public void ExchangingDiamondsShowsTheNewTotals()
+        {
+            client.ToMain();
+            Net.Data.Player player = UserData.me.player;
+            long coin = player.Coin;
+            int diamond = player.Diamond;
+            Net.Data.Vigour vigour = player.Vigour;
+            Net.Data.SkillPoint skillPoint = player.SkillPoint;
+            try
+            {
+                client.Tap("MainPanel/AnchorTop/TopArea/CoinSprite/JiaSprite");
+                Assert.Equal("13000", client.Labels(PanelID.ChangeToCoin)["Body/CoinIcon/Label"]);
+
+                client.Tap("ChangeToCoin/Body/UseBtn");
+                Assert.Equal(1, player.DailyTimes.Diamond2Coin);
+                Assert.Equal("15000", client.Labels(PanelID.ChangeToCoin)["Body/CoinIcon/Label"]);
+                Assert.Equal("63000", client.Labels(PanelID.MainPanel)["AnchorTop/TopArea/CoinSprite/BgSprite/Label"]);
+                Assert.Equal("750", client.Labels(PanelID.MainPanel)["AnchorTop/TopArea/DiamoadSprite/BgSprite/Label"]);
+
+                client.Tap("ChangeToCoin/ButtonBack", "MainPanel/AnchorTop/TopArea/VigourSprite/JiaSprite", "ChangeToVigour/Button1");
+                Assert.Equal("180/63", client.Labels(PanelID.MainPanel)["AnchorTop/TopArea/VigourSprite/BgSprite/Label"]);
+            }
+            finally
+            {
+                player.Coin = coin;
+                player.Diamond = diamond;
+                player.Vigour = vigour;
+                player.SkillPoint = skillPoint;
+                player.DailyTimes.Diamond2Coin = 0;
+            }
+        }
+    }
+}
