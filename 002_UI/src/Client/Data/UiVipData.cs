@@ -5,10 +5,11 @@ using Net.Data;
 /// <summary>
 /// The VIP screen's data and the purchases made from it. A purchase asks the game server for an
 /// order (ACK_ORDER_REQUEST, the order's fields), then hands the order to the payment SDK (the Lx
-/// plugin), which tells the server of the payment; MOL and MyCard payments are orders the server
-/// takes on by itself.
+/// plugin), which tells the server of the payment and answers here (LxPluginIResult): a paid order is
+/// asked of the server (order/finish), whose answer the player data and the VIP screen take up; an
+/// unpaid one is told to the player. MOL and MyCard payments are orders the server takes on by itself.
 /// </summary>
-public class UiVipData
+public class UiVipData : Torlero.LxPluginIResult
 {
     /// <summary>
     /// The VIP level whose rewards the VIP screen is to open at; -1 for the player's own.
@@ -58,7 +59,44 @@ public class UiVipData
         Dictionary<string, string> info = MsgJson.JsonDeserializeObject<OrderRequestData>(order.Data).Order;
         string orderId;
         info.TryGetValue("OrderId", out orderId);
+        Torlero.LxPluginIAP.getInstance().setListener(this);
         Torlero.LxPluginIAP.getInstance().payForProduct(orderId, info);
+    }
+
+    public void purchaseSucess(string serverOrderID)
+    {
+        Http().SendMsg("order/finish", OnOrderFinishBack, false, UrlParam.GenParams("id", serverOrderID));
+    }
+
+    void OnOrderFinishBack(List<MsgData> listData)
+    {
+        UI.PanelManage.me.GetPanel<UI.UiVip>(UI.PanelID.VipPanel).RefreshProductUi();
+    }
+
+    public void purchaseFailed(string serverOrderID)
+    {
+        UI.PanelManage.me.ShowCommonTips(Torlero.PayActionResultCode.kPayFail.ToString());
+    }
+
+    public void purchaseCannel(string serverOrderID)
+    {
+        UI.PanelManage.me.ShowCommonTips(Torlero.PayActionResultCode.kPayCancel.ToString());
+    }
+
+    public void initFail()
+    {
+    }
+
+    public void LoginSuccess(string result)
+    {
+    }
+
+    public void returnToMain()
+    {
+    }
+
+    public void exitApp()
+    {
     }
 
     /// <summary>
