@@ -45,6 +45,7 @@ public class DownloadManager : SingletonMonoBehaviour<DownloadManager>
     /// The notice's address: a setting, so a start can point it at another server.
     /// </summary>
     public static string NotifyAddress = "http://203.0.113.6:10080/notify";
+    public static string TWNotifyAddress = "http://api.publisher.example/mobile/user/kr_sgl.htm";
 
     /// <summary>
     /// Fetches NotifyAddress. The type and name are only passed back to the callback.
@@ -66,7 +67,7 @@ public class DownloadManager : SingletonMonoBehaviour<DownloadManager>
     public IEnumerator DownTWNotifyloading(ResourceType type, string name, DwonloadCallback cb)
     {
         // TW
-        string strNotifyAddress = "http://api.publisher.example/mobile/user/kr_sgl.htm";
+        string strNotifyAddress = TWNotifyAddress;
         Debuger.Log("DownNotifyloading:" + strNotifyAddress);
         WWW w = new WWW(strNotifyAddress);
         yield return w;

@@ -36,6 +36,10 @@ public class UIMlLoginMain : PanelBase
     JsonData _jsonData;
     //游戏新安装包
     private string mOpenNewAppUrl = string.Empty;
+    /// <summary>
+    /// The server list's address: a setting, so a start can point it at another server.
+    /// </summary>
+    public static string ServerListAddress = "http://203.0.113.10:10080/server.lst";
 
     public UIMlLoginMain()
         : base()
@@ -107,7 +111,7 @@ public class UIMlLoginMain : PanelBase
         Singleton<GameUIManager>.me.SetUIPanelDepth(mRecommendScrollview);
         Singleton<GameUIManager>.me.SetUIPanelDepth(mLoginedScrollview);
         listPanel.SetActive(false);
-        SingletonMonoBehaviourNoCreate<HttpMgr>.me.SendMsgStr("http://203.0.113.10:10080/server.lst", ServerListHandle, true, "get"); 
+        SingletonMonoBehaviourNoCreate<HttpMgr>.me.SendMsgStr(ServerListAddress, ServerListHandle, true, "get"); 
     }
     #endregion
     /// <summary>

@@ -32,6 +32,10 @@ public class UIThaiLoginMain : UI.PanelBase
     System.Collections.Generic.Dictionary<string, Net.Data.ChannelInfo> m_msgChannelList;
     System.Collections.Generic.Dictionary<string, Net.Data.ChannelInfo> msgChannelList;
     string mOpenNewAppUrl = string.Empty;
+    /// <summary>
+    /// The server list's address: a setting, so a start can point it at another server.
+    /// </summary>
+    public static string ServerListAddress = "http://203.0.113.10:10080/server.lst";
 
     public override string GetResPath()
     {
@@ -85,7 +89,7 @@ public class UIThaiLoginMain : UI.PanelBase
         Singleton<Common.GameUIManager>.me.SetUIPanelDepth(mLoginedScrollview);
 
         listPanel.SetActive(false);
-        SingletonMonoBehaviourNoCreate<Net.HttpMgr>.me.SendMsgStr("http://203.0.113.10:10080/server.lst", ServerListHandle, true, "get", new Net.UrlParam[] { });        
+        SingletonMonoBehaviourNoCreate<Net.HttpMgr>.me.SendMsgStr(ServerListAddress, ServerListHandle, true, "get", new Net.UrlParam[] { });        
     }
 
     void OnLoginHandle(UnityEngine.GameObject go)

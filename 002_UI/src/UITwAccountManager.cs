@@ -10,6 +10,12 @@ public class UITwAccountManager : UI.PanelBase
 
     private UIToggle [] ToggleBtns;
 
+    /// <summary>
+    /// The accounts service and the sign-in token addresses: settings, so a start can point them at another server.
+    /// </summary>
+    public static string AccountsAddress = "http://api.accounts.example/mobile/user/";
+    public static string TokenAddress = TokenAddress;
+
     public override string GetResPath()
     {
         return "UIAccountManagement.prefab";
@@ -83,7 +89,7 @@ public class UITwAccountManager : UI.PanelBase
         {
             uid = UnityEngine.PlayerPrefs.GetString("try_uid");
         }
-        SingletonMonoBehaviourNoCreate<Net.HttpMgr>.me.SendMsgStr("http://api.accounts.example/mobile/user/passport.trdlogin.action.php", LoginCallBack, false, "get"
+        SingletonMonoBehaviourNoCreate<Net.HttpMgr>.me.SendMsgStr(AccountsAddress + "passport.trdlogin.action.php", LoginCallBack, false, "get"
              , Net.UrlParam.GenParams("trd_uid", uid)
              , Net.UrlParam.GenParams("password", Utils.SHA1HashStringForUTF8String("YOUR_SIGN_SECRET" + uid))
              , Net.UrlParam.GenParams("fid", GameData.Ins.fromId)
@@ -96,7 +102,7 @@ public class UITwAccountManager : UI.PanelBase
         UnityEngine.PlayerPrefs.SetString("userPwd", userPwd.value);
         
        
-        SingletonMonoBehaviourNoCreate<Net.HttpMgr>.me.SendMsgStr("http://api.accounts.example/mobile/user/passport.login.action.php", LoginCallBack, false, "get"
+        SingletonMonoBehaviourNoCreate<Net.HttpMgr>.me.SendMsgStr(AccountsAddress + "passport.login.action.php", LoginCallBack, false, "get"
          , Net.UrlParam.GenParams("passport", passport)
          , Net.UrlParam.GenParams("password", Utils.SHA1HashStringForUTF8String(pwd)));
     }
@@ -190,7 +196,7 @@ public class UITwAccountManager : UI.PanelBase
     void loginSdk(string loginData)
     {
 
-        SingletonMonoBehaviourNoCreate<Net.HttpMgr>.me.SendMsgStr("http://api.accounts.example/mobile/user/passport.trdlogin.action.php", LoginCallBack, false, "get"
+        SingletonMonoBehaviourNoCreate<Net.HttpMgr>.me.SendMsgStr(AccountsAddress + "passport.trdlogin.action.php", LoginCallBack, false, "get"
             , Net.UrlParam.GenParams("trd_uid", loginData)
             , Net.UrlParam.GenParams("password", Utils.SHA1HashStringForUTF8String("YOUR_SIGN_SECRET" + loginData))
             , Net.UrlParam.GenParams("fid", 4)

@@ -63,7 +63,7 @@ public class UITwBindInfo : UI.PanelBase
             return;
         }
 
-        SingletonMonoBehaviourNoCreate<Net.HttpMgr>.me.SendMsgStr("http://api.accounts.example/mobile/user/passport.bindpassport.php", loginFbCallBack, false, "get"
+        SingletonMonoBehaviourNoCreate<Net.HttpMgr>.me.SendMsgStr(UITwAccountManager.AccountsAddress + "passport.bindpassport.php", loginFbCallBack, false, "get"
              , Net.UrlParam.GenParams("trd_uid", UnityEngine.PlayerPrefs.GetString("try_uid"))
              , Net.UrlParam.GenParams("newpassport", m_loginLbl.value)
              , Net.UrlParam.GenParams("password", m_pwdLbl.value)

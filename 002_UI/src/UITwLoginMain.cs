@@ -49,6 +49,10 @@ public class UITwLoginMain : PanelBase
         return PanelID.TwLoginMain;
     }
     string mOpenNewAppUrl = string.Empty;
+    /// <summary>
+    /// The server list's address: a setting, so a start can point it at another server.
+    /// </summary>
+    public static string ServerListAddress = "http://203.0.113.10:10080/server14.lst";
     protected override void Initimp(List<GameObject> prefabs)
     {
         
@@ -81,7 +85,7 @@ public class UITwLoginMain : PanelBase
         Singleton<Common.GameUIManager>.me.SetUIPanelDepth(mRecommendScrollview);
         Singleton<Common.GameUIManager>.me.SetUIPanelDepth(mLoginedScrollview);
         listPanel.SetActive(false);
-        SingletonMonoBehaviourNoCreate<HttpMgr>.me.SendMsgStr("http://203.0.113.10:10080/server14.lst", ServerListHandle, true, "get");
+        SingletonMonoBehaviourNoCreate<HttpMgr>.me.SendMsgStr(ServerListAddress, ServerListHandle, true, "get");
     }
 
     private void OnLoginHandle(GameObject go)

@@ -13,6 +13,11 @@ public class UITwRegister : PanelBase
     UIInput UsrRepeatPwd;
     ToggleAgree agree;
 
+    /// <summary>
+    /// The accounts service's sign-up address: a setting, so a start can point it at another server.
+    /// </summary>
+    public static string RegisterAddress = "http://api.gamesite.example/mobile/user/passport.register.action.php";
+
     public UITwRegister()
         : base()
     {
@@ -62,7 +67,7 @@ public class UITwRegister : PanelBase
             return;
         }
 
-        SingletonMonoBehaviourNoCreate<HttpMgr>.me.SendMsgStr("http://api.gamesite.example/mobile/user/passport.register.action.php", callBack, false, "get",
+        SingletonMonoBehaviourNoCreate<HttpMgr>.me.SendMsgStr(RegisterAddress, callBack, false, "get",
             UrlParam.GenParams("passport", usrName.value),UrlParam.GenParams("password", Usrpwd.value));
     }
 

@@ -14,12 +14,14 @@ namespace ClientStart
     /// DataManager, its fields set as the scene sets them and the server setting pointed at the stand-in), and runs the
     /// engine stand-in's frames, the log and each change of the visible screens going to the console.
     ///   dotnet run --project examples/Client -- [--login NAME [PASSWORD]] [--replies DIR] [--tap CONTROL...] [--port N]
-    ///       [--seconds S]
+    ///       [--seconds S] [--release CHINA|TW|ML|Thai]
     /// Without --login it runs until the login screen shows; with it, it plays the player: closes the notice, types the
     /// name (and password, digits) into the login screen's fields, clicks its button, follows the tutorial's guide and
     /// runs until the main screen shows, then a few seconds more. --replies gives the stand-in the server's answers (a
     /// folder of route files). --tap then taps each control in turn, "PanelID/child/path", as the player's finger does,
     /// with two seconds of frames after each. It ends printing the visible screens and the text of their active labels.
+    /// --release starts another release (Game.eReleaseVersion): it runs until that release's login screen shows and taps
+    /// there (without --login); its sign-in and account addresses are settings pointed at the stand-in too.
     /// </summary>
     public static class Program
     {
@@ -46,9 +48,10 @@ namespace ClientStart
                 }
                 else if (args[i] == "--port" && i + 1 < args.Length) port = int.Parse(args[++i]);
                 else if (args[i] == "--seconds" && i + 1 < args.Length) seconds = float.Parse(args[++i]);
+                else if (args[i] == "--release" && i + 1 < args.Length) sRelease = Release(args[++i]);
                 else
                 {
-                    Console.WriteLine("usage: Client [--login NAME [PASSWORD]] [--replies DIR] [--tap CONTROL...] [--port N] [--seconds S]");
+                    Console.WriteLine("usage: Client [--login NAME [PASSWORD]] [--replies DIR] [--tap CONTROL...] [--port N] [--seconds S] [--release CHINA|TW|ML|Thai]");
                     return 2;
                 }
             }
@@ -63,7 +66,7 @@ namespace ClientStart
             try
             {
                 MakeScene(server.HostUrl);
-                bool reached = RunUntil(seconds, delegate { return Visible(PanelID.LoginPanel); });
+                bool reached = RunUntil(seconds, delegate { return Visible(LoginScreen()); });
                 if (reached && login != null)
                 {
                     TypeAndClick(login, password);
@@ -74,6 +77,9 @@ namespace ClientStart
                     foreach (string control in taps)
                         if (reached) reached = Tap(control);
                 }
+                else if (reached)
+                    foreach (string control in taps)
+                        if (reached) reached = Tap(control);
                 Console.WriteLine("visible screens: " + VisibleScreens());
                 if (taps.Count > 0) PrintLabels();
                 return reached ? 0 : 1;
@@ -98,7 +104,16 @@ namespace ClientStart
             game.localUrlpath = hostUrl;
             game.useOutNetUrl = false;
             game.IsOpenSdk = false;
-            game.eReleaseVersion = EReleaseVersion.CHINA;
+            game.eReleaseVersion = sRelease;
+            // The other releases' sign-in, account and server-list addresses: settings, pointed at the stand-in.
+            string root = new Uri(new Uri(hostUrl), "/").ToString();
+            UITwAccountManager.AccountsAddress = root + "mobile/user/";
+            UITwAccountManager.TokenAddress = root + "tw";
+            UITwRegister.RegisterAddress = root + "mobile/user/passport.register.action.php";
+            DownloadManager.TWNotifyAddress = root + "mobile/user/kr_sgl.htm";
+            UITwLoginMain.ServerListAddress = root + "server14.lst";
+            UIMlLoginMain.ServerListAddress = root + "server.lst";
+            UIThaiLoginMain.ServerListAddress = root + "server.lst";
             game.ScreenBottomBg = new GameObject("ScreenBottomBg");
             game.ScreenBottomBg.transform.SetParent(go.transform, false);
             game.ScreenBottomBg.SetActive(false);
@@ -129,6 +144,26 @@ namespace ClientStart
         }
 
         static string sScreens;
+        public static EReleaseVersion sRelease = EReleaseVersion.CHINA;
+
+        // "TW", "ML", "Thai" (or the enum's names) -> the release.
+        public static EReleaseVersion Release(string name)
+        {
+            switch (name.ToUpperInvariant())
+            {
+                case "TW": return EReleaseVersion.CHINATAIWAN;
+                case "ML": return EReleaseVersion.MALAYSIA;
+                case "THAI": return EReleaseVersion.THAILAND;
+                default: return (EReleaseVersion)Enum.Parse(typeof(EReleaseVersion), name, true);
+            }
+        }
+
+        // The login screen the release's start shows (UiLoadingRes).
+        public static PanelID LoginScreen()
+        {
+            return sRelease == EReleaseVersion.CHINATAIWAN ? PanelID.TwAccountManager : sRelease == EReleaseVersion.MALAYSIA
+                ? PanelID.MlLoginMain : sRelease == EReleaseVersion.THAILAND ? PanelID.ThaiLoginMain : PanelID.LoginPanel;
+        }
         public static bool sFollowGuide;
         static int sGuideFrames;
 

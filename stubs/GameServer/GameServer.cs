@@ -9,7 +9,8 @@
 // The server's answers may be given as input: with a replies folder (Start's argument, else the GAME_SERVER_REPLIES
 // variable), a route "card/roll" answers the message list in DIR/card/roll.json as it stands; DIR/login.json's login
 // record (its ACK_LOGIN message) is laid over the one built from the request, whose uid, nick and pid stay, and its
-// other messages follow it. A route with no file answers as above. The files are input, not rules: nothing is kept.
+// other messages follow it. A route with no file answers as above. A file of another service's route (a server list, a
+// sign-in answer) may hold any JSON, answered as it stands. The files are input, not rules: nothing is kept.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -93,16 +94,17 @@ namespace GameServerStandIn
         {
             string route = Route(context.Request.Url.AbsolutePath);
             Dictionary<string, string> fields = Fields(context.Request);
-            JsonArray messages = new JsonArray();
+            JsonNode messages = new JsonArray();
             string file = string.IsNullOrEmpty(Replies) ? null : Path.Combine(Replies, route + ".json");
-            JsonArray given = file != null && File.Exists(file) ? (JsonArray)JsonNode.Parse(File.ReadAllText(file)) : null;
+            JsonNode given = file != null && File.Exists(file) ? JsonNode.Parse(File.ReadAllText(file)) : null;
             if (route == "login")
             {
                 JsonObject player = Player(Value(fields, "uid"), Value(fields, "nick"));
-                messages.Add(Message(AckLogin, player));
-                foreach (JsonNode message in given ?? new JsonArray())
+                JsonArray list = new JsonArray(Message(AckLogin, player));
+                messages = list;
+                foreach (JsonNode message in (JsonArray)given ?? new JsonArray())
                 {
-                    if ((int)message["MsgId"] != AckLogin) messages.Add(message.DeepClone());
+                    if ((int)message["MsgId"] != AckLogin) list.Add(message.DeepClone());
                     else LayOver(player, (JsonObject)message["Data"]);
                 }
                 player["Uid"] = Value(fields, "uid");
@@ -112,7 +114,7 @@ namespace GameServerStandIn
             }
             else if (given != null)
             {
-                messages = (JsonArray)given.DeepClone();
+                messages = given.DeepClone();
             }
             bool notice = route == "notify";
             byte[] body = Encoding.UTF8.GetBytes(notice ? "" : messages.ToJsonString());
