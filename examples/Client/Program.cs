@@ -19,7 +19,7 @@ namespace ClientStart
     /// name (and password, digits) into the login screen's fields, clicks its button, follows the tutorial's guide and
     /// runs until the main screen shows, then a few seconds more. --replies gives the stand-in the server's answers (a
     /// folder of route files). --tap then taps each control in turn, "PanelID/child/path", as the player's finger does,
-    /// with two seconds of frames after each. It ends printing the visible screens and the text of their active labels.
+    /// with two seconds of frames after each ("PanelID/child/path=TEXT" types TEXT into that input field instead). It ends printing the visible screens and the text of their active labels.
     /// --release starts another release (Game.eReleaseVersion): it runs until that release's login screen shows and taps
     /// there (without --login); its sign-in and account addresses are settings pointed at the stand-in too.
     /// </summary>
@@ -75,11 +75,11 @@ namespace ClientStart
                     // A little longer, for what the main screen starts (the main scene's load, the guide's next talk).
                     RunUntil(SettleSeconds, delegate { return false; });
                     foreach (string control in taps)
-                        if (reached) reached = Tap(control);
+                        if (reached) reached = control.Contains("=") ? Type(control) : Tap(control);
                 }
                 else if (reached)
                     foreach (string control in taps)
-                        if (reached) reached = Tap(control);
+                        if (reached) reached = control.Contains("=") ? Type(control) : Tap(control);
                 Console.WriteLine("visible screens: " + VisibleScreens());
                 if (taps.Count > 0) PrintLabels();
                 return reached ? 0 : 1;
@@ -229,6 +229,28 @@ namespace ClientStart
             Console.WriteLine("tap: " + control);
             UICamera.Notify(target.gameObject, "OnClick", null);
             RunUntil(2f, delegate { return false; });
+            return true;
+        }
+
+        /// <summary>
+        /// As the player's keyboard does: "PanelID/child/path=TEXT" types TEXT into the input field there (emptied first).
+        /// </summary>
+        public static bool Type(string control)
+        {
+            int eq = control.IndexOf('=');
+            string path = control.Substring(0, eq), slash = path.Substring(path.IndexOf('/') + 1);
+            PanelID id;
+            Transform target = Enum.TryParse(path.Substring(0, path.IndexOf('/')), out id) && Visible(id)
+                ? PanelManage.me.getPanelById(id).Root.transform.Find(slash) : null;
+            UIInput input = target == null ? null : target.GetComponent<UIInput>();
+            if (input == null || !target.gameObject.activeInHierarchy)
+            {
+                Console.WriteLine("type: no input " + path);
+                return false;
+            }
+            input.value = "";
+            input.Insert(control.Substring(eq + 1));
+            Console.WriteLine("type: " + path + " '" + input.value + "'");
             return true;
         }
 
