@@ -58,6 +58,7 @@ namespace Client.Data
                 if (listData[i].MsgId == Net.Convert.MsgId2Int(MsgId.ACK_USER))
                 {
                     Singleton<UserData>.me.player.User = MsgJson.JsonDeserializeObject<User>(listData[i].Data);
+                    PanelManage.me.GetPanel<UiTeamInfo>(PanelID.TeamInfoPanel).UpdateNick();
                     PanelManage.me.getPanelById(PanelID.TeamNameRandomPanel).SetVisible(false);
                 }
             }
