@@ -8,6 +8,7 @@
 //     Bg: Equips.items = @A/1, @A/2     (number, bool, enum name, string, or the name of a blank asset such as a clip),
 //                                       "@path" the object at that path in this prefab ("@." the root) or its component
 //                                       of the field's type; arrays and lists take values separated by ","
+//     Off: GameObject.m_IsActive = false  the object is saved inactive
 // Component names are simple type names: UnityEngine's own first, then any loaded assembly's type of that name that
 // derives from Component (global namespace before namespaced ones). The result is a template: outside the scene, never
 // updated; Object.Instantiate copies it into the scene.
@@ -57,6 +58,11 @@ namespace UnityEngine
                 {
                     string[] member = rest.Trim().Split('.');
                     string value = text;
+                    if (member[0].Trim() == "GameObject" && member[1].Trim() == "m_IsActive")
+                    {
+                        go.activeSelfFlag = bool.Parse(value);
+                        continue;
+                    }
                     fieldSets.Add(delegate { SetField(root, go, member[0].Trim(), member[1].Trim(), value, where); });
                     continue;
                 }
