@@ -102,6 +102,7 @@ namespace ClientStart
             game.ScreenBottomBg = new GameObject("ScreenBottomBg");
             game.ScreenBottomBg.transform.SetParent(go.transform, false);
             game.ScreenBottomBg.SetActive(false);
+            game.mBagItemPrefab = Resources.Load<GameObject>("UIPrefab/UiBagItem");
             go.SetActive(true);
         }
 

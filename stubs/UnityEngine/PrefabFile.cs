@@ -146,8 +146,9 @@ namespace UnityEngine
             if (path == "." || path.Length == 0) return root;
             foreach (string part in path.Split('/'))
             {
-                string seg = part.Trim();
-                if (seg.Length == 0 || seg == ".") continue;
+                // A name keeps its own spaces (Unity allows "Bg "); only the line's ends are trimmed.
+                string seg = part;
+                if (seg.Trim().Length == 0 || seg == ".") continue;
                 Transform next = cur.Find(seg);
                 if (next == null)
                 {
