@@ -187,5 +187,74 @@ namespace Tests.Battle
             }
             Assert.Equal(new[] { 3, 2, 1, 1, 1, 1, 0 }, stars);
         }
+
+        /// <summary>
+        /// The god animals (ours at 6, the foe's at 15) get their passive and buff 103 once, when the battle
+        /// starts, as every other role present gets its passive once.
+        /// </summary>
+        [Theory]
+        [InlineData(BattleType.BattleType_None)]
+        [InlineData(BattleType.BattleType_Trian)]
+        [InlineData(BattleType.BattleType_WorldBoss)]
+        [InlineData(BattleType.BattleType_ThousandLayersTower)]
+        [InlineData(BattleType.BattleType_LabourIns)]
+        [InlineData(BattleType.BattleType_Exped)]
+        [InlineData(BattleType.BattleType_Arena)]
+        [InlineData(BattleType.BattleType_KOF)]
+        public void TheGodAnimalsGetTheirPassiveAndBuff103OnceFromTheStart(BattleType battleType)
+        {
+            InputData input = BattleTables.CreateInputData(battleType);
+            input.roles[(int)Stations.PlayerAnimal0] = BattleTables.Role(100001, 5000, 600, 80);
+            input.roles[(int)Stations.MonsterAnimal0] = BattleTables.Role(100002, 5000, 600, 80);
+            BattleRun run = new BattleRun(input).Run(stop: () => BattleHost.Singleton<BattleHost.Battle>.me.hasBattleStart);
+            Role[] roles = BattleHost.Singleton<BattleHost.Battle>.me.roles;
+            Assert.All(roles.Where(r => r != null), r => Assert.True(r.FindBuffCountById(5003) <= 1));
+            int[] animals = { (int)Stations.PlayerAnimal0, (int)Stations.MonsterAnimal0 };
+            Assert.All(animals, a => Assert.Equal(new[] { 1, 1 }, new[] { roles[a].FindBuffCountById(5003), roles[a].FindBuffCountById(103) }));
+
+            run.Run();
+            Assert.All(animals, a => Assert.Equal(new[] { 1, 1 }, new[] { 5003, 103 }.Select(id => run.Outs<OutBuffChanged>().Count(b => b.roleIndex == a && b.buffid == id && b.gainlose == GainLose.Gain))));
+        }
+
+        [Fact]
+        public void TheDebuggersBuffShowsInTheNextStepAndComesOffAgain()
+        {
+            BattleRun run = new BattleRun(BattleTables.CreateInputData(BattleType.BattleType_None), HostType.Client, true)
+                .Run(stop: () => BattleHost.Singleton<BattleHost.Battle>.me.hasBattleStart);
+            BattleHostDebuger debuger = run.host.GetBattleHostDebuger();
+            Role role = BattleHost.Singleton<BattleHost.Battle>.me.roles[0];
+            // the second time round the role has lost a buff before
+            for (int i = 0; i < 2; i++)
+            {
+                int uid = debuger.AddBuff(0, 107);
+                int count = run.steps.Count;
+                run.Run(stop: () => run.steps.Count > count);
+                Assert.Contains(run.steps.Last().outqueue.OfType<OutBuffChanged>(), b => b.uid == uid && b.buffid == 107);
+                Assert.Contains(run.steps.Last().outqueue.OfType<OutRolePropertityChanged>(), c => c.roleIndex == 0 && c.roleProperty == RoleProperty.Ap && c.deita == 100);
+
+                long ap = role.data.Ap;
+                Assert.True(debuger.RemoveBuff(0, uid));
+                Assert.Equal(ap - 100, role.data.Ap);
+                Assert.False(debuger.RemoveBuff(0, uid));
+            }
+        }
+
+        [Fact]
+        public void EveryStepOfAKofBattleCarriesItsRound()
+        {
+            InputData input = BattleTables.CreateInputData(BattleType.BattleType_KOF, 60606);
+            // hit back: its buff comes at the end of the step, in a step that the exec queue opens
+            foreach (RoleData role in input.roles.Values)
+                role.Skill4 = 2004;
+            BattleRun run = new BattleRun(input).Run();
+            int kofround = 0;
+            foreach (OutStepData step in run.steps)
+            {
+                if (step.flowSwitchType == BattleFlowSwitchType.SwitchKofRound)
+                    kofround++;
+                Assert.Equal(kofround, step.kofround);
+            }
+            Assert.True(kofround >= 2);
+        }
     }
 }
