@@ -1263,6 +1263,7 @@ namespace UI
                     m_OnlineBtn.SetActive(true);
                     UpdateActivityPos();
                 }
+                DataManager.getOnlineData().m_onlineTime = DataManager.getOnlineData().GetRemainTime();
                 long time = DataManager.getOnlineData().m_onlineTime;
                 // A remaining time of 0 means the reward is ready, so the dot is shown with a
                 // ready label instead of a countdown.
