@@ -32,7 +32,7 @@ namespace UI
             mGrid = PanelTools.Find(Root, "List/ScrollView/Grid");
             myScoll = mGrid.GetComponent<OptimizeScroll>();
 
-            m_clostBtn = PanelTools.Find(Root, "ButtonClose ");
+            m_clostBtn = PanelTools.Find(Root, "ButtonClose");
             allotItem = prefabs[1];
             SetVisible(false);
         }
