@@ -86,6 +86,11 @@ namespace UI
 
         public void UpdateUI(List<MsgData> msgdata)
         {
+            MsgData chapterMsg = Singleton<Tools>.me.GetSingleData(Net.Convert.MsgId2Int(MsgId.ACK_LABOUR_INSTANCE_CHAPTER), msgdata);
+            if (chapterMsg != null)
+            {
+                DataManager.getLabourData().mInsChapterData = MsgJson.JsonDeserializeObject<LabourInsChapterMsg>(chapterMsg.Data).ChapterInfo;
+            }
             int cid = DataManager.getLabourData().mOpenId;
             if (UserData.me.player.Labour.InstanceData.DailyTimes.ContainsKey(cid - 300))
             {

@@ -73,6 +73,7 @@ namespace UI
 
         void OnInstanceClick(GameObject go)
         {
+            DataManager.getLabourData().OpenLabourinstance();
             Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.LabourInsMainPanel);
         }
     }
