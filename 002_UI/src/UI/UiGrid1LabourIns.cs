@@ -15,7 +15,7 @@ namespace UI
         const PanelID id = PanelID.GridLabourInstance;
         public override string GetResPath()
         {
-            return "UIGrid.pfefab";
+            return "UIGrid.prefab";
         }
         public override PanelID GetPanelID()
         {
