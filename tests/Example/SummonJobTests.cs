@@ -27,6 +27,12 @@ namespace Tests.Client
                 client.Tap("MainPanel/AnchorBottomRight/ButtonZhaoHuan");
                 Assert.Equal(10001, DataManager.getCallRewardData().m_souBoxData.CardID);
 
+                client.Tap("CallHeroPanel/VipDraw/BenZhou/TuBiao");
+                Assert.Equal("Warrior", client.Labels(UI.PanelID.UIVipDrawPanel)["Title/Label_Name"]);
+                Assert.Equal("300", client.Labels(UI.PanelID.UIVipDrawPanel)["ZuanShiZhaoHuan/diamondName"]);
+                client.ToMain();
+                client.Tap("MainPanel/AnchorBottomRight/ButtonZhaoHuan");
+
                 client.Tap("CallHeroPanel/DiamondDraw/ZuanShiShiLianZhao");
                 UILabel tip = UI.PanelManage.me.getPanelById(UI.PanelID.PromptPanel).Root.transform.Find("Sprite/TipsLabel").GetComponent<UILabel>();
                 Assert.Equal(StringManager.me.GetById(StringIndex.Name17), tip.text);
