@@ -1,0 +1,40 @@
+using ClientStart;
+using UI;
+using Xunit;
+
+namespace Tests.Client
+{
+    /// <summary>
+    /// The other releases' logins: their sign-in, account and server-list addresses are settings the start points at
+    /// the stand-in (none names the fixed addresses); the TW account screen, as the TW start shows it, signs in there and
+    /// shows the sign-in service's refusal.
+    /// </summary>
+    [Collection("example")]
+    public class ReleaseLoginJobTests
+    {
+        readonly ExampleClient client;
+
+        public ReleaseLoginJobTests(ExampleClient client)
+        {
+            this.client = client;
+        }
+
+        [Fact]
+        public void TheTwSignInGoesToTheStandInAndShowsItsRefusal()
+        {
+            client.ToMain();
+            string standIn = "http://127.0.0.1:" + client.server.Port + "/";
+            foreach (string address in new[] { UITwAccountManager.AccountsAddress, UITwAccountManager.TokenAddress,
+                UITwRegister.RegisterAddress, DownloadManager.TWNotifyAddress, UITwLoginMain.ServerListAddress,
+                UIMlLoginMain.ServerListAddress, UIThaiLoginMain.ServerListAddress })
+                Assert.StartsWith(standIn, address);
+
+            // as the TW start opens it (UiLoadingRes)
+            Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.TwAccountManager, null, true);
+            client.Tap("TwAccountManager/LoginBtn");
+            Assert.Equal("Sign-in refused", PanelManage.me.getPanelById(PanelID.PromptPanel).Root.transform.Find("Sprite/TipsLabel").GetComponent<UILabel>().text);
+            Assert.True(Program.Visible(PanelID.TwAccountManager));
+            Assert.False(Program.Visible(PanelID.TwLoginMain));
+        }
+    }
+}
