@@ -19,7 +19,8 @@ namespace ClientStart
     /// name (and password, digits) into the login screen's fields, clicks its button, follows the tutorial's guide and
     /// runs until the main screen shows, then a few seconds more. --replies gives the stand-in the server's answers (a
     /// folder of route files). --tap then taps each control in turn, "PanelID/child/path", as the player's finger does,
-    /// with two seconds of frames after each ("PanelID/child/path=TEXT" types TEXT into that input field instead). It ends printing the visible screens and the text of their active labels.
+    /// with two seconds of frames after each (waiting up to --seconds for a control not there yet; "PanelID/child/path=TEXT"
+    /// types TEXT into that input field instead). It ends printing the visible screens and the text of their active labels.
     /// --release starts another release (Game.eReleaseVersion): it runs until that release's login screen shows and taps
     /// there (without --login); its sign-in and account addresses are settings pointed at the stand-in too.
     /// </summary>
@@ -47,7 +48,7 @@ namespace ClientStart
                     while (i + 1 < args.Length && !args[i + 1].StartsWith("--")) taps.Add(args[++i]);
                 }
                 else if (args[i] == "--port" && i + 1 < args.Length) port = int.Parse(args[++i]);
-                else if (args[i] == "--seconds" && i + 1 < args.Length) seconds = float.Parse(args[++i]);
+                else if (args[i] == "--seconds" && i + 1 < args.Length) sTapSeconds = seconds = float.Parse(args[++i]);
                 else if (args[i] == "--release" && i + 1 < args.Length) sRelease = Release(args[++i]);
                 else
                 {
@@ -74,12 +75,9 @@ namespace ClientStart
                     reached = RunUntil(seconds, delegate { return Visible(PanelID.MainPanel); });
                     // A little longer, for what the main screen starts (the main scene's load, the guide's next talk).
                     RunUntil(SettleSeconds, delegate { return false; });
-                    foreach (string control in taps)
-                        if (reached) reached = control.Contains("=") ? Type(control) : Tap(control);
                 }
-                else if (reached)
-                    foreach (string control in taps)
-                        if (reached) reached = control.Contains("=") ? Type(control) : Tap(control);
+                foreach (string control in taps)
+                    if (reached) reached = control.Contains("=") ? Type(control) : Tap(control);
                 Console.WriteLine("visible screens: " + VisibleScreens());
                 if (taps.Count > 0) PrintLabels();
                 return reached ? 0 : 1;
@@ -117,6 +115,7 @@ namespace ClientStart
             game.ScreenBottomBg = new GameObject("ScreenBottomBg");
             game.ScreenBottomBg.transform.SetParent(go.transform, false);
             game.ScreenBottomBg.SetActive(false);
+            game.mBagItemPrefab = Resources.Load<GameObject>("UIPrefab/UiBagItem");
             go.SetActive(true);
         }
 
@@ -216,12 +215,10 @@ namespace ClientStart
         /// </summary>
         public static bool Tap(string control)
         {
-            int slash = control.IndexOf('/');
-            PanelID id;
-            Transform target = !Enum.TryParse(slash < 0 ? control : control.Substring(0, slash), out id) || !Visible(id) ? null
-                : slash < 0 ? PanelManage.me.getPanelById(id).Root.transform
-                : PanelManage.me.getPanelById(id).Root.transform.Find(control.Substring(slash + 1));
-            if (target == null || !target.gameObject.activeInHierarchy)
+            Transform target = Control(control);
+            // Not there yet (a battle still playing, a reply on its way): the player waits for it, up to --seconds.
+            if (target == null) RunUntil(sTapSeconds, delegate { return (target = Control(control)) != null; });
+            if (target == null)
             {
                 Console.WriteLine("tap: no control " + control);
                 return false;
@@ -232,18 +229,28 @@ namespace ClientStart
             return true;
         }
 
+        static float sTapSeconds = 120f;
+
+        static Transform Control(string control)
+        {
+            int slash = control.IndexOf('/');
+            PanelID id;
+            Transform target = !Enum.TryParse(slash < 0 ? control : control.Substring(0, slash), out id) || !Visible(id) ? null
+                : slash < 0 ? PanelManage.me.getPanelById(id).Root.transform
+                : PanelManage.me.getPanelById(id).Root.transform.Find(control.Substring(slash + 1));
+            return target == null || !target.gameObject.activeInHierarchy ? null : target;
+        }
+
         /// <summary>
         /// As the player's keyboard does: "PanelID/child/path=TEXT" types TEXT into the input field there (emptied first).
         /// </summary>
         public static bool Type(string control)
         {
             int eq = control.IndexOf('=');
-            string path = control.Substring(0, eq), slash = path.Substring(path.IndexOf('/') + 1);
-            PanelID id;
-            Transform target = Enum.TryParse(path.Substring(0, path.IndexOf('/')), out id) && Visible(id)
-                ? PanelManage.me.getPanelById(id).Root.transform.Find(slash) : null;
+            string path = control.Substring(0, eq);
+            Transform target = Control(path);
             UIInput input = target == null ? null : target.GetComponent<UIInput>();
-            if (input == null || !target.gameObject.activeInHierarchy)
+            if (input == null)
             {
                 Console.WriteLine("type: no input " + path);
                 return false;

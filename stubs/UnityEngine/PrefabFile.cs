@@ -133,6 +133,8 @@ namespace UnityEngine
                 if (c == null) Debug.LogWarning(where + ": no " + type.Name + " at " + text);
                 return c;
             }
+            // A mesh is read from its file under the resources root (the path is the value).
+            if (type == typeof(Mesh)) return Resources.Load<Mesh>(text);
             if (typeof(Object).IsAssignableFrom(type) && !type.IsAbstract && type != typeof(GameObject)
                 && !typeof(Component).IsAssignableFrom(type))
             {
@@ -152,8 +154,9 @@ namespace UnityEngine
             if (path == "." || path.Length == 0) return root;
             foreach (string part in path.Split('/'))
             {
-                string seg = part.Trim();
-                if (seg.Length == 0 || seg == ".") continue;
+                // A name keeps its own spaces (Unity allows "Bg "); only the line's ends are trimmed.
+                string seg = part;
+                if (seg.Trim().Length == 0 || seg == ".") continue;
                 Transform next = cur.Find(seg);
                 if (next == null)
                 {
