@@ -9,7 +9,7 @@ using Xunit;
 namespace Tests.Client
 {
     /// <summary>
-    /// Notices and pop-ups: the stamina tips, the prompts, the effect, the unlock, open-system and reward screens show
+    /// Notices and pop-ups: the notice banner, the stamina tips, the prompts, the effect, the unlock, open-system and reward screens show
     /// what their callers hand them, and their buttons run the callers' actions.
     /// </summary>
     [Collection("example")]
@@ -30,6 +30,11 @@ namespace Tests.Client
         [Fact]
         public void ThePopUpsShowWhatTheirCallersHandThem()
         {
+            client.ToMain();
+
+            // the loop notice of the login's ACK_LOOP_NOTIFY scrolls in the banner a minute after the login
+            UILabel banner = PanelManage.me.GetPanel<UiTvPanel>(PanelID.TvPanel).Root.transform.Find("SystemPromopt1").GetComponent<UILabel>();
+            Assert.True(client.Run(90, delegate { return banner.text == "Double drops in the campaign this weekend!"; }));
             client.ToMain();
 
             // holding the stamina shows its tips: the purchases against VIP 1's allowance (vip.csv)
