@@ -39,10 +39,11 @@ namespace Tests.Client
             client.Run(2f, delegate { return false; });
         }
 
-        // The reward pop-up's list holds the reward of that amount.
+        // The reward pop-up shows, its list holding the reward of that amount.
         static void AssertRewardListed(int count)
         {
             Assert.Contains(DataManager.getMailData().mItemList, i => i.count == count);
+            Assert.True(Program.Visible(PanelID.MailRewardPanel));
         }
 
         void Keeping(Action job)
