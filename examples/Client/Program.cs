@@ -99,6 +99,8 @@ namespace ClientStart
             game.useOutNetUrl = false;
             game.IsOpenSdk = false;
             game.eReleaseVersion = EReleaseVersion.CHINA;
+            // The scene's bag item template, the one the bag lists its items with.
+            game.mBagItemPrefab = Resources.Load<GameObject>("UIPrefab/UIBag_1");
             game.ScreenBottomBg = new GameObject("ScreenBottomBg");
             game.ScreenBottomBg.transform.SetParent(go.transform, false);
             game.ScreenBottomBg.SetActive(false);

@@ -21,6 +21,17 @@ namespace Tests.Client
 
         const string Cards = "GridInstancePanel/ContentList/ScrollViewList/Scroll View/grid/UiGridItem_";
 
+        // From the stage's screen: its formation (the three cards), the team check, the battle, to its end screen.
+        void PlayToEnd(PanelID grid, PanelID end)
+        {
+            string cards = grid + "/ContentList/ScrollViewList/Scroll View/grid/UiGridItem_";
+            client.Tap("InstanceDescPanel/StartBattle", cards + "10001", cards + "10002", cards + "10003",
+                grid + "/StartBattle", "GridEnemyCheck/StartBattle");
+            Assert.True(client.Run(300, delegate { return Program.Visible(end) || Program.Visible(PanelID.BattleFailPanel); }));
+            Assert.True(Program.Visible(end));
+            client.Run(5, delegate { return false; });
+        }
+
         [Fact]
         public void ACampaignBattlePlaysToTheWinScreenAndRecordsTheStage()
         {
@@ -28,7 +39,7 @@ namespace Tests.Client
             client.Tap("MainPanel/AnchorBottomRight/ButtonJuQing", "InstancePanel/Items/InstanceItem101/Mission2");
             Assert.Equal("Wolf Den", client.Labels(PanelID.InstanceDescPanel)["Title"]);
             client.Tap("InstanceDescPanel/StartBattle", Cards + "10001", Cards + "10002", Cards + "10003",
-                "GridInstancePanel/StartBattle", "GridEnemyCheck/StartBattle", "BattlePanelClient/Content/ButtonAuto");
+                "GridInstancePanel/StartBattle", "GridEnemyCheck/StartBattle");
 
             Assert.True(client.Run(300, delegate { return Program.Visible(PanelID.BattleWinPanel) || Program.Visible(PanelID.BattleFailPanel); }));
             client.Run(5, delegate { return false; });
@@ -36,6 +47,26 @@ namespace Tests.Client
             Assert.Equal(3, Singleton<UserData>.me.player.Instance.Instances[10102]);
             Assert.Equal("400", client.Labels(PanelID.BattleWinPanel)["Atrribute/Gold/Label"]);
             Restore();
+        }
+
+        [Fact]
+        public void TrainingAndGodAnimalBattlesPlayToTheirWinScreens()
+        {
+            client.ToMain();
+            client.Tap("MainPanel/AnchorBottomRight/ButtonActive", "ActivityMainScenePanel/scrollView/Select/XiuXingZhiDiBtn",
+                "ActivityMainScenePanel/gotoArea/JinRuButton", "ActivityTrainPanel/HaiZeiBaoZang/YiJi/Tu", "ActivityTrainPanel/HaiZeiBaoZang/ErJi/NanDu1");
+            PlayToEnd(PanelID.GridTrainPanel, PanelID.TrainWinPanel);
+            Assert.Equal("100%", client.Labels(PanelID.TrainWinPanel)["Atrribute/WanChengJinDu/Label"]);
+
+            client.ToMain();
+            const string Lair = "ActivityGodAnimalPanel/ScrollViewBody/ScrollView/Grid/ShenShou0/";
+            client.Tap("MainPanel/AnchorBottomRight/ButtonActive", "ActivityMainScenePanel/scrollView/Select/ShenYuanLaoLongBtn",
+                "ActivityMainScenePanel/gotoArea/JinRuButton", Lair + "YiJiJieMian/Tu", Lair + "ErJiJieMian/ScrollViewBody/ScrollView/Grid/UiInsItem/NanDu1");
+            PlayToEnd(PanelID.GridGodAnimalPanel, PanelID.BattleWinPanel);
+            Assert.Equal(3, Singleton<UserData>.me.player.Instance.Instances[80101]);
+            Singleton<UserData>.me.player.Instance.Instances.Remove(80101);
+            Singleton<UserData>.me.player.Instance.Instances.Remove(70101);
+            Singleton<UserData>.me.player.Coin = 50000;
         }
 
         // The example player as the other tests expect it: the stage record, the coins and the bag before the reply's drops.
