@@ -77,5 +77,28 @@ namespace Tests.Client
             player.Coin = 50000;
             BagList.me.UpdateCountOrAddOrDel(20001, 5);
         }
+
+        [Fact]
+        public void AWorldBossBattleEndsOnItsFinishScreenWithTheServersResult()
+        {
+            client.ToMain();
+            client.Tap("MainPanel/AnchorTopLeft/WorldBoss");
+            Dictionary<string, string> boss = client.Labels(PanelID.WorldBossMain);
+            Assert.Equal("Ogre", boss["Title/Label_Name"]);
+            Assert.EndsWith("3", boss["ShengYuCiShu"]);
+            const string Cards = "GridWorldBoss/ContentList/ScrollViewList/Scroll View/grid/UiGridItem_";
+            client.Tap("WorldBossMain/KaiShiTiaoZhan", Cards + "10001", Cards + "10002", Cards + "10003", "GridWorldBoss/StartBattle", "GridEnemyCheck/StartBattle");
+            Assert.True(client.Run(300, delegate { return Program.Visible(PanelID.WorldBossFinishPanel); }));
+
+            // the client's own result is the one the reply carries (the library's Server host for this battle)
+            BattleClient.PVEBattleResultData played = new BattleClient.PVEBattleResultData();
+            Singleton<BattleClient.BattleClient>.me.FillPVEBattleResult(ref played);
+            string reply = System.IO.File.ReadAllText(System.IO.Path.Combine(ExampleClient.Replies, "worldboss", "finish.json"));
+            Net.Data.PVEBattleClientFinishMsg server = Net.MsgJson.JsonDeserializeObject<Net.Data.PVEBattleClientFinishMsg>(
+                System.Text.Json.JsonDocument.Parse(reply).RootElement[0].GetProperty("Data").GetRawText());
+            Assert.True(BattleClient.PVEBattleResultData.IsEqual(played, server.Result));
+            Assert.Equal("2", client.Labels(PanelID.WorldBossFinishPanel)["Up/Rank"]);
+            Singleton<UserData>.me.player.Coin = 50000;
+        }
     }
 }
