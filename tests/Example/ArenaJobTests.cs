@@ -1,0 +1,46 @@
+using System.Collections.Generic;
+using BattleClient;
+using Client.Data;
+using ClientStart;
+using UI;
+using Xunit;
+
+namespace Tests.Client
+{
+    /// <summary>
+    /// The arena, KOF and expedition jobs on the example's input: each battle played on the library to its end screen.
+    /// </summary>
+    [Collection("example")]
+    public class ArenaJobTests
+    {
+        readonly ExampleClient client;
+
+        public ArenaJobTests(ExampleClient client)
+        {
+            this.client = client;
+        }
+
+        [Fact]
+        public void AChallengeInTheArenaPlaysTheServersBattleToTheWinScreen()
+        {
+            client.ToMain();
+            client.Tap("MainPanel/AnchorBottomRight/ButtonActive", "ActivityMainScenePanel/scrollView/Select/JingJiChangBtn",
+                "ActivityMainScenePanel/gotoArea/JinRuButton");
+            Dictionary<string, string> arena = client.Labels(PanelID.ArenaPanel);
+            Assert.Equal("Rival One", arena["DuiZhanXinXi/WanJiaXinXi/WanJiaXinXi1/WanJiaMingZi"]);
+            Assert.Equal("500", arena["JiFen/DangQianJiFen"]);
+
+            string grid = "GridArenaAttackPanel/ContentList/ScrollViewList/Scroll View/grid/UiGridItem_";
+            client.Tap("ArenaPanel/DuiZhanXinXi/WanJiaXinXi/WanJiaXinXi1/TiaoZhan", grid + "10001", grid + "10002", grid + "10003",
+                "GridArenaAttackPanel/StartBattle", "GridEnemyCheck/StartBattle", "ArenaWinPanel");
+
+            // the client's battle agreed with the server's Result, and arena/finish moved the player to the rival's place
+            Assert.True(BattleManageController.Instance.GetPVPServerResultData().WinBattle);
+            Assert.Equal(27, Singleton<BattleClient.BattleClient>.me.step);
+            Assert.Equal(38, Singleton<UserData>.me.player.Arena.TopData.Position);
+            Dictionary<string, string> win = client.Labels(PanelID.ArenaWinPanel);
+            Assert.Equal("39", win["Up/Rank"]);
+            Assert.Equal("Rival One", win["Down/Name"]);
+        }
+    }
+}
