@@ -42,5 +42,21 @@ namespace Tests.Client
             Assert.Equal("39", win["Up/Rank"]);
             Assert.Equal("Rival One", win["Down/Name"]);
         }
+
+        [Fact]
+        public void AKofFightPlaysTheServersThreeOnThreeBattleToTheWinScreen()
+        {
+            client.ToMain();
+            client.Tap("MainPanel/AnchorBottomRight/ButtonActive", "ActivityMainScenePanel/scrollView/Select/KOFBtn",
+                "ActivityMainScenePanel/gotoArea/JinRuButton");
+            Assert.Equal("30", client.Labels(PanelID.KOFMainPanel)["DangQianJiFen/JiFen"]);
+
+            // matching (kof/rand) goes on to the ready screen (kof/ready) by itself; the fight is kof/fight's battle
+            client.Tap("KOFMainPanel/PiPeiButton", "KOFReadyPanel/KaiShiButton", "KOFWinPanel");
+
+            Assert.Equal(46, Singleton<BattleClient.BattleClient>.me.step);
+            Assert.Equal(45, Singleton<UserData>.me.player.Kof.Top.Score);
+            Assert.StartsWith("15", client.Labels(PanelID.KOFWinPanel)["winGroup/JiFen"]);
+        }
     }
 }
