@@ -44,8 +44,10 @@ namespace UI
             {
                 if (onlyProf.Contains(cards[i].data.CardProf))
                 {
+                    GameObject go = PanelTools.AddChild(grid.gameObject, itemPre);
+                    go.name = "Hero" + cards[i].data.Id;
                     QCTHeroListItem item = new QCTHeroListItem();
-                    item.Init(PanelTools.AddChild(grid.gameObject, itemPre), OnBuyBack);
+                    item.Init(go, OnBuyBack);
                     item.UpdateShow(cards[i], true);
                     items.Add(item);
                 }
