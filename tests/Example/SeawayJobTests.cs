@@ -1,0 +1,47 @@
+using Client.Data;
+using ClientStart;
+using DataMgr;
+using UI;
+using Xunit;
+
+namespace Tests.Client
+{
+    /// <summary>
+    /// The great route (seaway) from the activity screen: the islands and boats of the map, escorting the player's boat on
+    /// a chosen way with its defence saved, and the battle log's replay played on the battle library to the win screen.
+    /// </summary>
+    [Collection("example")]
+    public class SeawayJobTests
+    {
+        readonly ExampleClient client;
+
+        public SeawayJobTests(ExampleClient client)
+        {
+            this.client = client;
+        }
+
+        const string Enter = "ActivityMainScenePanel/gotoArea/JinRuButton";
+        const string Cards = "GreatMyBoatDefend/ContentList/ScrollViewList/Scroll View/grid/UiGridItem_";
+
+        [Fact]
+        public void ABoatIsEscortedOnAWayAndTheLogsBattleIsReplayed()
+        {
+            client.ToMain();
+            client.Tap("MainPanel/AnchorBottomRight/ButtonActive", "ActivityMainScenePanel/scrollView/Select/WeiDaHangLuBtn", Enter);
+            Assert.Equal("Island Lord", client.Labels(PanelID.GreatRoute)["IslandItems/UiSeawayInfo2/Name"]);
+            Assert.Equal("Sea Trader", client.Labels(PanelID.GreatRoute)["UiSeawayMain_1/Name"]);
+
+            client.Tap("GreatRoute/YunSongButton", "GreatMyShip/StartButton", "GreatLuXian/SelectWay/Zhong", "GreatLuXian/ZiJiButton",
+                Cards + "10001", Cards + "10002", "GreatMyBoatDefend/QueDingButton");
+            Assert.Equal((int)BoatState.QUICK_MATCH, DataManager.getSeawayData().myBoat.boat.State);
+            Assert.Equal(new[] { 10001, 10002, 0, 0, 0, 0, 0 }, DataManager.getSeawayData().boatdefend);
+            System.Array.Clear(DataManager.getSeawayData().boatdefend);
+
+            client.ToMain();
+            client.Tap("MainPanel/AnchorBottomRight/ButtonActive", "ActivityMainScenePanel/scrollView/Select/WeiDaHangLuBtn", Enter,
+                "GreatRoute/JiLuButton", "GreatLog/ScrollViewBody/ScrollView/Grid/000/HuiFangButton");
+            Assert.True(client.Run(300, delegate { return Program.Visible(PanelID.GreatBattleWin) || Program.Visible(PanelID.BattleFailPanel); }));
+            Assert.True(Program.Visible(PanelID.GreatBattleWin));
+        }
+    }
+}
