@@ -176,6 +176,7 @@ namespace UI
             // holds components of those rows.
             ClearItems();
             index = 0;           
+            DataManager.getLabourData().UpdateLabourMemList();
             List<LabourMember> list = DataManager.getLabourData().LabourMemList;
 
             // Sorts the shared LabourMemList in place, so its order changes for every other reader
