@@ -14,16 +14,29 @@ namespace Tests.Client
     {
         public static readonly string Replies = Path.Combine(Path.GetDirectoryName(Program.FindResources()), "..", "examples", "Client", "replies");
 
+        bool mAtMain;
+
         public ExampleClient() : base(Replies)
         {
         }
 
         /// <summary>
-        /// At the main screen with nothing over it: logs in the first time, else hides every other screen and shows it.
+        /// At the main screen with nothing over it and the example player's data as the login gives it: logs in the
+        /// first time, else logs in again, auto battle off (the login request, whose record the client takes as at the
+        /// start: a test's changes to the player's cards, bag or totals are gone), hides every other screen and shows it.
         /// </summary>
         public void ToMain()
         {
-            Assert.True(AtMain());
+            if (mAtMain)
+            {
+                // the battle's auto as a player new to it has it (the choice is saved on the device)
+                Singleton<PlayerPrefabManager>.me.SetToLocalBoolNomal(PlayerPreName.BattleAuto, false);
+                bool answered = false;
+                Net.HttpMgr.me.SendMsg("login", delegate { answered = true; }, false, Net.UrlParam.GenParams("uid", "tester"),
+                    Net.UrlParam.GenParams("keysum", "123"), Net.UrlParam.GenParams("sex", 1), Net.UrlParam.GenParams("nick", "tester"));
+                Assert.True(Run(10, delegate { return answered; }));
+            }
+            Assert.True(mAtMain = AtMain());
             foreach (PanelID id in System.Enum.GetValues(typeof(PanelID)))
                 if (id != PanelID.MainPanel && Program.Visible(id)) PanelManage.me.getPanelById(id).SetVisible(false);
             if (!Program.Visible(PanelID.MainPanel)) PanelManage.me.getPanelById(PanelID.MainPanel).SetVisible(true);
