@@ -120,7 +120,7 @@ namespace ClientStart
         }
 
         /// <summary>
-        /// Runs frames (with a little real time for the HTTP replies) until done() holds or the frames of that many
+        /// Runs frames (each after the HTTP replies in flight have come) until done() holds or the frames of that many
         /// seconds have run (counted in frames: the game may stop its clock, Time.timeScale 0, while a guide waits).
         /// </summary>
         public static bool RunUntil(float seconds, Func<bool> done)
@@ -138,6 +138,8 @@ namespace ClientStart
                 if (done()) return true;
                 if (sFollowGuide) FollowGuide();
                 Thread.Sleep(1);
+                // the server's replies come within a frame, as on a fast network, however busy the machine is
+                for (int wait = 0; StandIn.NetworkBusy && wait < 5000; wait++) Thread.Sleep(1);
             }
             return done();
         }

@@ -32,6 +32,10 @@ namespace UnityEngine
             Engine.RunFrame(deltaTime);
         }
 
+        // True while a WWW request has not finished: a driver that wants the replies within a frame, as on a fast
+        // network, waits for it before the next frame.
+        public static bool NetworkBusy { get { return WWW.InFlight > 0; } }
+
         // Destroys every object, forgets DontDestroyOnLoad, resets Time, clears PlayerPrefs in memory and the
         // Resources cache.
         public static void Reset()

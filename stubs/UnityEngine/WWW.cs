@@ -37,6 +37,10 @@ namespace UnityEngine
     public sealed class WWW
     {
         static readonly HttpClient sClient = new HttpClient();
+        static int sInFlight;
+
+        // How many requests have not finished yet (StandIn.NetworkBusy).
+        internal static int InFlight { get { return System.Threading.Volatile.Read(ref sInFlight); } }
 
         readonly string mUrl;
         volatile bool mDone;
@@ -54,6 +58,7 @@ namespace UnityEngine
         WWW(string url, byte[] postData, bool post)
         {
             mUrl = url;
+            System.Threading.Interlocked.Increment(ref sInFlight);
             Task.Run(delegate { Fetch(postData, post); });
         }
 
@@ -92,6 +97,7 @@ namespace UnityEngine
             {
                 if (mBytes == null) mBytes = new byte[0];
                 mDone = true;
+                System.Threading.Interlocked.Decrement(ref sInFlight);
             }
         }
 
