@@ -5,7 +5,8 @@ using Xunit;
 namespace Tests.Client
 {
     /// <summary>
-    /// The exchanges on the example's input: diamonds to coins and to vigour (item/exchange), from the main screen's plus buttons.
+    /// The exchanges on the example's input: diamonds to coins and to vigour (item/exchange) from the main screen's plus buttons, and to skill
+    /// points from the hero's skill page.
     /// </summary>
     [Collection("example")]
     public class ExchangeJobTests
@@ -39,6 +40,13 @@ namespace Tests.Client
 
                 client.Tap("ChangeToCoin/ButtonBack", "MainPanel/AnchorTop/TopArea/VigourSprite/JiaSprite", "ChangeToVigour/Button1");
                 Assert.Equal("180/63", client.Labels(PanelID.MainPanel)["AnchorTop/TopArea/VigourSprite/BgSprite/Label"]);
+
+                // the skill points' buy button shows when none are left
+                client.ToMain();
+                player.SkillPoint = new Net.Data.SkillPoint();
+                client.Tap("MainPanel/AnchorBottomLeft/ButtonCard", "HeroListPanel/List/ScrollView/Grid/UiListHero_1(Clone)",
+                    "CardPanel/UiCardTab/ButtonSkill", "CardPanel/UiCardSkill/SkillPoint/Button", "ChangeToSkillPoint/Button1");
+                Assert.Equal(30, player.SkillPoint.Value);
             }
             finally
             {
