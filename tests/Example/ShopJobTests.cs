@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Client.Data;
 using ClientStart;
 using UI;
@@ -7,8 +8,9 @@ namespace Tests.Client
 {
     /// <summary>
     /// The shops on the example's input: the shop screen from the main screen, refreshing the VIP shop (shop/ref) and
-    /// selling from the shop (item/groceries). No control opens the VIP shop (UiMain.shopVipClick is wired to none) or
-    /// the sell screen outside the arena and crusade pages, so the test opens them as their code does.
+    /// the crusade page's goods
+    /// (expd/openshop) and selling from the shop (item/groceries). No control opens the VIP shop (UiMain.shopVipClick is
+    /// wired to none), and the crusade page is the expedition screen's, so the test opens them as their code does.
     /// </summary>
     [Collection("example")]
     public class ShopJobTests
@@ -34,7 +36,12 @@ namespace Tests.Client
                 client.Tap("VipShopPanel/ShuanXin");
                 Assert.Equal(new[] { 20001, 20002 }, System.Array.ConvertAll(UserData.me.player.Shop.Items, i => i.Id));
 
-                Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.ShopSellPanel, null, true);
+                // the crusade page, as the expedition screen's button opens it: its goods, and the sell screen over it
+                UIShopManager.mType = ShopType.YiJi;
+                Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.ShopPanel, null);
+                client.Run(2f, delegate { return false; });
+                Assert.Contains(new KeyValuePair<string, string>("ScrollViewBody/ScrollView/Grid/UiShopMain_1/WuPinTu/MingCheng", "Advance Stone"), Program.Labels(PanelID.ShopPanel));
+                Assert.True(Program.Visible(PanelID.ShopSellPanel));
                 Assert.Equal("400", client.Labels(PanelID.ShopSellPanel)["XinXi/JinQian"]);
                 client.Tap("ShopSellPanel/ButtonQueDing");
                 Assert.Equal(50400, UserData.me.player.Coin);
@@ -44,6 +51,7 @@ namespace Tests.Client
             {
                 UserData.me.player.Coin = coin;
                 BagList.me.UpdateCountOrAddOrDel(20003, 2);
+                UIShopManager.mType = ShopType.PuTong;
             }
         }
     }
