@@ -40,7 +40,7 @@ namespace Tests.Client
 
             Assert.True(Program.Type("ChatPanel/ShuRuKuang/Input=Hi all"));
             client.Tap("ChatPanel/ShuRuKuang/FaSong");
-            Assert.Contains("[91520DFF]Hi all[-]", Texts(PanelID.ChatPanel));
+            Assert.True(client.Run(30, delegate { return Texts(PanelID.ChatPanel).Contains("[91520DFF]Hi all[-]"); }));
 
             client.ToMain();
             client.Tap("MainPanel/AnchorBottomLeft/LiaoTian/ButtonSet", "ChatSelect/ShiJie");

@@ -32,7 +32,8 @@ namespace Tests.Client
             // as the TW start opens it (UiLoadingRes)
             Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.TwAccountManager, null, true);
             client.Tap("TwAccountManager/LoginBtn");
-            Assert.Equal("Sign-in refused", PanelManage.me.getPanelById(PanelID.PromptPanel).Root.transform.Find("Sprite/TipsLabel").GetComponent<UILabel>().text);
+            UILabel tip = PanelManage.me.getPanelById(PanelID.PromptPanel).Root.transform.Find("Sprite/TipsLabel").GetComponent<UILabel>();
+            Assert.True(client.Run(30, delegate { return tip.text == "Sign-in refused"; }));
             Assert.True(Program.Visible(PanelID.TwAccountManager));
             Assert.False(Program.Visible(PanelID.TwLoginMain));
         }

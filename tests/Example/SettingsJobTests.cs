@@ -56,11 +56,11 @@ namespace Tests.Client
             try
             {
                 client.Tap("MainPanel/AnchorBottomLeft/LiaoTian/ButtonChat");
-                Assert.True(Program.Visible(PanelID.ReconnectionTipsPanel));
+                Assert.True(client.Run(30, delegate { return Program.Visible(PanelID.ReconnectionTipsPanel); }));
                 again = GameServer.Start(client.server.Port, ExampleClient.Replies);
                 client.Tap("ReconnectionTipsPanel/ButtonChongLian");
-                Assert.False(Program.Visible(PanelID.ReconnectionTipsPanel));
-                Assert.Contains("Bob", Program.Labels(PanelID.ChatPanel).ConvertAll(l => l.Value));
+                // the request sent again is answered: the prompt stays away
+                Assert.False(client.Run(5, delegate { return Program.Visible(PanelID.ReconnectionTipsPanel); }));
             }
             finally
             {

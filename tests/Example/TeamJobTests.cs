@@ -50,12 +50,12 @@ namespace Tests.Client
             Assert.Contains("Brave", System.IO.File.ReadAllText(System.IO.Path.Combine(Program.FindResources(), "Csv", "RandNick.csv")));
             Assert.NotEqual(UserData.me.player.User.Nick, random);
             client.Tap("TeamNameRandomPanel/ModifyTeamBT/Button1", "PromptPanel2/Sprite/ButtonConfirm");
-            Assert.False(Program.Visible(PanelID.TeamNameRandomPanel));
+            Assert.True(client.Run(30, delegate { return !Program.Visible(PanelID.TeamNameRandomPanel); }));
             Assert.Equal("BraveStormrider", client.Labels(PanelID.TeamInfoPanel)["TextureNick/nickLabel"]);
             Assert.Equal("BraveStormrider", client.Labels(PanelID.MainPanel)["AnchorTopLeft/HeadCover/Label"]);
 
             client.Tap("TeamInfoPanel/TeamInfoButtons/Button2", "TeamNameHeadPanel/ScrollViewBody/ScrollView/Grid/UiModifyIcon_1");
-            Assert.False(Program.Visible(PanelID.TeamNameHeadPanel));
+            Assert.True(client.Run(30, delegate { return !Program.Visible(PanelID.TeamNameHeadPanel); }));
             Assert.Equal(10002, UserData.me.player.User.HeadPort);
             Assert.Equal(Utils.GetHead2DName(10002), PanelManage.me.getPanelById(PanelID.TeamInfoPanel).Root.transform.Find("GridUpItem/TouXiang").GetComponent<UISprite>().spriteName);
         }
