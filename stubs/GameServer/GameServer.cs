@@ -1,8 +1,9 @@
 // Stand-in for the game's server (the real one is not part of this project): an HTTP server on 127.0.0.1 that answers
 // the client's requests (Net.HttpMgr posts form fields to <host>/api/<route>) so the client's code can run. Every reply
 // is the client's message list, a JSON array of {"MsgId": n, "Data": body}. "login" answers with the player record
-// (ACK_LOGIN) built from the request's uid and nick: everything else in it is zero or empty (an empty record for each
-// part the client reads, holding the empty lists and records it reads inside them; no cards, items or equipment).
+// (ACK_LOGIN) built from the request's uid and nick, at team level 1 (Level.csv's first row): everything else in it is
+// zero or empty (an empty record for each part the client reads, holding the empty lists and records it reads inside
+// them; no cards, items or equipment).
 // Every other route answers with an empty list. "notify" (the notice text the client fetches, on "/notify" beside the
 // API as its notice address has it) answers an empty text: no notice. Nothing is stored beyond the pid given to each
 // uid while the server runs.
@@ -187,7 +188,7 @@ namespace GameServerStandIn
             }
         }
 
-        // The player record of a new player: the uid, nick and pid, the server's clock, empty bit sets (an 8-byte count of
+        // The player record of a new player: the uid, nick and pid, team level 1, the server's clock, empty bit sets (an 8-byte count of
         // 0, base64) and an empty record for each other part.
         JsonObject Player(string uid, string nick)
         {
@@ -197,6 +198,7 @@ namespace GameServerStandIn
                 ["Uid"] = uid,
                 ["Sid"] = "",
                 ["Version"] = "",
+                ["TeamLevel"] = 1,
                 ["ServerTime"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds(),
                 ["User"] = new JsonObject { ["Uid"] = uid, ["Pid"] = Pid(uid), ["Nick"] = nick },
                 ["Bag"] = new JsonObject { ["Equip"] = new JsonObject(), ["Item"] = new JsonObject() },
