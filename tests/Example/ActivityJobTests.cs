@@ -92,7 +92,7 @@ namespace Tests.Client
         }
 
         [Fact]
-        public void TheSevenDayGiftsTheGrowthFundAndTheOnlineRewardGiveTheirRewards()
+        public void TheSevenDayGiftsTheGrowthFundTheOnlineRewardAndTheFirstRechargeGiveTheirRewards()
         {
             client.ToMain();
             Keeping(delegate
@@ -119,6 +119,14 @@ namespace Tests.Client
                 client.Tap("OnlineRewardPanel/Button");
                 Assert.Equal(820, Player.Diamond);
                 AssertRewardListed(20);
+
+                // the example player has recharged (a product) and not taken the first recharge's gifts
+                client.ToMain();
+                client.Tap("MainPanel/AnchorTopLeft/FirstPayButton");
+                Assert.Contains("Star Stone", Program.Labels(PanelID.FirstRerchargePanel).Select(l => l.Value));
+                client.Tap("FirstRerchargePanel/Button");
+                Assert.Equal(70000, Player.Coin);
+                AssertRewardListed(20000);
             });
         }
 
