@@ -187,18 +187,19 @@ namespace GameServerStandIn
             }
         }
 
-        // The player record of a new player: the uid, nick and pid, the server's clock, empty bit sets (an 8-byte count of
-        // 0, base64) and an empty record for each other part.
+        // The player record of a new player, made now: the uid, nick and pid, the server's clock (also the user's
+        // creation time), empty bit sets (an 8-byte count of 0, base64) and an empty record for each other part.
         JsonObject Player(string uid, string nick)
         {
             string noBits = Convert.ToBase64String(new byte[8]);
+            long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
             JsonObject player = new JsonObject
             {
                 ["Uid"] = uid,
                 ["Sid"] = "",
                 ["Version"] = "",
-                ["ServerTime"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds(),
-                ["User"] = new JsonObject { ["Uid"] = uid, ["Pid"] = Pid(uid), ["Nick"] = nick },
+                ["ServerTime"] = now,
+                ["User"] = new JsonObject { ["Uid"] = uid, ["Pid"] = Pid(uid), ["Nick"] = nick, ["CreateTime"] = now },
                 ["Bag"] = new JsonObject { ["Equip"] = new JsonObject(), ["Item"] = new JsonObject() },
                 ["Cards"] = new JsonObject(),
                 ["Friends"] = new JsonObject(),

@@ -46,12 +46,23 @@ namespace Tests.Client
             Assert.True(Program.Visible(PanelID.MailRewardPanel));
         }
 
+        // Runs the job, then puts back the coins, diamonds, bag counts and event records its replies change.
         void Keeping(Action job)
         {
             long coin = Player.Coin;
             int diamond = Player.Diamond;
+            Dictionary<int, int> bag = BagList.me.mBags.ToDictionary(i => i.item.Id, i => i.count);
+            int seven = Player.Event.SevenLogin;
+            Net.Data.OnlineReward online = Player.Event.OnlineReward;
             try { job(); }
-            finally { Player.Coin = coin; Player.Diamond = diamond; }
+            finally
+            {
+                Player.Coin = coin;
+                Player.Diamond = diamond;
+                foreach (KeyValuePair<int, int> item in bag) BagList.me.UpdateCountOrAddOrDel(item.Key, item.Value);
+                Player.Event.SevenLogin = seven;
+                Player.Event.OnlineReward = online;
+            }
         }
 
         [Fact]
@@ -102,6 +113,7 @@ namespace Tests.Client
                 Assert.Equal(7, Program.Labels(PanelID.Login7Day).Count(l => l.Key.EndsWith("BiaoQian/TianShu")));
                 client.Tap("Login7Day/ScrollViewBody/ScrollView/Grid/UiEvents_1/KeLingQu");
                 Assert.Equal(51000, Player.Coin);
+                Assert.Equal(2, Player.Event.SevenLogin);
                 AssertRewardListed(1000);
 
                 client.ToMain();
@@ -118,6 +130,7 @@ namespace Tests.Client
                 Assert.Equal("Exp Potion", client.Labels(PanelID.OnlineRewardPanel)["ScrollViewBody/UiBagItem/Name"]);
                 client.Tap("OnlineRewardPanel/Button");
                 Assert.Equal(820, Player.Diamond);
+                Assert.Equal(1, Player.Event.OnlineReward.Step);
                 AssertRewardListed(20);
 
                 // the example player has recharged (a product) and not taken the first recharge's gifts
@@ -162,6 +175,51 @@ namespace Tests.Client
                 Assert.Equal(51000, Player.Coin);
                 AssertRewardListed(1000);
             });
+        }
+
+        [Fact]
+        public void ThePowerRankingListsTheRanksOfTheReply()
+        {
+            client.ToMain();
+
+            client.Tap("MainPanel/AnchorTopLeft/ZhanLiBiPin");
+
+            Assert.True(Program.Visible(PanelID.ZhanLiBiPin));
+            Dictionary<string, string> labels = client.Labels(PanelID.ZhanLiBiPin);
+            string[] names = { "Ann", "Bo", "Cy", "tester" };
+            for (int i = 0; i < names.Length; i++)
+                Assert.Equal(names[i], labels["HuoDongPaiMing/ScrollView/Grid/00" + i + "/Name"]);
+            Assert.Equal("9800", labels["HuoDongPaiMing/ScrollView/Grid/000/Fp"]);
+            Assert.Equal(4, DataManager.getNewActivityData().mPos);
+            Assert.Equal("1500", labels["WoDePaiMing/Fp"]);
+
+            // the power rewards: the player's best power 1500 reaches the 1000 tier, whose claim shows its reward
+            Keeping(delegate
+            {
+                client.Tap("ZhanLiBiPin/BiaoQian/ZhanLiJiangLi", "ZhanLiBiPin/ZhanLiJiangLi/ScrollView/Grid/Item/Button");
+                Assert.Equal(55000, Player.Coin);
+                AssertRewardListed(5000);
+            });
+        }
+
+        [Fact]
+        public void TheDiscountPacksListTodaysOffersAndBuyingOneSendsItsRoute()
+        {
+            client.ToMain();
+            client.Tap("MainPanel/AnchorTopLeft/HuoDongBUtton");
+            TapTab(ActivityType.DiscountGift);
+
+            Assert.True(Program.Visible(PanelID.XianShiPanel));
+            Dictionary<string, string> labels = client.Labels(PanelID.XianShiPanel);
+            Assert.Equal("Exp Potion", labels["ScrollViewBody/ScrollView/Grid/UiXianShiRewardItem1/UiBagItem/Name"]);
+            Assert.Equal("3/3", labels["ScrollViewBody/ScrollView/Grid/UiXianShiRewardItem1/XianGouCiShu/CiShu"]);
+            Assert.False(PanelTools.Find(PanelManage.me.getPanelById(PanelID.XianShiPanel).Root, "ScrollViewBody/ScrollView/Grid/UiXianShiRewardItem4").activeSelf);
+
+            client.Tap("XianShiPanel/ScrollViewBody/ScrollView/Grid/UiXianShiRewardItem1");
+            Assert.Equal("50", client.Labels(PanelID.XianShiBuyPanel)["WuPinTu/JiaGe/JiaGe"]);
+            client.Tap("XianShiBuyPanel/Button");
+            // the reply is not read: the buying screen closes
+            Assert.False(Program.Visible(PanelID.XianShiBuyPanel));
         }
 
         [Fact]
