@@ -220,6 +220,20 @@ namespace Tests.Client
             client.Tap("XianShiBuyPanel/Button");
             // the reply is not read: the buying screen closes
             Assert.False(Program.Visible(PanelID.XianShiBuyPanel));
+
+            // the VIP discounts (event/limititemvipcounts gives each good's stock): buying one sends event/limititemvip
+            Keeping(delegate
+            {
+                client.ToMain();
+                client.Tap("MainPanel/AnchorTopLeft/HuoDongBUtton");
+                TapTab(ActivityType.XianShiZeKou);
+                Assert.True(Program.Visible(PanelID.LimitVipPanel));
+                Assert.Equal(10, DataManager.getNewActivityData().LimitVIPCount[100]);
+                Assert.Equal("Exp Potion", client.Labels(PanelID.LimitVipPanel)["DaoJu1/Name"]);
+                client.Tap("LimitVipPanel/DaoJu1/Button");
+                Assert.Equal(750, Player.Diamond);
+                AssertRewardListed(5);
+            });
         }
 
         [Fact]

@@ -429,6 +429,13 @@ namespace Client.Data
 
         void CallBack1(List<Net.MsgData> data)
         {
+            for (var i = 0; i < data.Count; i++)
+            {
+                if (data[i].MsgId == Convert.ToInt32(MsgId.ACK_EVENT_LIMITVIPCOUNTS))
+                {
+                    LimitVIPCount = Net.MsgJson.JsonDeserializeObject<Net.Data.LimitVipCounts>(data[i].Data).Counts;
+                }
+            }
             OpenSingleActivityPanel1(ActivityType.XianShiZeKou);
         }
 

@@ -56,6 +56,13 @@ namespace Net.Data
         public Int32 Times { get; set; }
     }
 
+    /* Vip限时折扣：每件商品（天 * 100 + 位置）的可购数 */
+    public class LimitVipCounts : NetMsg
+    {
+        public LimitVipCounts() { }
+        public Dictionary<int, int> Counts { get; set; }
+    }
+
     /* 嘉年华任务状态 */
     public class CarnivalMsg : NetMsg
     {
