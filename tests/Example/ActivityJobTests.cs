@@ -74,12 +74,15 @@ namespace Tests.Client
 
             Assert.True(Program.Visible(PanelID.ActionPanel));
             List<int> ids = Tabs().ConvertAll(t => t.id);
-            foreach (int id in new[] { 100, 101, 102, 105, 106, 107, 108, 109, 114, 115, 3000, 4000, 6000 }) Assert.Contains(id, ids);
+            foreach (int id in new[] { 100, 101, 102, 105, 106, 107, 108, 109, 114, 115, 2000, 3000, 4000, 6000, 6001, 6002 }) Assert.Contains(id, ids);
             // the ones the main screen opens have no tab
             foreach (int id in new[] { 103, 111, 112, 113, 116, 5000 }) Assert.DoesNotContain(id, ids);
             // the first tab shows: the configured welfare event of event/cfgeventinfo
             Assert.True(Program.Visible(PanelID.CfGwelfare));
             Assert.Equal("Welfare for every player during the event", client.Labels(PanelID.CfGwelfare)["MiaoShu/MiaoShuWenZi"]);
+            // a configured event without a screen of its own shows on its twin's
+            TapTab(ActivityType.CfDailyPay);
+            Assert.True(Program.Visible(PanelID.DailyPayPanel));
         }
 
         [Fact]

@@ -381,8 +381,11 @@ namespace Client.Data
                     return PanelID.LimitVipPanel;
                 case ActivityType.RechargeTotal:
                     return PanelID.DiamondRechargeTotal;
+                // The configured diamond-use, diamond-summon and daily-pay events have no screens of their own: they
+                // show on the screens of the same rewards (PanelIDs CfDiamondRewardPanel, CfDiamondCall and
+                // CfDailyPayPanel name no class).
                 case ActivityType.CfDiamondUse:
-                    return PanelID.CfDiamondRewardPanel;
+                    return PanelID.DiamondCallReward;
                 case ActivityType.CfCoinUse:
                     return PanelID.CfCoinRewardPanel;
                 case ActivityType.CfRecharge:
@@ -392,9 +395,9 @@ namespace Client.Data
                 case ActivityType.CfGwelfareInfo:
                     return PanelID.CfGwelfare;
                 case ActivityType.CfDiamondCall:
-                    return PanelID.CfDiamondCall;
+                    return PanelID.DiamondReward;
                 case ActivityType.CfDailyPay:
-                    return PanelID.CfDailyPayPanel;
+                    return PanelID.DailyPayPanel;
             }
             return PanelID.Null;
         }
