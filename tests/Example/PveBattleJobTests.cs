@@ -50,7 +50,7 @@ namespace Tests.Client
         }
 
         [Fact]
-        public void TrainingAndGodAnimalBattlesPlayToTheirWinScreens()
+        public void TrialTrainingAndGodAnimalBattlesPlayToTheirWinScreens()
         {
             client.ToMain();
             client.Tap("MainPanel/AnchorBottomRight/ButtonActive", "ActivityMainScenePanel/scrollView/Select/XiuXingZhiDiBtn",
@@ -64,6 +64,13 @@ namespace Tests.Client
                 "ActivityMainScenePanel/gotoArea/JinRuButton", Lair + "YiJiJieMian/Tu", Lair + "ErJiJieMian/ScrollViewBody/ScrollView/Grid/UiInsItem/NanDu1");
             PlayToEnd(PanelID.GridGodAnimalPanel, PanelID.BattleWinPanel);
             Assert.Equal(3, Singleton<UserData>.me.player.Instance.Instances[80101]);
+
+            client.ToMain();
+            client.Tap("MainPanel/AnchorBottomRight/ButtonActive", "ActivityMainScenePanel/scrollView/Select/YongZheShiLianBtn",
+                "ActivityMainScenePanel/gotoArea/JinRuButton", "ActivityTrialPanel/SiWangMuDi/YiJi/Tu", "ActivityTrialPanel/UiYongZheShiLianMain_1/NanDu1/Bg");
+            PlayToEnd(PanelID.GridTrialPanel, PanelID.BattleWinPanel);
+            Assert.Equal(3, Singleton<UserData>.me.player.Instance.Instances[60111]);
+            Singleton<UserData>.me.player.Instance.Instances.Remove(60111);
             Singleton<UserData>.me.player.Instance.Instances.Remove(80101);
             Singleton<UserData>.me.player.Instance.Instances.Remove(70101);
             Singleton<UserData>.me.player.Coin = 50000;
