@@ -19,14 +19,20 @@ namespace Tests.Client
             this.client = client;
         }
 
-        const string Cards = "GridInstancePanel/ContentList/ScrollViewList/Scroll View/grid/UiGridItem_";
+        // The formation with the three cards: taps those not on the team yet (a formation keeps its last team).
+        void Team(PanelID grid)
+        {
+            foreach (int id in new[] { 10001, 10002, 10003 })
+                if (System.Array.IndexOf(GameData.Ins.m_gridTempArr, id) < 0)
+                    client.Tap(grid + "/ContentList/ScrollViewList/Scroll View/grid/UiGridItem_" + id);
+        }
 
-        // From the stage's screen: its formation (the three cards), the team check, the battle, to its end screen.
+        // From the stage's screen: its formation, the team check, the battle, to its end screen.
         void PlayToEnd(PanelID grid, PanelID end)
         {
-            string cards = grid + "/ContentList/ScrollViewList/Scroll View/grid/UiGridItem_";
-            client.Tap("InstanceDescPanel/StartBattle", cards + "10001", cards + "10002", cards + "10003",
-                grid + "/StartBattle", "GridEnemyCheck/StartBattle");
+            client.Tap("InstanceDescPanel/StartBattle");
+            Team(grid);
+            client.Tap(grid + "/StartBattle", "GridEnemyCheck/StartBattle");
             Assert.True(client.Run(300, delegate { return Program.Visible(end) || Program.Visible(PanelID.BattleFailPanel); }));
             Assert.True(Program.Visible(end));
             client.Run(5, delegate { return false; });
@@ -38,8 +44,9 @@ namespace Tests.Client
             client.ToMain();
             client.Tap("MainPanel/AnchorBottomRight/ButtonJuQing", "InstancePanel/Items/InstanceItem101/Mission2");
             Assert.Equal("Wolf Den", client.Labels(PanelID.InstanceDescPanel)["Title"]);
-            client.Tap("InstanceDescPanel/StartBattle", Cards + "10001", Cards + "10002", Cards + "10003",
-                "GridInstancePanel/StartBattle", "GridEnemyCheck/StartBattle");
+            client.Tap("InstanceDescPanel/StartBattle");
+            Team(PanelID.GridInstancePanel);
+            client.Tap("GridInstancePanel/StartBattle", "GridEnemyCheck/StartBattle");
 
             Assert.True(client.Run(300, delegate { return Program.Visible(PanelID.BattleWinPanel) || Program.Visible(PanelID.BattleFailPanel); }));
             client.Run(5, delegate { return false; });
@@ -93,8 +100,9 @@ namespace Tests.Client
             Dictionary<string, string> boss = client.Labels(PanelID.WorldBossMain);
             Assert.Equal("Ogre", boss["Title/Label_Name"]);
             Assert.EndsWith("3", boss["ShengYuCiShu"]);
-            const string Cards = "GridWorldBoss/ContentList/ScrollViewList/Scroll View/grid/UiGridItem_";
-            client.Tap("WorldBossMain/KaiShiTiaoZhan", Cards + "10001", Cards + "10002", Cards + "10003", "GridWorldBoss/StartBattle", "GridEnemyCheck/StartBattle");
+            client.Tap("WorldBossMain/KaiShiTiaoZhan");
+            Team(PanelID.GridWorldBoss);
+            client.Tap("GridWorldBoss/StartBattle", "GridEnemyCheck/StartBattle");
             Assert.True(client.Run(300, delegate { return Program.Visible(PanelID.WorldBossFinishPanel); }));
 
             // the client's own result is the one the reply carries (the library's Server host for this battle)
@@ -106,6 +114,37 @@ namespace Tests.Client
             Assert.True(BattleClient.PVEBattleResultData.IsEqual(played, server.Result));
             Assert.Equal("2", client.Labels(PanelID.WorldBossFinishPanel)["Up/Rank"]);
             Singleton<UserData>.me.player.Coin = 50000;
+        }
+
+        [Fact]
+        public void TheBattleScreensControlsPauseAutoSpeedAndABigSkillByHand()
+        {
+            client.ToMain();
+            client.Tap("MainPanel/AnchorBottomRight/ButtonJuQing", "InstancePanel/Items/InstanceItem101/Mission2", "InstanceDescPanel/StartBattle");
+            Team(PanelID.GridInstancePanel);
+            client.Tap("GridInstancePanel/StartBattle", "GridEnemyCheck/StartBattle");
+            BattleClient.BattleClient battle = Singleton<BattleClient.BattleClient>.me;
+
+            client.Tap("BattlePanelClient/Content/ZhanTing");
+            Assert.Equal(BattleClient.BattlePlayPause.Pause, battle.playpause);
+            client.Tap("BattlePanelClient/Content/UiBattlePause/JiXuButton");
+            Assert.Equal(BattleClient.BattlePlayPause.Play, battle.playpause);
+            // the Warrior's big skill by hand: it starts with full Mp (the start reply's)
+            Assert.Equal(battle.roles[0].data.MaxMp, battle.roles[0].data.Mp);
+            client.Tap("BattlePanelClient/Content/RoleIcons/Content/RoleIcon2"); // three heroes take the right-hand slots 2-4
+            // with auto off only the hand fires a big skill, and it spends the full Mp
+            Assert.True(client.Run(10, delegate { return battle.roles[0].data.Mp < battle.roles[0].data.MaxMp; }));
+            client.Tap("BattlePanelClient/Content/ButtonAuto");
+            Assert.True(battle.IsAutoBattle);
+            client.Tap("BattlePanelClient/Content/ButtonAuto");
+            Assert.False(battle.IsAutoBattle);
+            // the speed-up opens with stage 10105, which the example player has not cleared: a tip says so
+            client.Tap("BattlePanelClient/Content/ButtonAccelerate");
+
+            Assert.True(client.Run(300, delegate { return Program.Visible(PanelID.BattleWinPanel) || Program.Visible(PanelID.BattleFailPanel); }));
+            Assert.True(Program.Visible(PanelID.BattleWinPanel));
+            client.Run(5, delegate { return false; });
+            Restore();
         }
     }
 }
