@@ -204,6 +204,7 @@ namespace UI
                     Net.Data.ShopMsg msg = MsgJson.JsonDeserializeObject<Net.Data.ShopMsg>(listData[i].Data);
                     if (msg != null)
                     {
+                        Singleton<UserData>.me.player.Arena.Shop = msg.Shop;
                         UpdateUiFromShop();
                     }
                 }

@@ -212,6 +212,7 @@ namespace UI
                     ShopMsg datas = MsgJson.JsonDeserializeObject<ShopMsg>(listData[i].Data);
                     if (datas != null)
                     {
+                        Singleton<UserData>.me.player.ExpdShop = datas.Shop;
                         UpdateUiFromShop();
                     }
                 }
