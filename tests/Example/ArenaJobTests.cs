@@ -41,6 +41,12 @@ namespace Tests.Client
             Dictionary<string, string> win = client.Labels(PanelID.ArenaWinPanel);
             Assert.Equal("39", win["Up/Rank"]);
             Assert.Equal("Rival One", win["Down/Name"]);
+
+            // a new best rank (ACK_ARENA_HISTORY_TOP) shows its reward when the arena opens again
+            client.ToMain();
+            client.Tap("MainPanel/AnchorBottomRight/ButtonActive", "ActivityMainScenePanel/scrollView/Select/JingJiChangBtn",
+                "ActivityMainScenePanel/gotoArea/JinRuButton", "ArenaRewardPanel");
+            Assert.Equal("30", client.Labels(PanelID.ArenaRewardPanel)["ZuanShiShu"]);
         }
 
         [Fact]
