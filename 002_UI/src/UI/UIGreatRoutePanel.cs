@@ -363,8 +363,8 @@ namespace UI
         }
 
         /// <summary>
-        /// Makes a ship item for each boat mData reports. The item list only grows here; nothing in
-        /// this class removes items.
+        /// Makes a ship item for each boat mData reports and appends its boat to mData.Boats. The
+        /// item list only grows here; nothing in this class removes items.
         /// </summary>
         public void AddShip(Boat newboat)
         {
@@ -375,6 +375,7 @@ namespace UI
             temp.SetDepth(boatIndex);
             temp.mShipData.CheckBoat(newboat);
             shipItems.Add(temp);
+            mData.Boats.Add(temp.mShipData);
             boatIndex++;
             // Wrap back to 1 after 11, so depths run 1..11.
             if (boatIndex == 12)

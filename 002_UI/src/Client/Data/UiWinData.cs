@@ -136,6 +136,10 @@ namespace Client.Data
             {
                 panel = PanelID.TrainWinPanel;
             }
+            else if (sceneType == EnumType.SceneTypeEnum.Battle_Result_To_SeawayLand || sceneType == EnumType.SceneTypeEnum.Battle_Result_To_SeawayShip)
+            {
+                panel = PanelID.GreatBattleWin;
+            }
             Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, panel, null, true);
         }
 
