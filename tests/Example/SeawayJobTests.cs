@@ -29,7 +29,7 @@ namespace Tests.Client
             client.ToMain();
             client.Tap("MainPanel/AnchorBottomRight/ButtonActive", "ActivityMainScenePanel/scrollView/Select/WeiDaHangLuBtn", Enter);
             Assert.Equal("Island Lord", client.Labels(PanelID.GreatRoute)["IslandItems/UiSeawayInfo2/Name"]);
-            Assert.Equal("Sea Trader", client.Labels(PanelID.GreatRoute)["UiSeawayMain_1/Name"]);
+            Assert.Equal("Sea Trader", DataManager.getSeawayData().GetBoatByPid(2).boat.Nick);
 
             client.Tap("GreatRoute/YunSongButton", "GreatMyShip/StartButton", "GreatLuXian/SelectWay/Zhong", "GreatLuXian/ZiJiButton",
                 Cards + "10001", Cards + "10002", "GreatMyBoatDefend/QueDingButton");

@@ -33,7 +33,7 @@ namespace Tests.Client
             client.ToMain();
             client.Tap("MainPanel/AnchorBottomRight/ButtonActive", "ActivityMainScenePanel/scrollView/Select/QianCengTaBtn",
                 "ActivityMainScenePanel/gotoArea/JinRuButton", "QianCengTaPanel/Enemy1", "GridQianCengTa/StartBattle",
-                "GridEnemyCheck/StartBattle", "BattlePanelClient/Content/ButtonAuto");
+                "GridEnemyCheck/StartBattle");
             Assert.True(client.Run(300, delegate { return Program.Visible(PanelID.BattleWinPanel) || Program.Visible(PanelID.BattleFailPanel); }));
             Assert.True(Program.Visible(PanelID.BattleWinPanel));
         }

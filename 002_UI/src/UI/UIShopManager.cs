@@ -123,6 +123,9 @@ namespace UI
                 case ShopType.YiJi:
                     shop = new UiCrusadeShop();
                     break;
+                case ShopType.Seaway:
+                    shop = new UiSeawayShop();
+                    break;
             }
             if (shop != null)
             {
