@@ -123,6 +123,9 @@ namespace UI
                 case ShopType.YiJi:
                     shop = new UiCrusadeShop();
                     break;
+                case ShopType.GongHui:
+                    shop = new UiLabourShop();
+                    break;
             }
             if (shop != null)
             {
