@@ -43,6 +43,7 @@ namespace Tests.Client
 
                 // the skill points' buy button shows when none are left
                 client.ToMain();
+                player = UserData.me.player;
                 player.SkillPoint = new Net.Data.SkillPoint();
                 client.Tap("MainPanel/AnchorBottomLeft/ButtonCard", "HeroListPanel/List/ScrollView/Grid/UiListHero_1(Clone)",
                     "CardPanel/UiCardTab/ButtonSkill", "CardPanel/UiCardSkill/SkillPoint/Button", "ChangeToSkillPoint/Button1");
