@@ -201,5 +201,21 @@ namespace Tests.Client
                 player.Vigour.Value = 60;
             }
         }
+
+        [Fact]
+        public void CombosAndWhereToGetShowTheirRows()
+        {
+            client.ToMain();
+            client.Tap("MainPanel/AnchorBottomLeft/ButtonCard", "HeroListPanel/ButtonGroup/ComboButton");
+            // the combos (Combo.csv): the first is selected, its parts named from their descriptions
+            Dictionary<string, string> combos = Shown(PanelID.ComboPanel);
+            Assert.Equal("Shield Wall", combos["ZuHe/ZuHeMingZi"]);
+            Assert.Equal("Warrior", combos["ZuHe/Item1/Label"]);
+
+            // where to get the Star Stones, from the bag
+            client.ToMain();
+            client.Tap("MainPanel/AnchorBottomLeft/ButtonBag", "BagPanel/DetailPanel/GetBtn");
+            Assert.Equal("Star Stone", Shown(PanelID.GainPanel)["UiItemGain/Item/MingZi"]);
+        }
     }
 }
