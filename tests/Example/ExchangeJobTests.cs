@@ -23,39 +23,25 @@ namespace Tests.Client
         {
             client.ToMain();
             Net.Data.Player player = UserData.me.player;
-            long coin = player.Coin;
-            int diamond = player.Diamond;
-            Net.Data.Vigour vigour = player.Vigour;
-            Net.Data.SkillPoint skillPoint = player.SkillPoint;
-            try
-            {
-                client.Tap("MainPanel/AnchorTop/TopArea/CoinSprite/JiaSprite");
-                Assert.Equal("13000", client.Labels(PanelID.ChangeToCoin)["Body/CoinIcon/Label"]);
+            client.Tap("MainPanel/AnchorTop/TopArea/CoinSprite/JiaSprite");
+            Assert.Equal("13000", client.Labels(PanelID.ChangeToCoin)["Body/CoinIcon/Label"]);
 
-                client.Tap("ChangeToCoin/Body/UseBtn");
-                Assert.Equal(1, player.DailyTimes.Diamond2Coin);
-                Assert.Equal("15000", client.Labels(PanelID.ChangeToCoin)["Body/CoinIcon/Label"]);
-                Assert.Equal("63000", client.Labels(PanelID.MainPanel)["AnchorTop/TopArea/CoinSprite/BgSprite/Label"]);
-                Assert.Equal("750", client.Labels(PanelID.MainPanel)["AnchorTop/TopArea/DiamoadSprite/BgSprite/Label"]);
+            client.Tap("ChangeToCoin/Body/UseBtn");
+            Assert.Equal(1, player.DailyTimes.Diamond2Coin);
+            Assert.Equal("15000", client.Labels(PanelID.ChangeToCoin)["Body/CoinIcon/Label"]);
+            Assert.Equal("63000", client.Labels(PanelID.MainPanel)["AnchorTop/TopArea/CoinSprite/BgSprite/Label"]);
+            Assert.Equal("750", client.Labels(PanelID.MainPanel)["AnchorTop/TopArea/DiamoadSprite/BgSprite/Label"]);
 
-                client.Tap("ChangeToCoin/ButtonBack", "MainPanel/AnchorTop/TopArea/VigourSprite/JiaSprite", "ChangeToVigour/Button1");
-                Assert.Equal("180/63", client.Labels(PanelID.MainPanel)["AnchorTop/TopArea/VigourSprite/BgSprite/Label"]);
+            client.Tap("ChangeToCoin/ButtonBack", "MainPanel/AnchorTop/TopArea/VigourSprite/JiaSprite", "ChangeToVigour/Button1");
+            Assert.Equal("180/63", client.Labels(PanelID.MainPanel)["AnchorTop/TopArea/VigourSprite/BgSprite/Label"]);
 
-                // the skill points' buy button shows when none are left
-                client.ToMain();
-                player.SkillPoint = new Net.Data.SkillPoint();
-                client.Tap("MainPanel/AnchorBottomLeft/ButtonCard", "HeroListPanel/List/ScrollView/Grid/UiListHero_1(Clone)",
-                    "CardPanel/UiCardTab/ButtonSkill", "CardPanel/UiCardSkill/SkillPoint/Button", "ChangeToSkillPoint/Button1");
-                Assert.Equal(30, player.SkillPoint.Value);
-            }
-            finally
-            {
-                player.Coin = coin;
-                player.Diamond = diamond;
-                player.Vigour = vigour;
-                player.SkillPoint = skillPoint;
-                player.DailyTimes.Diamond2Coin = 0;
-            }
+            // the skill points' buy button shows when none are left
+            client.ToMain();
+            player = UserData.me.player;
+            player.SkillPoint = new Net.Data.SkillPoint();
+            client.Tap("MainPanel/AnchorBottomLeft/ButtonCard", "HeroListPanel/List/ScrollView/Grid/UiListHero_1(Clone)",
+                "CardPanel/UiCardTab/ButtonSkill", "CardPanel/UiCardSkill/SkillPoint/Button", "ChangeToSkillPoint/Button1");
+            Assert.Equal(30, player.SkillPoint.Value);
         }
     }
 }

@@ -22,28 +22,19 @@ namespace Tests.Client
         public void ReadingAMailAndTakingAllShowTheRewardAndChangeTheBag()
         {
             client.ToMain();
-            long coin = UserData.me.player.Coin;
-            try
-            {
-                client.Tap("MainPanel/AnchorTopRight/ButtonEmail");
-                Assert.Equal("Welcome gift", client.Labels(PanelID.EmailPanel)["ScrollViewBody/ScrollView/Grid/Mail130001/Title"]);
+            client.Tap("MainPanel/AnchorTopRight/ButtonEmail");
+            Assert.Equal("Welcome gift", client.Labels(PanelID.EmailPanel)["ScrollViewBody/ScrollView/Grid/Mail130001/Title"]);
 
-                client.Tap("EmailPanel/ScrollViewBody/ScrollView/Grid/Mail130001");
-                Assert.True(Program.Visible(PanelID.MailRewardPanel));
-                Assert.Contains("Exp Potion", client.Labels(PanelID.MailRewardPanel).Values);
-                Assert.Equal(7, BagList.me.mBags.Find(i => i.item.Id == 20001).count);
+            client.Tap("EmailPanel/ScrollViewBody/ScrollView/Grid/Mail130001");
+            Assert.True(Program.Visible(PanelID.MailRewardPanel));
+            Assert.Contains("Exp Potion", client.Labels(PanelID.MailRewardPanel).Values);
+            Assert.Equal(7, BagList.me.mBags.Find(i => i.item.Id == 20001).count);
 
-                client.Tap("MailRewardPanel/bgClick", "EmailPanel/ButtonGetAll");
-                Assert.True(Program.Visible(PanelID.MailRewardPanel));
-                Assert.Contains("1000", client.Labels(PanelID.MailRewardPanel).Values);
-                Assert.Equal(51000, UserData.me.player.Coin);
-                Assert.Equal(1, UserData.me.player.Mail.Mails[130002].IsRead);
-            }
-            finally
-            {
-                UserData.me.player.Coin = coin;
-                BagList.me.UpdateCountOrAddOrDel(20001, 5);
-            }
+            client.Tap("MailRewardPanel/bgClick", "EmailPanel/ButtonGetAll");
+            Assert.True(Program.Visible(PanelID.MailRewardPanel));
+            Assert.Contains("1000", client.Labels(PanelID.MailRewardPanel).Values);
+            Assert.Equal(51000, UserData.me.player.Coin);
+            Assert.Equal(1, UserData.me.player.Mail.Mails[130002].IsRead);
         }
     }
 }

@@ -26,33 +26,23 @@ namespace Tests.Client
         public void TheVipShopRefreshesAndSellingGivesTheCoins()
         {
             client.ToMain();
-            long coin = UserData.me.player.Coin;
-            try
-            {
-                client.Tap("MainPanel/AnchorBottomLeft/ButtonShop");
-                Assert.True(Program.Visible(PanelID.ShopPanel));
+            client.Tap("MainPanel/AnchorBottomLeft/ButtonShop");
+            Assert.True(Program.Visible(PanelID.ShopPanel));
 
-                Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.VipShopPanel);
-                client.Tap("VipShopPanel/ShuanXin");
-                Assert.Equal(new[] { 20001, 20002 }, System.Array.ConvertAll(UserData.me.player.Shop.Items, i => i.Id));
+            Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.VipShopPanel);
+            client.Tap("VipShopPanel/ShuanXin");
+            Assert.Equal(new[] { 20001, 20002 }, System.Array.ConvertAll(UserData.me.player.Shop.Items, i => i.Id));
 
-                // the crusade page, as the expedition screen's button opens it: its goods, and the sell screen over it
-                UIShopManager.mType = ShopType.YiJi;
-                Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.ShopPanel, null);
-                client.Run(2f, delegate { return false; });
-                Assert.Contains(new KeyValuePair<string, string>("ScrollViewBody/ScrollView/Grid/UiShopMain_1/WuPinTu/MingCheng", "Advance Stone"), Program.Labels(PanelID.ShopPanel));
-                Assert.True(Program.Visible(PanelID.ShopSellPanel));
-                Assert.Equal("400", client.Labels(PanelID.ShopSellPanel)["XinXi/JinQian"]);
-                client.Tap("ShopSellPanel/ButtonQueDing");
-                Assert.Equal(50400, UserData.me.player.Coin);
-                Assert.DoesNotContain(BagList.me.mBags, i => i.item.Id == 20003);
-            }
-            finally
-            {
-                UserData.me.player.Coin = coin;
-                BagList.me.UpdateCountOrAddOrDel(20003, 2);
-                UIShopManager.mType = ShopType.PuTong;
-            }
+            // the crusade page, as the expedition screen's button opens it: its goods, and the sell screen over it
+            UIShopManager.mType = ShopType.YiJi;
+            Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.ShopPanel, null);
+            client.Run(2f, delegate { return false; });
+            Assert.Contains(new KeyValuePair<string, string>("ScrollViewBody/ScrollView/Grid/UiShopMain_1/WuPinTu/MingCheng", "Advance Stone"), Program.Labels(PanelID.ShopPanel));
+            Assert.True(Program.Visible(PanelID.ShopSellPanel));
+            Assert.Equal("400", client.Labels(PanelID.ShopSellPanel)["XinXi/JinQian"]);
+            client.Tap("ShopSellPanel/ButtonQueDing");
+            Assert.Equal(50400, UserData.me.player.Coin);
+            Assert.DoesNotContain(BagList.me.mBags, i => i.item.Id == 20003);
         }
     }
 }

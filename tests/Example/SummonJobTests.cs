@@ -22,32 +22,23 @@ namespace Tests.Client
         public void ACoinDrawGivesTheDrawnCardAndItem()
         {
             client.ToMain();
-            try
-            {
-                client.Tap("MainPanel/AnchorBottomRight/ButtonZhaoHuan");
-                Assert.Equal(10001, DataManager.getCallRewardData().m_souBoxData.CardID);
+            client.Tap("MainPanel/AnchorBottomRight/ButtonZhaoHuan");
+            Assert.Equal(10001, DataManager.getCallRewardData().m_souBoxData.CardID);
 
-                client.Tap("CallHeroPanel/VipDraw/BenZhou/TuBiao");
-                Assert.Equal("Warrior", client.Labels(UI.PanelID.UIVipDrawPanel)["Title/Label_Name"]);
-                Assert.Equal("300", client.Labels(UI.PanelID.UIVipDrawPanel)["ZuanShiZhaoHuan/diamondName"]);
-                client.ToMain();
-                client.Tap("MainPanel/AnchorBottomRight/ButtonZhaoHuan");
+            client.Tap("CallHeroPanel/VipDraw/BenZhou/TuBiao");
+            Assert.Equal("Warrior", client.Labels(UI.PanelID.UIVipDrawPanel)["Title/Label_Name"]);
+            Assert.Equal("300", client.Labels(UI.PanelID.UIVipDrawPanel)["ZuanShiZhaoHuan/diamondName"]);
+            client.ToMain();
+            client.Tap("MainPanel/AnchorBottomRight/ButtonZhaoHuan");
 
-                client.Tap("CallHeroPanel/DiamondDraw/ZuanShiShiLianZhao");
-                UILabel tip = UI.PanelManage.me.getPanelById(UI.PanelID.PromptPanel).Root.transform.Find("Sprite/TipsLabel").GetComponent<UILabel>();
-                Assert.Equal(StringManager.me.GetById(StringIndex.Name17), tip.text);
+            client.Tap("CallHeroPanel/DiamondDraw/ZuanShiShiLianZhao");
+            UILabel tip = UI.PanelManage.me.getPanelById(UI.PanelID.PromptPanel).Root.transform.Find("Sprite/TipsLabel").GetComponent<UILabel>();
+            Assert.Equal(StringManager.me.GetById(StringIndex.Name17), tip.text);
 
-                client.Tap("CallHeroPanel/GoldDraw/JinBiZhaoHuan");
-                Assert.Equal(new[] { "Exp Potion", "Archer" }, DataManager.getCallRewardData().mDropItem.ConvertAll(i => i.item.Name).ToArray());
-                Assert.Contains(CardList.me.cards, c => c.card.Id == 130001);
-                Assert.Equal(6, BagList.me.mBags.Find(i => i.item.Id == 20001).count);
-            }
-            finally
-            {
-                CardList.me.cards.RemoveAll(c => c.card.Id == 130001);
-                UserData.me.player.Cards.Remove(130001);
-                BagList.me.UpdateCountOrAddOrDel(20001, 5);
-            }
+            client.Tap("CallHeroPanel/GoldDraw/JinBiZhaoHuan");
+            Assert.Equal(new[] { "Exp Potion", "Archer" }, DataManager.getCallRewardData().mDropItem.ConvertAll(i => i.item.Name).ToArray());
+            Assert.Contains(CardList.me.cards, c => c.card.Id == 130001);
+            Assert.Equal(6, BagList.me.mBags.Find(i => i.item.Id == 20001).count);
         }
     }
 }

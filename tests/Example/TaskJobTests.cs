@@ -23,26 +23,17 @@ namespace Tests.Client
         public void FinishingAQuestShowsItsRewardAndChangesTheBag()
         {
             client.ToMain();
-            long coin = UserData.me.player.Coin;
-            try
-            {
-                client.Tap("MainPanel/AnchorBottomLeft/Buttonrenwu", "TaskPanel/ZhuXianButton");
-                Dictionary<string, string> quests = client.Labels(PanelID.TaskPanel);
-                Assert.Equal("Win five battles", quests["ScrollView_zhangjieSelect/ScrollView/Grid/item0/Name"]);
-                Assert.Equal("3/10", quests["ScrollView_zhangjieSelect/ScrollView/Grid/item1/Progress"]);
+            client.Tap("MainPanel/AnchorBottomLeft/Buttonrenwu", "TaskPanel/ZhuXianButton");
+            Dictionary<string, string> quests = client.Labels(PanelID.TaskPanel);
+            Assert.Equal("Win five battles", quests["ScrollView_zhangjieSelect/ScrollView/Grid/item0/Name"]);
+            Assert.Equal("3/10", quests["ScrollView_zhangjieSelect/ScrollView/Grid/item1/Progress"]);
 
-                client.Tap("TaskPanel/ScrollView_zhangjieSelect/ScrollView/Grid/item0");
+            client.Tap("TaskPanel/ScrollView_zhangjieSelect/ScrollView/Grid/item0");
 
-                Assert.True(Program.Visible(PanelID.MailRewardPanel));
-                Assert.Contains("Exp Potion", client.Labels(PanelID.MailRewardPanel).Values);
-                Assert.Equal(51000, UserData.me.player.Coin);
-                Assert.Equal(7, BagList.me.mBags.Find(i => i.item.Id == 20001).count);
-            }
-            finally
-            {
-                UserData.me.player.Coin = coin;
-                BagList.me.UpdateCountOrAddOrDel(20001, 5);
-            }
+            Assert.True(Program.Visible(PanelID.MailRewardPanel));
+            Assert.Contains("Exp Potion", client.Labels(PanelID.MailRewardPanel).Values);
+            Assert.Equal(51000, UserData.me.player.Coin);
+            Assert.Equal(7, BagList.me.mBags.Find(i => i.item.Id == 20001).count);
         }
     }
 }

@@ -25,28 +25,19 @@ namespace Tests.Client
         {
             client.ToMain();
             Net.Data.Player player = UserData.me.player;
-            int diamond = player.Diamond;
-            try
-            {
-                client.Tap("MainPanel/AnchorTopLeft/ChongZhi");
-                Assert.Equal("VIP1", client.Labels(PanelID.VipPanel)["DangQianVip/VipDengJi"]);
-                Assert.Contains(new KeyValuePair<string, string>("ScrollViewBody/ScrollView/Grid/UiVipMain_1/Name", "60 Diamonds"), Program.Labels(PanelID.VipPanel));
+            client.Tap("MainPanel/AnchorTopLeft/ChongZhi");
+            Assert.Equal("VIP1", client.Labels(PanelID.VipPanel)["DangQianVip/VipDengJi"]);
+            Assert.Contains(new KeyValuePair<string, string>("ScrollViewBody/ScrollView/Grid/UiVipMain_1/Name", "60 Diamonds"), Program.Labels(PanelID.VipPanel));
 
-                client.Tap("VipPanel/ScrollViewBody/ScrollView/Grid/UiVipMain_1");
-                UILabel tip = PanelManage.me.getPanelById(PanelID.PromptPanel).Root.transform.Find("Sprite/TipsLabel").GetComponent<UILabel>();
-                Assert.Equal("kPayFail", tip.text);
-                Assert.Equal(diamond, player.Diamond);
+            client.Tap("VipPanel/ScrollViewBody/ScrollView/Grid/UiVipMain_1");
+            UILabel tip = PanelManage.me.getPanelById(PanelID.PromptPanel).Root.transform.Find("Sprite/TipsLabel").GetComponent<UILabel>();
+            Assert.Equal("kPayFail", tip.text);
+            Assert.Equal(800, player.Diamond);
 
-                Torlero.LxPluginIAP.TestPayNextPurchase();
-                client.Tap("VipPanel/ScrollViewBody/ScrollView/Grid/UiVipMain_1");
-                Assert.Equal(860, player.Diamond);
-                Assert.Equal(2, player.Product[130001]);
-            }
-            finally
-            {
-                player.Diamond = diamond;
-                player.Product[130001] = 1;
-            }
+            Torlero.LxPluginIAP.TestPayNextPurchase();
+            client.Tap("VipPanel/ScrollViewBody/ScrollView/Grid/UiVipMain_1");
+            Assert.Equal(860, player.Diamond);
+            Assert.Equal(2, player.Product[130001]);
         }
     }
 }
