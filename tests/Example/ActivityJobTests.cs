@@ -195,6 +195,9 @@ namespace Tests.Client
             Assert.Equal("9800", labels["HuoDongPaiMing/ScrollView/Grid/000/Fp"]);
             Assert.Equal(4, DataManager.getNewActivityData().mPos);
             Assert.Equal("1500", labels["WoDePaiMing/Fp"]);
+            client.Tap("ZhanLiBiPin/HuoDongPaiMing/ScrollView/Grid/000");
+            Assert.Equal("Ann", client.Labels(PanelID.ZhanLiBiPinTips)["MingZi"]);
+            Assert.Equal("9800", client.Labels(PanelID.ZhanLiBiPinTips)["ZhanDouLi/ZhanDouLi"]);
 
             // the power rewards: the player's best power 1500 reaches the 1000 tier, whose claim shows its reward
             Keeping(delegate
