@@ -54,6 +54,20 @@ namespace Tests.Client
             Assert.Equal(3, Singleton<UserData>.me.player.Instance.Instances[10102]);
             Assert.Equal("400", client.Labels(PanelID.BattleWinPanel)["Atrribute/Gold/Label"]);
             Restore();
+
+            // sweeping the won first stage, and resetting the elite stage's tries
+            client.ToMain();
+            client.Tap("MainPanel/AnchorBottomRight/ButtonJuQing", "InstancePanel/Items/InstanceItem101/Mission1", "InstanceDescPanel/SaoDang/ButtonSaoDang");
+            Assert.True(client.Run(10, delegate { return client.Labels(PanelID.InstanceSweepPanel).ContainsValue("300"); }));
+            client.ToMain();
+            client.Tap("MainPanel/AnchorBottomRight/ButtonJuQing", "InstancePanel/BtnGroup/Button_jingYing", "InstancePanel/Items/InstanceItem201/Mission1");
+            Assert.Equal("0/3", client.Labels(PanelID.InstanceDescPanel)["JingYing/CiShu"]);
+            client.Tap("InstanceDescPanel/JingYing/GouMaiButton", "InstanceResetPanel/ButtonReset");
+            Assert.Equal("3/3", client.Labels(PanelID.InstanceDescPanel)["JingYing/CiShu"]);
+            client.ToMain();
+            client.Tap("MainPanel/AnchorBottomRight/ButtonJuQing", "InstancePanel/BtnGroup/Button_Normal");
+            Singleton<UserData>.me.player.Instance.DailyInstanceTimes[20101] = 3;
+            Restore();
         }
 
         [Fact]
