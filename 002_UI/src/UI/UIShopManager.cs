@@ -123,6 +123,12 @@ namespace UI
                 case ShopType.YiJi:
                     shop = new UiCrusadeShop();
                     break;
+                case ShopType.Seaway:
+                    shop = new UiSeawayShop();
+                    break;
+                case ShopType.GongHui:
+                    shop = new UiLabourShop();
+                    break;
             }
             if (shop != null)
             {

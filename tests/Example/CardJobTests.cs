@@ -1,0 +1,205 @@
+using System.Collections.Generic;
+using System.Linq;
+using ClientStart;
+using UI;
+using Xunit;
+using Xunit.Abstractions;
+
+namespace Tests.Client
+{
+    /// <summary>
+    /// The jobs of the heroes, cards, god animals, equipment and bag screens on the example's input.
+    /// </summary>
+    [Collection("example")]
+    public class CardJobTests
+    {
+        readonly ExampleClient client;
+        readonly ITestOutputHelper output;
+
+        public CardJobTests(ExampleClient client, ITestOutputHelper output)
+        {
+            this.client = client;
+            this.output = output;
+        }
+
+        // The screen's label texts by path (the first of paths that repeat), each written to the test's output.
+        Dictionary<string, string> Shown(PanelID id)
+        {
+            Assert.True(Program.Visible(id), id + " not visible; visible: " + Program.VisibleScreens());
+            Dictionary<string, string> labels = new Dictionary<string, string>();
+            foreach (KeyValuePair<string, string> l in Program.Labels(id))
+            {
+                output.WriteLine(id + " " + l.Key + ": " + l.Value);
+                if (!labels.ContainsKey(l.Key)) labels[l.Key] = l.Value;
+            }
+            return labels;
+        }
+
+        List<string> Texts(PanelID id)
+        {
+            return Program.Labels(id).Select(l => l.Value).ToList();
+        }
+
+        [Fact]
+        public void TheHeroListCardAndGodScreensShowThePlayersCardsAndAnimals()
+        {
+            client.ToMain();
+            client.Tap("MainPanel/AnchorBottomLeft/ButtonCard");
+            Shown(PanelID.HeroListPanel);
+            Assert.Contains("Mage", Texts(PanelID.HeroListPanel));
+
+            // a hero of the list opens its card screen: name, level and the equipment on it
+            client.Tap("HeroListPanel/List/ScrollView/Grid/UiListHero_1(Clone)");
+            Dictionary<string, string> card = Shown(PanelID.CardPanel);
+            Assert.Equal("Warrior", card["UiCardProfile/Name"]);
+            Assert.StartsWith("Lv.", card["UiCardMain/DengJi"]);
+            Assert.Equal("+1", card["UiCardMain/UiCardEquipGroup/Equip1/EquipItem/Level"]);
+
+            client.ToMain();
+            client.Tap("MainPanel/AnchorBottomLeft/ButtonZhaoHuanShou");
+            Dictionary<string, string> god = Shown(PanelID.GodPanel);
+            Assert.Equal("A god animal", god["UiAnchorLeft/ShuXing/MingZi/MiaoShu"]);
+        }
+
+        [Fact]
+        public void RaisingACardSendsItsRouteAndTheReplyChangesTheCardScreen()
+        {
+            client.ToMain();
+            client.Tap("MainPanel/AnchorBottomLeft/ButtonCard", "HeroListPanel/List/ScrollView/Grid/UiListHero_1(Clone)");
+            Assert.Equal("Warrior", Shown(PanelID.CardPanel)["UiCardProfile/Name"]);
+
+            // card/uplevel answers ACK_CARD: the card is level 4
+            client.Tap("CardPanel/UiCardMain/ButtonUpgradeLevel");
+            Assert.Equal("Lv.4", Shown(PanelID.CardPanel)["UiCardMain/DengJi"]);
+            Assert.Equal(4, global::Client.Data.UserData.me.player.Cards[10001].Level);
+
+            // card/upstar answers ACK_CARD_STAR: the star-up result shows over the card screen, the card has two stars
+            client.Tap("CardPanel/UiCardMain/ButtonUpgradeStar");
+            Shown(PanelID.StarSuccessPanel);
+            Assert.Equal(2, global::Client.Data.CardList.me.GetSingleCard(10001).card.Star);
+        }
+
+        [Fact]
+        public void TheGodAnimalLevelsUpBreaksThroughAndStarsUp()
+        {
+            client.ToMain();
+            client.Tap("MainPanel/AnchorBottomLeft/ButtonZhaoHuanShou");
+            Shown(PanelID.GodPanel);
+            global::Client.Data.GodData gods = DataMgr.DataManager.getGodData();
+
+            // card/uplevel answers the god animal's ACK_CARD: level 4
+            client.Tap("GodPanel/UpLevelAndStar/ShengJi/Button");
+            Assert.Equal("Azure Dragon", Shown(PanelID.GodPanel)["UpLevelAndStar/Name"]);
+            Assert.Equal(4, gods.mCardData.card.Level);
+
+            // the experience items' screen: item/use answers level 5
+            client.Tap("GodPanel/UpLevelAndStar/ShengJi/JiaButton");
+            Assert.Equal("Beast Exp", Shown(PanelID.GodLevelUpPanel)["Item2/Name"]);
+            client.Tap("GodLevelUpPanel/Item1/Button");
+            Assert.Equal("Lv.5", Shown(PanelID.GodLevelUpPanel)["DengJi"]);
+            client.Tap("GodLevelUpPanel/CloseButton");
+
+            // the star tab: the break-through (card/break fills the star experience), then the star-up (card/upanimalstar)
+            client.Tap("GodPanel/BottomButtin/ShengXingButton", "GodPanel/UpLevelAndStar/ShengXing/Button");
+            Shown(PanelID.GodTuPoPanel);
+            client.Tap("GodTuPoPanel/JinBiButton");
+            Assert.Equal(100, gods.mCardData.card.ExpStar);
+            client.Tap("GodTuPoPanel/CloseButton", "GodPanel/UpLevelAndStar/ShengXing/Button");
+            Shown(PanelID.GodUpStarPanel);
+            Assert.Equal(2, gods.mCardData.card.Star);
+        }
+
+        // Puts the Warrior and his Iron Sword back as the login left them (the equipment job changes both).
+        static void RestoreWarrior(string card, string sword)
+        {
+            global::Client.Data.UserData.me.player.Cards[10001] = Net.MsgJson.JsonDeserializeObject<Net.Data.Card>(card);
+            global::Client.Data.UserData.me.UpdateSingleCard(global::Client.Data.UserData.me.player.Cards[10001]);
+            global::Client.Data.EquipList.me.UpdateEquip(Net.MsgJson.JsonDeserializeObject<Net.Data.EquipOn>("{\"CardId\":10001,\"EquipId\":1001}"));
+            global::Client.Data.EquipList.me.UpdateEquip(Net.MsgJson.JsonDeserializeObject<Net.Data.Equip>(sword));
+        }
+
+        [Fact]
+        public void EquipmentIsStrengthenedStarredAndTakenOffByTheReplies()
+        {
+            client.ToMain();
+            string card = Net.MsgJson.JsonSerializeObject(global::Client.Data.UserData.me.player.Cards[10001]);
+            string sword = Net.MsgJson.JsonSerializeObject(global::Client.Data.EquipList.me.GetSingleEquip(1001).equip);
+            try
+            {
+                TakeTheEquipmentJob();
+            }
+            finally
+            {
+                RestoreWarrior(card, sword);
+            }
+        }
+
+        void TakeTheEquipmentJob()
+        {
+            client.Tap("MainPanel/AnchorBottomLeft/ButtonCard", "HeroListPanel/List/ScrollView/Grid/UiListHero_1(Clone)");
+            // the Warrior's first slot holds the Iron Sword (1001): its panel on the card screen
+            client.Tap("CardPanel/UiCardMain/UiCardEquipGroup/ZhuangBeiBg0");
+            Assert.Equal("Iron Sword", Shown(PanelID.CardPanel)["UiCardEquip2/Name"]);
+
+            // strengthen: equip/agg answers the piece at level 2
+            client.Tap("CardPanel/UiCardEquip2/ScrollViewBody/ScrollView/Grid/QiangHua/QiangHuaButton");
+            Shown(PanelID.EquipUpStar);
+            client.Tap("EquipUpStar/UiEquipStrength/QiangHuaButton");
+            Assert.Equal(2, global::Client.Data.EquipList.me.GetSingleEquip(1001).equip.Level);
+            client.Tap("EquipUpStar/AnchorTopLeft/ButtonBack");
+
+            // star up: equip/upstar answers the piece at star 10
+            client.Tap("CardPanel/UiCardEquip2/ScrollViewBody/ScrollView/Grid/ShengXing/ShengXing");
+            Shown(PanelID.EquipUpStar);
+            client.Tap("EquipUpStar/UiCommonEquipUpStar/ShowPanel/ShengXingButton");
+            Assert.Equal(10, global::Client.Data.EquipList.me.GetSingleEquip(1001).equip.Star);
+            client.Tap("EquipUpStar/AnchorTopLeft/ButtonBack");
+
+            // take off: equip/on answers the piece in the bag and the card without it
+            client.Tap("CardPanel/UiCardEquip2/XieXiaButton");
+            Assert.Equal(0, global::Client.Data.EquipList.me.GetSingleEquip(1001).equip.CardId);
+            Assert.DoesNotContain("UiCardMain/UiCardEquipGroup/Equip1/EquipItem/Level", Shown(PanelID.CardPanel).Keys);
+        }
+
+        static int Count(int item)
+        {
+            return global::Client.Data.BagList.me.mBags.Find(i => i.item.Id == item).count;
+        }
+
+        [Fact]
+        public void TheBagSellsAndUsesItemsByTheReplies()
+        {
+            client.ToMain();
+            Net.Data.Player player = global::Client.Data.UserData.me.player;
+            try
+            {
+                client.Tap("MainPanel/AnchorBottomLeft/ButtonBag");
+                // the first row, the Star Stones (2), is on show: selling one (item/sell) leaves 1 and 200 more coins
+                Assert.Equal("Star Stone", Shown(PanelID.BagPanel)["DetailPanel/ItemName"]);
+                client.Tap("BagPanel/DetailPanel/SellBtn");
+                Shown(PanelID.BagSellPanel);
+                client.Tap("BagSellPanel/SaleBtn");
+                Assert.Equal(1, Count(20003));
+                Assert.Equal(50200, player.Coin);
+
+                // a vigour potion used (item/use): 2 left, vigour 90
+                client.Tap("BagPanel/ScrollViewList/grid/003");
+                Assert.Equal("Vigour Potion", Shown(PanelID.BagPanel)["DetailPanel/ItemName"]);
+                client.Tap("BagPanel/DetailPanel/SellBtn");
+                Shown(PanelID.VigourGoodsUsePanel);
+                client.Tap("VigourGoodsUsePanel/ShiYongBtn");
+                Assert.Equal(2, Count(20002));
+                Assert.Equal(90, player.Vigour.Value);
+                Assert.Contains("2", Texts(PanelID.BagPanel));
+            }
+            finally
+            {
+                // the example's counts back for the other jobs
+                global::Client.Data.BagList.me.UpdateCountOrAddOrDel(20003, 2);
+                global::Client.Data.BagList.me.UpdateCountOrAddOrDel(20002, 3);
+                player.Coin = 50000;
+                player.Vigour.Value = 60;
+            }
+        }
+    }
+}

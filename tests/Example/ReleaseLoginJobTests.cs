@@ -1,0 +1,41 @@
+using ClientStart;
+using UI;
+using Xunit;
+
+namespace Tests.Client
+{
+    /// <summary>
+    /// The other releases' logins: their sign-in, account and server-list addresses are settings the start points at
+    /// the stand-in (none names the fixed addresses); the TW account screen, as the TW start shows it, signs in there and
+    /// shows the sign-in service's refusal.
+    /// </summary>
+    [Collection("example")]
+    public class ReleaseLoginJobTests
+    {
+        readonly ExampleClient client;
+
+        public ReleaseLoginJobTests(ExampleClient client)
+        {
+            this.client = client;
+        }
+
+        [Fact]
+        public void TheTwSignInGoesToTheStandInAndShowsItsRefusal()
+        {
+            client.ToMain();
+            string standIn = "http://127.0.0.1:" + client.server.Port + "/";
+            foreach (string address in new[] { UITwAccountManager.AccountsAddress, UITwAccountManager.TokenAddress,
+                UITwRegister.RegisterAddress, DownloadManager.TWNotifyAddress, UITwLoginMain.ServerListAddress,
+                UIMlLoginMain.ServerListAddress, UIThaiLoginMain.ServerListAddress })
+                Assert.StartsWith(standIn, address);
+
+            // as the TW start opens it (UiLoadingRes)
+            Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.TwAccountManager, null, true);
+            client.Tap("TwAccountManager/LoginBtn");
+            UILabel tip = PanelManage.me.getPanelById(PanelID.PromptPanel).Root.transform.Find("Sprite/TipsLabel").GetComponent<UILabel>();
+            Assert.True(client.Run(30, delegate { return tip.text == "Sign-in refused"; }));
+            Assert.True(Program.Visible(PanelID.TwAccountManager));
+            Assert.False(Program.Visible(PanelID.TwLoginMain));
+        }
+    }
+}
