@@ -8,7 +8,7 @@ namespace Tests.Client
 {
     /// <summary>
     /// The great route (seaway) from the activity screen: the islands and boats of the map, escorting the player's boat on
-    /// a chosen way with its defence saved, and the battle log's replay played on the battle library to the win screen.
+    /// a chosen way with its defence saved (a way's island and the guild's guards shown), and the battle log's replay played on the battle library to the win screen.
     /// </summary>
     [Collection("example")]
     public class SeawayJobTests
@@ -31,7 +31,14 @@ namespace Tests.Client
             Assert.Equal("Island Lord", client.Labels(PanelID.GreatRoute)["IslandItems/UiSeawayInfo2/Name"]);
             Assert.Equal("Sea Trader", DataManager.getSeawayData().GetBoatByPid(2).boat.Nick);
 
-            client.Tap("GreatRoute/YunSongButton", "GreatMyShip/StartButton", "GreatLuXian/SelectWay/Zhong", "GreatLuXian/ZiJiButton",
+            client.Tap("GreatRoute/YunSongButton", "GreatMyShip/StartButton", "GreatLuXian/Dao/2");
+            Assert.Equal("Island Lord", client.Labels(PanelID.GreatSelectWayTips)["Name"]);
+            client.Tap("GreatSelectWayTips/clickbg", "GreatLuXian/GongHuiButton");
+            Assert.Equal("Old Salt", client.Labels(PanelID.GreatLabourConvoy)["ScrollViewBody/ScrollView/Grid/000/Name"]);
+
+            client.ToMain();
+            client.Tap("MainPanel/AnchorBottomRight/ButtonActive", "ActivityMainScenePanel/scrollView/Select/WeiDaHangLuBtn", Enter,
+                "GreatRoute/YunSongButton", "GreatMyShip/StartButton", "GreatLuXian/SelectWay/Zhong", "GreatLuXian/ZiJiButton",
                 Cards + "10001", Cards + "10002", "GreatMyBoatDefend/QueDingButton");
             Assert.Equal((int)BoatState.QUICK_MATCH, DataManager.getSeawayData().myBoat.boat.State);
             Assert.Equal(new[] { 10001, 10002, 0, 0, 0, 0, 0 }, DataManager.getSeawayData().boatdefend);
