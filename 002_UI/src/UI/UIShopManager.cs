@@ -126,6 +126,9 @@ namespace UI
                 case ShopType.Seaway:
                     shop = new UiSeawayShop();
                     break;
+                case ShopType.GongHui:
+                    shop = new UiLabourShop();
+                    break;
             }
             if (shop != null)
             {
