@@ -65,18 +65,41 @@ namespace Tests.Client
         public void RaisingACardSendsItsRouteAndTheReplyChangesTheCardScreen()
         {
             client.ToMain();
-            client.Tap("MainPanel/AnchorBottomLeft/ButtonCard", "HeroListPanel/List/ScrollView/Grid/UiListHero_1(Clone)");
-            Assert.Equal("Warrior", Shown(PanelID.CardPanel)["UiCardProfile/Name"]);
+            string card = Net.MsgJson.JsonSerializeObject(global::Client.Data.UserData.me.player.Cards[10001]);
+            string sword = Net.MsgJson.JsonSerializeObject(global::Client.Data.EquipList.me.GetSingleEquip(1001).equip);
+            try
+            {
+                client.Tap("MainPanel/AnchorBottomLeft/ButtonCard", "HeroListPanel/List/ScrollView/Grid/UiListHero_1(Clone)");
+                Assert.Equal("Warrior", Shown(PanelID.CardPanel)["UiCardProfile/Name"]);
 
-            // card/uplevel answers ACK_CARD: the card is level 4
-            client.Tap("CardPanel/UiCardMain/ButtonUpgradeLevel");
-            Assert.Equal("Lv.4", Shown(PanelID.CardPanel)["UiCardMain/DengJi"]);
-            Assert.Equal(4, global::Client.Data.UserData.me.player.Cards[10001].Level);
+                // card/uplevel answers ACK_CARD: the card is level 4
+                client.Tap("CardPanel/UiCardMain/ButtonUpgradeLevel");
+                Assert.Equal("Lv.4", Shown(PanelID.CardPanel)["UiCardMain/DengJi"]);
+                Assert.Equal(4, global::Client.Data.UserData.me.player.Cards[10001].Level);
 
-            // card/upstar answers ACK_CARD_STAR: the star-up result shows over the card screen, the card has two stars
-            client.Tap("CardPanel/UiCardMain/ButtonUpgradeStar");
-            Shown(PanelID.StarSuccessPanel);
-            Assert.Equal(2, global::Client.Data.CardList.me.GetSingleCard(10001).card.Star);
+                // card/upstar answers ACK_CARD_STAR: the star-up result shows over the card screen, the card has two stars
+                client.Tap("CardPanel/UiCardMain/ButtonUpgradeStar");
+                Shown(PanelID.StarSuccessPanel);
+                Assert.Equal(2, global::Client.Data.CardList.me.GetSingleCard(10001).card.Star);
+                client.Tap("StarSuccessPanel/ButtonBack");
+
+                // the level-up items' screen: a potion spent (item/use) answers level 5
+                client.Tap("CardPanel/UiCardMain/ButtonLevelPanel");
+                Assert.Equal("Small Exp Potion", Shown(PanelID.CardLevelUpPanel)["XiaoJinYanYao/Name"]);
+                client.Tap("CardLevelUpPanel/XiaoJinYanYao/Button");
+                Assert.Equal("Lv.5", Shown(PanelID.CardLevelUpPanel)["DengJi"]);
+                client.Tap("CardLevelUpPanel/CloseButton");
+
+                // quality up (card/upstep answers quality 2): the result screen over the card screen
+                client.Tap("CardPanel/UiCardMain/ButtonUpgradeUp");
+                Shown(PanelID.QualitySuccessPanel);
+                Assert.Equal(2, global::Client.Data.CardList.me.GetSingleCard(10001).card.Quality);
+            }
+            finally
+            {
+                RestoreWarrior(card, sword);
+                RestoreBag();
+            }
         }
 
         [Fact]
@@ -96,6 +119,7 @@ namespace Tests.Client
             client.Tap("GodPanel/UpLevelAndStar/ShengJi/JiaButton");
             Assert.Equal("Beast Exp", Shown(PanelID.GodLevelUpPanel)["Item2/Name"]);
             client.Tap("GodLevelUpPanel/Item1/Button");
+            RestoreBag();
             Assert.Equal("Lv.5", Shown(PanelID.GodLevelUpPanel)["DengJi"]);
             client.Tap("GodLevelUpPanel/CloseButton");
 
@@ -107,6 +131,15 @@ namespace Tests.Client
             client.Tap("GodTuPoPanel/CloseButton", "GodPanel/UpLevelAndStar/ShengXing/Button");
             Shown(PanelID.GodUpStarPanel);
             Assert.Equal(2, gods.mCardData.card.Star);
+        }
+
+        // The example's bag, coins and vigour back for the other jobs (item/use and item/sell change them).
+        static void RestoreBag()
+        {
+            global::Client.Data.BagList.me.UpdateCountOrAddOrDel(20003, 2);
+            global::Client.Data.BagList.me.UpdateCountOrAddOrDel(20002, 3);
+            global::Client.Data.UserData.me.player.Coin = 50000;
+            global::Client.Data.UserData.me.player.Vigour.Value = 60;
         }
 
         // Puts the Warrior and his Iron Sword back as the login left them (the equipment job changes both).
@@ -194,11 +227,7 @@ namespace Tests.Client
             }
             finally
             {
-                // the example's counts back for the other jobs
-                global::Client.Data.BagList.me.UpdateCountOrAddOrDel(20003, 2);
-                global::Client.Data.BagList.me.UpdateCountOrAddOrDel(20002, 3);
-                player.Coin = 50000;
-                player.Vigour.Value = 60;
+                RestoreBag();
             }
         }
 
