@@ -138,6 +138,7 @@ namespace Tests.Client
         {
             global::Client.Data.BagList.me.UpdateCountOrAddOrDel(20003, 2);
             global::Client.Data.BagList.me.UpdateCountOrAddOrDel(20002, 3);
+            global::Client.Data.BagList.me.UpdateCountOrAddOrDel(20004, 4);
             global::Client.Data.UserData.me.player.Coin = 50000;
             global::Client.Data.UserData.me.player.Vigour.Value = 60;
         }
@@ -157,13 +158,26 @@ namespace Tests.Client
             client.ToMain();
             string card = Net.MsgJson.JsonSerializeObject(global::Client.Data.UserData.me.player.Cards[10001]);
             string sword = Net.MsgJson.JsonSerializeObject(global::Client.Data.EquipList.me.GetSingleEquip(1001).equip);
+            string armour = Net.MsgJson.JsonSerializeObject(global::Client.Data.EquipList.me.GetSingleEquip(1002).equip);
             try
             {
+                // the Leather Armour (1002) resolved from the bag: equip/disenchant answers 300 coins and an Advance Stone
+                client.Tap("MainPanel/AnchorBottomLeft/ButtonBag", "BagPanel/ScrollViewList/grid/004");
+                Assert.Equal("Leather Armour", Shown(PanelID.BagPanel)["DetailPanel/ItemName"]);
+                client.Tap("BagPanel/DetailPanel/SellBtn");
+                Shown(PanelID.EquipResolveInfo);
+                client.Tap("EquipResolveInfo/QueDingButton");
+                Assert.Equal("300", Shown(PanelID.EquipResolveFinish)["JinBi/Label"]);
+                Assert.Null(global::Client.Data.EquipList.me.GetSingleEquip(1002));
+                client.ToMain();
+
                 TakeTheEquipmentJob();
             }
             finally
             {
                 RestoreWarrior(card, sword);
+                global::Client.Data.EquipList.me.UpdateEquip(Net.MsgJson.JsonDeserializeObject<Net.Data.Equip>(armour));
+                RestoreBag();
             }
         }
 
