@@ -8,7 +8,8 @@ namespace Tests.Client
 {
     /// <summary>
     /// The VIP screen and a purchase on the example's input: the Lx SDK's stand-in answers unpaid, and only after the test's
-    /// own TestPayNextPurchase is the order paid and its diamonds given (order/request, order/finish).
+    /// own TestPayNextPurchase is the order paid and its diamonds given (order/request, order/finish); the VIP
+    /// level's gift (event/vippackage).
     /// </summary>
     [Collection("example")]
     public class VipJobTests
@@ -38,6 +39,11 @@ namespace Tests.Client
             client.Tap("VipPanel/ScrollViewBody/ScrollView/Grid/UiVipMain_1");
             Assert.Equal(860, player.Diamond);
             Assert.Equal(2, player.Product[130001]);
+
+            // the level's gift (event/vippackage) on the screen's detail page
+            client.Tap("VipPanel/Button", "VipPanel/Detail/LiBao/BuyButton");
+            Assert.True(Program.Visible(PanelID.MailRewardPanel));
+            Assert.Equal(60000, player.Coin);
         }
     }
 }
