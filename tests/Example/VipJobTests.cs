@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using Client.Data;
 using ClientStart;
@@ -44,6 +45,23 @@ namespace Tests.Client
             client.Tap("VipPanel/Button", "VipPanel/Detail/LiBao/BuyButton");
             Assert.True(Program.Visible(PanelID.MailRewardPanel));
             Assert.Equal(60000, player.Coin);
+
+            // the month card's and the pay-back's activity tabs (the tabs share one name, so the tap is on the tab's object)
+            client.ToMain();
+            client.Tap("MainPanel/AnchorTopLeft/HuoDongBUtton");
+            Action<ActivityType> tapTab = delegate (ActivityType type)
+            {
+                SingleActivityData tab = Array.Find(PanelManage.me.getPanelById(PanelID.ActionPanel).Root.GetComponentsInChildren<SingleActivityData>(), t => t.id == (int)type);
+                UICamera.Notify(tab.gameObject, "OnClick", null);
+                client.Run(2f, delegate { return false; });
+            };
+            tapTab(ActivityType.PayBack);
+            Assert.Equal("100Name173", client.Labels(PanelID.PayBack)["DangQianChongZhi/ChongZhiShu"]);
+            tapTab(ActivityType.MonthCard);
+            Assert.Equal("Name42", client.Labels(PanelID.MonthCardPanel)["YueKa1/Button/Button3/Label"]);
+            tip.text = string.Empty;
+            client.Tap("MonthCardPanel/YueKa1/Button/Button3");
+            Assert.Equal("kPayFail", tip.text);
         }
     }
 }
