@@ -14,7 +14,7 @@ public class UITwAccountManager : UI.PanelBase
     /// The accounts service and the sign-in token addresses: settings, so a start can point them at another server.
     /// </summary>
     public static string AccountsAddress = "http://api.accounts.example/mobile/user/";
-    public static string TokenAddress = TokenAddress;
+    public static string TokenAddress = "http://203.0.113.20:10080/tw";
 
     public override string GetResPath()
     {
@@ -211,7 +211,7 @@ public class UITwAccountManager : UI.PanelBase
         {
             GameData.Ins.mGooglePayOrders["guid"] = jd["guid"].ToString();
             GameData.Ins.mGooglePayOrders["passport"] = "_" + GameData.Ins.fromId + "_fb";
-            SingletonMonoBehaviourNoCreate<Net.HttpMgr>.me.SendMsgStr("http://203.0.113.20:10080/tw", OnLoginGetTokenHandle, false, "post",
+            SingletonMonoBehaviourNoCreate<Net.HttpMgr>.me.SendMsgStr(TokenAddress, OnLoginGetTokenHandle, false, "post",
                 Net.UrlParam.GenParams("uid", jd["guid"].ToString()),
                 Net.UrlParam.GenParams("session", Utils.SHA1HashStringForUTF8String(jd["token"].ToString()))
             );
