@@ -6,7 +6,7 @@ namespace Client.Data
         Null = 0,
         DailyCheck = 100,
         /// <summary>
-        /// Members after GrowthPlan count up by one from 101, so SevenBags is 102 and Dial is 114;
+        /// Members after GrowthPlan count up by one from 101, so SevenBags is 102 and Dial is 116;
         /// inserting a member in the middle shifts every later value.
         /// </summary>
         GrowthPlan = 101,
