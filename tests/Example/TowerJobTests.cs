@@ -6,7 +6,7 @@ using Xunit;
 namespace Tests.Client
 {
     /// <summary>
-    /// The thousand-layer tower from the activity screen: its floor, a buff for one hero, and a floor's fight played on
+    /// The thousand-layer tower from the activity screen: its floor, the sweep's buffs, the ranking, a buff for one hero, and a floor's fight played on
     /// the battle library from the start reply to the server's verdict.
     /// </summary>
     [Collection("example")]
@@ -26,7 +26,11 @@ namespace Tests.Client
             client.Tap("MainPanel/AnchorBottomRight/ButtonActive", "ActivityMainScenePanel/scrollView/Select/QianCengTaBtn",
                 "ActivityMainScenePanel/gotoArea/JinRuButton");
             Assert.Equal("4", client.Labels(PanelID.QianCengTaPanel)["CengShu"]);
-            client.Tap("QianCengTaPanel/BuffButton", "QianCengTaBuffPanel/Button2", "QCTHeroList/ScrollView/Grid/Hero10002/XuanZeiButton");
+            client.Tap("QianCengTaPanel/SaoDangButton");
+            Assert.Equal("Team attack +15%", client.Labels(PanelID.QCTSaoDang)["BuffBuy/Button1/Item/ShuoMing"]);
+            client.Tap("QCTSaoDang/BuffBuy/Button", "QCTSaoDang/ButtonClose", "QianCengTaPanel/TopButton");
+            Assert.True(Program.Visible(PanelID.QCTTop));
+            client.Tap("QCTTop/ButtonClose", "QianCengTaPanel/BuffButton", "QianCengTaBuffPanel/Button2", "QCTHeroList/ScrollView/Grid/Hero10002/XuanZeiButton");
             Assert.Equal(500, Singleton<UserData>.me.player.Tower.CardsBuffMp[10002]);
             Singleton<UserData>.me.player.Tower.CardsBuffMp.Clear();
 
