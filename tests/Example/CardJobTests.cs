@@ -94,6 +94,11 @@ namespace Tests.Client
                 client.Tap("CardPanel/UiCardMain/ButtonUpgradeUp");
                 Shown(PanelID.QualitySuccessPanel);
                 Assert.Equal(2, global::Client.Data.CardList.me.GetSingleCard(10001).card.Quality);
+
+                // a skill raised with a skill point: card/upskill answers ACK_SKILLPOINT, 9 left
+                client.Tap("QualitySuccessPanel/ButtonBack", "CardPanel/UiCardTab/ButtonSkill", "CardPanel/UiCardSkill/UiCardSkillItem0/ShengJiButton");
+                Assert.Equal(9, global::Client.Data.UserData.me.player.SkillPoint.Value);
+                Assert.StartsWith(StringManager.me.GetById(StringIndex.Name219) + "9", Shown(PanelID.CardPanel)["UiCardSkill/SkillPoint/CiShu"]);
             }
             finally
             {
@@ -141,6 +146,7 @@ namespace Tests.Client
             global::Client.Data.BagList.me.UpdateCountOrAddOrDel(20004, 4);
             global::Client.Data.UserData.me.player.Coin = 50000;
             global::Client.Data.UserData.me.player.Vigour.Value = 60;
+            global::Client.Data.UserData.me.player.SkillPoint.Value = 10;
         }
 
         // Puts the Warrior and his Iron Sword back as the login left them (the equipment job changes both).
