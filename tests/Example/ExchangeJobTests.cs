@@ -35,6 +35,12 @@ namespace Tests.Client
             client.Tap("ChangeToCoin/ButtonBack", "MainPanel/AnchorTop/TopArea/VigourSprite/JiaSprite", "ChangeToVigour/Button1");
             Assert.Equal("180/63", client.Labels(PanelID.MainPanel)["AnchorTop/TopArea/VigourSprite/BgSprite/Label"]);
 
+            // the vigour goods screen, as the campaign's stage screen opens it when vigour is short: its buy button goes to the exchange
+            Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.VigourGoodsBuy);
+            Assert.Equal("0", client.Labels(PanelID.VigourGoodsBuy)["6001/Label"]);
+            client.Tap("VigourGoodsBuy/GouMaiButton");
+            Assert.True(ClientStart.Program.Visible(PanelID.ChangeToVigour));
+
             // the skill points' buy button shows when none are left
             client.ToMain();
             player = UserData.me.player;
