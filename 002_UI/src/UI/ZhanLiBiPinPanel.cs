@@ -151,14 +151,6 @@ namespace UI
                     rule.Show();
                     break;
             }
-            // Show only turns a part on; each part fills itself in UpdateUi.
-            for (int j = 0; j < commons.Length; j++)
-            {
-                if (commons[j].gameObject.activeSelf)
-                {
-                    commons[j].UpdateUi();
-                }
-            }
         }
 
         private void SetTabState(GameObject _tab, bool state)
