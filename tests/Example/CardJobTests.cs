@@ -131,6 +131,13 @@ namespace Tests.Client
             // the star tab: the break-through (card/break fills the star experience), then the star-up (card/upanimalstar)
             client.Tap("GodPanel/BottomButtin/ShengXingButton", "GodPanel/UpLevelAndStar/ShengXing/Button");
             Shown(PanelID.GodTuPoPanel);
+            // too few coins for the coin break-through: the question to change diamonds for coins, nothing sent
+            global::Client.Data.UserData.me.player.Coin = 10;
+            client.Tap("GodTuPoPanel/JinBiButton");
+            global::Client.Data.UserData.me.player.Coin = 50000;
+            Assert.True(Program.Visible(PanelID.PromptPanel3));
+            Assert.Equal(0, gods.mCardData.card.ExpStar);
+            client.Tap("PromptPanel3/ButtonBack");
             client.Tap("GodTuPoPanel/JinBiButton");
             Assert.Equal(100, gods.mCardData.card.ExpStar);
             client.Tap("GodTuPoPanel/CloseButton", "GodPanel/UpLevelAndStar/ShengXing/Button");
