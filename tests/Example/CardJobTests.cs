@@ -145,6 +145,24 @@ namespace Tests.Client
             Assert.Equal(2, gods.mCardData.card.Star);
         }
 
+        [Fact]
+        public void TheTalentRefreshSendsItsRouteAndTheCardScreenShowsTheNewTalents()
+        {
+            client.ToMain();
+            client.Tap("MainPanel/AnchorBottomLeft/ButtonCard", "HeroListPanel/List/ScrollView/Grid/UiListHero_1(Clone)", "CardPanel/UiCardTab/ButtonSkill");
+            // the Warrior (level 3) is below the talents' level (SystemUnlock row 19, 13): the tip, nothing opened or sent
+            client.Tap("CardPanel/UiCardSkill/TianFuButton");
+            Assert.Equal(StringManager.me.GetById(StringIndex.Name810), PanelManage.me.getPanelById(PanelID.PromptPanel).Root.transform.Find("Sprite/TipsLabel").GetComponent<UILabel>().text);
+            Assert.False(Program.Visible(PanelID.SkillTalentRefreshPanel));
+
+            // at level 13: card/rollpursuit answers ACK_PURSUIT_SKILLS, talents 3001 and 3002, on both screens
+            global::Client.Data.UiCardData.me.card.card.Level = 13;
+            client.Tap("CardPanel/UiCardSkill/TianFuButton", "SkillTalentRefreshPanel/XiLianButton");
+            Assert.Equal("Swift Pursuit", Shown(PanelID.SkillTalentRefreshPanel)["DangQianNew/Skill1/Name"]);
+            client.Tap("SkillTalentRefreshPanel/AnchorTopLeft/ButtonBack");
+            Assert.Equal("Iron Pursuit", Shown(PanelID.CardPanel)["UiCardSkill/TianFu/Skill2/Name"]);
+        }
+
         // The example's bag, coins and vigour back for the other jobs (item/use and item/sell change them).
         static void RestoreBag()
         {

@@ -361,9 +361,10 @@ namespace UI
 
         protected override void OnCloseBtnClick(GameObject go)
         {
-            // Returns the card screen to the skill tab before closing.
+            // Returns the card screen (hidden when this panel opened) on its skill tab.
             Singleton<UiCardData>.me.SetTab(UiCardData.Tab.SkillArea);
             base.OnCloseBtnClick(go);
+            PanelManage.me.getPanelById(PanelID.CardPanel).SetVisible(true);
         }
 
         void onCloseRuleHandle(GameObject go)
