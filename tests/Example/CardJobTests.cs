@@ -163,6 +163,21 @@ namespace Tests.Client
             Assert.Equal("Iron Pursuit", Shown(PanelID.CardPanel)["UiCardSkill/TianFu/Skill2/Name"]);
         }
 
+        [Fact]
+        public void AFirstWinInTheGodInstancesChapterShowsTheGodAnimalsUnlock()
+        {
+            // the god instance opens with stage 10103 (SystemUnlock row 8): winning 10102 the first time shows the egg at 20%
+            client.ToMain();
+            client.Tap("MainPanel/AnchorBottomRight/ButtonJuQing", "InstancePanel/Items/InstanceItem101/Mission2", "InstanceDescPanel/StartBattle");
+            foreach (int id in new[] { 10001, 10002, 10003 })
+                if (System.Array.IndexOf(GameData.Ins.m_gridTempArr, id) < 0) client.Tap("GridInstancePanel/ContentList/ScrollViewList/Scroll View/grid/UiGridItem_" + id);
+            client.Tap("GridInstancePanel/StartBattle", "GridEnemyCheck/StartBattle");
+            Assert.True(client.Run(300, delegate { return Program.Visible(PanelID.UnlockGodAnimal); }));
+            Assert.Equal(StringManager.me.GetById(StringIndex.Name178) + "20%", Shown(PanelID.UnlockGodAnimal)["pPanel/WenZi"]);
+            client.Tap("UnlockGodAnimal/pPanel/Bg");
+            Assert.False(Program.Visible(PanelID.UnlockGodAnimal));
+        }
+
         // The example's bag, coins and vigour back for the other jobs (item/use and item/sell change them).
         static void RestoreBag()
         {
