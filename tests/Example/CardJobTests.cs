@@ -161,6 +161,8 @@ namespace Tests.Client
             Assert.Equal("Swift Pursuit", Shown(PanelID.SkillTalentRefreshPanel)["DangQianNew/Skill1/Name"]);
             client.Tap("SkillTalentRefreshPanel/AnchorTopLeft/ButtonBack");
             Assert.Equal("Iron Pursuit", Shown(PanelID.CardPanel)["UiCardSkill/TianFu/Skill2/Name"]);
+            // the card screen's card lists them as its talents (UiCardData.UpgradeFactorSkill, which UI.UiCardMain's skill tab reads)
+            Assert.Equal(new[] { 3001, 3002 }, global::Client.Data.UiCardData.me.UpgradeFactorSkill.Select(t => t.Id));
         }
 
         [Fact]

@@ -86,7 +86,7 @@ namespace UI
 
         public void OnSkillTab(GameObject go)
         {
-            // When NextLevelSkillType is 0 and there are no inherited skills, a tip is shown and
+            // When NextLevelSkillType is 0 and the card has no talents, a tip is shown and
             // the tab does not change.
             if (PanelManage.me.GetPanel<UiCard>(PanelID.CardPanel).uiCardSkill.NextLevelSkillType == 0)
             {

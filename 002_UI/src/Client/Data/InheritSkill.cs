@@ -1,10 +1,11 @@
 namespace Client.Data
 {
     /// <summary>
-    /// A skill that a card takes over from the cards spent on upgrading it; UiCardData's
-    /// UpgradeFactorSkill lists those of the current card.
+    /// A talent (pursuit skill) of a card; UiCardData's UpgradeFactorSkill lists those of the
+    /// current card.
     /// </summary>
     public class InheritSkill
     {
+        public int Id;
     }
 }

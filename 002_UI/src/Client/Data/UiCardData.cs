@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Net;
 using Net.Data;
@@ -106,8 +107,8 @@ namespace Client.Data
         public List<int> pRedCardId = new List<int>();
 
         /// <summary>
-        /// Inherited skills of the current card; nothing in the client fills it, so it stays empty
-        /// until such skills come with the card.
+        /// The current card's talents (its non-zero pursuit skills), which the skill tab shows and
+        /// refreshes; UpdateCard fills it.
         /// </summary>
         public List<InheritSkill> UpgradeFactorSkill = new List<InheritSkill>();
 
@@ -385,6 +386,7 @@ namespace Client.Data
                 if (card != null)
                 {
                     qualityArea.lastFightPower = card.card.Fp;
+                    UpgradeFactorSkill = System.Array.FindAll(card.card.PursuitSkills, id => id != 0).Select(id => new InheritSkill { Id = id }).ToList();
                 }
                 else
                 {
