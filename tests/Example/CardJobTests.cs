@@ -180,6 +180,19 @@ namespace Tests.Client
             Assert.False(Program.Visible(PanelID.UnlockGodAnimal));
         }
 
+        [Fact]
+        public void TooFewAdvanceStonesForTheQualityStepsShowTheTipAndSendNothing()
+        {
+            client.ToMain();
+            client.Tap("MainPanel/AnchorBottomLeft/ButtonCard", "HeroListPanel/List/ScrollView/Grid/UiListHero_1(Clone)", "CardPanel/UiCardTab/ButtonChengZhang");
+            // each quality step takes 2 Advance Stones (CardQualityLevel); the player is left with 1
+            global::Client.Data.UserData.me.player.Bag.Item[20004] = 1;
+            client.Tap("CardPanel/UiCardProperty/ScrollViewBody/ScrollView/Grid/UiCardAdvanced/JinJieButton");
+            Assert.Equal(StringManager.me.GetById(StringIndex.Name808), PanelManage.me.getPanelById(PanelID.PromptPanel).Root.transform.Find("Sprite/TipsLabel").GetComponent<UILabel>().text);
+            Assert.Equal(1, global::Client.Data.CardList.me.GetSingleCard(10001).card.Quality);
+            Assert.False(Program.Visible(PanelID.QualitySuccessPanel));
+        }
+
         // The example's bag, coins and vigour back for the other jobs (item/use and item/sell change them).
         static void RestoreBag()
         {
