@@ -131,7 +131,7 @@ namespace Tests.Client
         }
 
         [Fact]
-        public void TheBattleScreensControlsPauseAutoSpeedAndABigSkillByHand()
+        public void TheBattleScreensControlsPauseAutoSpeedABigSkillByHandAndTheGodAnimal()
         {
             client.ToMain();
             client.Tap("MainPanel/AnchorBottomRight/ButtonJuQing", "InstancePanel/Items/InstanceItem101/Mission2", "InstanceDescPanel/StartBattle");
@@ -154,6 +154,10 @@ namespace Tests.Client
             Assert.False(battle.IsAutoBattle);
             // the speed-up opens with stage 10105, which the example player has not cleared: a tip says so
             client.Tap("BattlePanelClient/Content/ButtonAccelerate");
+            // the god animal (the start reply's slot 6) gathers Efb from the enemies' deaths; when full, a tap calls it in
+            Assert.True(client.Run(120, delegate { return battle.roles[6].data.Efb >= 6000; }));
+            client.Tap("BattlePanelClient/Content/AnimalContent/BottomLeft/Content/ButtonCollectting");
+            Assert.True(client.Run(30, delegate { return battle.roles[6].isHadInBattle; }));
 
             Assert.True(client.Run(300, delegate { return Program.Visible(PanelID.BattleWinPanel) || Program.Visible(PanelID.BattleFailPanel); }));
             Assert.True(Program.Visible(PanelID.BattleWinPanel));

@@ -93,6 +93,7 @@ namespace BattleClient
             if (bFirst)
             {
                 panel.InitBattleDataWhenBattleStart();
+                panel.ReadyToCollecting(battle.CheckGodAnimalInBattle(0));
             }
             panel.InitBattleAccelerateAndAuto(battle.currentAccelerate, battle.IsAutoBattle);
             panel.InitBattlePlayPause(battle.playpause);
