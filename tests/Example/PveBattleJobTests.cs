@@ -136,6 +136,12 @@ namespace Tests.Client
             client.ToMain();
             client.Tap("MainPanel/AnchorBottomRight/ButtonJuQing", "InstancePanel/Items/InstanceItem101/Mission2", "InstanceDescPanel/StartBattle");
             Team(PanelID.GridInstancePanel);
+            // the god tab opens once stage 10210 is cleared (so in this test only): the god takes the team's slot 6
+            Singleton<UserData>.me.player.Instance.Instances[10210] = 3;
+            client.Tap("GridInstancePanel/Tab/ShenShou");
+            if (GameData.Ins.m_gridTempArr[6] != 100001)
+                client.Tap("GridInstancePanel/ContentList/ScrollViewList/Scroll View/grid/UiGridItem_100001");
+            Assert.Equal(100001, GameData.Ins.m_gridTempArr[6]);
             client.Tap("GridInstancePanel/StartBattle", "GridEnemyCheck/StartBattle");
             BattleClient.BattleClient battle = Singleton<BattleClient.BattleClient>.me;
 
