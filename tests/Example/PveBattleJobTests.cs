@@ -131,11 +131,17 @@ namespace Tests.Client
         }
 
         [Fact]
-        public void TheBattleScreensControlsPauseAutoSpeedAndABigSkillByHand()
+        public void TheBattleScreensControlsPauseAutoSpeedABigSkillByHandAndTheGodAnimal()
         {
             client.ToMain();
             client.Tap("MainPanel/AnchorBottomRight/ButtonJuQing", "InstancePanel/Items/InstanceItem101/Mission2", "InstanceDescPanel/StartBattle");
             Team(PanelID.GridInstancePanel);
+            // the god tab opens once stage 10210 is cleared (so in this test only): the god takes the team's slot 6
+            Singleton<UserData>.me.player.Instance.Instances[10210] = 3;
+            client.Tap("GridInstancePanel/Tab/ShenShou");
+            if (GameData.Ins.m_gridTempArr[6] != 100001)
+                client.Tap("GridInstancePanel/ContentList/ScrollViewList/Scroll View/grid/UiGridItem_100001");
+            Assert.Equal(100001, GameData.Ins.m_gridTempArr[6]);
             client.Tap("GridInstancePanel/StartBattle", "GridEnemyCheck/StartBattle");
             BattleClient.BattleClient battle = Singleton<BattleClient.BattleClient>.me;
 
@@ -154,6 +160,10 @@ namespace Tests.Client
             Assert.False(battle.IsAutoBattle);
             // the speed-up opens with stage 10105, which the example player has not cleared: a tip says so
             client.Tap("BattlePanelClient/Content/ButtonAccelerate");
+            // the god animal (the start reply's slot 6) gathers Efb from the enemies' deaths; when full, a tap calls it in
+            Assert.True(client.Run(120, delegate { return battle.roles[6].data.Efb >= 6000; }));
+            client.Tap("BattlePanelClient/Content/AnimalContent/BottomLeft/Content/ButtonCollectting");
+            Assert.True(client.Run(30, delegate { return battle.roles[6].isHadInBattle; }));
 
             Assert.True(client.Run(300, delegate { return Program.Visible(PanelID.BattleWinPanel) || Program.Visible(PanelID.BattleFailPanel); }));
             Assert.True(Program.Visible(PanelID.BattleWinPanel));
