@@ -90,7 +90,7 @@ namespace UI
 
         /// <summary>
         /// The object every panel is put under: Game's UI root. When the scene gave Game none, one
-        /// is made (a UIRoot with its UI camera) and handed to Game.
+        /// is made (a UIRoot with its UI camera and the UI helpers, UIUtility) and handed to Game.
         /// </summary>
         public GameObject getRoot()
         {
@@ -107,6 +107,8 @@ namespace UI
                 camera.name = "Camera";
                 camera.AddComponent<Camera>();
                 camera.AddComponent<UICamera>();
+                // The scene's UI Root holds the UI helpers (UIUtility.GetInstance().rootPanel) too.
+                mRoot.AddComponent<UIUtility>().rootPanel = mRoot;
                 UnityEngine.Object.DontDestroyOnLoad(mRoot);
                 if (game != null)
                 {
