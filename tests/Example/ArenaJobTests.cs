@@ -47,6 +47,14 @@ namespace Tests.Client
             client.Tap("MainPanel/AnchorBottomRight/ButtonActive", "ActivityMainScenePanel/scrollView/Select/JingJiChangBtn",
                 "ActivityMainScenePanel/gotoArea/JinRuButton", "ArenaRewardPanel");
             Assert.Equal("30", client.Labels(PanelID.ArenaRewardPanel)["ZuanShiShu"]);
+
+            // a rival's details (his head), the record of fights (arena/log) and a buy in the arena shop (arena/openshop)
+            client.Tap("ArenaPanel/DuiZhanXinXi/WanJiaXinXi/WanJiaXinXi1/TouXiangXinXi");
+            Assert.Equal("Rival One", client.Labels(PanelID.ArenaPlayerInfoPanel)["MingZi"]);
+            client.Tap("ArenaPanel/PaiMingTiao/DuiZhanJiLu");
+            Assert.Contains(new KeyValuePair<string, string>("ScrollViewBody/ScrollView/Grid/UiArenaRecord_1/DengJi/MingZi", "Rival One"), Program.Labels(PanelID.ArenaRecordPanel));
+            client.Tap("ArenaPanel/PaiMingTiao/DuiHuanJiangLi", "ShopSellPanel/ButtonBack", "ShopPanel/ScrollViewBody/ScrollView/Grid/UiShopMain_1");
+            Assert.Equal("Exp Potion", client.Labels(PanelID.ArenaShopBuyPanel)["WuPinTu/MingCheng"]);
         }
 
         [Fact]
@@ -57,8 +65,14 @@ namespace Tests.Client
                 "ActivityMainScenePanel/gotoArea/JinRuButton");
             Assert.Equal("30", client.Labels(PanelID.KOFMainPanel)["DangQianJiFen/JiFen"]);
 
-            // matching (kof/rand) goes on to the ready screen (kof/ready) by itself; the fight is kof/fight's battle
-            client.Tap("KOFMainPanel/PiPeiButton", "KOFReadyPanel/KaiShiButton", "KOFWinPanel");
+            client.Tap("KOFMainPanel/PaiHangButton");
+            Assert.Equal("Rival One", client.Labels(PanelID.KOFRankPanel)["ScrollViewBody/ScrollView/Grid/000/Name"]);
+            client.Tap("KOFRankPanel/AnchorTopLeft/ButtonBack");
+
+            // matching (kof/rand) shows the rival and goes on to the ready screen (kof/ready) by itself; the fight is kof/fight's battle
+            client.Tap("KOFMainPanel/PiPeiButton");
+            Assert.Equal("Rival One", PanelManage.me.getPanelById(PanelID.KOFMatchingPanel).Root.transform.Find("ZhaoDaoDuiShou/Name").GetComponent<UILabel>().text);
+            client.Tap("KOFReadyPanel/KaiShiButton", "KOFWinPanel");
 
             Assert.Equal(46, Singleton<BattleClient.BattleClient>.me.step);
             Assert.Equal(45, Singleton<UserData>.me.player.Kof.Top.Score);
