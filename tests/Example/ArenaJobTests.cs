@@ -55,6 +55,13 @@ namespace Tests.Client
             Assert.Contains(new KeyValuePair<string, string>("ScrollViewBody/ScrollView/Grid/UiArenaRecord_1/DengJi/MingZi", "Rival One"), Program.Labels(PanelID.ArenaRecordPanel));
             client.Tap("ArenaPanel/PaiMingTiao/DuiHuanJiangLi", "ShopSellPanel/ButtonBack", "ShopPanel/ScrollViewBody/ScrollView/Grid/UiShopMain_1");
             Assert.Equal("Exp Potion", client.Labels(PanelID.ArenaShopBuyPanel)["WuPinTu/MingCheng"]);
+
+            // a rank reward with a hero card (arena/arenaposreward): closing the reward screen shows the hero
+            client.ToMain();
+            client.Tap("MainPanel/AnchorBottomRight/ButtonActive", "ActivityMainScenePanel/scrollView/Select/JingJiChangBtn",
+                "ActivityMainScenePanel/gotoArea/JinRuButton", "ArenaPanel/PaiMingTiao/PaiMingJiangLi",
+                "ArenaRankRewardPanel/ScrollViewList/Grid/UiArenaRankAward_1/ButtonLingQu", "MailRewardPanel/bgClick");
+            Assert.Equal("Archer", client.Labels(PanelID.AccquireTalkPanel)["MingZi/Label"]);
         }
 
         [Fact]
