@@ -11,7 +11,9 @@
 // variable), a route "card/roll" answers the message list in DIR/card/roll.json as it stands; DIR/login.json's login
 // record (its ACK_LOGIN message) is laid over the one built from the request, whose uid, nick and pid stay, and its
 // other messages follow it. A route with no file answers as above. A file of another service's route (a server list, a
-// sign-in answer) may hold any JSON, answered as it stands. The files are input, not rules: nothing is kept.
+// sign-in answer) may hold any JSON, answered as it stands, but for "{HostUrl}", which stands for the stand-in's own
+// address (HostUrl: a server list names the game server, whose port differs from run to run). The files are input,
+// not rules: nothing is kept.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -97,7 +99,7 @@ namespace GameServerStandIn
             Dictionary<string, string> fields = Fields(context.Request);
             JsonNode messages = new JsonArray();
             string file = string.IsNullOrEmpty(Replies) ? null : Path.Combine(Replies, route + ".json");
-            JsonNode given = file != null && File.Exists(file) ? JsonNode.Parse(File.ReadAllText(file)) : null;
+            JsonNode given = file != null && File.Exists(file) ? JsonNode.Parse(File.ReadAllText(file).Replace("{HostUrl}", HostUrl)) : null;
             if (route == "login")
             {
                 JsonObject player = Player(Value(fields, "uid"), Value(fields, "nick"));

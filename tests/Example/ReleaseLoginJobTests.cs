@@ -37,5 +37,21 @@ namespace Tests.Client
             Assert.True(Program.Visible(PanelID.TwAccountManager));
             Assert.False(Program.Visible(PanelID.TwLoginMain));
         }
+
+        [Fact]
+        public void TheLoginScreensShowTheStandInsServerList()
+        {
+            foreach (PanelID id in new[] { PanelID.TwLoginMain, PanelID.MlLoginMain, PanelID.ThaiLoginMain })
+            {
+                client.ToMain();
+                // as the TW sign-in and the ML and Thai starts open them; the list's server is the stand-in itself
+                Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, id, null, true);
+                Assert.True(client.Run(10, delegate { return client.Labels(id)["XinXi/Label"].Contains("Stand-in"); }));
+                client.Tap(id + "/XinXi/Sprite");
+                Assert.StartsWith("1Name735Stand-in", client.Labels(id)["List/SeverContentList/Grid/000/Qu"]);
+                Assert.Equal(client.server.HostUrl, GameData.Ins.hostURL);
+                Assert.False(Program.Visible(PanelID.promptPanelNew));
+            }
+        }
     }
 }
