@@ -316,6 +316,11 @@ namespace Tests.Client
             Assert.Equal("Shield Wall", combos["ZuHe/ZuHeMingZi"]);
             Assert.Equal("Warrior", combos["ZuHe/Item1/Label"]);
 
+            // the hero gallery, from the Warrior's head on the hero list (his second passive slot is empty, 0)
+            client.ToMain();
+            client.Tap("MainPanel/AnchorBottomLeft/ButtonCard", "HeroListPanel/List/ScrollView/Grid/UiListHero_1(Clone)/UiHeadItemGird");
+            Assert.Equal("Warrior", Shown(PanelID.HeroTuJian)["Title/Label_Name"]);
+
             // where to get the Star Stones, from the bag
             client.ToMain();
             client.Tap("MainPanel/AnchorBottomLeft/ButtonBag", "BagPanel/DetailPanel/GetBtn");

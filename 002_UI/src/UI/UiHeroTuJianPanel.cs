@@ -422,7 +422,7 @@ public class MSkillItem : MonoBehaviour
 
     /// <summary>
     /// Both data fields are cleared first so the tip handler sees only this slot's current type.
-    /// Type 0 is active, 1 passive; a missing id makes the icon line throw.
+    /// Type 0 is active, 1 passive; an empty passive slot (id 0, no row) keeps its icon.
     /// </summary>
     public void UpdateShow(int type, int skillid, int _level)
     {
@@ -437,7 +437,8 @@ public class MSkillItem : MonoBehaviour
                 break;
             case 1:
                 passSkillData = Singleton<Table<PassiveSkillTableData>>.me.GetById(skillid);
-                icon.spriteName = passSkillData.Icon.ToString();
+                if (passSkillData != null)
+                    icon.spriteName = passSkillData.Icon.ToString();
                 break;
             default:
                 break;
