@@ -226,8 +226,12 @@ namespace ClientStart
                 return false;
             }
             Console.WriteLine("tap: " + control);
-            // As NGUI has it, the touched control is the hovered object while its click is sent.
+            // As NGUI has it, a touch presses the control, lifts a frame later and clicks it, the touched control the
+            // hovered object meanwhile.
             UICamera.hoveredObject = target.gameObject;
+            UICamera.Notify(target.gameObject, "OnPress", true);
+            RunUntil(FrameTime, delegate { return false; });
+            UICamera.Notify(target.gameObject, "OnPress", false);
             UICamera.Notify(target.gameObject, "OnClick", null);
             RunUntil(2f, delegate { return false; });
             return true;

@@ -19,7 +19,8 @@ namespace Tests.Client
     /// </summary>
     public class StartedClient : IDisposable
     {
-        public readonly GameServer server;
+        // the server stand-in the client talks to (a test that restarts it on the same port puts the new one here)
+        public GameServer server;
         public readonly List<string> screens = new List<string>();
         public readonly string[] screensToLogin;
         public string[] screensToMain;

@@ -1,5 +1,7 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Text.Json.Nodes;
 using ClientStart;
 using UI;
 using Xunit;
@@ -214,7 +216,7 @@ namespace Tests.Client
         }
 
         [Fact]
-        public void EquipmentIsStrengthenedStarredAndTakenOffByTheReplies()
+        public void EquipmentIsStrengthenedStarredTakenOffAndPutOnByTheReplies()
         {
             client.ToMain();
             string card = Net.MsgJson.JsonSerializeObject(global::Client.Data.UserData.me.player.Cards[10001]);
@@ -233,6 +235,8 @@ namespace Tests.Client
                 client.ToMain();
 
                 TakeTheEquipmentJob();
+                client.ToMain();
+                PutOnTheArmour();
             }
             finally
             {
@@ -267,6 +271,36 @@ namespace Tests.Client
             client.Tap("CardPanel/UiCardEquip2/XieXiaButton");
             Assert.Equal(0, global::Client.Data.EquipList.me.GetSingleEquip(1001).equip.CardId);
             Assert.DoesNotContain("UiCardMain/UiCardEquipGroup/Equip1/EquipItem/Level", Shown(PanelID.CardPanel).Keys);
+        }
+
+        // put on: the Leather Armour (1002) chosen for the Warrior's empty armour slot. The example's equip/on.json is the
+        // take-off's answer (a route answers one file), so this put-on is answered from a reply of the test's.
+        void PutOnTheArmour()
+        {
+            client.Tap("MainPanel/AnchorBottomLeft/ButtonCard", "HeroListPanel/List/ScrollView/Grid/UiListHero_1(Clone)");
+            client.Tap("CardPanel/UiCardMain/UiCardEquipGroup/ZhuangBeiBg1", "CardPanel/UiCardEquipMain/ScrollView/Grid/ItemTemplate");
+            Assert.Equal("Leather Armour", Shown(PanelID.CardPanel)["UiCardEquip2/Name"]);
+            JsonArray reply = (JsonArray)JsonNode.Parse(File.ReadAllText(Path.Combine(ExampleClient.Replies, "equip", "on.json")));
+            reply[0] = JsonNode.Parse("{\"MsgId\": " + Net.Convert.MsgId2Int(Net.MsgId.ACK_ON_EQUIP) + ", \"Data\": {\"CardId\": 10001, \"Addr\": 2, \"EquipId\": 1002}}");
+            reply[1]["Data"]["Equips"] = new JsonArray(1001, 1002, 0, 0);
+            string folder = Path.Combine(Path.GetTempPath(), "replies-" + System.Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(folder, "equip"));
+            File.WriteAllText(Path.Combine(folder, "equip", "on.json"), reply.ToJsonString());
+            string replies = client.server.Replies;
+            client.server.Replies = folder;
+            try
+            {
+                client.Tap("CardPanel/UiCardEquip2/XieXiaButton");
+            }
+            finally
+            {
+                client.server.Replies = replies;
+                Directory.Delete(folder, true);
+            }
+            // the piece on the card, out of the bag
+            Assert.Equal(10001, global::Client.Data.EquipList.me.GetSingleEquip(1002).equip.CardId);
+            Assert.DoesNotContain(global::Client.Data.EquipList.me.mBagEquip, e => ((global::Client.Data.Equip)e).equip.Id == 1002);
+            Assert.Equal("+1", Shown(PanelID.CardPanel)["UiCardMain/UiCardEquipGroup/Equip2/EquipItem/Level"]);
         }
 
         static int Count(int item)

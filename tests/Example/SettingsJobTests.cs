@@ -57,14 +57,14 @@ namespace Tests.Client
             {
                 client.Tap("MainPanel/AnchorBottomLeft/LiaoTian/ButtonChat");
                 Assert.True(client.Run(30, delegate { return Program.Visible(PanelID.ReconnectionTipsPanel); }));
-                again = GameServer.Start(client.server.Port, ExampleClient.Replies);
+                client.server = again = GameServer.Start(client.server.Port, ExampleClient.Replies);
                 client.Tap("ReconnectionTipsPanel/ButtonChongLian");
                 // the request sent again is answered: the prompt stays away
                 Assert.False(client.Run(5, delegate { return Program.Visible(PanelID.ReconnectionTipsPanel); }));
             }
             finally
             {
-                if (again == null) GameServer.Start(client.server.Port, ExampleClient.Replies);
+                if (again == null) client.server = GameServer.Start(client.server.Port, ExampleClient.Replies);
             }
         }
     }

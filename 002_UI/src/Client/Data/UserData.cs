@@ -526,7 +526,7 @@ namespace Client.Data
 					{
 						_suitItem.mSuit[item.EquipDatas.SuiteId].count++;
 					}
-					else
+					else if (item.EquipDatas.SuiteId != 0)
 					{
 						UiCardData.MSuite data = new UiCardData.MSuite();
 						data.count = 1;
