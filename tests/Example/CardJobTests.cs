@@ -54,6 +54,8 @@ namespace Tests.Client
             Assert.Equal("Warrior", card["UiCardProfile/Name"]);
             Assert.StartsWith("Lv.", card["UiCardMain/DengJi"]);
             Assert.Equal("+1", card["UiCardMain/UiCardEquipGroup/Equip1/EquipItem/Level"]);
+            client.Tap("CardPanel/ButtonRight", "CardPanel/UiCardMain/ButtonChallenge");
+            Assert.Equal("Advance Stone", client.Labels(PanelID.UIChalengePanel)["TiaoZhan/UiBagItem/NameLabel"]);
 
             client.ToMain();
             client.Tap("MainPanel/AnchorBottomLeft/ButtonZhaoHuanShou");

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Text.Json.Nodes;
 using Client.Data;
@@ -113,7 +114,11 @@ namespace Tests.Client
         {
             client.ToMain();
             client.Tap("MainPanel/AnchorBottomLeft/ButtonGongHui", "LabourMainNew/FuBen",
-                "LabourInsMainPanel/ScrollViewBody/ScrollView/Grid/301/TiaoZhanButton", "LabourInsChapter/1");
+                "LabourInsMainPanel/ScrollViewBody/ScrollView/Grid/301/TiaoZhanButton", "LabourInsChapter/ChaKanButton");
+            Assert.Equal("10000", client.Labels(PanelID.LabourInsPersonalRew)["Reward6/ShangHai"]);
+            client.Tap("LabourInsPersonalRew/ButtonClose", "LabourInsChapter/ShenQingButton", "LabourInsBooty/ScrollViewBody/ScrollView/Grid/UiLabourInstanceBooty_1/XiangQingButton");
+            Assert.Contains(new KeyValuePair<string, string>("ScrollViewBody/ScrollView/Grid/UiLabourInstanceBootyDetails_1/Name", "Rowan"), Program.Labels(PanelID.LabourInsBootyDetail));
+            client.Tap("LabourInsBootyDetail/ButtonClose", "LabourInsBooty/ButtonClose", "LabourInsChapter/1");
             Assert.Equal("Goblin Chief", client.Labels(PanelID.LabourInsDesc)["FuBenMingCheng"]);
             client.Tap("LabourInsDesc/ZhanDouButton", "GridLabourInstance/OneNum", "GridLabourInstance/StartBattle", "GridEnemyCheck/StartBattle");
 

@@ -1001,7 +1001,7 @@ namespace UI
 
            
             trainBtn.SetActive(true);
-            trainBtn.GetComponentInChildren<UISprite>().spriteName = "Button14";
+            trainBtnSpt.spriteName = "Button14";
             DataMgr.DataManager.getChallengeData().isFromChanlenge = false;
             // Turns the card panel's model back on, since the success close turned it off.
             uicard.uiCardModel.gameObject.SetActive(true);
