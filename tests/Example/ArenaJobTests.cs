@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Text.Json.Nodes;
 using BattleClient;
 using Client.Data;
@@ -98,27 +97,14 @@ namespace Tests.Client
             client.Tap("MainPanel/AnchorBottomRight/ButtonActive", "ActivityMainScenePanel/scrollView/Select/KOFBtn",
                 "ActivityMainScenePanel/gotoArea/JinRuButton", "KOFMainPanel/PiPeiButton");
             Assert.True(client.Run(20, delegate { return Program.Visible(PanelID.KOFReadyPanel); }));
-            JsonArray reply = (JsonArray)JsonNode.Parse(File.ReadAllText(Path.Combine(ExampleClient.Replies, "kof", "fight.json")));
+            JsonArray reply = ExampleClient.Reply("kof/fight");
             foreach (JsonNode card in (JsonArray)reply[0]["Data"]["PvpStruct"]["Target"]) card["Ap"] = card["Ap"].GetValue<int>() * 3;
             reply[0]["Data"]["Result"] = JsonNode.Parse("{\"Self\": [{\"Id\": 10001, \"Hp\": 0, \"Mp\": 1000}, {\"Id\": 10002, \"Hp\": 0, \"Mp\": 1000}, " +
                 "{\"Id\": 10003, \"Hp\": 0, \"Mp\": 1000}], \"Target\": [{\"Id\": 30001, \"Hp\": 421, \"Mp\": 300}, {\"Id\": 30002, \"Hp\": 1200, " +
                 "\"Mp\": 0}, {\"Id\": 30003, \"Hp\": 2400, \"Mp\": 0}], \"WinBattle\": false, \"TotalSteps\": 14, \"Star\": 0, \"TotalRounds\": 2}");
             foreach (var field in new[] { ("Pos", 12), ("Changed", -15), ("Score", 15), ("ComboWinTimes", 0), ("ComboLoseTimes", 1), ("WinTimes", 2) })
                 reply[1]["Data"][field.Item1] = field.Item2;
-            string folder = Path.Combine(Path.GetTempPath(), "replies-" + System.Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(Path.Combine(folder, "kof"));
-            File.WriteAllText(Path.Combine(folder, "kof", "fight.json"), reply.ToJsonString());
-            string replies = client.server.Replies;
-            client.server.Replies = folder;
-            try
-            {
-                client.Tap("KOFReadyPanel/KaiShiButton");
-            }
-            finally
-            {
-                client.server.Replies = replies;
-                Directory.Delete(folder, true);
-            }
+            client.WithReply("kof/fight", reply, delegate { client.Tap("KOFReadyPanel/KaiShiButton"); });
             Assert.True(client.Run(60, delegate { return Program.Visible(PanelID.KOFFailPanel); }));
 
             // the client lost the battle the Result describes, so it sent no battle/verify

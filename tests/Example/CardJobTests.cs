@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
 using ClientStart;
@@ -282,23 +281,10 @@ namespace Tests.Client
             client.Tap("MainPanel/AnchorBottomLeft/ButtonCard", "HeroListPanel/List/ScrollView/Grid/UiListHero_1(Clone)");
             client.Tap("CardPanel/UiCardMain/UiCardEquipGroup/ZhuangBeiBg1", "CardPanel/UiCardEquipMain/ScrollView/Grid/ItemTemplate");
             Assert.Equal("Leather Armour", Shown(PanelID.CardPanel)["UiCardEquip2/Name"]);
-            JsonArray reply = (JsonArray)JsonNode.Parse(File.ReadAllText(Path.Combine(ExampleClient.Replies, "equip", "on.json")));
+            JsonArray reply = ExampleClient.Reply("equip/on");
             reply[0] = JsonNode.Parse("{\"MsgId\": " + Net.Convert.MsgId2Int(Net.MsgId.ACK_ON_EQUIP) + ", \"Data\": {\"CardId\": 10001, \"Addr\": 2, \"EquipId\": 1002}}");
             reply[1]["Data"]["Equips"] = new JsonArray(1001, 1002, 0, 0);
-            string folder = Path.Combine(Path.GetTempPath(), "replies-" + System.Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(Path.Combine(folder, "equip"));
-            File.WriteAllText(Path.Combine(folder, "equip", "on.json"), reply.ToJsonString());
-            string replies = client.server.Replies;
-            client.server.Replies = folder;
-            try
-            {
-                client.Tap("CardPanel/UiCardEquip2/XieXiaButton");
-            }
-            finally
-            {
-                client.server.Replies = replies;
-                Directory.Delete(folder, true);
-            }
+            client.WithReply("equip/on", reply, delegate { client.Tap("CardPanel/UiCardEquip2/XieXiaButton"); });
             // the piece on the card, out of the bag
             Assert.Equal(10001, global::Client.Data.EquipList.me.GetSingleEquip(1002).equip.CardId);
             Assert.DoesNotContain(global::Client.Data.EquipList.me.mBagEquip, e => ((global::Client.Data.Equip)e).equip.Id == 1002);

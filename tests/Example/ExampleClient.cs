@@ -53,6 +53,36 @@ namespace Tests.Client
         }
 
         /// <summary>
+        /// The example's reply to a route ("kof/fight"), to change for one test.
+        /// </summary>
+        public static System.Text.Json.Nodes.JsonArray Reply(string route)
+        {
+            return (System.Text.Json.Nodes.JsonArray)System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(Path.Combine(Replies, route + ".json")));
+        }
+
+        /// <summary>
+        /// Runs act while the server stand-in answers only the route, with reply, from a folder of the test's own (a
+        /// route answers one file, the example's one job): every other route answers nothing meanwhile.
+        /// </summary>
+        public void WithReply(string route, System.Text.Json.Nodes.JsonNode reply, System.Action act)
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "replies-" + System.Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(folder, route)));
+            File.WriteAllText(Path.Combine(folder, route + ".json"), reply.ToJsonString());
+            string replies = server.Replies;
+            server.Replies = folder;
+            try
+            {
+                act();
+            }
+            finally
+            {
+                server.Replies = replies;
+                Directory.Delete(folder, true);
+            }
+        }
+
+        /// <summary>
         /// The texts of the screen's active labels, by their path under its root.
         /// </summary>
         public Dictionary<string, string> Labels(PanelID id)

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Text.Json.Nodes;
 using Client.Data;
 using ClientStart;
@@ -78,24 +77,14 @@ namespace Tests.Client
         public void ALostCampaignBattleShowsTheFailScreenAndLeavesTheStageUnwon()
         {
             client.ToMain();
-            JsonNode reply = JsonNode.Parse(File.ReadAllText(Path.Combine(ExampleClient.Replies, "instance", "start.json")));
+            JsonNode reply = ExampleClient.Reply("instance/start");
             for (int i = 0; i < 3; i++)
                 foreach (string hp in new[] { "MaxHp", "Hp" }) reply[0]["Data"]["PveStruct"]["Self"][i][hp] = 400;
-            string folder = Path.Combine(Path.GetTempPath(), "replies-" + System.Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(Path.Combine(folder, "instance"));
-            File.WriteAllText(Path.Combine(folder, "instance", "start.json"), reply.ToJsonString());
-            string replies = client.server.Replies;
-            client.server.Replies = folder;
-            try
+            client.WithReply("instance/start", reply, delegate
             {
                 client.Tap("MainPanel/AnchorBottomRight/ButtonJuQing", "InstancePanel/Items/InstanceItem101/Mission2");
                 PlayToEnd(PanelID.GridInstancePanel, PanelID.BattleFailPanel);
-            }
-            finally
-            {
-                client.server.Replies = replies;
-                Directory.Delete(folder, true);
-            }
+            });
             Assert.False(PanelManage.me.getPanelById(PanelID.BattleFailPanel).Root.transform.Find("CountButton").gameObject.activeSelf);
             Assert.False(Singleton<UserData>.me.player.Instance.Instances.ContainsKey(10102));
             Assert.Equal(50000, Singleton<UserData>.me.player.Coin);
