@@ -150,6 +150,76 @@ namespace Tests.Battle
             Assert.True(run.result.winlose);
         }
 
+        /// <summary>
+        /// A world boss battle whose boss (monster 10) has the boss script of the given type instead of the steel
+        /// cabinet's, and Hp enough to live through the rounds the script needs.
+        /// </summary>
+        static BattleRun BossBattle(BuffStatusType script, out int boss)
+        {
+            InputData input = BattleTables.CreateInputData(BattleType.BattleType_WorldBoss);
+            boss = input.roles.Single(r => r.Value.IsBoss).Key;
+            input.roles[boss].Hp = input.roles[boss].MaxHp = 1000000;
+            return new BattleRun(input, tables: initData =>
+            {
+                FunGetBuffData buffs = initData.GetBuffData;
+                // 105: the two-headed dog's enrage mark, a buff that leaves Ap alone
+                initData.GetBuffData = id =>
+                {
+                    BuffData data = buffs(id == 105 ? 103 : id);
+                    if (id == 5101)
+                        data.Type = script;
+                    return data;
+                };
+            }).Run();
+        }
+
+        [Fact]
+        public void TheTwoHeadedDogEnragesOnceInRoundSixForFifteenPercentAp()
+        {
+            int boss;
+            BattleRun run = BossBattle(BuffStatusType.BossShuangTouGou, out boss);
+            OutRolePropertityChanged[] enrage = run.steps.Where(s => s.round == 6).SelectMany(s => s.outqueue)
+                .OfType<OutRolePropertityChanged>().Where(c => c.roleIndex == boss && c.roleProperty == RoleProperty.Ap).ToArray();
+
+            Assert.Equal(enrage[0].origin * 1500 / 10000, Assert.Single(enrage).deita);
+        }
+
+        [Fact]
+        public void TheSkeletonKingsMinionsReplaceTheOldOnesWhoLeaveTheBattleFirst()
+        {
+            int boss;
+            BattleRun run = BossBattle(BuffStatusType.BossKuLouWang, out boss);
+            OutStepData summon = run.steps.First(s => s.outqueue.OfType<OutAddRole>().Any(a => a.roleData.Id == 30099));
+            int[] replaced = summon.outqueue.OfType<OutRemoveRole>().Select(r => r.roleIndex).ToArray();
+
+            Assert.NotEmpty(replaced);
+            Assert.Equal(replaced, summon.outqueue.OfType<OutRoleLeaveBattle>().Select(l => l.roleIndex));
+        }
+
+        /// <summary>
+        /// A released buff aims only at the row it names: the foes stand in their front row, so a buff for their back
+        /// row reaches nobody, where an attack would fall back to the front row.
+        /// </summary>
+        [Fact]
+        public void ABuffAimedAtAnEmptyRowReachesNobody()
+        {
+            Role attacker, defender;
+            Started(out attacker, out defender);
+            Role[] foes = BattleHost.Singleton<BattleHost.Battle>.me.roles.Skip(9).Take(6).Where(r => r != null).ToArray();
+            int[] reached = new[] { TargetSelect.FrontSingle, TargetSelect.BackSingle }.Select(row =>
+            {
+                int ups = foes.Sum(f => f.FindBuffCountById(5003));
+                BuffData release = BattleTables.GetBuffData(5005);
+                release.TargetCamp = TargetCamp.Foe;
+                release.Target = row;
+                Buff buff = BuffFactory.New(release, attacker);
+                buff.TryAttach(attacker);
+                buff.ReleaseBuff();
+                return foes.Sum(f => f.FindBuffCountById(5003)) - ups;
+            }).ToArray();
+            Assert.Equal(new[] { 1, 0 }, reached);
+        }
+
         [Fact]
         public void RoundsEndWhenEveryoneHasShotAndABattleNobodyWinsEndsAtRoundTwenty()
         {

@@ -14,9 +14,13 @@ namespace Tests.Battle
         public List<OutStepData> steps = new List<OutStepData>();
         public BattleResult result;
 
-        public BattleRun(InputData input, HostType hostType = HostType.Client, bool debug = false)
+        /// <param name="tables">changes the example's tables before the battle starts</param>
+        public BattleRun(InputData input, HostType hostType = HostType.Client, bool debug = false, System.Action<InitData> tables = null)
         {
-            host.Init(BattleTables.CreateInitData(hostType, debug));
+            InitData initData = BattleTables.CreateInitData(hostType, debug);
+            if (tables != null)
+                tables(initData);
+            host.Init(initData);
             info = host.StartBattle(input);
         }
 

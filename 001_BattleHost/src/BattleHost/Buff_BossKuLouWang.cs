@@ -51,14 +51,6 @@ namespace BattleHost
             int selfIndex = suffer.roleIndex;
             for (int i = 0; i < 6; ++i)
             {
-                // First pass clears every other station without LeaveBattle; the second pass then
-                // finds them empty.
-                if (selfIndex != 9 + i)
-                    Singleton<Battle>.me.RemoveRole((Stations)(9 + i));
-            }
-
-            for (int i = 0; i < 6; ++i)
-            {
                 if (selfIndex == 9 + i)
                     continue;
 

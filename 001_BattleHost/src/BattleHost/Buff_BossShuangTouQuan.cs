@@ -54,9 +54,7 @@ namespace BattleHost
         private void ChangeToKuangBao()
         {
             buffKuangBao.TryAttach(suffer);
-            // Adds Ap times 1500/1000 of base Ap, so 2000 Ap gains 3000, more than the 10000
-            // divisor the other bosses use.
-            suffer.ChangePropertity(RoleProperty.Ap, suffer.data.Ap * 1500L / 1000L);
+            suffer.ChangePropertity(RoleProperty.Ap, suffer.data.Ap * 1500L / 10000L);
 
         }
 

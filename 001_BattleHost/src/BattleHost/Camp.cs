@@ -978,7 +978,7 @@ namespace BattleHost
                 }
                 else
                 {
-                    targetRoles = camp.SelectTargets(targetSelect, role);
+                    targetRoles = camp.SelectTargets(targetSelect, role, isBuff);
                 }
             }
             return targetRoles;
