@@ -73,10 +73,9 @@ public class UiComboContent : MonoBehaviour
 
         }
 
-        // The 0.5s timer is still consumed here even though nothing happens when it fires.
         if (timeToShowEffect.Try())
         {
-
+            pEffectBoung.SetActive(true);
         }
 
         if (timeToHideIconBegin.Try())

@@ -228,14 +228,14 @@ public class UpdateRoleState
         }
         else if (evt.eventType == BattleEventType.RoleEnable || evt.eventType == BattleEventType.RoleDisable)
         {
-            // On enable and on disable alike, the effects of buffs the role still holds are turned
-            // on, whatever the ShowBuffEffect mask says.
+            // On enable and on disable alike, the effects of buffs the role still holds follow the
+            // ShowBuffEffect mask.
             foreach (KeyValuePair<string, EffectItem> p in effectDic)
             {
                 if (IfRoleContainEffectBuff(m_curRole, p.Key))
                 {
                     var go = p.Value.go;
-                    go.SetActive(true);
+                    go.SetActive(CanShowRolesBuffEffect());
                 }
             }
         }else if (evt.eventType == BattleEventType.RoleMaskChanged)

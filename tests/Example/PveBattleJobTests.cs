@@ -71,6 +71,36 @@ namespace Tests.Client
             Restore();
         }
 
+        // The team check's counter hints: a hero dragged there lights each enemy slot by profession, Bg where he counters
+        // it, BgBk where it counters him. The stage's three enemies are Warriors (profession 1): the Mage counters them,
+        // they counter the Priest. Each hero is dropped back on his own slot; then the check is closed.
+        [Fact]
+        public void DraggingAHeroOnTheTeamCheckLightsTheEnemySlotsHeMeets()
+        {
+            client.ToMain();
+            client.Tap("MainPanel/AnchorBottomRight/ButtonJuQing", "InstancePanel/Items/InstanceItem101/Mission2", "InstanceDescPanel/StartBattle");
+            Team(PanelID.GridInstancePanel);
+            client.Tap("GridInstancePanel/StartBattle");
+            UnityEngine.Transform root = PanelManage.me.getPanelById(PanelID.GridEnemyCheck).Root.transform;
+            System.Func<int, string> drag = delegate (int card)
+            {
+                UnityEngine.GameObject hero = root.Find("ContentList1/checkTeam" + System.Array.IndexOf(GameData.Ins.m_gridTempArr, card)).gameObject;
+                UICamera.currentTouch = new UICamera.MouseOrTouch();
+                UICamera.hoveredObject = hero;
+                UICamera.Notify(hero, "OnPress", true);
+                UICamera.Notify(hero, "OnDragStart", null);
+                string lit = "";
+                for (int i = 0; i < 6; i++)
+                    lit += root.Find("ContentList2/GridUpItem" + i + "/Bg").gameObject.activeSelf ? "+"
+                        : root.Find("ContentList2/GridUpItem" + i + "/BgBk").gameObject.activeSelf ? "-" : "0";
+                UICamera.Notify(UICamera.currentTouch.dragged, "OnDragEnd", null);
+                return lit;
+            };
+            Assert.Equal("+++000", drag(10002));
+            Assert.Equal("---000", drag(10003));
+            client.Tap("GridEnemyCheck/AnchorTopLeft/Button_Back");
+        }
+
         // A lost campaign battle. The stand-in answers one file a route, so this start is the test's own: the example's
         // with the three heroes at a tenth of their Hp; the loss's instance/finish, with no file there, answers nothing.
         [Fact]

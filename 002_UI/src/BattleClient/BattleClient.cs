@@ -700,8 +700,9 @@ namespace BattleClient
         {
             this.timescale = timescale;
 
-            // Unlike the other setters, audio pitch is not updated here.
             Time.timeScale = accelerateArray[(int)currentAccelerate] * (int)playpause * timescale;
+
+            SingletonMonoBehaviour<AudioManager>.me.SetPitch(Time.timeScale / 1.2f);
         }
 
 

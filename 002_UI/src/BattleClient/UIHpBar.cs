@@ -289,11 +289,10 @@ namespace BattleClient
                 return;
             UIHpBar bar = GetBar(role);
             ComboData data = Table<ComboData>.me.GetById(comboId);
-            // The same combo slot (comnum - 1) is filled comnum times; comnum must be at least 1
-            // and within contents.
+            // Slots 0 to comnum - 1 are filled; comnum must be within contents.
             for (int i = 0; i < comnum; i++)
             {
-                bar.contents[comnum - 1].ShowComboIcon(data.AIcon, data.BIcon, data.CIcon);
+                bar.contents[i].ShowComboIcon(data.AIcon, data.BIcon, data.CIcon);
             }
         }
 	}

@@ -173,8 +173,8 @@ namespace BattleClient
             return fCurTime;
         }
         /// <summary>
-        /// How long to wait before the next action: the time already spent in deathskill, or what
-        /// is left of the first half of behit.
+        /// How long to wait before the next action: what is left of deathskill, or what is left of
+        /// the first half of behit.
         /// </summary>
         public float GetDelayTimeFromPlayAnim()
         {
@@ -187,7 +187,7 @@ namespace BattleClient
                 string strBeHit = "behit";
                 if (mAnimation.IsPlaying(strDeath))
                 {
-                    fDelayTime = GetCurPlayAnimLength(strDeath);
+                    fDelayTime = GetAnimLength(strDeath) - GetCurPlayAnimLength(strDeath);
                 }
                 else if (mAnimation.IsPlaying(strBeHit))
                 {

@@ -737,8 +737,8 @@ namespace UI
         #endregion private methods
 
         /// <summary>
-        /// The result array is built but neither returned nor stored, so this call changes no
-        /// visible state.
+        /// Lights each enemy slot by how the dragged card's profession meets it
+        /// (KeZhiControl.UpdateDrag).
         /// </summary>
         private void CheckEnmemyTriant(int meCardPro)
         {
@@ -754,6 +754,7 @@ namespace UI
                     pJian[i] = 0;
                 }
             }
+            kezhiContro.UpdateDrag(pJian);
         }
 
         /// <summary>
