@@ -34,9 +34,17 @@ public class UiSeawayRecordItem : MonoBehaviour
         OnClick = clickhandle;
         UIEventListener.Get(HuiFangBtn).onClick = OnClickHandle;
         HuiFangBtn.SetActive(true);
-        // isShowContent is still false while the per-place text is built, so the defender-lose
-        // branch of WarRecord always takes its no-loot text here.
         isShowContent = false;
+        if (log.Content != null)
+        {
+            for (int i = 0; i < log.Content.Length; i++)
+            {
+                if (log.Content[i] > 0)
+                {
+                    isShowContent = true;
+                }
+            }
+        }
         switch (log.BattlePlace)
         {
             case 1:
@@ -83,13 +91,6 @@ public class UiSeawayRecordItem : MonoBehaviour
         // With a null Content the loot panel stays hidden and nothing is added.
         if (log.Content == null)
             return;
-        for (int i = 0; i < log.Content.Length; i++)
-        {
-            if (log.Content[i] > 0)
-            {
-                isShowContent = true;
-            }
-        }
         if (isShowContent)
         {
             AddItem(log.Content);

@@ -50,6 +50,6 @@ public class UiTwGameAgree : PanelBase
     {
         Debuger.Log(w.text);
         string ff = w.text;
-        LogLbl.text = "aaa test aaa";
+        LogLbl.text = ff;
     }
 }

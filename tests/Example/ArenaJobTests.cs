@@ -66,6 +66,35 @@ namespace Tests.Client
         }
 
         [Fact]
+        public void APromptAfterBuyingArenaChallengesBuysNoMore()
+        {
+            client.ToMain();
+            // today's five challenges used: the arena offers to buy more (arena/buytimes)
+            Singleton<UserData>.me.player.Arena.DailyTimes = 5;
+            client.Tap("MainPanel/AnchorBottomRight/ButtonActive", "ActivityMainScenePanel/scrollView/Select/JingJiChangBtn",
+                "ActivityMainScenePanel/gotoArea/JinRuButton", "ArenaPanel/DuiZhanXinXi/TiaoZhanCiShu/ZengJiaButton", "PromptPanel2/Sprite/ButtonConfirm");
+            Assert.Equal("5/5", client.Labels(PanelID.ArenaPanel)["DuiZhanXinXi/TiaoZhanCiShu/CiShu"]);
+            Assert.Equal(1, Singleton<UserData>.me.player.Arena.BuyTimes);
+
+            // the cooldown's reset prompt (arena/resetcd): a second arena/buytimes would be answered with a second purchase
+            Singleton<UserData>.me.player.Arena.FailCD = Singleton<ServerTime>.me.serverTime + 600;
+            JsonArray again = ExampleClient.Reply("arena/buytimes");
+            again[0]["Data"]["BuyTimes"] = 2;
+            client.WithReply("arena/buytimes", again, delegate { client.Tap("ArenaPanel/DuiZhanXinXi/Cd/ChongZhiButton", "PromptPanel2/Sprite/ButtonConfirm"); });
+            Assert.Equal(1, Singleton<UserData>.me.player.Arena.BuyTimes);
+        }
+
+        [Fact]
+        public void TheKofScreenShowsThePromotionScore()
+        {
+            client.ToMain();
+            client.Tap("MainPanel/AnchorBottomRight/ButtonActive", "ActivityMainScenePanel/scrollView/Select/KOFBtn",
+                "ActivityMainScenePanel/gotoArea/JinRuButton");
+            // the player's tier (kof/self's DPos 1, KofReward.csv's Bronze) ends at 99 points
+            Assert.Equal("99", client.Labels(PanelID.KOFMainPanel)["JinJiJiFen/JiFen"]);
+        }
+
+        [Fact]
         public void AKofFightPlaysTheServersThreeOnThreeBattleToTheWinScreen()
         {
             client.ToMain();

@@ -130,6 +130,19 @@ namespace Tests.Client
             Singleton<UserData>.me.player.Coin = 50000;
         }
 
+        [Fact]
+        public void AClearedGuildChapterShowsCleared()
+        {
+            client.ToMain();
+            client.Tap("MainPanel/AnchorBottomLeft/ButtonGongHui");
+            // labour/iopen holds chapter 301 cleared (ChapterClear is keyed by the chapter id less 300)
+            JsonArray instance = ExampleClient.Reply("labour/iopen");
+            instance[0]["Data"]["LabourInstance"]["ChapterClear"]["1"] = true;
+            client.WithReply("labour/iopen", instance, delegate { client.Tap("LabourMainNew/FuBen"); });
+            client.Tap("LabourInsMainPanel/ScrollViewBody/ScrollView/Grid/301/YiTongGuanButton");
+            Assert.True(Program.Visible(PanelID.LabourInsChapter));
+        }
+
         // The example player's guild record as the login gave it.
         static void RestoreLabour()
         {

@@ -1,3 +1,4 @@
+using System.Text.Json.Nodes;
 using Client.Data;
 using ClientStart;
 using UI;
@@ -35,6 +36,18 @@ namespace Tests.Client
             Assert.Contains("1000", client.Labels(PanelID.MailRewardPanel).Values);
             Assert.Equal(51000, UserData.me.player.Coin);
             Assert.Equal(1, UserData.me.player.Mail.Mails[130002].IsRead);
+        }
+
+        [Fact]
+        public void AReadPlainMailShowsRead()
+        {
+            client.ToMain();
+            client.Tap("MainPanel/AnchorTopRight/ButtonEmail");
+            // the server now holds the plain mail read (its mail/read answers nothing the client reads)
+            JsonArray mails = ExampleClient.Reply("mail/get");
+            mails[0]["Data"]["Mails"]["130003"]["IsRead"] = 1;
+            client.WithReply("mail/get", mails, delegate { client.Tap("EmailPanel/ScrollViewBody/ScrollView/Grid/Mail130003"); });
+            Assert.True(PanelManage.me.getPanelById(PanelID.EmailPanel).Root.transform.Find("ScrollViewBody/ScrollView/Grid/Mail130003/YiDu").gameObject.activeSelf);
         }
     }
 }

@@ -73,13 +73,6 @@ namespace UI
             for (int i = 0; i < data.Reward.Length; i++)
             {
                 UpdateShow(i, Utils.RewardItem(data.Reward[i]));
-                // After UpdateShow, this check makes every reward index active, even one whose
-                // item resolved to null.
-                if (i < data.Reward.Length)
-                {
-                    items[i].gameObject.SetActive(true);
-                }
-
             }
 
             // The goal text is the localized prefix followed by the tier's required count.

@@ -138,8 +138,6 @@ namespace UI
                 need = 100;
             }
             PanelManage.me.ShowCommonTips_2(Singleton<StringManager>.me.GetById(StringIndex.Name80) + need + Singleton<StringManager>.me.GetById(StringIndex.Name85), ErrorID.Def);
-            // The listener is added on every click and never removed here, so repeated clicks
-            // register it again.
             ObserverEvent.AddEventListener(SLG.eEventType.PormoptCloseMsg, onAddTimesBack);
         }
 
@@ -409,6 +407,7 @@ namespace UI
 
         private void onAddTimesBack(ObserverEventArgs evt)
         {
+            ObserverEvent.RemoveEvent(SLG.eEventType.PormoptCloseMsg);
             DataMgr.DataManager.getArenaData().SendbuyTimesMsg(false);
         }
 

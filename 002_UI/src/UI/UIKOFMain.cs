@@ -206,12 +206,14 @@ namespace UI
             {
                 m_sKOFLevelMask.GetComponent<UIPanel>().clipTexture = Resources.Load<Texture2D>("UiBigPic/Kof/" + Singleton< Table<KofRewardData>>.me.GetById(1).GradeIcon);
                 m_lKOFLevelLb.text = Singleton<Table<KofRewardData>>.me.GetById(1).GradeName;
+                m_lUpScore.text = Singleton<Table<KofRewardData>>.me.GetById(1).PointTop.ToString();
                 m_sKOFLevelSp.spriteName = Singleton<Table<KofRewardData>>.me.GetById(1).GradeIcon;
             }
             else
             {
                 m_sKOFLevelMask.GetComponent<UIPanel>().clipTexture = Resources.Load<Texture2D>("UiBigPic/Kof/" + Singleton< Table<KofRewardData>>.me.GetById(DataManager.getKofData().GetKofData.Top.DPos).GradeIcon);
                 m_lKOFLevelLb.text = Singleton<Table<KofRewardData>>.me.GetById(DataManager.getKofData().GetKofData.Top.DPos).GradeName;
+                m_lUpScore.text = Singleton<Table<KofRewardData>>.me.GetById(DataManager.getKofData().GetKofData.Top.DPos).PointTop.ToString();
                 m_sKOFLevelSp.spriteName = Singleton<Table<KofRewardData>>.me.GetById(DataManager.getKofData().GetKofData.Top.DPos).GradeIcon;
             }
             m_lKOFMatchTotalCount.text = DataManager.getKofData().GetKofData.Top.PlayTimes.ToString();

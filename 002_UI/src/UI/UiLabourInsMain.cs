@@ -248,6 +248,10 @@ namespace UI
             }
             //是否通关
             bool isTongGuan = false;
+            if (Singleton<Client.Data.UserData>.me.player.Labour.Instance.ChapterClear.ContainsKey(id - 300))
+            {
+                isTongGuan = Singleton<Client.Data.UserData>.me.player.Labour.Instance.ChapterClear[id - 300];
+            }
 
             long curHp = 0;
             if (!isOpen)
@@ -276,7 +280,6 @@ namespace UI
             }
 
 
-            // isTongGuan is always false here, so the cleared button is never shown.
             ResBtnState(isOpen, isTongGuan);
 
         }

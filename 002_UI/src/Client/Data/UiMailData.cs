@@ -412,13 +412,10 @@ namespace Client.Data
                     SendGetMailMsg();
                 }
             }
-            // With no rewards the mail list is not reloaded here, so a plain read leaves the
-            // stored read flags as they were until the next fetch.
-            if (0 == mItemList.Count)
-                return;
-                
             // Reload the email
             SendGetMailMsg();
+            if (0 == mItemList.Count)
+                return;
 
 
             UIMailReward panel = PanelManage.me.GetPanel<UIMailReward>(PanelID.MailRewardPanel);
