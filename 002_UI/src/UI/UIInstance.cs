@@ -136,10 +136,6 @@ namespace UI
 
             starRewards = new UiStarRewards(Root);
             SetVisible(false);
-
-            if (mTipItem != null)
-            {
-            }
         }
         
 
@@ -551,8 +547,12 @@ namespace UI
 
         private void onDelayFun()
         {
-            if (Singleton<SystemUnlockShowData>.me.CanOpen(SystemUnlockType.HighInstanceOpen, false))
+            if (Singleton<SystemUnlockShowData>.me.CanOpen(SystemUnlockType.HighInstanceOpen, false) && !Utils.getGuideCommonValue(5, Singleton<Client.Data.UserData>.me.player.Guide.ClickFunc))
             {
+                if (JingYingInsTip == null)
+                    JingYingInsTip = PanelTools.AddChild(JingYingBtn.transform.parent.gameObject, mTipItem);
+                JingYingInsTip.transform.localPosition = JingYingBtn.transform.localPosition;
+                JingYingInsTip.SetActive(true);
             }
         }
 

@@ -195,6 +195,7 @@ namespace UI
                 DataManager.getCallRewardData().mShowCoin = " " + DataManager.getCallRewardData().m_souBoxData.NeedDiamond;
                 DataManager.getCallRewardData().callType = false;
                 ProcessSendMsg(2, 6);
+                _callReward.m_type = 2;
                 _callReward.m_times = 6;
             }
             else
@@ -351,13 +352,11 @@ namespace UI
             new VipHeroBtn(PanelTools.Find(Root, "UiHeadItemGird4"), Singleton<Table<CardTableData>>.me.GetById(DataManager.getCallRewardData().m_souBoxData.SoulsID[3]));
             PanelTools.Find<UISprite>(Root, "UiHeadItemGird4/Di").spriteName = GameData.m_BgQuality[Singleton<Table<ItemData>>.me.GetById(DataManager.getCallRewardData().m_souBoxData.SoulsID[3]).Quality - 1];
 
-            // The label is filled only on first lookup, so a later NeedDiamond change is not
-            // reflected while this panel instance lives.
             if (m_needDiamondTxt == null)
             {
                 m_needDiamondTxt = PanelTools.Find<UILabel>(Root, "ZuanShiZhaoHuan/diamondName");
-                m_needDiamondTxt.text = DataManager.getCallRewardData().m_souBoxData.NeedDiamond.ToString();
             }
+            m_needDiamondTxt.text = DataManager.getCallRewardData().m_souBoxData.NeedDiamond.ToString();
             if (m_ShiLianNeedDimTxt == null)
             {
                 m_ShiLianNeedDimTxt = PanelTools.Find<UILabel>(Root, "ZuanShiShiLianZhao/Label");

@@ -441,12 +441,11 @@ namespace Client.Data
                 case GainType.Arena:
                     break;
                 case GainType.Trial:
-                    // Trial needs TeamLevel to be at least index, while Trian below needs it to be
-                    // strictly greater.
+                    // Trial and Trian need TeamLevel to be at least index.
                     open = Singleton<UserData>.me.player.TeamLevel >= index; 
                     break;
                 case GainType.Trian:
-                    open = Singleton<UserData>.me.player.TeamLevel > index; 
+                    open = Singleton<UserData>.me.player.TeamLevel >= index; 
                     break;
                 case GainType.GodAnimal:
                     open = Singleton<SystemUnlockShowData>.me.CanOpen(SystemUnlockType.GodInstanceOpen);

@@ -143,7 +143,7 @@ namespace Client.Data
 
         /// <summary>
         /// True when a free gold draw has times left and 300 seconds have passed since RollCardCD,
-        /// or when 172800 seconds (48 hours) have passed since the diamond draw CD. Example: CD at
+        /// or when 86400 seconds (one day, as UiCallHero counts it) have passed since the diamond draw CD. Example: CD at
         /// 1000 and server time 1400 gives 300 - 400 = -100, so the dot shows.
         /// </summary>
         public bool CheckRedPoint()
@@ -159,7 +159,7 @@ namespace Client.Data
                 }
             }
             
-            timeceil = Convert.ToInt32(172800 - (Singleton<ServerTime>.me.serverTime - Singleton<UserData>.me.player.DailyCDS.RollCardByDiamondCD));
+            timeceil = Convert.ToInt32(86400 - (Singleton<ServerTime>.me.serverTime - Singleton<UserData>.me.player.DailyCDS.RollCardByDiamondCD));
             if (timeceil <= 0)
             {
                 return true;

@@ -825,8 +825,8 @@ namespace Client.Data
             bool temp = false;
             int level = (int)UserData.me.player.Event.GrowthFund;
             int mainLevel = UserData.me.player.TeamLevel;
-            // Bit 0 of GrowthFund must be set. The marker then needs team level 10 or more and a
-            // clear bit 1. Repeating the check num times gives the same result as checking once.
+            // Bit 0 of GrowthFund must be set. The marker then needs a reward i unlocked (one per
+            // 10 team levels) whose bit i + 1 is clear, as UiGrowth reads them.
             bool ret = Utils.getGuideCommonValue(0, level);
             if (ret == true)
             {
@@ -835,7 +835,7 @@ namespace Client.Data
                     int num = (int)(mainLevel / 10);
                     for (int i = 0; i < num; i++)
                     {
-                        if (Utils.getGuideCommonValue(1, level) == false)
+                        if (Utils.getGuideCommonValue(i + 1, level) == false)
                         {
                             temp = true;
                         }
