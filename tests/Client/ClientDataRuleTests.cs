@@ -102,8 +102,8 @@ namespace Tests.Client
             Assert.False(events.activityIds.ContainsKey((int)ActivityType.CfRecharge));
             Transform main = PanelManage.me.getPanelById(PanelID.MainPanel).Root.transform;
             Assert.True(main.Find("AnchorTopLeft/XiMeiFuLiButton").gameObject.activeSelf);
-            Assert.True(main.Find("DuoBeiJiangLi2").gameObject.activeSelf);
-            Assert.False(main.Find("DuoBeiJiangLi1").gameObject.activeSelf);
+            Assert.True(main.Find("DuoBeiJiangLi1").gameObject.activeSelf);
+            Assert.False(main.Find("DuoBeiJiangLi2").gameObject.activeSelf);
         }
 
         [Fact]

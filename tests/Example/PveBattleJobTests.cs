@@ -40,6 +40,16 @@ namespace Tests.Client
         }
 
         [Fact]
+        public void AStagesDropRateShowsTheMainScreensInstanceBadge()
+        {
+            client.ToMain();
+            // event/cfgeventinfo.json raises stage 10101's drops now: the campaign's badge shows, not the adventure's
+            UnityEngine.Transform main = PanelManage.me.getPanelById(PanelID.MainPanel).Root.transform;
+            Assert.True(main.Find("DuoBeiJiangLi1").gameObject.activeSelf);
+            Assert.False(main.Find("DuoBeiJiangLi2").gameObject.activeSelf);
+        }
+
+        [Fact]
         public void ACampaignBattlePlaysToTheWinScreenAndRecordsTheStage()
         {
             client.ToMain();

@@ -394,20 +394,21 @@ namespace UI
             {
                 int paramId = item.Key;
                 DropRate data = item.Value;
-                // The parameter id's ten-thousands digit selects the badge: 1 or 2 drive the
-                // adventure badge, anything else the instance badge. Example: 20315 / 10000 = 2,
-                // so it drives the adventure badge. Each entry overwrites the badge state set by
-                // an earlier entry of the same group, so the last entry in dictionary order wins.
+                // The parameter id's ten-thousands digit selects the badge: 1 or 2 (the campaign's
+                // and elite stages) drive the instance badge, anything else (the adventure modes)
+                // the adventure badge. Example: 20315 / 10000 = 2, so it drives the instance badge.
+                // Each entry overwrites the badge state set by an earlier entry of the same group,
+                // so the last entry in dictionary order wins.
                 int type = paramId / 10000;
                 if (type == 2 || type == 1)
                 {
                     // A badge is shown only strictly between StartTime and EndTime; at exactly
                     // either bound it is hidden.
-                    adventureDropRate.SetActive(ServerTime.me.serverTime > data.StartTime && ServerTime.me.serverTime < data.EndTime);
+                    instanceDropRate.SetActive(ServerTime.me.serverTime > data.StartTime && ServerTime.me.serverTime < data.EndTime);
                 }
                 else
                 {
-                    instanceDropRate.SetActive(ServerTime.me.serverTime > data.StartTime && ServerTime.me.serverTime < data.EndTime);
+                    adventureDropRate.SetActive(ServerTime.me.serverTime > data.StartTime && ServerTime.me.serverTime < data.EndTime);
                 }
             }
         }
