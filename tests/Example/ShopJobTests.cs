@@ -22,6 +22,31 @@ namespace Tests.Client
             this.client = client;
         }
 
+        // The names on the screen's goods tiles, in order.
+        static string[] Goods(PanelID id)
+        {
+            return Program.Labels(id).FindAll(l => l.Key.EndsWith("WuPinTu/MingCheng")).ConvertAll(l => l.Value).ToArray();
+        }
+
+        [Fact]
+        public void TheMainScreensShopListsThePlayersShop()
+        {
+            client.ToMain();
+            client.Tap("MainPanel/AnchorBottomLeft/ButtonShop");
+            // login.json's Shop record
+            Assert.Equal(new[] { "Star Stone", "Advance Stone" }, Goods(PanelID.ShopPanel));
+        }
+
+        [Fact]
+        public void TheVipShopShowsItsGoodsAfterARefresh()
+        {
+            client.ToMain();
+            Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.VipShopPanel);
+            client.Tap("VipShopPanel/ShuanXin");
+            // shop/ref.json's shop
+            Assert.Equal(new[] { "Exp Potion", "Vigour Potion" }, Goods(PanelID.VipShopPanel));
+        }
+
         [Fact]
         public void TheVipShopRefreshesAndSellingGivesTheCoins()
         {

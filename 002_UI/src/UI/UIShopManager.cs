@@ -117,6 +117,10 @@ namespace UI
             }
             switch (type)
             {
+                case ShopType.PuTong:
+                case ShopType.GaoJi:
+                    shop = new UiNormalShop(type);
+                    break;
                 case ShopType.JingJiChang:
                     shop = new UIArenaShop();
                     break;

@@ -53,11 +53,16 @@ public class UiShopVip : PanelBase
     }
 
     /// <summary>
-    /// Clears the tiles and adds none, so the panel stays empty after a show or a refresh.
+    /// Clears the tiles and adds one per item of the shop.
     /// </summary>
     public void UpdateUiFromShop(Net.Data.Shop shop)
     {
         ClearItems();
+        for (int i = 0; i < shop.Items.Length; i++)
+        {
+            ItemData data = Singleton<Table<ItemData>>.me.GetById(shop.Items[i].Id);
+            AddItem(i, data.Name, shop.Items[i].Money, data.Icon, shop.Items[i].Num);
+        }
     }
 
     void ShuanxinClick(GameObject go)
