@@ -29,10 +29,6 @@ public class CapacityGraphics : MonoBehaviour {
         // e.g. 4 gives rate 0.5. intputData needs at least 8 entries.
         rates = new float[9] { intputData[4] / 8f, intputData[5] / 8f, 0, intputData[3] / 8f, intputData[6] / 8f, intputData[7] / 8f, intputData[2] / 8f, intputData[1] / 8f, intputData[0] / 8f };
         Mesh mesh = gameObject.GetComponent<MeshFilter>().sharedMesh;
-        // The object is deactivated here and not reactivated in this class, so the caller must
-        // show it.
-        gameObject.SetActive(false);
-        
 
         Vector3[] vertices = mesh.vertices;
 

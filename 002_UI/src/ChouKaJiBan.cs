@@ -279,13 +279,9 @@ public class ChouKaJiBan : MonoBehaviour
 			lockTip = Singleton<StringManager>.me.GetById(StringIndex.Name192);
 		}
 
-		int tempValue = 0;
+		// The group's total of this bond's own type (AddValue sums each type apart).
+		int tempValue = AddValue[index][item.type];
 		string jiByValue = string.Empty;
-		// Adds up every type in the group, so mixed bond types are summed into one number.
-		for (int i = 0; i < AddValue[index].Length; i++)
-		{
-			tempValue += AddValue[index][i];
-		}
 		if (item.type == 6 || item.type == 7)
 		{
 			jiByValue = ((float)tempValue / 100f).ToString("0.00") + "%";
@@ -295,6 +291,8 @@ public class ChouKaJiBan : MonoBehaviour
 			jiByValue = tempValue.ToString();
 		}
 		itemNew[index].transform.Find("Name").GetComponent<UILabel>().text = item.name;
+		itemNew[index].transform.Find(miaoShu1).GetComponent<UILabel>().text = item.valueType + jiByValue;
+		itemNew[index].transform.Find(miaoShu2).GetComponent<UILabel>().text = lockTip;
 		mFriendItem[index, friendIndex].ShowItem(item);
 	}
 

@@ -141,9 +141,8 @@ public class UICardQualityPanel : UiCommon
 				
 		} else if(UiCardData.me.card.card.Quality >=11) {
 			_offsetNum = 4;
-			// At 11 and above _curQuality is 11, not 3. That is outside the index range that
-			// CardQualityProf is read with further down, and it is the value OnCurrentPress checks
-			// against with "< 11".
+			// At 11 and above _curQuality is 11, not 3: the class is read from CardQualityProf[2]
+			// further down, and it is the value OnCurrentPress checks against with "< 11".
 			_curQuality = 11;
 			if(UiCardData.me.card.card.Quality == 12)
 			{
@@ -167,6 +166,8 @@ public class UICardQualityPanel : UiCommon
 		// from the CardQualityProf list.
 		if (_curQuality == -1)
 			_classData = Table<ClassesData>.me.GetById (UiCardData.me.card.data.CardProf);
+		else if (_curQuality == 11)
+			_classData = Table<ClassesData>.me.GetById (card.data.CardQualityProf [2]);
 		else
 			_classData = Table<ClassesData>.me.GetById (card.data.CardQualityProf [_curQuality]);
 

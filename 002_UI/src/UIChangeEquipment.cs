@@ -433,12 +433,12 @@ public class SuitItems
         name.text = equip.item.Name;
         kuang.spriteName = "itemquality/pinzhi_000" + equip.EquipDatas.Quality;
         icon.spriteName = equip.item.Icon;
-        // The background follows the quality of the piece on screen, not this set piece's own
-        // quality. Quality 1 uses the plain background; quality q above that uses background q-1.
-        if (DataManager.getEquipStrengthData().EquipQuality == 1)
+        // The background follows this set piece's own quality, as the frame does. Quality 1 uses
+        // the plain background; quality q above that uses background q-1.
+        if (equip.EquipDatas.Quality == 1)
             Di.spriteName = "itemquality/pinzhi_bg";
         else
-            Di.spriteName = "itemquality/pinzhi_bg0" + (DataManager.getEquipStrengthData().EquipQuality - 1);
+            Di.spriteName = "itemquality/pinzhi_bg0" + (equip.EquipDatas.Quality - 1);
         // Once JiaHao is destroyed, later calls pass null here; the visible plus sign is jh.
         Object.Destroy(JiaHao);
         if (isEquipOn)

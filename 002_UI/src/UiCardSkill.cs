@@ -46,7 +46,7 @@ public class UiCardSkill : UiCommon
             for (int i = 1; i < 5; i++)
             {
                 Skill s = c.skills[i];
-                if (s == null || c.card.Quality <= UiCardData.me.mSkillQualityArray[i - 1])
+                if (s == null || c.card.Quality < UiCardData.me.mSkillQualityArray[i - 1])
                 {
                     continue;
                 }

@@ -461,10 +461,16 @@ public class UiEquipStrength : UiCommon
     void UpdataFixBapPro()
     {
         var m_Equip = GetCurrentData().m_CurrentEquip;
-        // Every 10 stars unlocks a flat bonus. k picks the entry in AddadAttr*Value, so Star 25
-        // uses index 1. Unlike the data class's method, only that single entry is added, not the
-        // sum of all earlier ones.
+        // Every 10 stars unlocks a flat bonus. k counts the entries of AddadAttr*Value reached, so
+        // Star 25 adds indices 0 and 1, as UiCommonEquipUpStar sums them.
         int k = m_Equip.equip.Star / 10;
+        int add1 = 0;
+        int add2 = 0;
+        for (int i = 0; i < k; i++)
+        {
+            add1 += m_Equip.EquipDatas.AddadAttr1Value[i];
+            add2 += m_Equip.EquipDatas.AddadAttr2Value[i];
+        }
         string valueString = string.Empty;
         if (k == 0)
         {
@@ -472,7 +478,7 @@ public class UiEquipStrength : UiCommon
         }
         else
         {
-            valueString = GetCurrentData().ShowPropertyToChinese1(m_Equip.EquipDatas.StarAttr1, m_Equip.EquipDatas.StarAttr1Growth * m_Equip.equip.Star + m_Equip.EquipDatas.AddadAttr1Value[k - 1]);
+            valueString = GetCurrentData().ShowPropertyToChinese1(m_Equip.EquipDatas.StarAttr1, m_Equip.EquipDatas.StarAttr1Growth * m_Equip.equip.Star + add1);
         }
         pEquipAddAttr[2].text = valueString;
 
@@ -483,7 +489,7 @@ public class UiEquipStrength : UiCommon
         }
         else
         {
-            starPro1 = GetCurrentData().ShowPropertyToChinese1(m_Equip.EquipDatas.StarAttr2, m_Equip.EquipDatas.StarAttr2Growth * m_Equip.equip.Star + m_Equip.EquipDatas.AddadAttr2Value[k - 1]);
+            starPro1 = GetCurrentData().ShowPropertyToChinese1(m_Equip.EquipDatas.StarAttr2, m_Equip.EquipDatas.StarAttr2Growth * m_Equip.equip.Star + add2);
         }
         pEquipAddAttr[3].text = starPro1;
     }

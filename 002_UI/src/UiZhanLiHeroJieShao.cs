@@ -18,10 +18,23 @@ public class  UiZhanLiHeroJieShao : UiCommon
 
     public override void UpdateUi()
     {
-        // The hero card is always the fixed table id 1037; the skill slots and description are not
-        // filled here.
-        mModel.UpdateUi(Singleton<Table<CardTableData>>.me.GetById(1037));
-        
+        // The hero card is always the fixed table id 1037: its model, description and skills, the
+        // slots in the hero gallery's order (big, small, the two passives; an empty passive stays
+        // blank).
+        CardTableData card = Singleton<Table<CardTableData>>.me.GetById(1037);
+        mModel.UpdateUi(card);
+        decs.text = card.Desc;
+        GameObject[] slots = { skill1, skill2, skill3, skill4 };
+        int[] ids = { card.BigSkill, card.SmallSkill, card.PassSkill1, card.PassSkill2 };
+        for (int i = 0; i < slots.Length; i++)
+        {
+            SkillItem item = new SkillItem();
+            item.Init(slots[i]);
+            if (i < 2)
+                item.UpdateUi(Singleton<Table<SkillTableData>>.me.GetById(ids[i]));
+            else if (ids[i] != 0)
+                item.UpdateUi(Singleton<Table<PassiveSkillTableData>>.me.GetById(ids[i]));
+        }
     }
 }
 

@@ -237,6 +237,7 @@ namespace Tests.Client
 
                 TakeTheEquipmentJob();
                 client.ToMain();
+                client.Tap("MainPanel/AnchorBottomLeft/ButtonCard", "HeroListPanel/List/ScrollView/Grid/UiListHero_1(Clone)");
                 PutOnTheArmour();
             }
             finally
@@ -278,7 +279,6 @@ namespace Tests.Client
         // take-off's answer (a route answers one file), so this put-on is answered from a reply of the test's.
         void PutOnTheArmour()
         {
-            client.Tap("MainPanel/AnchorBottomLeft/ButtonCard", "HeroListPanel/List/ScrollView/Grid/UiListHero_1(Clone)");
             client.Tap("CardPanel/UiCardMain/UiCardEquipGroup/ZhuangBeiBg1", "CardPanel/UiCardEquipMain/ScrollView/Grid/ItemTemplate");
             Assert.Equal("Leather Armour", Shown(PanelID.CardPanel)["UiCardEquip2/Name"]);
             JsonArray reply = ExampleClient.Reply("equip/on");
@@ -289,6 +289,121 @@ namespace Tests.Client
             Assert.Equal(10001, global::Client.Data.EquipList.me.GetSingleEquip(1002).equip.CardId);
             Assert.DoesNotContain(global::Client.Data.EquipList.me.mBagEquip, e => ((global::Client.Data.Equip)e).equip.Id == 1002);
             Assert.Equal("+1", Shown(PanelID.CardPanel)["UiCardMain/UiCardEquipGroup/Equip2/EquipItem/Level"]);
+        }
+
+        const string Defence = "UiCardShuXing/ScrollViewBody/ScrollView/Grid/ShuXing/physicalDefense";
+
+        [Fact]
+        public void TheHerosStatsAddUpEveryPieceHeWears()
+        {
+            client.ToMain();
+            string card = Net.MsgJson.JsonSerializeObject(global::Client.Data.UserData.me.player.Cards[10001]);
+            string sword = Net.MsgJson.JsonSerializeObject(global::Client.Data.EquipList.me.GetSingleEquip(1001).equip);
+            string armour = Net.MsgJson.JsonSerializeObject(global::Client.Data.EquipList.me.GetSingleEquip(1002).equip);
+            try
+            {
+                // the Iron Sword at star 10 gives physical defence (its second star stat, 10 x 10 + 10)
+                global::Client.Data.EquipList.me.GetSingleEquip(1001).equip.Star = 10;
+                client.Tap("MainPanel/AnchorBottomLeft/ButtonCard", "HeroListPanel/List/ScrollView/Grid/UiListHero_1(Clone)", "CardPanel/UiCardTab/ButtonShuXing");
+                int swordOnly = int.Parse(Shown(PanelID.CardPanel)[Defence]);
+                // the Leather Armour's base physical defence, 80, adds to it
+                PutOnTheArmour();
+                client.Tap("CardPanel/UiCardTab/ButtonShuXing");
+                Assert.Equal(swordOnly + 80, int.Parse(Shown(PanelID.CardPanel)[Defence]));
+            }
+            finally
+            {
+                RestoreWarrior(card, sword);
+                global::Client.Data.EquipList.me.UpdateEquip(Net.MsgJson.JsonDeserializeObject<Net.Data.Equip>(armour));
+            }
+        }
+
+        [Fact]
+        public void TheSwapGearListShowsTheBagsPiecesForTheSlot()
+        {
+            // the swap screen of the Warrior's armour slot (nothing in the client opens it: the test does, as the slot would)
+            client.ToMain();
+            client.Tap("MainPanel/AnchorBottomLeft/ButtonCard", "HeroListPanel/List/ScrollView/Grid/UiListHero_1(Clone)");
+            DataMgr.DataManager.getEquipStrengthData().EquipPos = 2;
+            Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.EquipChangePanel);
+            Assert.Contains("Leather Armour", Texts(PanelID.EquipChangePanel));
+        }
+
+        [Fact]
+        public void AfterABreakdownALaterPromptSendsNothing()
+        {
+            client.ToMain();
+            EquipmentData row = Singleton<Table<EquipmentData>>.me.GetById(30102);
+            string armour = Net.MsgJson.JsonSerializeObject(global::Client.Data.EquipList.me.GetSingleEquip(1002).equip);
+            try
+            {
+                // a piece above blue (the armour's row at quality 4) asks first: its OK sends equip/disenchant
+                client.Tap("MainPanel/AnchorBottomLeft/ButtonBag", "BagPanel/ScrollViewList/grid/004");
+                row.Quality = 4;
+                client.Tap("BagPanel/DetailPanel/SellBtn", "EquipResolveInfo/QueDingButton", "PromptPanel2/Sprite/ButtonConfirm");
+                Assert.True(Program.Visible(PanelID.EquipResolveFinish));
+                client.Tap("EquipResolveFinish/ButtonOk");
+
+                // a later question's OK (another screen's) sends no breakdown again
+                PanelManage.me.ShowCommonTips_2("", ErrorID.Def);
+                client.Tap("PromptPanel2/Sprite/ButtonConfirm");
+                Assert.False(Program.Visible(PanelID.EquipResolveFinish));
+            }
+            finally
+            {
+                row.Quality = 2;
+                global::Client.Data.EquipList.me.UpdateEquip(Net.MsgJson.JsonDeserializeObject<Net.Data.Equip>(armour));
+                RestoreBag();
+            }
+        }
+
+        [Fact]
+        public void TheStrengthenScreenShowsTheStarValueOfEveryTierReached()
+        {
+            client.ToMain();
+            string card = Net.MsgJson.JsonSerializeObject(global::Client.Data.UserData.me.player.Cards[10001]);
+            string sword = Net.MsgJson.JsonSerializeObject(global::Client.Data.EquipList.me.GetSingleEquip(1001).equip);
+            try
+            {
+                // the Iron Sword at star 20: attack 10 x 20 and both tiers' bonuses, 10 + 20
+                global::Client.Data.EquipList.me.GetSingleEquip(1001).equip.Star = 20;
+                client.Tap("MainPanel/AnchorBottomLeft/ButtonCard", "HeroListPanel/List/ScrollView/Grid/UiListHero_1(Clone)",
+                    "CardPanel/UiCardMain/UiCardEquipGroup/ZhuangBeiBg0", "CardPanel/UiCardEquip2/ScrollViewBody/ScrollView/Grid/QiangHua/QiangHuaButton");
+                Assert.EndsWith("230", Shown(PanelID.EquipUpStar)["UiEquipStrength/XinXi/ShuXing/ShuXing3"]);
+            }
+            finally
+            {
+                RestoreWarrior(card, sword);
+            }
+        }
+
+        [Fact]
+        public void ALevel9CardOpensItsScreen()
+        {
+            client.ToMain();
+            JsonArray login = ExampleClient.Reply("login");
+            login[0]["Data"]["Cards"]["10001"]["Level"] = 9;
+            client.WithReply("login", login, delegate { client.ToMain(); });
+            client.Tap("MainPanel/AnchorBottomLeft/ButtonCard", "HeroListPanel/List/ScrollView/Grid/UiListHero_1(Clone)");
+            Assert.Equal("Lv.9", Shown(PanelID.CardPanel)["UiCardMain/DengJi"]);
+        }
+
+        [Fact]
+        public void SellingACountOf0SendsNothing()
+        {
+            client.ToMain();
+            try
+            {
+                // the Star Stones' row with none left: the sell screen's max is 0, and selling it sends no item/sell
+                client.Tap("MainPanel/AnchorBottomLeft/ButtonBag");
+                global::Client.Data.BagList.me.mBags.Find(i => i.item.Id == 20003).count = 0;
+                client.Tap("BagPanel/DetailPanel/SellBtn", "BagSellPanel/MaxBtn", "BagSellPanel/SaleBtn");
+                Assert.Equal(50000, global::Client.Data.UserData.me.player.Coin);
+            }
+            finally
+            {
+                RestoreBag();
+            }
         }
 
         static int Count(int item)

@@ -189,8 +189,7 @@ namespace UI
 
         private void OnClick(GameObject go)
         {
-            // A count of 0 still gets past this check.
-            if (CurNum < 0)
+            if (CurNum <= 0)
                 return;
 
             if (IsEquip != 0)

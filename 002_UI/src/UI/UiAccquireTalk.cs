@@ -121,9 +121,8 @@ namespace UI
             DingWeiDes.text = mCardData.Feature.Equals("0") ? string.Empty : mCardData.Feature;
             m_CapacityGraphics.Init(mCardData.PropertyGraph);
 
-            // Skill rows are filled only when Changed is below 1, so a Changed value of exactly 1
-            // shows the sections with skill rows left from the last card shown.
-            if (DataManager.getCallRewardData().mCardList[0].Card.Changed < 1)
+            // Skill rows are filled whenever the sections show, Changed at most 1.
+            if (DataManager.getCallRewardData().mCardList[0].Card.Changed <= 1)
             {
                 SetSkillDes();
             }

@@ -290,9 +290,9 @@ namespace UI
 
         void UpdateRightEquipItem()
         {
-            // The list is cleared and never refilled here, so the sort and SetData run on an empty
-            // list.
+            // The bag's pieces of this slot's type, as the card screen's equipment list has them.
             pChangeEquips.Clear();
+            pChangeEquips.AddRange(UiCardData.me.PosEquipList(DataManager.getEquipStrengthData().EquipPos, UiCardData.me.card, true));
             pChangeEquips.Sort(Utils.CompareTheEquipChange);
             myScroll.SetData<Equip>((item, index, obj) =>
             {

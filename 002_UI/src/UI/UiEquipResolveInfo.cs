@@ -179,8 +179,8 @@ namespace UI
             {
                 PanelManage.me.ShowCommonTips_2(Singleton<StringManager>.me.GetById(StringIndex.Name463),
                                                ErrorID.Def);
-                // Unlike the equip panel, this listener is never removed, so it stays subscribed
-                // after the prompt closes.
+                // The listener is removed by type inside BackDo, so it fires at most once per
+                // prompt.
                 ObserverEvent.AddEventListener(SLG.eEventType.PormoptCloseMsg, BackDo);
             }
             else
@@ -192,6 +192,7 @@ namespace UI
 
         void BackDo(ObserverEventArgs args)
         {
+            ObserverEvent.RemoveEvent(SLG.eEventType.PormoptCloseMsg);
             SendMsgResolve();
             isCanResClick = false;
         }

@@ -358,7 +358,11 @@ namespace Client.Data
             var isHave = false;
             for (int i = 0; i < Singleton<CardList>.me.mGodCards.Count; i++)
             {
-              
+                if (CheckGodRed(Singleton<CardList>.me.mGodCards[i]))
+                {
+                    isHave = true;
+                    pRedGodId.Add(Singleton<CardList>.me.mGodCards[i].card.Id);
+                }
             }
             return isHave;
         }
@@ -404,9 +408,8 @@ namespace Client.Data
                         TalentUpData uData = Singleton<Table<TalentUpData>>.me.GetById(_data.card.Talent[i]);
                         if (uData != null)
                         {
-                            // Needs strictly more souls than the cost, while the upgrade button
-                            // accepts an equal amount.
-                            if (bagNum > uData.Num)
+                            // Enough souls for the cost, as the upgrade button accepts.
+                            if (bagNum >= uData.Num)
                             {
                                 return true;
                             }

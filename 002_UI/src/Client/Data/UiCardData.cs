@@ -28,7 +28,7 @@ namespace Client.Data
         /// </summary>
         public int[] SkillMaxLevel = new int[] { 80, 80, 60, 40 };
         /// <summary>
-        /// Skill slot i opens only when the card quality is above mSkillQualityArray[i-1].
+        /// Skill slot i opens once the card quality reaches mSkillQualityArray[i-1].
         /// </summary>
         public int[] mSkillQualityArray = new int[] { 2, 0, 4, 7};
         private string _str;
@@ -690,7 +690,7 @@ namespace Client.Data
                 {
                     if (pCheckCard.skills[i].data != null && pCheckCard.skills[i].data.Level < pCheckCard.card.Level &&
                         pCheckCard.skills[i].data.Level < Singleton<UiCardData>.me.SkillMaxLevel[i-1] &&
-                        pCheckCard.card.Quality > mSkillQualityArray[i - 1])
+                        pCheckCard.card.Quality >= mSkillQualityArray[i - 1])
                     {
                         return true;
                     }
@@ -700,7 +700,7 @@ namespace Client.Data
                 {
                     if (pCheckCard.skills[i].passData != null && pCheckCard.skills[i].passData.Level + 20 * (i - 2) < pCheckCard.card.Level
                         && pCheckCard.skills[i].passData.Level < Singleton<UiCardData>.me.SkillMaxLevel[i-1] &&
-                        pCheckCard.card.Quality > mSkillQualityArray[i - 1] )
+                        pCheckCard.card.Quality >= mSkillQualityArray[i - 1] )
                     {
                         return true;
                     }

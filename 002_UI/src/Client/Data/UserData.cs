@@ -482,9 +482,7 @@ namespace Client.Data
 				{
 					Equip item;
 					item = Singleton<EquipList>.me.GetSingleEquip(_card.card.Equips[i]);
-					// The base attribute is assigned rather than added, so any earlier equip with
-					// the same base property is overwritten.
-					EquipArr[(item.EquipDatas.BaseAttrProperty) - 1] = item.EquipDatas.BaseAttrValue + ((item.equip.Level - 1) * item.EquipDatas.BaseAttrGrowth);
+					EquipArr[(item.EquipDatas.BaseAttrProperty) - 1] += item.EquipDatas.BaseAttrValue + ((item.equip.Level - 1) * item.EquipDatas.BaseAttrGrowth);
 					// Star is stored ×10; a star value of 25 gives 2 whole stars, which add the
 					// first two AddadAttr values on top of growth × 25.
 					int _StarNumber = item.equip.Star / 10;//星级
