@@ -68,9 +68,7 @@ namespace Tests.Client
         public void RaisingACardSendsItsRouteAndTheReplyChangesTheCardScreen()
         {
             client.ToMain();
-            string card = Net.MsgJson.JsonSerializeObject(global::Client.Data.UserData.me.player.Cards[10001]);
-            string sword = Net.MsgJson.JsonSerializeObject(global::Client.Data.EquipList.me.GetSingleEquip(1001).equip);
-            try
+            KeepingTheWarrior(delegate
             {
                 client.Tap("MainPanel/AnchorBottomLeft/ButtonCard", "HeroListPanel/List/ScrollView/Grid/UiListHero_1(Clone)");
                 Assert.Equal("Warrior", Shown(PanelID.CardPanel)["UiCardProfile/Name"]);
@@ -102,12 +100,7 @@ namespace Tests.Client
                 client.Tap("QualitySuccessPanel/ButtonBack", "CardPanel/UiCardTab/ButtonSkill", "CardPanel/UiCardSkill/UiCardSkillItem0/ShengJiButton");
                 Assert.Equal(9, global::Client.Data.UserData.me.player.SkillPoint.Value);
                 Assert.StartsWith(StringManager.me.GetById(StringIndex.Name219) + "9", Shown(PanelID.CardPanel)["UiCardSkill/SkillPoint/CiShu"]);
-            }
-            finally
-            {
-                RestoreWarrior(card, sword);
-                RestoreBag();
-            }
+            });
         }
 
         [Fact]
@@ -207,23 +200,33 @@ namespace Tests.Client
             global::Client.Data.UserData.me.player.SkillPoint.Value = 10;
         }
 
-        // Puts the Warrior and his Iron Sword back as the login left them (the equipment job changes both).
-        static void RestoreWarrior(string card, string sword)
+        // Runs act, then puts the Warrior, his Iron Sword, the Leather Armour and the bag back as the login left them (the
+        // card and equipment jobs change them).
+        static void KeepingTheWarrior(System.Action act)
         {
-            global::Client.Data.UserData.me.player.Cards[10001] = Net.MsgJson.JsonDeserializeObject<Net.Data.Card>(card);
-            global::Client.Data.UserData.me.UpdateSingleCard(global::Client.Data.UserData.me.player.Cards[10001]);
-            global::Client.Data.EquipList.me.UpdateEquip(Net.MsgJson.JsonDeserializeObject<Net.Data.EquipOn>("{\"CardId\":10001,\"EquipId\":1001}"));
-            global::Client.Data.EquipList.me.UpdateEquip(Net.MsgJson.JsonDeserializeObject<Net.Data.Equip>(sword));
+            string card = Net.MsgJson.JsonSerializeObject(global::Client.Data.UserData.me.player.Cards[10001]);
+            string sword = Net.MsgJson.JsonSerializeObject(global::Client.Data.EquipList.me.GetSingleEquip(1001).equip);
+            string armour = Net.MsgJson.JsonSerializeObject(global::Client.Data.EquipList.me.GetSingleEquip(1002).equip);
+            try
+            {
+                act();
+            }
+            finally
+            {
+                global::Client.Data.UserData.me.player.Cards[10001] = Net.MsgJson.JsonDeserializeObject<Net.Data.Card>(card);
+                global::Client.Data.UserData.me.UpdateSingleCard(global::Client.Data.UserData.me.player.Cards[10001]);
+                global::Client.Data.EquipList.me.UpdateEquip(Net.MsgJson.JsonDeserializeObject<Net.Data.EquipOn>("{\"CardId\":10001,\"EquipId\":1001}"));
+                global::Client.Data.EquipList.me.UpdateEquip(Net.MsgJson.JsonDeserializeObject<Net.Data.Equip>(sword));
+                global::Client.Data.EquipList.me.UpdateEquip(Net.MsgJson.JsonDeserializeObject<Net.Data.Equip>(armour));
+                RestoreBag();
+            }
         }
 
         [Fact]
         public void EquipmentIsStrengthenedStarredTakenOffAndPutOnByTheReplies()
         {
             client.ToMain();
-            string card = Net.MsgJson.JsonSerializeObject(global::Client.Data.UserData.me.player.Cards[10001]);
-            string sword = Net.MsgJson.JsonSerializeObject(global::Client.Data.EquipList.me.GetSingleEquip(1001).equip);
-            string armour = Net.MsgJson.JsonSerializeObject(global::Client.Data.EquipList.me.GetSingleEquip(1002).equip);
-            try
+            KeepingTheWarrior(delegate
             {
                 // the Leather Armour (1002) resolved from the bag: equip/disenchant answers 300 coins and an Advance Stone
                 client.Tap("MainPanel/AnchorBottomLeft/ButtonBag", "BagPanel/ScrollViewList/grid/004");
@@ -239,13 +242,7 @@ namespace Tests.Client
                 client.ToMain();
                 client.Tap("MainPanel/AnchorBottomLeft/ButtonCard", "HeroListPanel/List/ScrollView/Grid/UiListHero_1(Clone)");
                 PutOnTheArmour();
-            }
-            finally
-            {
-                RestoreWarrior(card, sword);
-                global::Client.Data.EquipList.me.UpdateEquip(Net.MsgJson.JsonDeserializeObject<Net.Data.Equip>(armour));
-                RestoreBag();
-            }
+            });
         }
 
         void TakeTheEquipmentJob()
@@ -297,10 +294,7 @@ namespace Tests.Client
         public void TheHerosStatsAddUpEveryPieceHeWears()
         {
             client.ToMain();
-            string card = Net.MsgJson.JsonSerializeObject(global::Client.Data.UserData.me.player.Cards[10001]);
-            string sword = Net.MsgJson.JsonSerializeObject(global::Client.Data.EquipList.me.GetSingleEquip(1001).equip);
-            string armour = Net.MsgJson.JsonSerializeObject(global::Client.Data.EquipList.me.GetSingleEquip(1002).equip);
-            try
+            KeepingTheWarrior(delegate
             {
                 // the Iron Sword at star 10 gives physical defence (its second star stat, 10 x 10 + 10)
                 global::Client.Data.EquipList.me.GetSingleEquip(1001).equip.Star = 10;
@@ -310,12 +304,7 @@ namespace Tests.Client
                 PutOnTheArmour();
                 client.Tap("CardPanel/UiCardTab/ButtonShuXing");
                 Assert.Equal(swordOnly + 80, int.Parse(Shown(PanelID.CardPanel)[Defence]));
-            }
-            finally
-            {
-                RestoreWarrior(card, sword);
-                global::Client.Data.EquipList.me.UpdateEquip(Net.MsgJson.JsonDeserializeObject<Net.Data.Equip>(armour));
-            }
+            });
         }
 
         [Fact]
@@ -361,20 +350,14 @@ namespace Tests.Client
         public void TheStrengthenScreenShowsTheStarValueOfEveryTierReached()
         {
             client.ToMain();
-            string card = Net.MsgJson.JsonSerializeObject(global::Client.Data.UserData.me.player.Cards[10001]);
-            string sword = Net.MsgJson.JsonSerializeObject(global::Client.Data.EquipList.me.GetSingleEquip(1001).equip);
-            try
+            KeepingTheWarrior(delegate
             {
                 // the Iron Sword at star 20: attack 10 x 20 and both tiers' bonuses, 10 + 20
                 global::Client.Data.EquipList.me.GetSingleEquip(1001).equip.Star = 20;
                 client.Tap("MainPanel/AnchorBottomLeft/ButtonCard", "HeroListPanel/List/ScrollView/Grid/UiListHero_1(Clone)",
                     "CardPanel/UiCardMain/UiCardEquipGroup/ZhuangBeiBg0", "CardPanel/UiCardEquip2/ScrollViewBody/ScrollView/Grid/QiangHua/QiangHuaButton");
                 Assert.EndsWith("230", Shown(PanelID.EquipUpStar)["UiEquipStrength/XinXi/ShuXing/ShuXing3"]);
-            }
-            finally
-            {
-                RestoreWarrior(card, sword);
-            }
+            });
         }
 
         [Fact]
