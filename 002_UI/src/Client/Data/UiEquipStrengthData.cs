@@ -501,7 +501,7 @@ namespace Client.Data
                 arrPro1.color = Color.white;
                 arrPro2.color = Color.white;
             }
-            // Unlike the screen's own method, the star bonus here adds up every tier entry below
+            // As the screen's own method does, the star bonus adds up every tier entry below
             // k. For example, Star 25 adds AddadAttr1Value[0] and [1].
             var k = m_Equip.equip.Star / 10;
             strengthPro.text = ShowPropertyToChinese(m_Equip.EquipDatas.BaseAttrProperty, m_Equip.EquipDatas.BaseAttrValue + (m_Equip.equip.Level - 1) * m_Equip.EquipDatas.BaseAttrGrowth, false, false, null, null, boolen);
