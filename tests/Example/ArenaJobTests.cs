@@ -66,7 +66,7 @@ namespace Tests.Client
         }
 
         [Fact]
-        public void APromptAfterBuyingArenaChallengesBuysNoMore()
+        public void APromptAfterBuyingArenaChallengesOrResettingTheCooldownSendsNoMore()
         {
             client.ToMain();
             // today's five challenges used: the arena offers to buy more (arena/buytimes)
@@ -81,6 +81,14 @@ namespace Tests.Client
             JsonArray again = ExampleClient.Reply("arena/buytimes");
             again[0]["Data"]["BuyTimes"] = 2;
             client.WithReply("arena/buytimes", again, delegate { client.Tap("ArenaPanel/DuiZhanXinXi/Cd/ChongZhiButton", "PromptPanel2/Sprite/ButtonConfirm"); });
+            Assert.Equal(1, Singleton<UserData>.me.player.Arena.BuyTimes);
+
+            // after the reset, a later question's OK sends no second arena/resetcd (whose reply carries the buys too)
+            client.WithReply("arena/resetcd", again, delegate
+            {
+                PanelManage.me.ShowCommonTips_2("", ErrorID.Def);
+                client.Tap("PromptPanel2/Sprite/ButtonConfirm");
+            });
             Assert.Equal(1, Singleton<UserData>.me.player.Arena.BuyTimes);
         }
 

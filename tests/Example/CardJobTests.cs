@@ -96,10 +96,11 @@ namespace Tests.Client
                 Shown(PanelID.QualitySuccessPanel);
                 Assert.Equal(2, global::Client.Data.CardList.me.GetSingleCard(10001).card.Quality);
 
-                // a skill raised with a skill point: card/upskill answers ACK_SKILLPOINT, 9 left
+                // a skill raised with a skill point: card/upskill answers ACK_SKILLPOINT, 9 left, and the skill's level-up line shows under it
                 client.Tap("QualitySuccessPanel/ButtonBack", "CardPanel/UiCardTab/ButtonSkill", "CardPanel/UiCardSkill/UiCardSkillItem0/ShengJiButton");
                 Assert.Equal(9, global::Client.Data.UserData.me.player.SkillPoint.Value);
                 Assert.StartsWith(StringManager.me.GetById(StringIndex.Name219) + "9", Shown(PanelID.CardPanel)["UiCardSkill/SkillPoint/CiShu"]);
+                Assert.Equal("Fireball deals more damage", Shown(PanelID.CardPanel)["UiCardSkill/UiCardSkillItem0/ShengJiWenZi"]);
             });
         }
 

@@ -373,6 +373,7 @@ namespace Client.Data
 
 		private void onAddTimesBack(ObserverEventArgs evt)
 		{
+			ObserverEvent.RemoveEvent(SLG.eEventType.PormoptCloseMsg);
 			SingletonMonoBehaviourNoCreate<HttpMgr>.me.SendMsg("arena/resetcd", OnResetCdHandle, false);
 		}
 
