@@ -106,6 +106,22 @@ namespace Tests.Battle
         }
 
         [Fact]
+        public void AControlBuffGivesBackTheDefenceItTookWhenItComesOff()
+        {
+            Role attacker, defender;
+            Started(out attacker, out defender);
+            long dtp = defender.data.Dtp;
+
+            BuffData shufu = BattleTables.GetBuffData(5002);
+            shufu.Type = BuffStatusType.Shufu;
+            Buff buff = BuffFactory.New(shufu, attacker);
+            buff.TryAttach(defender);
+            Assert.Equal(dtp - 1000000, defender.data.Dtp);
+            defender.RemoveBuff(buff);
+            Assert.Equal(dtp, defender.data.Dtp);
+        }
+
+        [Fact]
         public void ADodgeLeavesHpAndPostsTheDodge()
         {
             Role attacker, defender;

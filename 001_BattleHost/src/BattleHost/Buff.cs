@@ -206,12 +206,14 @@ namespace BattleHost
 
 		public virtual void BuffDestroy()
 		{
-			// Only AddFixedValue effects are reversed on removal; immediate and continuous changes
-			// stay.
+			// Only AddFixedValue effects and status-type effects are reversed on removal; immediate
+			// and continuous changes stay.
 			if(data.EffectType1==BufferEffectType.AddFixedValue)
 				ApplyEffect1(-1);
 			if(data.EffectType2==BufferEffectType.AddFixedValue)
 				ApplyEffect2(-1);
+			if(type != BuffStatusType.None)
+				ApplyEffectOthers(-1);
 		}
 
 		public virtual void onStep()
