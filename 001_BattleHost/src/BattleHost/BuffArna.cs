@@ -118,7 +118,8 @@ namespace BattleHost
         /// </summary>
         public override void onEvent(BattleEvent evt)
         {
-            if (evt.eventType == BattleEventType.RoleEnterBattle)
+            base.onEvent(evt);
+            if (data.BuffType == BuffType.Aura && evt.eventType == BattleEventType.RoleEnterBattle)
 			{
                 BattleEvent_RoleEnterBattle evtEnter = evt as BattleEvent_RoleEnterBattle;
                 Role targetRole = evtEnter.role;
