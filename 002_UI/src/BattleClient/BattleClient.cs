@@ -789,9 +789,8 @@ namespace BattleClient
                     if (role.type == RoleType.Monster ||
                         role.type == RoleType.MonsterAniaml)
                     {
-                        // Assigning to the local leaves roles[i] unchanged. Only the
-                        // BigSkillInQueue mask is actually cleared on each role.
-                        role = null;
+                        // Monster slots are emptied so the next wave starts without old monsters.
+                        roles[i] = null;
                     }
                 }
             }
