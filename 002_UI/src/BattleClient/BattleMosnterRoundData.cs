@@ -22,8 +22,8 @@ namespace BattleClient
 		
 		public void Reset()
 		{
-			// Clears only slots 0 to 5, so slot 6 keeps its old value across a reset.
-			for(int i = 0;i < 6; i++)
+			// Clears every slot.
+			for(int i = 0;i < mosnterCardsData.Length; i++)
 			{
 				mosnterCardsData[i] = null;
 			}
