@@ -14,6 +14,7 @@ public class EffectLifeCtrl
 	private float				m_fLifeTime;
 	private float				m_fElapseTime;
 	private bool				m_bIsDead;
+	public string				m_strEffectPath = "Effects/s_buff/";
 	
 	public EffectLifeCtrl(GameObject objEffect, float fLifeTime)
 	{
@@ -98,6 +99,7 @@ public class BattleXEffectManager
             cacheObject.transform.rotation = rotation;
 
 			EffectLifeCtrl eEffect = new EffectLifeCtrl(cacheObject, fLifeTime);
+			eEffect.m_strEffectPath = strEffectPath;
 			m_listEffects.Add(eEffect);
 
 
@@ -129,7 +131,7 @@ public class BattleXEffectManager
         for (int i = 0; i < m_listCollectEffects.Count; i++)
         {
             EffectLifeCtrl eEffect = m_listCollectEffects[i];
-            ObjectsPoolMgr.me.ProcessEffectObjectDead(eEffect.GetEffectObject(), "Effects/s_buff/", false);
+            ObjectsPoolMgr.me.ProcessEffectObjectDead(eEffect.GetEffectObject(), eEffect.m_strEffectPath, false);
 
 
 
