@@ -1403,6 +1403,11 @@ namespace BattleClient
 
         private void ProcessDoSkill(int iSkillIndex, List<int> listSkillTargets)
         {
+            if (GetSkillFromIndex(iSkillIndex) == null)
+            {
+                Debuger.LogError("Error ProcessDoSkill:iSkillIndex(" + iSkillIndex + ")");
+                return;
+            }
             // A new SkillProcessData replaces the previous one on every cast. IsAttackFlySkill and
             // ProcessDataOutRoleDeath read the latest one.
             skillProcessData = new SkillProcessData();
