@@ -12,17 +12,17 @@ namespace BattleClient
 	    public Manager() { }
 		
 		/// <summary>
-		/// Add and Remove change datas directly. Calling either from inside a Ticker callback
-		/// alters the list being enumerated and throws InvalidOperationException.
+		/// Add and Remove queue changes that are applied to datas at the start of the next
+		/// Ticker call, so either may be called from inside a Ticker callback.
 		/// </summary>
 		public void Add(T t)
 	    {
-	        datas.Add(t);
+	        adds.Add(t);
 	    }
 	    
 	    public void Remove(T t)
 	    {
-	        datas.Remove(t);
+	        removes.Add(t);
 	    }
 	    
 	    public void Ticker()

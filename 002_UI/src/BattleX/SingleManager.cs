@@ -56,9 +56,8 @@ namespace BattleX
 		}
 	}
 	/// <summary>
-	/// Add and Remove change datas directly, so calling them from inside an item's Ticker will make
-	/// the foreach throw. Only items placed straight into adds or removes get the deferred
-	/// handling.
+	/// Add and Remove queue changes that are applied to datas at the start of the next Ticker
+	/// call, so either may be called from inside an item's Ticker.
 	/// </summary>
 	public class Manager<T>where T : ITickerable
 	{
@@ -71,11 +70,11 @@ namespace BattleX
 		}
 		public void Add(T t)
 		{
-			datas.Add(t);
+			adds.Add(t);
 		}
 		public void Remove(T t)
 		{
-			datas.Remove(t);
+			removes.Add(t);
 		}
 		public void Ticker()
 		{
