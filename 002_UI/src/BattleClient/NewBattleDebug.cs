@@ -28,7 +28,7 @@ namespace BattleClient
         private static float[] qualityParaArr = new float[] {
             0f,0.1f,0.2f,0.3f,0.4f,0.5f,0.6f,0.7f,0.8f,0.9f,1f,1.1f,1.2f,1.3f
         };
-        private string path = Application.dataPath +"/DebugStartData.txt";
+        private string path { get { return Application.dataPath +"/DebugStartData.txt"; } }
 
         public void Initial()
         {
@@ -49,9 +49,8 @@ namespace BattleClient
             string timestrfilename = "Server.log";
             Singleton<Logger>.me.Open(filefolder + timestrfilename);
             
-            // Uses inputData from an earlier fill; if nothing filled it yet, inputData is null
-            // here.
-            inputData.manuals = battledbugdata.manuals;
+            // Uses inputData from an earlier fill, or fills it now if nothing filled it yet.
+            GetInputData().manuals = battledbugdata.manuals;
             InitData _data = HostHelper.DefaultInitData();
             _data.hostType = HostType.Server;
             _data.debug = true;         //调试模式
@@ -88,8 +87,8 @@ namespace BattleClient
 
         public IEnumerator CheckBattleSever(string json)
         {
-            // The JSON is appended to the query string unescaped, and the response is ignored.
-            string url = "http://192.168.1.51:2090/debug?data=" + json;
+            // The JSON is escaped and appended to the query string, and the response is ignored.
+            string url = "http://192.168.1.51:2090/debug?data=" + WWW.EscapeURL(json);
             WWW www = new WWW(url);
             yield return www;
         }
@@ -153,9 +152,10 @@ namespace BattleClient
                     // Example: key 20 is in wave 2, so it lands in slot 20 - 18 = 2. oppositeRoles
                     // is indexed by slot only, so later waves overwrite earlier ones there.
                     battleclientdata.oppositeRoles[pair.Key - round * 9] = pair.Value;
-                    // One round entry is added per monster, so monsterDatas grows past the wave
-                    // count; only index round - 1 is written.
-                    battleclientdata.monsterDatas.Add(new BattleMosnterRoundData());
+                    // Round entries are added only up to this monster's wave; only index
+                    // round - 1 is written.
+                    while (battleclientdata.monsterDatas.Count < round)
+                        battleclientdata.monsterDatas.Add(new BattleMosnterRoundData());
                     battleclientdata.monsterDatas[round - 1].mosnterCardsData[pair.Key - round * 9] = pair.Value;
                     
                 }
