@@ -27,7 +27,8 @@ namespace BattleClient
         {
             base.Parse(words);
             duation = 0.0f;
-            float.TryParse(words[2], out duation);
+            if (words.Length > 2)
+                float.TryParse(words[2], out duation);
         }
 
         public override void Do(SkillProcessData skillProcessData)
