@@ -288,6 +288,8 @@ namespace BattleClient
             if (!role.isInBattle || role.isSpecialBoss)
                 return;
             UIHpBar bar = GetBar(role);
+            if (bar == null)
+                return;
             ComboData data = Table<ComboData>.me.GetById(comboId);
             // Slots 0 to comnum - 1 are filled; comnum must be within contents.
             for (int i = 0; i < comnum; i++)
