@@ -16,10 +16,11 @@ public class CameraShakeClient : MonoBehaviour
     public float time;
     public Waveform waveform;
     private float startTime;
+    private bool started;
 
     /// <summary>
-    /// Adds a new component on every call, so overlapping shakes each keep the original position
-    /// they saw at Start.
+    /// Adds a new component on every call; overlapping shakes share the original position recorded
+    /// by an already running shake.
     /// </summary>
     public static void Begin(GameObject go, Waveform waveform, float delay, float duation, float count, float amplitude,float angle)
     {
@@ -45,6 +46,16 @@ public class CameraShakeClient : MonoBehaviour
 
         originPosition = transform.localPosition;
         originRotation = transform.localRotation;
+        foreach (CameraShakeClient other in GetComponents<CameraShakeClient>())
+        {
+            if (other != this && other.started)
+            {
+                originPosition = other.originPosition;
+                originRotation = other.originRotation;
+                break;
+            }
+        }
+        started = true;
     }
 
     void Update()
@@ -87,9 +98,9 @@ public class CameraShakeClient : MonoBehaviour
 		{
             float timeStep = count * 2;
             float timeTotal = duation / timeStep;
-		    // This branch uses real elapsed time rather than the scaled time above, so it ignores
-		    // the battle speed and pause.
-		    float usedTime = Time.time - startTime;
+		    // This branch uses the same scaled time as above, so it follows the battle speed and
+		    // pause.
+		    float usedTime = time;
 		    float n1 = usedTime / timeTotal;
 		    float f1 = Mathf.Floor(n1);
 		    float f2 = Mathf.Ceil(n1);
