@@ -65,9 +65,9 @@ public class ChouKaJiBan : MonoBehaviour
 
 		for (int i = 0; i < AddValue.Length; i++)
 		{
-			// Thirteen entries are indexed by bond type, but GetTypeStr writes at index id and
-			// getValueType knows ids up to 13, so type 13 would fall outside this array.
-			AddValue[i] = new int[13];
+			// Fourteen entries are indexed by bond type, since GetTypeStr writes at index id and
+			// getValueType knows ids up to 13.
+			AddValue[i] = new int[14];
 			for (int j = 0; j < AddValue[i].Length; j++)
 			{
 				AddValue[i][j] = 0;
