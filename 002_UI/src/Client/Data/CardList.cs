@@ -136,7 +136,8 @@ namespace Client.Data
 
         /// <summary>
         /// Replaces the server data of known equipment in place, or builds a new Equip from the
-        /// item and equipment tables. New equipment is always counted as 1 and starts in the bag.
+        /// item and equipment tables. New equipment is always counted as 1 and starts in the bag
+        /// unless a card wears it.
         /// </summary>
         public void UpdateEquip(Net.Data.Equip equip)
         {
@@ -188,7 +189,7 @@ namespace Client.Data
                 }
 
                 mEquips.Add(_equip);
-                mBagEquip.Add(_equip);
+                addToBagEquip(_equip);
 
                 
             }
