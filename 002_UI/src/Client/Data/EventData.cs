@@ -158,12 +158,9 @@ namespace Client.Data
         public void GetGiftsInfo(Action<List<Item>> backFun)
         {
             mBackUpdate = backFun;
-            // The gift list is fetched once and cached; if it is already loaded, no request is
-            // sent and backFun is not called here.
-            if (mRewardList == null)
-            {
-                SingletonMonoBehaviourNoCreate<HttpMgr>.me.SendMsg("event/fcgiftsinfo", onInfosHandle);
-            }
+            // The gift list is requested on every call, because the shared item list may have been
+            // reused by other rewards since it was loaded; backFun is called from the reply.
+            SingletonMonoBehaviourNoCreate<HttpMgr>.me.SendMsg("event/fcgiftsinfo", onInfosHandle);
         }
 
         public void onInfosHandle(List<MsgData> allData)
