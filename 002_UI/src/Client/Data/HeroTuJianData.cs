@@ -88,7 +88,7 @@ namespace Client.Data
         {
             if (_next)
             {
-                if (IsMax(true)) return false;
+                if (IsMax(true) || cards.Count == 0) return false;
                 nIndex++;
                 InitCardData(cards[nIndex]);
                 return true;
