@@ -848,13 +848,14 @@ namespace Client.Data
                 SendGetIslandChanged();
                 isIslandStateChanged = false;
             }
+            bool lineupReplied = false;
             for (int i = 0; i < allData.Count; i++)
             {
                 //打开或者刷新船，和主动获取船
                 if (allData[i].MsgId == 146 || allData[i].MsgId == 148)
                 {
                     BoatMsg msg = MsgJson.JsonDeserializeObject<BoatMsg>(allData[i].Data);
-                    if (msg.Boat.PID == Singleton<UserData>.me.player.User.Pid)
+                    if (msg.Boat != null && msg.Boat.PID == Singleton<UserData>.me.player.User.Pid)
                     {
                         // My boat in quick match is put into the visible list: first its existing
                         // slot, then an empty slot, otherwise a new one via OnBoatAdd.
@@ -988,6 +989,7 @@ namespace Client.Data
                 if (allData[i].MsgId == 52)
                 {
                     Net.Data.Embattle msg = MsgJson.JsonDeserializeObject<Net.Data.Embattle>(allData[i].Data);
+                    lineupReplied = true;
                     // The server line-up overrides the local one only while no guard is assigned
                     // to my boat.
                     if (myBoat.boat.GuardPID == 0)
@@ -1096,7 +1098,7 @@ namespace Client.Data
             }
             // Runs after every reply: if my boat is in quick match, has no defence line-up yet and
             // no guard, the line-up is requested; the reply with message 52 fills boatdefend.
-            if (myBoat.boat.State == (int)BoatState.QUICK_MATCH && !isInit(boatdefend) && myBoat.boat.GuardPID == 0)
+            if (!lineupReplied && myBoat.boat.State == (int)BoatState.QUICK_MATCH && !isInit(boatdefend) && myBoat.boat.GuardPID == 0)
             {
                 SendMyBoatPvp(boatdefend);
             }
