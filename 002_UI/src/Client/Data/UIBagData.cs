@@ -112,7 +112,7 @@ namespace Client.Data
             AddAllItemToList();
             for (int i = 0; i < listArea.items.Count; i++)
             {
-                if (listArea.items[i].item.Id == id)
+                if (null != listArea.items[i].item && listArea.items[i].item.Id == id)
                 {
                     return listArea.items[i];
                 }
