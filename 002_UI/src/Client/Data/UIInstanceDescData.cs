@@ -271,7 +271,7 @@ namespace Client.Data
 			
 			
 			// The third digit of the instance id picks the item. For any other digit drop stays 0
-			// and item 0 is still looked up and added.
+			// and nothing is added.
 			switch (curretInstanceId.ToString().Substring(2,1))
 			{
 			case "1":drop = 5101;
@@ -284,6 +284,10 @@ namespace Client.Data
 				break;
 			}
 			
+			if (drop == 0 || dropitems.ContainsKey (drop))
+			{
+				return;
+			}
 			Item itema = new Item ();
 			itema.item = Singleton<Table<ItemData>>.me.GetById (drop);
 			dropitems.Add (drop, itema);
