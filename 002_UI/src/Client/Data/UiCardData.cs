@@ -390,7 +390,8 @@ namespace Client.Data
                 }
                 else
                 {
-                    qualityArea.lastFightPower = Singleton<CardList>.me.GetSingleCard(m_FixCardList[index].card.Id).card.Fp;
+                    card = m_FixCardList[index];
+                    qualityArea.lastFightPower = card.card.Fp;
                 }
                 // 英雄商店卡牌展示的时候 经常出现集合变化导致的越界问题
                 if (DataManager.getGainData().m_panelType == PanelFromType.Card)
