@@ -220,7 +220,7 @@ namespace Client.Data
                         {
                             continue;
                         }
-                        if (((this.m_gridType == GridType.ThousandLayersTower) && Singleton<UserData>.me.player.Tower.CardsInfo.ContainsKey(pAllCards[j].data.Id)) && (Singleton<UserData>.me.player.Tower.CardsInfo[pAllCards[j].data.Id].Hp <= 0))
+                        if (((this.m_gridType == GridType.ThousandLayersTower) && (Singleton<UserData>.me.player.Tower.CardsInfo != null) && Singleton<UserData>.me.player.Tower.CardsInfo.ContainsKey(pAllCards[j].data.Id)) && (Singleton<UserData>.me.player.Tower.CardsInfo[pAllCards[j].data.Id].Hp <= 0))
                         {
                             continue;
                         }
