@@ -36,6 +36,15 @@ namespace Tests.Client
             Assert.Contains("1000", client.Labels(PanelID.MailRewardPanel).Values);
             Assert.Equal(51000, UserData.me.player.Coin);
             Assert.Equal(1, UserData.me.player.Mail.Mails[130002].IsRead);
+
+            // a mail that came after the last fetch is taken too
+            JsonArray go = ExampleClient.Reply("mail/go");
+            go[0]["Data"]["Ids"] = new JsonArray(130009);
+            go[2]["Data"]["Value"] = 52000;
+            client.Tap("MailRewardPanel/bgClick");
+            client.WithReply("mail/go", go, delegate { client.Tap("EmailPanel/ButtonGetAll"); });
+            Assert.True(Program.Visible(PanelID.MailRewardPanel));
+            Assert.Equal(52000, UserData.me.player.Coin);
         }
 
         [Fact]

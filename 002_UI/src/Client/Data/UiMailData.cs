@@ -131,8 +131,10 @@ namespace Client.Data
                     Net.Data.MailGo mailGo = Net.MsgJson.JsonDeserializeObject<Net.Data.MailGo>(data.Data);
                     for (int id = 0; id < mailGo.Ids.Length; ++id)
                     {
-                        // Indexes the dictionary directly, so an id not in the stored mail throws.
-                        UserData.me.player.Mail.Mails[mailGo.Ids[id]].IsRead = 1;
+                        // Ids not in the stored mail are skipped; the next fetch brings them in.
+                        Net.Data.MailData readMail;
+                        if (UserData.me.player.Mail.Mails.TryGetValue(mailGo.Ids[id], out readMail))
+                            readMail.IsRead = 1;
                     }
                     continue;
                 }
