@@ -168,8 +168,8 @@ namespace Client.Data
         }
 
         /// <summary>
-        /// Dictionary.Add throws on a Type already present, so this assumes activityIds does not
-        /// yet hold the table's types.
+        /// A Type already present in activityIds keeps its entry, so repeat calls only add
+        /// missing types.
         /// </summary>
         public void UpdateData()
         {
@@ -179,7 +179,7 @@ namespace Client.Data
                 MEventData mdata = new MEventData();
                 var data = list[i] as EventData;
                 // The month card (Id 17) is kept out of the activity list here.
-                if (data.Id != 17) //月卡独立
+                if (data.Id != 17 && !activityIds.ContainsKey(data.Type)) //月卡独立
                 {
                     mdata.mData = data;
                     mdata.SetEndTime();
