@@ -8,15 +8,11 @@ namespace Client.Data
         private List<Item> pList = new List<Item>();
 
         /// <summary>
-        /// Replaces pList with a fresh query of item type 3 from the bag; the Clear before it
-        /// empties the list object that the bag call is about to replace.
+        /// Replaces pList with a fresh query of item type 3 from the bag; the list object
+        /// previously returned to callers is left untouched.
         /// </summary>
         private List<Item> GetPList()
         {
-            if (pList.Count!=0)
-            {
-                pList.Clear();
-            }
             pList = Singleton<UiBagData>.me.GetAllItemsByItemType(3);
             return pList;
         }
