@@ -455,10 +455,9 @@ public class ExpedBeforeBattle : Singleton<ExpedBeforeBattle>
     {
         for (int i = 0; i < m_TargetCards.Cards.Length; i++)
         {
-            // This indexes m_TargetCardsInfo directly, so every enemy card id must have an entry
-            // or the lookup throws; LoadTargetModels checks ContainsKey first. Only enemies with
+            // Cards with no info entry are left out, as in LoadTargetModels. Only enemies with
             // HP above zero are shown.
-            if (m_TargetCards.Cards[i] != null && m_TargetCardsInfo[m_TargetCards.Cards[i].Id].Hp > 0)
+            if (m_TargetCards.Cards[i] != null && m_TargetCardsInfo.ContainsKey(m_TargetCards.Cards[i].Id) && m_TargetCardsInfo[m_TargetCards.Cards[i].Id].Hp > 0)
             {
                 CardTableData tempData = Singleton<Table<CardTableData>>.me.GetById(m_TargetCards.Cards[i].Id);
                 string strRes = GetCardModelName(m_TargetCards.Cards[i]);
