@@ -399,7 +399,7 @@ public class Game : MonoBehaviour
         // During loading the UI camera clears to a solid colour and shows ScreenBottomBg, so no
         // stale scene pixels show behind the loading panel. Both are restored to Depth or hidden
         // after isDone.
-        UICamera.currentCamera.clearFlags = CameraClearFlags.SolidColor;
+        SetUICameraClearFlags(CameraClearFlags.SolidColor);
         ScreenBottomBg.SetActive(true);
         AsyncOperation op = SceneManager.LoadSceneAsync(scene);
         Uiloading uiLoading = PanelManage.me.GetPanel<Uiloading>(PanelID.LoadingPanel);
@@ -415,7 +415,7 @@ public class Game : MonoBehaviour
         uiLoading.SetVisible(false);
         IsLoadComplete = true;
 
-        UICamera.currentCamera.clearFlags = CameraClearFlags.Depth;
+        SetUICameraClearFlags(CameraClearFlags.Depth);
         ScreenBottomBg.SetActive(false);
 
         m_bIsLoadMainSceneEnd = true;
@@ -630,7 +630,7 @@ public class Game : MonoBehaviour
     IEnumerator _LoadingScene(string strNam)
     {
         Debuger.Log("_LoadingScene:" + strNam);
-        UICamera.currentCamera.clearFlags = CameraClearFlags.SolidColor;
+        SetUICameraClearFlags(CameraClearFlags.SolidColor);
         Uiloading uiLoading = PanelManage.me.GetPanel<Uiloading>(PanelID.LoadingPanel);
         if (showLoading)
         {
@@ -652,7 +652,7 @@ public class Game : MonoBehaviour
             }
             yield return new WaitForEndOfFrame();
         }
-        UICamera.currentCamera.clearFlags = CameraClearFlags.Depth;
+        SetUICameraClearFlags(CameraClearFlags.Depth);
         if (showLoading)
         {
             uiLoading.ShowLoading(op.progress);
