@@ -34,9 +34,9 @@ public class GridItem : MonoBehaviour
         DuiHao.SetActive(false);
         cardIcon.spriteName = card.GetCard2DFigurelName();
         cardProIcon.gameObject.SetActive(true);
-		// The class icon uses the table quality, while the frame below uses the quality of the
+		// The class icon and the frame below both use the quality of the
 		// network card.
-		setProIcon(card.data,card.data.Quality,cardProIcon);
+		setProIcon(card.data,card.card.Quality,cardProIcon);
         cardKuang.spriteName = card.card.Quality >= 10 ? "cardquality/kapaipinzhi_00" + card.card.Quality : "cardquality/kapaipinzhi_000" + card.card.Quality;
         levelLab.text = card.card.Level.ToString();
         int count = card.card.Star;
