@@ -98,14 +98,13 @@ public class GuideManager : Singleton<GuideManager>
     public bool StartBattleGuide(GuideType2 type, GameObject go, Action cb = null, string[] tips = null)
     {
         Debuger.LogWarning("StartBattleGuide:type(" + type + ")");
-        this.mTips = tips;
-        this.mGo = go;
-        this.mBattleCb = cb;
-
         if (guidePanel == null)
             guidePanel = PanelManage.me.GetPanel<UIGuidePanel>(PanelID.GuidePanel);
         if (hasGuideShown)
             return false;
+        this.mTips = tips;
+        this.mGo = go;
+        this.mBattleCb = cb;
 
         BattlePlayPause battlePause = BattlePlayPause.Pause;
         Singleton<BattleClient.BattleClient>.me.SetPlayPause(battlePause);
@@ -117,7 +116,11 @@ public class GuideManager : Singleton<GuideManager>
         guidePanel.SetVisible(true);
         // Stops every coroutine on Game.Ins, not only the guide's own.
         Game.Ins.StopAllCoroutines();
-        if (tips.Length == 1)
+        if (tips == null || tips.Length == 0)
+        {
+            this.onBattleDialog2();
+        }
+        else if (tips.Length == 1)
         {
             guidePanel.updatePosAlphaGuid(Vector3.zero, null, onBattleDialog1, false, false, tips[0]);
         }
@@ -235,8 +238,6 @@ public class GuideManager : Singleton<GuideManager>
             if (cb != null)
                 cb();
             Singleton<BattleClient.BattleClient>.me.SetPlayPause(BattlePlayPause.Play);
-            if (cb != null)
-                cb();
         }, prompt);
         guidePanel.AdjsutTipsAndRolePosition(new Vector2(-62, 51f), false);
         guidePanel.IsSendSave = true;
@@ -261,8 +262,6 @@ public class GuideManager : Singleton<GuideManager>
                 if (cb != null)
                     cb();
                 Singleton<BattleClient.BattleClient>.me.SetPlayPause(BattlePlayPause.Play);
-                if (cb != null)
-                    cb();
                 Utils.setGuideValue(17);
                 guidePanel.IsSendSave = true;
                 SendToSeverSave();
