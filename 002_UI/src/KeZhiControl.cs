@@ -121,11 +121,11 @@ public class KeZhiControl : MonoBehaviour {
 
     /// <summary>
     /// This is the drag mode. The slot and arrow hints are hidden and only the enemy backgrounds
-    /// are shown. The blink coroutine on this component is not stopped here.
+    /// are shown. The blink coroutine on this component is stopped here.
     /// </summary>
     public void UpdateDrag(int[] pIndexs)
     {
-        Game.Ins.StopAllCoroutines();
+        StopAllCoroutines();
         pParent.SetActive(true);
         for (int i = 0; i < 6; i++)
         {
