@@ -19,8 +19,8 @@ public class NumberRolling : MonoBehaviour
 		                                       "onupdate", "UpdateNumDisplay",
 		                                        "easetype", iTween.EaseType.linear));
 	}
-	void UpdateNumDisplay(int num)
+	void UpdateNumDisplay(float num)
 	{
-		uilable.text = num.ToString();
+		uilable.text = Mathf.RoundToInt(num).ToString();
 	}
 }
