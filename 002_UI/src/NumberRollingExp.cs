@@ -17,9 +17,9 @@ public class NumberRollingExp : MonoBehaviour
                                             "onupdate", "UpdateNumDisplay",
                                              "easetype", iTween.EaseType.linear));
     }
-    void UpdateNumDisplay(int num)
+    void UpdateNumDisplay(float num)
     {
         // The value is always prefixed with "+", so 25 shows as "+25".
-        uilable.text = "+"+num.ToString();
+        uilable.text = "+"+Mathf.RoundToInt(num).ToString();
     }
 }
