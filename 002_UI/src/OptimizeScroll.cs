@@ -213,6 +213,14 @@ public class OptimizeScroll : MonoBehaviour
     }
 
 
+    /// <summary>
+    /// Orders cells by the numeric value of their index names.
+    /// </summary>
+    internal static int SortByIndex(Transform a, Transform b)
+    {
+        return int.Parse(a.name).CompareTo(int.Parse(b.name));
+    }
+
     private void WrapItem()
     {
         // 获得裁切区域的4个顶点，并找到2个对角线点，计算的到中点
@@ -297,7 +305,7 @@ public class OptimizeScroll : MonoBehaviour
 
                     // Re-sorting after renaming keeps entry 0 as the lowest index for the next
                     // move.
-                    _childrenList.Sort(UIGrid.SortByName);
+                    _childrenList.Sort(SortByIndex);
 
                 }
                 else
@@ -336,7 +344,7 @@ public class OptimizeScroll : MonoBehaviour
                             }
                         }
 
-                        _childrenList.Sort(UIGrid.SortByName);
+                        _childrenList.Sort(SortByIndex);
                     }
                 }
                 break;

@@ -278,7 +278,7 @@ public class OptimizeScrollHero : MonoBehaviour
                     }
 
                     // Re-sorting keeps entry 0 as the lowest index for the next move.
-                    _childrenList.Sort(UIGrid.SortByName);
+                    _childrenList.Sort(OptimizeScroll.SortByIndex);
 
                 }
                 else
@@ -315,7 +315,7 @@ public class OptimizeScrollHero : MonoBehaviour
                             }
                         }
 
-                        _childrenList.Sort(UIGrid.SortByName);
+                        _childrenList.Sort(OptimizeScroll.SortByIndex);
                     }
                 }
                 break;

@@ -281,7 +281,7 @@ public class OptimizeScrollPool : MonoBehaviour
                     }
 
                     // Re-sorting keeps entry 0 as the lowest index for the next move.
-                    _childrenList.Sort(UIGrid.SortByName);
+                    _childrenList.Sort(OptimizeScroll.SortByIndex);
 
                 }
                 else
@@ -318,7 +318,7 @@ public class OptimizeScrollPool : MonoBehaviour
                             }
                         }
 
-                        _childrenList.Sort(UIGrid.SortByName);
+                        _childrenList.Sort(OptimizeScroll.SortByIndex);
                     }
                 }
                 break;
