@@ -167,19 +167,21 @@ public class OptimizeScrollPool : MonoBehaviour
         {
 
             ///非第一次执行时，重组格子（clip区域越小格子数越少），设置数据
+            int baseIndex = _childrenList.Count > 0 ? int.Parse(_childrenList[0].name) : 0;
             for (int i = 0; i < _childrenList.Count; i++)
             {
                 // Later calls reset only names, visibility and data. Cells keep the positions
                 // WrapItem gave them.
                 GameObject obj = _childrenList[i].gameObject;
-                obj.name = string.Format("{0:D3}", i);
+                int index = baseIndex + i;
+                obj.name = string.Format("{0:D3}", index);
 
                 //根据数据个数多少确定是否隐藏
-                if (i < _dataCnt)
+                if (index < _dataCnt)
                 {
                     obj.SetActive(true);
                     if (_onItemSet != null)
-                        _onItemSet(obj, i, _dataList[i]);
+                        _onItemSet(obj, index, _dataList[index]);
                 }
                 else
                 {
