@@ -197,7 +197,7 @@ public class ResourceLoadConfig
     /// </summary>
     public static string GetLocalResDirPath(ResourceLoadType typeRes)
     {
-        string strDir = GetLocalResDirPath() + s_mapPrefix[ResourceLoadType.Text];
+        string strDir = GetLocalResDirPath() + s_mapPrefix[typeRes];
         return strDir;
     }
 
