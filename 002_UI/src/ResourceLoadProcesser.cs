@@ -9,6 +9,7 @@ public class ResourceLoadProcesser
     private WWW wwwRequest;
 
     private bool completed = false;
+    private bool loadFailed = false;
 
     public string url
     {
@@ -40,6 +41,7 @@ public class ResourceLoadProcesser
             wwwRequest = new WWW(res.URL);
             resource = res;
             completed = false;
+            loadFailed = false;
         }
         catch
         {
@@ -51,6 +53,7 @@ public class ResourceLoadProcesser
             res.loadErrorHandler();
             resource = null;
             completed = true;
+            loadFailed = true;
         }
     }
 
@@ -59,6 +62,11 @@ public class ResourceLoadProcesser
     /// </summary>
     public bool update()
     {
+        if (loadFailed)
+        {
+            loadFailed = false;
+            return true;
+        }
         if (!completed && wwwRequest != null 
             && wwwRequest.url.Length > 0 && wwwRequest.isDone)
         {
