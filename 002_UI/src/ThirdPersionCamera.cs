@@ -213,8 +213,8 @@ public class ThirdPersionCamera : MonoBehaviour
 
     void UpdateTransform()
     {
-        // The z angle is taken from rotationY. rotationZ is not read here.
-        transform.localEulerAngles = new Vector3(-rotationY, rotationX, rotationY);
+        // The z angle is taken from rotationZ.
+        transform.localEulerAngles = new Vector3(-rotationY, rotationX, rotationZ);
         transform.position = lookatPosition;
         // Translate works in local space after the rotation, so the camera sits distance units
         // behind the look-at point along its own forward.
