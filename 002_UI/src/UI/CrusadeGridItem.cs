@@ -55,6 +55,7 @@ namespace UI
                 }
 
 				GameObject obj = PanelTools.FindChild(gameObject, "ZhenWang");
+				Isdead = false;
 				// Zero health marks the card as knocked out, and the click handler gets this flag.
 				if (value == 0)
 				{
