@@ -110,6 +110,10 @@ namespace UI
                 {
                     StarParent.SetActive(false);
                 }
+                else
+                {
+                    StarParent.SetActive(true);
+                }
 
                 setProIcon(quality);
             }
