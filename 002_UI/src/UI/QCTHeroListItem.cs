@@ -66,7 +66,7 @@ namespace UI
                 if (towerData.CardsInfo.ContainsKey(card.data.Id))
                 {
                     // Saved HP over the card's FinalHp, e.g. 450 of 900 shows 0.5.
-                    hp.value = (float)towerData.CardsInfo[card.card.Id].Hp / (float)card.data.FinalHp;
+                    hp.value = (float)towerData.CardsInfo[card.data.Id].Hp / (float)card.data.FinalHp;
                     int extMp = 0;
                     if (towerData.CardsBuffMp != null)
                     {
@@ -74,7 +74,7 @@ namespace UI
                     }
                     // Energy is stored on a 0..1000 scale, so saved 600 plus 200 boost energy
                     // shows 0.8.
-                    mp.value = (float)(towerData.CardsInfo[card.card.Id].Mp + extMp) / 1000;
+                    mp.value = (float)(towerData.CardsInfo[card.data.Id].Mp + extMp) / 1000;
                 }
                 else
                 {
@@ -147,12 +147,16 @@ namespace UI
                 if (datas[i].MsgId == (int)Net.MSGID.TowerBuyBuff)
                 {
                     TowerBuff msg = MsgJson.JsonDeserializeObject<TowerBuff>(datas[i].Data);
-                    if (towerData.CardsInfo.ContainsKey(data.data.Id))
+                    if (towerData.CardsInfo != null && towerData.CardsInfo.ContainsKey(data.data.Id))
                     {
                         towerData.CardsInfo[data.data.Id] = msg.CardInfo;
                     }
                     else
                     {
+                        if (towerData.CardsBuffMp == null)
+                        {
+                            towerData.CardsBuffMp = new Dictionary<int, int>();
+                        }
                         if (towerData.CardsBuffMp.ContainsKey(data.data.Id))
                         {
                             towerData.CardsBuffMp[data.data.Id] = msg.BuffMp;
