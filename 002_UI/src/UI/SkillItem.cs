@@ -173,9 +173,9 @@ namespace UI
                        
                         // The plus sprite greys out when the skill level has reached the card
                         // level, the per-slot cap, or the player has no skill points.
-                        // SkillMaxLevel is read at mPos - 1, so mPos 0 would index -1.
+                        // SkillMaxLevel is read at mPos - 1, so mPos 0 has no per-slot cap.
                         if (skill.data.Level == Singleton<UiCardData>.me.card.card.Level ||
-                            skill.data.Level == Singleton<UiCardData>.me.SkillMaxLevel[mPos - 1] || Singleton<UserData>.me.player.SkillPoint.Value == 0)
+                            (mPos > 0 && skill.data.Level == Singleton<UiCardData>.me.SkillMaxLevel[mPos - 1]) || Singleton<UserData>.me.player.SkillPoint.Value == 0)
                         {
                             m_PlusSp.atlas = Game.Ins.atlasIconGrey;
                         }
