@@ -1103,7 +1103,7 @@ namespace UI
                 {   
                     // In replay battles each card id gets the big-skill prompt only once per panel
                     // lifetime, because guideBigSkillCardIds is never cleared here.
-                    if (r.data.MaxMp == r.data.Mp && !guideBigSkillCardIds.Contains(r.data.Id) && r.roleIndex<6)
+                    if (r.data.MaxMp == r.data.Mp && !guideBigSkillCardIds.Contains(r.data.Id) && r.roleIndex<6 && dicRoleIcons.ContainsKey(r.roleIndex))
                     {   //12级经典帝王战引导
                         guideBigSkillCardIds.Add(r.data.Id);
                         Debuger.Log("UpdateGuide:" + Singleton<BattleClient.BattleClient>.me.step);
