@@ -331,11 +331,11 @@ namespace UI
                             // A lone "#" with nothing after the space has no method name, so it is
                             // ignored and the input stays as typed.
                             if (actionStr.Length <= 1) return;
-                            MethodInfo met = Singleton<GM>.me.GetType().GetMethod(actionStr[1]);
-                            if (met != null)
+                            MethodInfo met = Singleton<GM>.me.GetType().GetMethod(actionStr[1], BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+                            if (met != null && TakesWords(met, actionStr.Length))
                             {
-                                // Invoke throws if the method's parameter count doesn't match the
-                                // number of words typed.
+                                // Only methods declared on GM whose string parameters match the
+                                // number of words typed are run.
                                 met.Invoke(Singleton<GM>.me, actionStr);
                             }
                             ResetinputValue();
@@ -376,6 +376,17 @@ namespace UI
                 }
             }
         }
+        private static bool TakesWords(MethodInfo met, int count)
+        {
+            ParameterInfo[] ps = met.GetParameters();
+            if (ps.Length != count) return false;
+            for (int i = 0; i < ps.Length; i++)
+            {
+                if (ps[i].ParameterType != typeof(string)) return false;
+            }
+            return true;
+        }
+
         public void ResetinputValue()
         {
             input.label.text = string.Empty;
