@@ -64,11 +64,13 @@ namespace UI
             PanelManage.me.ShowCommonTips_2(Singleton<StringManager>.me.GetById(StringIndex.Name295), ErrorID.Def);
             // The reset runs only when the confirm prompt raises PormoptCloseMsg, which is handled
             // in OnOkHandle.
+            ObserverEvent.RemoveEvent(SLG.eEventType.PormoptCloseMsg);
             ObserverEvent.AddEventListener(SLG.eEventType.PormoptCloseMsg, OnOkHandle);
             
         }
         void OnOkHandle(ObserverEventArgs args)
         {
+            ObserverEvent.RemoveEvent(SLG.eEventType.PormoptCloseMsg);
             SLG.GlobalEventSet.me.removeEvent((int)SpecialGuideTigger.GuideStep_ExpedOver);
             // After the boss is beaten the player goes back to mode selection; otherwise the run
             // is reset on the server and the list closes only once the reply arrives.
