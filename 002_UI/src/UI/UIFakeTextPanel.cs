@@ -48,11 +48,12 @@ namespace UI
         TimePoint tempTime = new TimePoint();
         System.Action panelOver;
         /// <summary>
-        /// Starts the fade. mStep is not reset here, so a second Begin continues from the step
-        /// already reached.
+        /// Starts the fade. mStep is reset here, so a second Begin starts again from the first
+        /// step.
         /// </summary>
         public void Begin(System.Action action)
         {
+            mStep = 0;
             label.alpha = 0.1f;
             tempTime.Reset(fShowTime[0]);
             panelOver = action;
