@@ -80,7 +80,7 @@ namespace UI{
 				}
 			}
 			
-			// If nothing matches, a null entry is inserted at 0, and ShowView on it would fail.
+			// If nothing matches, no entry is moved to the front and the table order is kept.
 			FrameTeamData datas = null;
 			//将已装备放在首个
 			for(int i = 0; i < m_frameList.Count; i++)
@@ -93,7 +93,10 @@ namespace UI{
 					m_frameList.RemoveAt(i);
 				}
 			}
-			m_frameList.Insert(0, datas);
+			if(datas != null)
+			{
+				m_frameList.Insert(0, datas);
+			}
 			
 			//绘制ScrollView
 			for(int i = 0; i < m_frameList.Count; i++)
