@@ -111,7 +111,8 @@ namespace UI
 				return;
 			}
 			// The handler is added before the request is sent so the reply cannot arrive
-			// unhandled; it is never removed here, so each click adds another subscription.
+			// unhandled; any earlier subscription is removed first so only one is kept.
+			DataManager.getSeawayData().MsgBackDo -= OpenGridBoatAttack;
 			DataManager.getSeawayData().MsgBackDo += OpenGridBoatAttack;
 			DataManager.getSeawayData().SendGetBoatPvpMsg(index);
 		}
@@ -121,6 +122,7 @@ namespace UI
 		/// </summary>
 		private void OpenGridBoatAttack()
 		{
+			DataManager.getSeawayData().MsgBackDo -= OpenGridBoatAttack;
 			// Grid type and scene type are set before switching so the attack panel and the battle
 			// result know they came from a ship raid.
 			DataManager.getGridData().m_gridType = GridType.EscortShipGrid;
