@@ -56,6 +56,7 @@ namespace UI
 
 		private void MsgBack()
 		{
+			DataManager.getSeawayData().MsgBackDo -= MsgBack;
 			ShowReward();
 			// After the claim the player's own ship is requested again so the sea screen reflects
 			// the emptied boat.
@@ -69,6 +70,7 @@ namespace UI
 		{
 			// Subscribed before sending so MsgBack runs on the reply; the panel hides right away
 			// without waiting.
+			DataManager.getSeawayData().MsgBackDo -= MsgBack;
 			DataManager.getSeawayData().MsgBackDo += MsgBack;
 			DataManager.getSeawayData().SendGetBoatRewardMsg();
 			SetVisible(false);
