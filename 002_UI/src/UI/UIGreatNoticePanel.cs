@@ -247,13 +247,14 @@ namespace UI
 
 
         /// <summary>
-        /// Only the gains grid is repositioned here.
+        /// Both the gains grid and the loss grid are repositioned here.
         /// </summary>
         private IEnumerator UpdateGrid()
         {
 
             yield return new WaitForSeconds(0.01f);
             daojugrid.Reposition();
+            losedaojugrid.Reposition();
 
         }
     }
