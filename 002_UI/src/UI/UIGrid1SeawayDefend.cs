@@ -35,9 +35,8 @@ namespace UI
             pListAllGodCards = new List<Card>(Singleton<CardList>.me.mGodCards.ToArray());
             pListAllCards = new List<Card>(Singleton<CardList>.me.cards.ToArray());
             pListAllCards.Sort(Utils.CompareByHeroCards);
-            // The working array is the same reference as DeIslandCards, so edits change the seaway
-            // data before the server confirms them.
-            GameData.Ins.m_gridTempArr = DataManager.getSeawayData().DeIslandCards;
+            // The working array is a copy of DeIslandCards, so edits stay local until they are saved.
+            GameData.Ins.m_gridTempArr = DataManager.getSeawayData().DeIslandCards.Clone() as int[];
         }
 
         protected override void SetYiJianShow()
