@@ -896,7 +896,7 @@ namespace UI
 
             // When a beast is set, its power is added and its talent bonuses fill the three bonus
             // labels.
-            if (ids[6] != 0)
+            if (ids[6] != 0 && Singleton<CardList>.me.GetSingleGodCard(ids[6]) != null)
             {
                 fight += Singleton<CardList>.me.GetSingleGodCard(ids[6]).card.Fp;
                 Card card = Singleton<CardList>.me.GetSingleGodCard(ids[6]);
