@@ -881,7 +881,7 @@ namespace UI
                         {
                             if (Singleton<Client.Data.UserData>.me.player.TeamLevel < Singleton<Table<BattleClient.InstanceData>>.me.GetById(instanceId).NeedLevel)
                             {
-                                instanceIdEasy = closeId;
+                                instanceIdEasy = closeId == 10100 ? 10101 : closeId;
                                 PanelManage.me.ShowCommonTips( Singleton<StringManager>.me.GetById(StringIndex.Name327), ErrorID.Def);
                             }
                             else
@@ -894,7 +894,7 @@ namespace UI
                             PanelManage.me.ShowCommonTips(Singleton<StringManager>.me.GetById(StringIndex.Name328), ErrorID.Def);
                             if (Singleton<Client.Data.UserData>.me.player.TeamLevel < Singleton<Table<BattleClient.InstanceData>>.me.GetById(instanceId).NeedLevel)
                             {
-                                instanceIdEasy = closeId;
+                                instanceIdEasy = closeId == 10100 ? 10101 : closeId;
                             }
                             else
                             {
