@@ -241,9 +241,9 @@ namespace UI
                 SingletonMonoBehaviour<AudioManager>.me.Play("Audios/ui/U_0041", AudioManager.ChannelName.Sound, false, false);
                 // Reads ReadyCards from getKofData().GetKofData, while UpdateUpGridHero reads
                 // player.Kof.ReadyCards; both must describe the same lineup.
-                m_models[0].SwitchModel(Singleton<CardList>.me.GetSingleCard(DataMgr.DataManager.getKofData().GetKofData.ReadyCards[0]).GetModelName());
-                m_models[1].SwitchModel(Singleton<CardList>.me.GetSingleCard(DataMgr.DataManager.getKofData().GetKofData.ReadyCards[1]).GetModelName());
-                m_models[2].SwitchModel(Singleton<CardList>.me.GetSingleCard(DataMgr.DataManager.getKofData().GetKofData.ReadyCards[2]).GetModelName());
+                SetModel(0, GetCardModelName(Singleton<CardList>.me.GetSingleCard(DataMgr.DataManager.getKofData().GetKofData.ReadyCards[0])));
+                SetModel(1, GetCardModelName(Singleton<CardList>.me.GetSingleCard(DataMgr.DataManager.getKofData().GetKofData.ReadyCards[1])));
+                SetModel(2, GetCardModelName(Singleton<CardList>.me.GetSingleCard(DataMgr.DataManager.getKofData().GetKofData.ReadyCards[2])));
             }
 
             return true;
@@ -401,18 +401,18 @@ namespace UI
             //init bg
             {
                 Net.Data.Kof kofServerData = DataMgr.DataManager.getKofData().GetKofData;
-                m_models[0].SwitchModel(Singleton<CardList>.me.GetSingleCard(kofServerData.ReadyCards[0]).GetModelName());
-                m_models[1].SwitchModel(Singleton<CardList>.me.GetSingleCard(kofServerData.ReadyCards[1]).GetModelName());
+                SetModel(0, GetCardModelName(Singleton<CardList>.me.GetSingleCard(kofServerData.ReadyCards[0])));
+                SetModel(1, GetCardModelName(Singleton<CardList>.me.GetSingleCard(kofServerData.ReadyCards[1])));
                 // Unlike UpdateUpGridHero, no zero check is made here, so an empty slot is passed
                 // straight to GetSingleCard.
-                m_models[2].SwitchModel(Singleton<CardList>.me.GetSingleCard(kofServerData.ReadyCards[2]).GetModelName());
+                SetModel(2, GetCardModelName(Singleton<CardList>.me.GetSingleCard(kofServerData.ReadyCards[2])));
 
 
                 Net.Data.KofReady kofReadyServerData = DataMgr.DataManager.getKofData().mKofReadyData;
                 BattleClient.PVPServerBattleData pvpData = kofReadyServerData.PvpCache;
-                m_models[3].SwitchModel(GetServerCardModelName(pvpData.Target[0]));
-                m_models[4].SwitchModel(GetServerCardModelName(pvpData.Target[1]));
-                m_models[5].SwitchModel(GetServerCardModelName(pvpData.Target[2]));
+                SetModel(3, GetServerCardModelName(pvpData.Target[0]));
+                SetModel(4, GetServerCardModelName(pvpData.Target[1]));
+                SetModel(5, GetServerCardModelName(pvpData.Target[2]));
 
                 //基础信息
                 SelfName.text = Singleton<UserData>.me.player.User.Nick;
@@ -479,6 +479,10 @@ namespace UI
         string GetServerCardModelName(BattleClient.BattleServerCard cardServer)
         {
             CardTableData card = Singleton<Table<CardTableData>>.me.GetById(cardServer.Id);
+            if (card == null)
+            {
+                return null;
+            }
             string modelName = card.ModelName[0];
             if (cardServer.Break)
             {
@@ -486,6 +490,20 @@ namespace UI
             }
 
             return modelName;
+        }
+
+        string GetCardModelName(Card card)
+        {
+            return card == null ? null : card.GetModelName();
+        }
+
+        void SetModel(int index, string modelName)
+        {
+            m_models[index].gameObject.SetActive(modelName != null);
+            if (modelName != null)
+            {
+                m_models[index].SwitchModel(modelName);
+            }
         }
     }
 }
