@@ -82,9 +82,8 @@ namespace UI
                 GoArr.Add(gameObject);
                 UIEventListener.Get(gameObject).onPress = this.onPressTips;
                 gameObject.GetComponent<BagItem>().InitShow(list[i], true);
-                // A single item goes in column 1 (x = 100, y = 0). Setting i to 1 also ends the
-                // loop.
-                if (list.Count == 1) i = 1;
+                // A single item goes in column 0 (x = 0, y = 0). The loop still ends after it.
+                if (list.Count == 1) i = 0;
                 // Index 7 lands in column 1, row 1, at x = 100, y = -120.
                 gameObject.transform.localPosition = new Vector3(i % 6 * 100, -(i / 6) * 120, 0);
             }
