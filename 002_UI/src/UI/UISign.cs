@@ -155,6 +155,15 @@ namespace UI
         }
         void UpdateSignView()
         {
+            if (pSignItemList.Count > 0)
+            {
+                texture.transform.parent = Root.transform;
+                for (int i = 0; i < pSignItemList.Count; i++)
+                {
+                    NGUITools.Destroy(pSignItemList[i].gameObject);
+                }
+                pSignItemList.Clear();
+            }
             for (int i = 0; i < m_SignList.Count; i++)
             {
                 // Reading stops at the first entry with Mon 0, so that entry and any after it get
@@ -163,8 +172,7 @@ namespace UI
                 {
                     break;
                 }
-                // Slots are appended every time this runs, so calling it twice would duplicate the
-                // grid.
+                // Slots are rebuilt every time this runs; any earlier slots are removed first.
                 GameObject go = PanelTools.AddChild(pGridParent, pSignChild);
                 SignItem item = go.GetComponent<SignItem>();
                 item.UpdateItemUi(m_SignList[i]);
