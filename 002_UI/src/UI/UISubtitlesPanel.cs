@@ -125,11 +125,11 @@ namespace UI
                     ++txsIndex;
                     if (txsIndex >= txs.Length)
                     {
+                        action = -1;
                         if (finishCallBack != null)
                         {
                             finishCallBack();
                         }
-                        action = 0;
                         return;
                     }
                     label.text = txs[txsIndex];
