@@ -38,9 +38,9 @@ namespace UI{
         protected override void onShow()
         {
             base.onShow();
-            // The attempt count always reads instance 61001 for both the limit and the used count,
-            // whatever the selected entry.
-            mReftimes = Singleton<Table<InstanceData>>.me.GetById(61001).DailyTimes - Singleton<UserData>.me.GetRelationRefTimes(61001);
+            // The attempt count reads the first instance of the selected entry for both the limit and the used count.
+            int refId = 60000 + 1000 * (DataManager.getActivityData().mFirstIndex + 1) + 1;
+            mReftimes = Singleton<Table<InstanceData>>.me.GetById(refId).DailyTimes - Singleton<UserData>.me.GetRelationRefTimes(refId);
             mTimes.text = Singleton<StringManager>.me.GetById(StringIndex.Name61) + mReftimes;
             // Switched to 2D while this panel is active; every exit path below sets it back to 3D.
             UICamera.current.eventType = UICamera.EventType.UI_2D;
