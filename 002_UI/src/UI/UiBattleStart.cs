@@ -32,8 +32,8 @@ namespace UI
         protected override void onShow()
         {
             base.onShow();
-            // Plays forward without a reset, so a second showing starts from wherever the tween
-            // last stopped.
+            // Resets before playing forward, so every showing replays the fade from the start.
+            tween.ResetToBeginning();
             tween.PlayForward();
         }
 
