@@ -198,9 +198,11 @@ namespace UI
                     break;
                 }
             }
-            // Runs even when no ACK_SOULBOX message came back, so the cached soul-box data must
-            // already exist or the lookups below fail.
-            ShowVipIcon();
+            // Shown only once soul-box data is cached, since the lookups below need it.
+            if (DataManager.getCallRewardData().m_souBoxData != null)
+            {
+                ShowVipIcon();
+            }
         }
 
         private void ShowVipIcon()
@@ -296,10 +298,10 @@ namespace UI
         {
             DataManager.getCallRewardData().isShiKongShiLian = false;
 
-            // A single coin draw is allowed with 10000 coins or a finished cooldown; the
-            // remaining-draws count is not checked here, and mRollCardCD keeps its last value once
-            // no free draws remain.
-            if (Singleton<UserData>.me.player.Coin >= 10000L || mRollCardCD <= 0)
+            // A single coin draw is allowed with 10000 coins or a finished cooldown while free
+            // draws remain, since mRollCardCD keeps its last value once no free draws remain.
+            if (Singleton<UserData>.me.player.Coin >= 10000L
+                || (Singleton<UserData>.me.player.DailyTimes.RollCard > 0 && mRollCardCD <= 0))
             {
                 DataManager.getCallRewardData().mButtonName = Singleton<StringManager>.me.GetById(StringIndex.Name283);
                 DataManager.getCallRewardData().mShowCoin = " 10000";
