@@ -50,6 +50,7 @@ namespace UI
         public int m_type;
         private UIScrollView scroll;
         private Dictionary<int, Item> diDropItems = new Dictionary<int, Item>();
+        private Dictionary<int, int> diDropCounts = new Dictionary<int, int>();
 
         private GameObject m_vipCallPanel;
 
@@ -342,6 +343,7 @@ namespace UI
         {
             TargetPos.Clear();
             diDropItems.Clear();
+            diDropCounts.Clear();
 
             Vector3 defultPos;
             // Parent offset -190 and start (0,190) put the cards' starting point at the panel's
@@ -554,6 +556,8 @@ namespace UI
 
             DelayExec();
             m_ShikongTimesXIanshi.text = Singleton<StringManager>.me.GetById(StringIndex.Name965) + 10 + " " + Singleton<StringManager>.me.GetById(StringIndex.Name966);
+            diDropItems.Clear();
+            diDropCounts.Clear();
             // Feeds rounds 1 to 10, covering items 0 to 59, into the loot log.
             for (int i = 1; i < 11; i++)
             {
@@ -571,11 +575,12 @@ namespace UI
             {
                 if (diDropItems.ContainsKey(DataMgr.DataManager.getCallRewardData().mDropItem[i].item.Id))
                 {
-                    diDropItems[DataMgr.DataManager.getCallRewardData().mDropItem[i].item.Id].count += DataMgr.DataManager.getCallRewardData().mDropItem[i].count;
+                    diDropCounts[DataMgr.DataManager.getCallRewardData().mDropItem[i].item.Id] += DataMgr.DataManager.getCallRewardData().mDropItem[i].count;
                 }
                 else
                 {
                     diDropItems[DataMgr.DataManager.getCallRewardData().mDropItem[i].item.Id] = DataMgr.DataManager.getCallRewardData().mDropItem[i];
+                    diDropCounts[DataMgr.DataManager.getCallRewardData().mDropItem[i].item.Id] = DataMgr.DataManager.getCallRewardData().mDropItem[i].count;
                 }
             }
 
@@ -588,7 +593,7 @@ namespace UI
             {
                 // The colour tags are NGUI markup, and "[-]" closes the quality colour before the
                 // count.
-                txt += (i == 0 ? Singleton<StringManager>.me.GetById(StringIndex.Name964) : "\n" + Singleton<StringManager>.me.GetById(StringIndex.Name964)) + GetColorStr(items[i].item.Quality) + "  " + items[i].item.Name + "[-]  *  " + items[i].count;
+                txt += (i == 0 ? Singleton<StringManager>.me.GetById(StringIndex.Name964) : "\n" + Singleton<StringManager>.me.GetById(StringIndex.Name964)) + GetColorStr(items[i].item.Quality) + "  " + items[i].item.Name + "[-]  *  " + diDropCounts[items[i].item.Id];
             }
             xiaoxiDes.text = txt;
             scroll.ResetPosition();
@@ -650,7 +655,7 @@ namespace UI
                 }
             }
 
-           return 1;
+           return 0;
         }
 
         private void RefreshDes()
