@@ -54,7 +54,7 @@ namespace UI
             PanelTools.FindChild<UISprite>(go, "Quality").spriteName = spritename;
 
             PanelTools.Find<UILabel>(go, "Level/lvLbl").text = "Lv." + card.card.Level.ToString();
-            setProIcon(card.data, card.data.Quality, PanelTools.FindChild<UISprite>(go, "ProIcon"));
+            setProIcon(card.data, card.card.Quality, PanelTools.FindChild<UISprite>(go, "ProIcon"));
 
             PanelTools.FindChild(go, "BossIcon").SetActive(m_card.data.IsBoss);
 
