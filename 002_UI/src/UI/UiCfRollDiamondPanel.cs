@@ -46,7 +46,7 @@ namespace UI
         /// </summary>
         private UiCfRollDiamondItem[] items = new UiCfRollDiamondItem[5];
         /// <summary>
-        /// Cleared when a roll reply arrives and set again only after the result animation
+        /// Cleared when a roll request is sent and set again only after the result animation
         /// finishes, so a second roll cannot start mid-animation.
         /// </summary>
         private bool isClick = true;
@@ -232,6 +232,7 @@ namespace UI
                 return;
             }
 
+            isClick = false;
             HttpMgr.me.SendMsg("event/cfgfinesister", MsgBack);
         }
 
