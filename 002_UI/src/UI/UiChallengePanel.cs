@@ -361,8 +361,7 @@ namespace UI
 
         }
         /// <summary>
-        /// If the card has no Foster data, level keeps whatever value it had before, and that value
-        /// decides which view is shown.
+        /// If the card has no Foster data, level is set to 0, so the breakthrough view is shown.
         /// </summary>
         void UpdateUi()
         {
@@ -370,6 +369,10 @@ namespace UI
             if (cardFoster != null)
             {
                 level = UserData.me.player.Cards[DataMgr.DataManager.getChallengeData().cardData.data.Id].Foster.Level;
+            }
+            else
+            {
+                level = 0;
             }
             UpdateChanlengeOrTrain();
             mModel.UpdateUi(DataMgr.DataManager.getChallengeData().cardData.data);
