@@ -211,6 +211,7 @@ namespace UI
                 Debuger.Log("listDialogData(" + m_listDialogData.Count + ")");
                 if (m_listDialogData.Count <= 0)
                 {
+                    SetVisible(false);
                     return false;
                 }
             }
@@ -339,7 +340,7 @@ namespace UI
                         }
                         else
                         {
-                            CardTableData cd = Table<CardTableData>.me.GetById(int.Parse(tempArry[0]));
+                            CardTableData cd = Table<CardTableData>.me.GetById(tempCard[0].card.Id);
                             title = cd.CardName2 == "0" ? cd.CardName : cd.CardName2 + "·" + cd.CardName;
                             imgObj.GetComponent<UiDialogModel>().SwitchModel(tempCard[0].data.ModelName[0]);
                         }
