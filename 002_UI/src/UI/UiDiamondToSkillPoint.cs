@@ -21,6 +21,8 @@ namespace UI
 
         private int mCount;
 
+        private bool mExchangePending;
+
         public override string GetResPath()
         {
             return "UiDiamondToSkillPoint.prefab";
@@ -49,6 +51,7 @@ namespace UI
         protected override void onShow()
         {
             base.onShow();
+            mExchangePending = false;
             UpdateUI();
         }
 
@@ -64,12 +67,16 @@ namespace UI
 
         private void OnCashHandle(GameObject go)
         {
-            // Type 3 asks for skill points; there is no guard against repeat taps here.
+            // Type 3 asks for skill points; taps are ignored while a request is pending.
+            if (mExchangePending)
+                return;
+            mExchangePending = true;
             HttpMgr.me.SendMsg("item/exchange", AddSkillPointCallBack, false, UrlParam.GenParams("type", 3));
         }
 
         private void AddSkillPointCallBack(List<MsgData> allData)
         {
+            mExchangePending = false;
             // Refreshes the card panel's skill view, so the card panel must already exist.
             var cardPanel = PanelManage.me.GetPanel<UiCard>(PanelID.CardPanel);
             cardPanel.uiCardSkill.UpdateUi();
