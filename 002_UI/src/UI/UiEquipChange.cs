@@ -91,6 +91,10 @@ namespace UI
             {
                 case 0:
                 case 2:
+                    if (m_CurrentEquip == null)
+                    {
+                        break;
+                    }
                     // The level check runs before the worn-elsewhere check, so gear above the
                     // card's level is refused even if another card wears it.
                     if (m_CurrentEquip.item.NeedLevel > UiCardData.me.card.card.Level)
@@ -172,6 +176,7 @@ namespace UI
             mDepthCount++;
             Common.GameUIManager.me.SetUIPanelDepth(ScrollView.gameObject);
             UpdateBtnType(m_CurrentType);
+            m_CurrentEquip = null;
             UpdateRightEquipItem();
             switch (m_CurrentType)
             {
