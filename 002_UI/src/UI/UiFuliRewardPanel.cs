@@ -43,8 +43,13 @@ namespace UI
         private void OnItemPress(GameObject go, bool boolen)
         {
             // Fires for both press-down and release, and also for the layout roots, which are
-            // wired to the same handler, so the pressed object must carry a BagItem.
-            Item itemData = go.GetComponent<BagItem>().ItemData;
+            // wired to the same handler, so a pressed object without a BagItem is ignored.
+            BagItem bagItem = go.GetComponent<BagItem>();
+            if (bagItem == null)
+            {
+                return;
+            }
+            Item itemData = bagItem.ItemData;
             tips = PanelManage.me.GetPanel<UiItemTips>(PanelID.ItemTips);
             tipscard = PanelManage.me.GetPanel<UiHeadTips>(PanelID.HeadTips);
             if (boolen)
