@@ -124,10 +124,9 @@ namespace UI
                 GameData.Ins.ShowTips(Singleton<StringManager>.me.GetById(StringIndex.Name329), 2);
                 return;
             }
-            // The attempt limit is 3 plus the count stored under relation id 2, so bought resets
-            // raise the cap; equality rather than greater-or-equal means a count past the cap is
-            // not caught here.
-            if(Singleton<UserData>.me.GetRelationRefTimes(GameData.Ins.currentInsanceId) == (3 + Singleton<UserData>.me.GetRelationRefTimes(2)))
+            // The attempt limit is the fixed cap of 3 used elsewhere; a count at or past the cap
+            // is refused.
+            if(Singleton<UserData>.me.GetRelationRefTimes(GameData.Ins.currentInsanceId) >= 3)
             {
                 //精英副本次数达到上限
                 PanelManage.me.ShowCommonTips(Singleton<StringManager>.me.GetById(StringIndex.Name330), ErrorID.Def);
@@ -173,10 +172,10 @@ namespace UI
 
         private void OnBagOverFlowSweepTenHandle()
         {
-            // Remaining elite attempts with a fixed cap of 3, e.g. 1 used gives 2; unlike the
+            // Remaining elite attempts with a fixed cap of 3, e.g. 1 used gives 2; as in the
             // single sweep, bought resets are not added here.
             int time = 3 - Singleton<UserData>.me.GetRelationRefTimes(GameData.Ins.currentInsanceId);
-            if (time == 0)
+            if (time <= 0)
             {
                 //精英副本次数达到上限
                 PanelManage.me.ShowCommonTips(Singleton<StringManager>.me.GetById(StringIndex.Name330), ErrorID.Def);
@@ -232,8 +231,7 @@ namespace UI
         {
             if (DataMgr.DataManager.getGridData().m_gridType == GridType.InstanceGrid)
             {
-                // Start is blocked at exactly 3 attempts used, without the bought resets the sweep
-                // check adds.
+                // Start is blocked at exactly 3 attempts used, without bought resets added.
                 if (Singleton<UserData>.me.GetRelationRefTimes(GameData.Ins.currentInsanceId) == 3)
                 {
                     PanelManage.me.ShowCommonTips(Singleton<StringManager>.me.GetById(StringIndex.Name330), ErrorID.Def);
