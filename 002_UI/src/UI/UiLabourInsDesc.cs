@@ -171,13 +171,15 @@ namespace UI
                 _enemyCard.card.Star = _monsterData.Star;
                 _enemyCard.card.Level = _monsterData.Level;
                 // Boss1 is 1-based, so Boss1 = 2 marks the icon at index 1 as the boss.
+                bool wasBoss = _enemyData.IsBoss;
                 if (_monsterData.Boss1 - 1 == i)
                 {
-                    // This writes IsBoss onto the shared table row, and nothing here clears it
-                    // again.
+                    // This writes IsBoss onto the shared table row, and the old value is put
+                    // back once the icon is drawn.
                     _enemyData.IsBoss = true;
                 }
                 grid.UpdateEnemyDis(_enemyCard);
+                _enemyData.IsBoss = wasBoss;
             }
         }
 
