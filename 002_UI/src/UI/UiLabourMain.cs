@@ -370,6 +370,7 @@ namespace UI
             {
                 labourGo = PanelTools.AddChild(SearchLabourParent, ItemPrefab);
                 _createItem = labourGo.AddComponent<LabourCreatItem>();
+                _createItem.Init();
                 // Every result is placed at the same position, so several results would overlap.
                 labourGo.transform.localPosition = new Vector3(0, -140, 0);
                 _createItem.id = DataMgr.DataManager.getLabourData().mSearchLabour.Labours[i].ID;
