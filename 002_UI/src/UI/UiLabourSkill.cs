@@ -321,7 +321,7 @@ namespace UI
         /// </summary>
         private void SortItemByStatus()
         {
-            int index = 1;
+            int index = mSkillItemList.Any(x => x.itemStatus == LabourSkillItemStatus.currentSkill) ? 1 : 0;
             for (int i = 0; i < mSkillItemList.Count; i++)
             {
                 //正在使用 ，始终置于顶端
