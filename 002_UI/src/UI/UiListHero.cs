@@ -202,7 +202,7 @@ namespace UI
             {
                 Client.Data.Card herofrag = Singleton<UiListHeroData>.me.m_HeroFraglist[i];
 
-                GameObject _itemGo = NGUITools.AddChild(m_grid1, mCardItem);
+                GameObject _itemGo = NGUITools.AddChild(m_grid1, mUnCallCard);
                 setItem(herofrag, _itemGo, i);
             }
             #endregion
