@@ -56,8 +56,8 @@ namespace UI
                 // 确定
                 case 0:                    
                     PanelManage.me.ShowCommonTips_2(Singleton<StringManager>.me.GetById(StringIndex.Name177), ErrorID.Def);
-                    // Each confirm click adds another listener, so repeated clicks can submit more
-                    // than once.
+                    // Earlier listeners are dropped first, so one confirm submits once.
+                    ObserverEvent.RemoveEvent(eEventType.PormoptCloseMsg);
                     ObserverEvent.AddEventListener(eEventType.PormoptCloseMsg, OnOkHandle);                    
                     break;
                 // 取消
