@@ -47,6 +47,7 @@ namespace UI
         private GameObject mCoinObj;
         private GameObject mDamageBtn;
         private bool IsClick;
+        private readonly List<Coroutine> mCoroutines = new List<Coroutine>();
 
 
         public override string GetResPath()
@@ -183,7 +184,7 @@ namespace UI
             // dropped items draw above the panel.
             mDepthCount += 1;
             Singleton<Common.GameUIManager>.me.SetUIPanelDepth(PanelTools.FindChild(Root, "Rewards"));
-            Game.Ins.StartCoroutine(waitingStart());
+            mCoroutines.Add(Game.Ins.StartCoroutine(waitingStart()));
             CheckOpenAnimal();
 
             SingletonMonoBehaviour<AudioManager>.me.StopAll();
@@ -219,7 +220,7 @@ namespace UI
             int openAnimalSys = GameData.Ins.CheckShowOpenAnimalSys();
             if (openAnimalSys != -1)
             {
-                Game.Ins.StartCoroutine(ShowUnLockAnimalPanel());
+                mCoroutines.Add(Game.Ins.StartCoroutine(ShowUnLockAnimalPanel()));
             }
         }
 
@@ -235,9 +236,11 @@ namespace UI
         protected override void onHide()
         {
             base.onHide();
-            // Stops every coroutine started on Game.Ins, including ones that belong to other
-            // screens.
-            Game.Ins.StopAllCoroutines();
+            // Stops the coroutines this panel started on Game.Ins.
+            foreach (Coroutine c in mCoroutines)
+                if (c != null)
+                    Game.Ins.StopCoroutine(c);
+            mCoroutines.Clear();
         }
 
         System.Collections.IEnumerator waitingStart()
@@ -333,18 +336,20 @@ namespace UI
                 temp_CurrentCard.Add(HeadParent.transform.GetChild(i).FindChild("LvUp").gameObject);
                 temp_CurrentCard[i].SetActive(false);
                 temp_CardLevelChang.Add(exp.levelAndExp.LevelChange);
-                Game.Ins.StartCoroutine(addExp(curSlider, exp.levelAndExp.Exp - exp.levelAndExp.AddExp, exp.levelAndExp.Exp, temp.Exp));
+                mCoroutines.Add(Game.Ins.StartCoroutine(addExp(curSlider, exp.levelAndExp.Exp - exp.levelAndExp.AddExp, exp.levelAndExp.Exp, temp.Exp)));
 
                 UISprite quality = PanelTools.FindChild<UISprite>(CardHead, "Quality");
-                // card is dereferenced here even though it is checked for null above, so every
-                // listed card must exist in CardList.
-                item1.SetStars(card.card.Star);
+                // Stars and quality are set only for cards that exist in CardList.
+                if (card != null)
+                {
+                    item1.SetStars(card.card.Star);
 
-                // Pads the quality number to four digits in the sprite name. Example: 7 becomes
-                // 0007 and 12 becomes 0012.
-                quality.spriteName = card.card.Quality < 10
-                    ? "cardquality/kapaipinzhi_000" + card.card.Quality
-                    : "cardquality/kapaipinzhi_00" + card.card.Quality;
+                    // Pads the quality number to four digits in the sprite name. Example: 7 becomes
+                    // 0007 and 12 becomes 0012.
+                    quality.spriteName = card.card.Quality < 10
+                        ? "cardquality/kapaipinzhi_000" + card.card.Quality
+                        : "cardquality/kapaipinzhi_00" + card.card.Quality;
+                }
             }
 
             Transform t = PanelTools.Find(Root, "Rewards").transform;
