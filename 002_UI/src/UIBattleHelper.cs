@@ -48,13 +48,15 @@ public class UIBattleHelper : MonoBehaviour
 
     void Update()
     {
-        // Once within 0.001 of the target, the final value is shown and the callback fires on
-        // every frame that follows, not just once.
+        // Once within 0.001 of the target, the final value is shown and the callback fires
+        // once.
         if (currentFillAmount == targetValue || Mathf.Abs(currentFillAmount - targetValue) < 0.001f)
         {
 			lbEnergy.text = currentValue.ToString () + "/" + TargetMaxValue;
-            if (callBack != null)
-                callBack(currentValue);
+            IntDelegate cb = callBack;
+            callBack = null;
+            if (cb != null)
+                cb(currentValue);
             return;
         }
         currentFillAmount = iTween.FloatUpdate(currentFillAmount, targetValue, speed);
