@@ -107,6 +107,7 @@ public class UIGodModel : UiCommon
     void CreateModelOjbect(GameObject objPreb, ModelObjectInfo objectInfo)
     {
         model = Instantiate(objPreb) as GameObject;
+        anims.Clear();
 
         model.transform.parent = objectInfo.tranParent;
         model.transform.localRotation = Quaternion.identity;
