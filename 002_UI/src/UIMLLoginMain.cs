@@ -247,8 +247,7 @@ public class UIMlLoginMain : PanelBase
                     }
                 }
             }
-            else
-                UpdateMServerShow(lastLogin == null ? serverdatas[serverdatas.Count - 1][serverdatas[serverdatas.Count - 1].Count - 1] : lastLogin);
+            UpdateMServerShow(lastLogin == null ? serverdatas[serverdatas.Count - 1][serverdatas[serverdatas.Count - 1].Count - 1] : lastLogin);
         }
         else
         {
