@@ -73,6 +73,7 @@ public class UIMask : MonoBehaviour
         {
             twAlpha = this.gameObject.AddComponent<TweenAlpha>();
         }
+        EventDelegate.Remove(twAlpha.onFinished, InActiveMask);
         twAlpha.from = 0;
         twAlpha.to = normalValue;
         twAlpha.duration = duration;
