@@ -167,6 +167,7 @@ public class UIThaiLoginMain : UI.PanelBase
     private void UpdateData(System.Collections.Generic.Dictionary<string, Net.Data.ChannelInfo> msgChannelList)
     {
         LastLoginIndex = 0;
+        serverdatas.Clear();
         string serverid = string.Empty;
         if (UnityEngine.PlayerPrefs.HasKey("LastLogin"))
         {
@@ -187,7 +188,7 @@ public class UIThaiLoginMain : UI.PanelBase
                     lastLogin = msgChannelList[i.ToString()];
                     if ((i / 10) >= 1)
                     {
-                        LastLoginIndex = (i % 10 == 0) ? i % 10 - 1 : i % 10;
+                        LastLoginIndex = (i - 1) / 10;
                     }
                 }
 
@@ -233,10 +234,7 @@ public class UIThaiLoginMain : UI.PanelBase
                     }
                 }
             }
-            else
-            {
-                UpdateMServerShow((lastLogin == null) ? serverdatas[serverdatas.Count - 1][serverdatas[serverdatas.Count - 1].Count - 1] : lastLogin);
-            }
+            UpdateMServerShow((lastLogin == null) ? serverdatas[serverdatas.Count - 1][serverdatas[serverdatas.Count - 1].Count - 1] : lastLogin);
 
 
         }
