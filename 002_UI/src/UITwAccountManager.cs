@@ -183,7 +183,11 @@ public class UITwAccountManager : UI.PanelBase
 
             UnityEngine.Debug.Log("successs");
 
-            loginSdk(dic["user_id"].ToString());
+            object userId;
+            if (dic != null && dic.TryGetValue("user_id", out userId) && userId != null)
+            {
+                loginSdk(userId.ToString());
+            }
         }
         else
         {
