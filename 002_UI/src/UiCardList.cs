@@ -143,7 +143,7 @@ public class UiCardList : MonoBehaviour
                 for (int i = 0; i < 6; i++)
                 {
                     if (null != UpGridCard[i].GetComponent<UI.GridCardItem>().Card &&
-                        UpGridCard[i].GetComponent<UI.GridCardItem>().Card.card.Id == curid)
+                        UpGridCard[i].GetComponent<UI.GridCardItem>().Card.data.Id == curid)
                     {
                         UpGridCard[i].GetComponent<UI.GridCardItem>().Card = null;
                         UserData.me.player.Embattle[UpGridCard[i].GetComponent<UI.GridCardItem>().id] = 0;
