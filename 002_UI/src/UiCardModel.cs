@@ -22,6 +22,7 @@ public class UiCardModel : UiCommon
     /// </summary>
     /// 
     public GameObject model;
+    private string currentModelName;
     public int enterType;
 	public GameObject currentHero=null;
     
@@ -140,12 +141,13 @@ public class UiCardModel : UiCommon
     {
         // The model is reloaded only when the name changes. The old model is destroyed before the
         // async load, so model stays the old destroyed reference until the callback sets it again.
-        if (null == model || model.name.CompareTo(modelName) != 0)
+        if (null == model || string.CompareOrdinal(currentModelName, modelName) != 0)
         {
             if (null != model)
             {
                 Destroy(model);
             }
+            currentModelName = modelName;
 
             ModelObjectInfo tp = new ModelObjectInfo();
             tp.vecPos = new Vector3(-0.559f, -0.37f, -0.969f);
@@ -165,7 +167,10 @@ public class UiCardModel : UiCommon
     /// <param name="objPreb"></param>
     private void CreateModelOjbect(GameObject objPreb, ModelObjectInfo objectInfo)
     {
-
+        if (null != model)
+        {
+            Destroy(model);
+        }
         model = Instantiate(objPreb) as GameObject;
         model.transform.parent = objectInfo.tranParent;
         model.transform.localRotation = Quaternion.identity;
