@@ -26,6 +26,7 @@ public class UiCardQuality :UiCommon
         if (UiCardData.me.card.card.Quality < 14)
         {
             Upquality.SetActive(true);
+            Topquality.SetActive(false);
         }
         else
         {
