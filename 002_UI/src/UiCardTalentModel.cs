@@ -11,6 +11,7 @@ public class UiCardTalentModel : UiCommon
     private UnityEngine.RenderTexture rtModelTexture;         //人物模型图片缓存
     private UnityEngine.GameObject  model;                    //人物模型
     private System.Collections.Generic.List<string> listAnims = new System.Collections.Generic.List<string>();
+    private string                  curModelName;             //当前模型名
 
     public void Awake()
     {
@@ -35,6 +36,8 @@ public class UiCardTalentModel : UiCommon
 
     public void OnModelClick(UnityEngine.GameObject go)
     {
+        if (model == null)
+            return;
         UnityEngine.Animation animator = model.GetComponent<UnityEngine.Animation>();
         if (animator == null)
             return;
@@ -93,10 +96,11 @@ public class UiCardTalentModel : UiCommon
     {
         // A reload happens only when the requested name differs from the current model's name, so
         // repeated refreshes keep the same instance.
-        if (model == null || model.name.CompareTo(modelName) != 0)
+        if (model == null || string.CompareOrdinal(curModelName, modelName) != 0)
         {
             if (model != null)
                 UnityEngine.Object.Destroy(model);
+            curModelName = modelName;
 
             ModelObjectInfo objectInfo = new ModelObjectInfo();
             objectInfo.vecPos = new UnityEngine.Vector3(-0.559f, -0.370f, -0.969f);
