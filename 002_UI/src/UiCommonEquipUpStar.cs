@@ -207,6 +207,7 @@ public class UiCommonEquipUpStar : UiCommon
             if ((item.Equip.Star) % 10 == 0)
             {
                 isUPstar = true;
+                UpdateStarShow();
                 SingletonMonoBehaviour<AudioManager>.me.Play("Audios/ui/U_0030", AudioManager.ChannelName.Sound, false, false);
             }
             else
@@ -523,6 +524,7 @@ public class UiCommonEquipUpStar : UiCommon
         base.Hide();
         isFirst = true;
         isPlay = false;
+        isUPstar = false;
         isCanClick = true;
         canPlayNext = true;
         mEffect.SetActive(false);
