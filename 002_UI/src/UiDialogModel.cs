@@ -42,9 +42,11 @@ public class UiDialogModel : UiCommon {
     /// <param name="go"></param>
     public void OnModelClick(GameObject go) {
         //防止在播放动画的时候被点击
+        if (model == null) {
+            return;
+        }
         Animation anim = model.GetComponent<Animation>();
-        // Also reached before any model has loaded; the model itself is not null-checked, so a tap
-        // before the load callback fails here.
+        // Also reached before any model has loaded; a tap before the load callback returns above.
         if (anim == null) {
             return;
         }
@@ -83,6 +85,7 @@ public class UiDialogModel : UiCommon {
                 // The old model is destroyed now, but the new one arrives through the loader
                 // callback, so the view can be empty in between.
                 Destroy(model);
+                model = null;
             }
 
             ModelObjectInfo objInfo = new ModelObjectInfo();
