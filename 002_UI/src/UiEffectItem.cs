@@ -34,6 +34,8 @@ public class UiEffectItem : MonoBehaviour
     /// </summary>
     public static OnCallBackDelegate OnCallBack;
 
+    private OnCallBackDelegate m_callBack;
+
     //动画类型
     private EffectAnimationType animationType;
     //动画方向 左右弹出方向
@@ -85,6 +87,7 @@ public class UiEffectItem : MonoBehaviour
         item.animationDirection = animationDirection;
         item.pos = pos;
         item.text = text;
+        item.m_callBack = callBack;
 
         return item;
     }
@@ -212,7 +215,7 @@ public class UiEffectItem : MonoBehaviour
         // Destroy takes effect at the end of the frame, so the callback below still runs on a live
         // object.
         GameObject.Destroy(gameObject);
-        OnCallBack();
+        m_callBack();
     }
 
     /// <summary>
