@@ -65,6 +65,10 @@ public class UiEffectParticleModel : UiCommon
 	
 	public void SwitchModel(GameObject modelName)
 	{
+		if (null != model)
+		{
+			GameObject.Destroy(model);
+		}
 		model = (GameObject)GameObject.Instantiate(modelName);
 		model.transform.parent = trModelAnchor;
 		model.transform.localScale = Vector3.one;
