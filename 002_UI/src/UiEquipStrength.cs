@@ -218,11 +218,12 @@ public class UiEquipStrength : UiCommon
     /// <summary>
     /// Applies the server reply, then plays one effect cycle per entry in the EquipValue array. A
     /// value other than 1 means a crit and shows the matching BaoJi sprite. If the reply has no
-    /// EquipValue message, strengValue keeps its last value, or stays null on the first call.
+    /// EquipValue message, the screen is redrawn from the item and no effect plays.
     /// </summary>
     public IEnumerator DesEffect(List<MsgData> data)
     {
 
+        strengValue = null;
         foreach (var equip in data)
         {
             switch (equip.MsgId)
@@ -248,6 +249,14 @@ public class UiEquipStrength : UiCommon
         // Refreshes the card screen too, because the equipped item's stats have changed.
         Singleton<UiCardData>.me.UpdateCard();
         PanelManage.me.GetPanel<UiCard>(PanelID.CardPanel).UpdateUi(false);
+
+        if (strengValue == null)
+        {
+            isZiDong = false;
+            isclick = true;
+            UpdateUi();
+            yield break;
+        }
 
         // More than one step means the labels are advanced step by step from the local level
         // counter, because the reloaded item already holds the final level.
