@@ -81,7 +81,8 @@ public class UiGodSkillItem : MonoBehaviour
         int item = 5000 + DataMgr.DataManager.getGodData().mCardData.data.Id % 100000;
         Singleton<UserData>.me.player.Bag.Item.TryGetValue(item, out Num);
         // When souls are short, the gain panel opens for this skill's cost item instead.
-        if (Num < mData.skillData.Num)
+        TalentUpData nextData = Singleton<Table<TalentUpData>>.me.GetById(mData.skillData.Id + 1);
+        if (Num < (nextData == null ? mData.skillData.Num : nextData.Num))
         {
             UIHeroGain _hero = PanelManage.me.GetPanel<UIHeroGain>(PanelID.GainPanel);
             _hero.m_GainTypeNum = 1;
