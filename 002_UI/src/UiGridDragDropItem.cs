@@ -104,7 +104,8 @@ public class UiGridDragDropItem : UIDragDropItem
                 return;
             }
 
-            if (gameObject.GetComponent<UIGrid1Item>().Card.card.Type == 2)
+            if (gameObject.GetComponent<UIGrid1Item>().Card == null
+                || gameObject.GetComponent<UIGrid1Item>().Card.card.Type == 2)
             {
                 return;
             }
