@@ -68,6 +68,10 @@ public class UiGuideModel : UiCommon {
                 listAnims.Add(state.name);
             }
         }
+        if (listAnims.Count == 0)
+        {
+            return;
+        }
         int index = Random.Range(0, listAnims.Count);
         anim.Play(listAnims[index]);
     }
