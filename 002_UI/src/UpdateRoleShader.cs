@@ -40,9 +40,9 @@ public class UpdateRoleShader
 		var skins = gameObject.GetComponentsInChildren<SkinnedMeshRenderer>(true);
 		foreach (SkinnedMeshRenderer smr in skins)
 		{
-            // Only materials whose shader name contains "ChiBi" are touched; both shader names
-            // found in Init match, so the swap works in either direction.
-            if (smr.material.shader.name.Contains("ChiBi"))
+            // Only materials whose shader name contains "ChiBi" are touched; materials already
+            // using the grey shader are skipped so their stored colours are kept.
+            if (smr.material.shader.name.Contains("ChiBi") && smr.material.shader != m_shaderShiHua)
             {
                 
                 // The colours are stored on the renderer's own GameObject before the shader
