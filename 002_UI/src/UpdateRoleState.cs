@@ -279,9 +279,10 @@ public class UpdateRoleState
         {
             if (goBigSkillInqueEffect != null)
             {
-                // The reference is not cleared after the object goes back to the pool, so the next
-                // show reuses that pooled object.
+                // The reference is cleared after the object goes back to the pool, so the next
+                // show takes a fresh object from the pool.
                 ObjectsPoolMgr.me.ProcessEffectObjectDead(goBigSkillInqueEffect, "UIPrefab/Effect/UI_Effect/",false);
+                goBigSkillInqueEffect = null;
             }
         }
     }
