@@ -189,6 +189,7 @@ public class uiEquipBagItem : MonoBehaviour {
 			UI.PanelManage.me.GetPanel<UI.UiCard>(UI.PanelID.CardPanel).UpdataRightUI();
 			Singleton<GuideManager>.me.StartEquipGuide();
 			isclick=false;
+			net=0;
 		}
 	}
 	
