@@ -1,9 +1,7 @@
 namespace SLG
 {
     /// <summary>
-    /// Ids of the game's events (GlobalEventSet, ObserverEvent). Some callers remove an event by
-    /// its number (GlobalEventSet.removeEvent(39) for PormoptCloseMsg, 47 for
-    /// UpdateXiuXingZhiDiEvent), so those two keep their numbers.
+    /// Ids of the game's events (GlobalEventSet, ObserverEvent).
     /// </summary>
     public enum eEventType
     {

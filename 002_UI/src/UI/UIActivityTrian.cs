@@ -288,8 +288,7 @@ namespace UI
 
         private bool OnUpdateReftimesHandle(EventArgs args)
         {
-            // 47 is used here as the id of the event subscribed before the sweep.
-            GlobalEventSet.me.removeEvent(47);
+            GlobalEventSet.me.removeEvent(eEventType.UpdateXiuXingZhiDiEvent);
             UpdateRefTimes(m_Index);
             return true;
         }

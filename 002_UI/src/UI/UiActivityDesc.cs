@@ -105,15 +105,14 @@ namespace UI{
         private void OnBack(GameObject go)
         {
             UICamera.current.eventType = UICamera.EventType.UI_3D;
-            // 39 is used here as the id of the tip close subscription.
-            GlobalEventSet.me.removeEvent(39);
+            GlobalEventSet.me.removeEvent(eEventType.PormoptCloseMsg);
             SetVisible(false);
             Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.ActivityPanel, null);
         }
 
         private bool onTipsBack(EventArgs args)
         {
-            GlobalEventSet.me.removeEvent(39);
+            GlobalEventSet.me.removeEvent(eEventType.PormoptCloseMsg);
             UICamera.current.eventType = UICamera.EventType.UI_2D;
             return true;
         }

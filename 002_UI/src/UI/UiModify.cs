@@ -76,8 +76,8 @@ namespace UI
 
         private void OnOkHandle(ObserverEventArgs args)
         {
-            // Event 39 is removed before the change request is sent.
-            GlobalEventSet.me.removeEvent(39);
+            // The prompt's listener is removed before the change request is sent.
+            GlobalEventSet.me.removeEvent(eEventType.PormoptCloseMsg);
             DataMgr.DataManager.getTeamInfoData().ChangeNickConfirm( mNick.label.text);
         }
 
