@@ -1,171 +1,210 @@
-using System;
+using UnityEngine;
 using System.Collections.Generic;
-using Common;
+using System;
+using Client;
+using DataMgr;
 using Net;
 using Net.Data;
-using UnityEngine;
+using System.Linq;
 using Client.Data;
+using UI;
+using SLG;
+
 namespace UI
 {
-    public class UiLabourCreat : PanelBase
+    /// <summary>
+    /// Main guild screen: header info, a member list sorted by online state, and buttons for
+    /// management, quitting, worship, log and help.
+    /// </summary>
+    public class UiLabourMain : PanelBase
     {
-        public override String GetResPath()
-        {
-            return "UiLabourCreateMain" + ".prefab";
-        }
+        /// <summary>
+        /// 界面id
+        /// </summary>
+        const PanelID id = PanelID.LabourPanel;
+        private Player player;
 
-        private const PanelID id = UI.PanelID.LabourCreatPanel;
+        private UIButton BackBtn;
+        private GameObject MgrBtn;
+        private GameObject GonghuiQuit;
+        private UIButton WorshipBtn;
+
+        private UISprite Icon;
+        private UILabel Name;
+        private UILabel GonghuiId;
+        private UILabel GongHuiIdShu;
+        private UILabel GonghuiMum;
+        private UILabel GongHuiMeberShu;
+        private UILabel XuanYanNerRong;
+        private UILabel JianSheDu;
+        private UILabel GongHuiJianSheShu;
+        private UILabel GongHuiDengJi;
+        private GameObject pLabourTip;//帮助提示板
+        public GameObject ScrollGo;
+        public UIScrollView ScrollView;
+        private GameObject iconParent;
+        public GameObject ItemPrefab;
+       
+        public List<GameObject> LabourItemArr;
+
+        private int index;
+        private GameObject go;
+        private List<LabourItem> labourItems = new List<LabourItem>();
+
+        GameObject redPointMgr;
+        GameObject redPointMoBai;
+        /// <summary>
+        /// 返回界面游戏资源名称
+        /// </summary>
+        /// <returns></returns>
+        public override string GetResPath()
+        {
+            return "UiLabourMain.prefab";
+        }
         public override PanelID GetPanelID()
         {
-            return UI.PanelID.LabourCreatPanel;
+            return id;
         }
 
-        //工会加入界面
-        private GameObject JoinArea;
-        //工会创建界面
-        private GameObject CreateArea;
-        //军团查找界面
-        private GameObject SearchArea;
-        //加入选中
-        private UISprite JoinNormal;
-        private UISprite JoinPressed;
-        //创建选中
-        private UISprite CreateNormal;
-        private UISprite CreatePressed;
-        //创建选中
-        private UISprite SearchNormal;
-        private UISprite SearchPressed;
-        //公会页数label
-        private UILabel YeShu;
-        //创建公会名称
-        private UIInput GonghuiName;
-        //公会Icon
-        private UISprite GonghuiIcon;
-        //创建公会
-        private UIButton CreateBtn;
-        //浏览公会
-        private UIButton LiulanBtn;
-        //查找按钮
-        private UIButton SearchBtn;
-        //输入ID
-        private UIInput idInput;
-        //公会加入icon父对象
-        private GameObject iconParent;
-        private GameObject SearchLabourParent;
-
-        public UIDragScrollView ScrollGo;
-
-        public UIScrollView ScrollView;
-
-        public GameObject ItemPrefab;
-
-        public List<GameObject> LabourItemArr;
-        private LabourCreatItem _createItem;
-
-        private List<GameObject> btns;
-
-        private string[] names = { "prev", "next" };
-
-        public int mPage = 0;
-        public int countPage = 0;
-
+        /// <summary>
+        /// 初始化界面
+        /// </summary>
         protected override void Initimp(List<GameObject> prefabs)
         {
-            ItemPrefab = prefabs[1];
+            redPointMgr = PanelTools.Find(Root, "BtnGongHuiGuanLi/RedPoint");
+            redPointMoBai = PanelTools.Find(Root, "MoBaiButton/RedPoint");
 
+            ItemPrefab = prefabs[1];
             LabourItemArr = new List<GameObject>();
 
-            btns = new List<GameObject>();
-            YeShu = PanelTools.Find<UILabel>(Root, "JiaRuGongNengQu/YeShu");
-            iconParent = PanelTools.Find(Root, "JiaRuGongNengQu/ScrollViewBody/ScrollView/Grid");
-            SearchLabourParent = PanelTools.Find(Root, "ChaZhaoGongNengQu/Bg");
-            JoinArea = PanelTools.FindChild(Root, "JiaRuGongNengQu");
-            CreateArea = PanelTools.FindChild(Root, "ChuangJianGongNengQu");
-            SearchArea = PanelTools.FindChild(Root, "ChaZhaoGongNengQu");
-            JoinNormal = PanelTools.Find(Root, "JiaRu/Hui").GetComponent<UISprite>();
-            JoinPressed = PanelTools.Find(Root, "JiaRu/XuanZhong").GetComponent<UISprite>();
-            CreateNormal = PanelTools.Find(Root, "ChuangJian/Hui").GetComponent<UISprite>();
-            CreatePressed = PanelTools.Find(Root, "ChuangJian/XuanZhong").GetComponent<UISprite>();
-            SearchNormal = PanelTools.Find(Root, "ChaZhao/Hui").GetComponent<UISprite>();
-            SearchPressed = PanelTools.Find(Root, "ChaZhao/XuanZhong").GetComponent<UISprite>();
-            GonghuiName = PanelTools.Find(Root, "ChuangJianGongNengQu/MingCheng/ShuRuKuang/Input").GetComponent<UIInput>();
-            GonghuiIcon = PanelTools.Find(Root, "ChuangJianGongNengQu/HuiZhang/TuBiao/Icon").GetComponent<UISprite>();
-            CreateBtn = PanelTools.Find(Root, "ChuangJianGongNengQu/CreateGonghuiBtn").GetComponent<UIButton>();
-            SearchBtn = PanelTools.Find(Root, "ChaZhaoGongNengQu/ChaZhao").GetComponent<UIButton>();
-            LiulanBtn = PanelTools.Find(Root, "ChuangJianGongNengQu/HuiZhang/LiuLanBtn").GetComponent<UIButton>();
-            idInput = PanelTools.Find(Root, "ChaZhaoGongNengQu/ShuRuKuang/Input").GetComponent<UIInput>();
-
-            ScrollView = PanelTools.Find(Root, "JiaRuGongNengQu/ScrollViewBody/ScrollView").GetComponent<UIScrollView>();
-
-            for (var i = 0; i < names.Length; i++)
-            {
-                btns.Add(PanelTools.Find(Root, "JiaRuGongNengQu/" + names[i]));
-            }
-            UIEventListener.Get(PanelTools.Find(Root, "JiaRu").gameObject).onClick = OnJoinClick;
-            UIEventListener.Get(PanelTools.Find(Root, "ChuangJian").gameObject).onClick = OnCreateClick;
-            UIEventListener.Get(PanelTools.Find(Root, "ChaZhao").gameObject).onClick = OnSearchClick;
+            GameObject first = PanelTools.Find(Root, "GongHuiMingZi/MingZi");
+            Name = PanelTools.FindChild<UILabel>(first, "GongHuiName");
+            Icon = PanelTools.Find<UISprite>(Root, "GongHuiMingZi/TuBiao/Icon");
+            GonghuiId = PanelTools.FindChild<UILabel>(first, "GongHuiId");
+            GongHuiIdShu = PanelTools.FindChild<UILabel>(first, "GongHuiIdShu");
+            GonghuiMum = PanelTools.FindChild<UILabel>(first, "GongHuiMeberNum");
+            GongHuiMeberShu = PanelTools.FindChild<UILabel>(first, "GongHuiMeberShu");
+            XuanYanNerRong = PanelTools.Find<UILabel>(Root, "GongHuiXuanYan/XuanYanNeiRong/NeiRong");
+            ScrollGo = PanelTools.Find(Root, "GongHuiChengYuan/ScrollViewBody");
+            ScrollView = PanelTools.FindChild<UIScrollView>(ScrollGo, "ScrollView");
+            iconParent = PanelTools.Find(ScrollView.gameObject, "Grid");
+            MgrBtn = PanelTools.FindChild(Root, "BtnGongHuiGuanLi");
+            GonghuiQuit = PanelTools.FindChild(Root, "BtnTuiChuGongHui");
+            WorshipBtn = PanelTools.FindChild<UIButton>(Root, "MoBaiButton");
+            JianSheDu = PanelTools.FindChild<UILabel>(first, "GongHuiJianSheDu");
+            GongHuiJianSheShu = PanelTools.FindChild<UILabel>(first, "GongHuiJianSheShu");
+            GongHuiDengJi = PanelTools.FindChild<UILabel>(first, "DengJi");
+            pLabourTip=PanelTools.FindChild(Root,"UiLabourTips");
 
             m_clostBtn = PanelTools.Find(Root, "AnchorTopLeft/ButtonBack");
-            GonghuiName.onValidate = GonghuiValidata;
-            for (var j = 0; j < btns.Count; j++)
-            {
-                UIEventListener.Get(btns[j]).onClick = OnPrevOrNext;
-            }
-
+            UIEventListener.Get(MgrBtn).onClick = OnMgrClick;
+            UIEventListener.Get(GonghuiQuit).onClick = OnQuitLabour;
+            UIEventListener.Get(WorshipBtn.gameObject).onClick = OnWorshipClick;
+            UIEventListener.Get(PanelTools.FindChild(Root, "BtnGongHuiLog").gameObject).onClick = OnLogClick;
+            UIEventListener.Get(PanelTools.FindChild(Root, "GuiZeButton").gameObject).onClick = OnHelpClick;
+            UIEventListener.Get(PanelTools.Find(Root, "UiLabourTips/Sprite").gameObject).onClick = OnHelpClick;
             SetVisible(false);
         }
 
-
-
-        protected override void OnCloseBtnClick(GameObject go)
+        /// <summary>
+        /// 点击帮助按钮
+        /// </summary>
+        /// <param name="go"></param>
+        void OnHelpClick(GameObject go)
         {
-            // Clears the search flag so later list replies are not treated as search results.
-            DataMgr.DataManager.getLabourData().isSearch = false;
-            SetVisible(false);
-            Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.MainPanel, null, true);
+            if (pLabourTip.activeSelf)
+                pLabourTip.SetActive(false);
+            else
+                pLabourTip.SetActive(true);
         }
 
         protected override void onShow()
         {
             base.onShow();
-            // Raised on every show and logged, but not read anywhere in this panel.
-            mDepthCount++;
-            Debuger.Log("当前的mDepthCount为：" + mDepthCount);
-            //设置UI深度
-            Singleton<GameUIManager>.me.SetUIPanelDepth(PanelTools.Find(Root, "JiaRuGongNengQu/ScrollViewBody/ScrollView"));
-            GonghuiName.label.text = Singleton<StringManager>.me.GetById(StringIndex.Name9);
-            GonghuiIcon.spriteName = "icon/icon0001";
-            //加载工会界面UI
-            OnJoinClick(null);
-            // Asks the server for page 0 again each time the panel is shown, while mPage itself is
-            // left unchanged.
-            DataMgr.DataManager.getLabourData().GetLabourOpenMsg(0); //开启默认为0
-        }
-        char GonghuiValidata(string text, int charIndex, char addedChar)
-        {
-            // Only digits, letters and Chinese characters are kept; returning '\0' rejects the
-            // typed character.
-            if (Utils.isIntergerOrLetter(addedChar.ToString()) || Utils.HasChinese(addedChar.ToString()))
-            {
-                return addedChar;
-            }
-            return '\0';
+
+            Singleton<Common.GameUIManager>.me.SetUIPanelDepth(ScrollView.gameObject);
+            Singleton<Common.GameUIManager>.me.SetUIPanelDepth(PanelTools.Find(Root, "UiLabourTips"));
+            UpdateUiFromLabour();
         }
 
-        public  void UpdateUiFromLabour()
+        void OnQuitLabour(GameObject go)
         {
+            // The remaining join count shown is 5 minus today's LabourJoinTimes.
+            PanelManage.me.ShowCommonTips_3(Singleton<StringManager>.me.GetById(StringIndex.Name727)
+              + (5 - UserData.me.player.DailyTimes.LabourJoinTimes) + Singleton<StringManager>.me.GetById(StringIndex.Name725),
+              ErrorID.Def,OnTipsBack, null, true);
+
+        }
+
+        private void OnTipsBack()
+        {
+            // The prompt-close event is removed before the panel hides and the quit request goes
+            // out.
+            ObserverEvent.RemoveEvent(eEventType.PormoptCloseMsg);
+            SetVisible(false);
+            DataManager.getLabourData().GetLabourQuit();
+        }
+
+        public void CheckRedPoint()
+        {
+            redPointMgr.SetActive(DataManager.getLabourData().CheckMgrRedPoint());
+            redPointMoBai.SetActive(DataManager.getLabourData().CheckMoBaiRedPoint());
+        }
+
+        public void UpdateUiFromLabour()
+        {
+            CheckRedPoint();
+            //判断是否会长
+            foreach (var item in UserData.me.player.Labour.Members.Values)
+            {
+                if (item.Pid == UserData.me.player.User.Pid)
+                {
+                    if (item.Profession == 0)
+                    {
+                        MgrBtn.SetActive(false);
+                        GonghuiQuit.SetActive(true);
+                    }
+                    else
+                    {
+                        MgrBtn.SetActive(true);
+                        GonghuiQuit.SetActive(false);
+                    }
+                }
+            }
+
+            // Old rows are destroyed before the rebuild. labourItems is cleared too, because it
+            // holds components of those rows.
             ClearItems();
-            for (int i = 0; i < DataMgr.DataManager.getLabourData().m_labourList.Count; i++)
+            index = 0;           
+            DataManager.getLabourData().UpdateLabourMemList();
+            List<LabourMember> list = DataManager.getLabourData().LabourMemList;
+
+            // Sorts the shared LabourMemList in place, so its order changes for every other reader
+            // as well.
+            list.Sort(CompareMembersByTime);
+            labourItems.Clear();
+            for (int i = 0; i < list.Count; i++)
             {
-                LabourListItem data = DataMgr.DataManager.getLabourData().m_labourList[i];
-
-                AddItem(i, data);
-
-            }
-
-            // With three rows or fewer the list fits on screen, so dragging is turned off.
+                AddItem(index,
+                        list[i].HeadPort,
+                        list[i].Nick,
+                        list[i].TeamLevel,
+                        list[i].Profession,
+                        list[i].OnlineState,
+                        list[i].LastOnlineTime,
+                        list[i].Pid,
+                        list[i].Sex, 
+                        UserData.me.player.User.Pid,
+                        list[i].DailyExp,
+                        list[i].Frame
+                        );
+                index++;
+            }           
+            // With three or fewer rows, scrolling is turned off and the view snapped back to the
+            // top.
             if (LabourItemArr.Count <= 3)
             {
+                ScrollView.ResetPosition();
                 ScrollView.enabled = false;
             }
             else
@@ -173,278 +212,259 @@ namespace UI
                 ScrollView.enabled = true;
             }
 
-            // Springs the scroll view back to its resting position so a rebuilt list starts at the
-            // top.
-            SpringPanel.Begin(ScrollView.gameObject, new Vector3(257, -92, 0), 18);
-
+            Name.text = UserData.me.player.Labour.Name;
+            // Guild icon sprites are numbered from 1, e.g. Icon 0 gives "icon/icon0001".
+            Icon.spriteName = "icon/icon000" + (UserData.me.player.Labour.Icon + 1);
+            GonghuiId.text = Singleton<StringManager>.me.GetById(StringIndex.Name23);
+            GongHuiIdShu.text = UserData.me.player.Labour.Id.ToString();
+            GonghuiMum.text = Singleton<StringManager>.me.GetById(StringIndex.Name24);
+            // index equals the number of rows just added, so this reads as members/limit.
+            GongHuiMeberShu.text = index + "/" + UserData.me.player.Labour.MaxLimit;
+            JianSheDu.text = Singleton<StringManager>.me.GetById(StringIndex.Name25);
+            GongHuiJianSheShu.text = UserData.me.player.Labour.Exp.ToString();
+            GongHuiDengJi.text = Singleton<StringManager>.me.GetById(StringIndex.Name26) + UserData.me.player.Labour.Level;
+            XuanYanNerRong.text = UserData.me.player.Labour.Claim;
         }
 
-        private void OnPrevOrNext(GameObject go)
+
+        /// <summary>
+        /// 比较离线时间
+        /// </summary>
+        public static int CompareMembersByTime(LabourMember x, LabourMember y)
         {
-            // Any other button name falls back to index 0 and is handled as "previous".
-            int index = 0;
-            for (int i = 0; i < names.Length; i++)
+            int result = y.OnlineState.CompareTo(x.OnlineState);
+            if (result != 0) return result;
+            result = y.TeamLevel.CompareTo(x.TeamLevel);
+            if (result != 0) return result;
+            return y.LastOnlineTime.CompareTo(x.LastOnlineTime);
+        }
+
+        public void UpdateMoBaiBtn()
+        {
+            if (labourItems.Count > 0)
             {
-                if (go.name == names[i])
+                for (int i = 0; i < labourItems.Count; i++)
                 {
-                    index = i;
+                    // A worship button is disabled once the daily count equals the VIP maximum.
+                    // Only equality is checked.
+                    labourItems[i].UpdateWroShipBtn(!(UserData.me.player.Labour.DailyWorship == GetMaxDaily()));
                 }
             }
-            switch (index)
+        }
+        void OnWorshipClick(GameObject go)
+        {
+            Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.LabourWorshipPanel);
+            UiLabourWorship labourWorship = PanelManage.me.GetPanel<UiLabourWorship>(PanelID.LabourWorshipPanel);
+            labourWorship.UpdateUi(UserData.me.player.Labour.DailyWorship, UserData.me.player.Labour.WorshipIncome);
+        }
+
+        private void AddItem(int index,
+            int headport,
+            string nick,
+            int teamLv,
+            byte zhiwu,
+            byte IfOnline,
+            long lastTime,
+            long pid,
+            int sex,
+            long playerPid,
+            int dailyExp,
+            int frameId)
+        {
+
+            go = PanelTools.AddChild(iconParent, ItemPrefab);
+            // Rows are stacked 90 units apart starting at y = 90, e.g. index 2 is placed at y =
+            // -90.
+            go.transform.localPosition = new Vector3(3, 90 - index * 90, 0);
+            UIEventListener.Get(go).onClick = OnLabourPopHandler;
+           
+            LabourItemArr.Add(go);
+
+            LabourItem temp = go.GetComponent<LabourItem>();
+
+            temp.ItemName.text = nick;
+
+            temp.Lv.text = teamLv.ToString();
+            temp.time = lastTime;
+            temp.mPid = pid;
+            temp.isOnline = IfOnline;
+            temp.m_frameHead.spriteName = UserData.me.GetFrameHead(frameId);
+            temp.TeamLevel = teamLv;
+            temp.labourDailyExp.text = Singleton<StringManager>.me.GetById(StringIndex.Name27);
+            temp.JinRiGongXian.text = dailyExp.ToString();
+            if (headport == 1000)
             {
-                case 0://上一页
-                    // Pages are zero-based; stepping below 0 clamps back to 0 and sends no
-                    // request.
-                    mPage--;
-                    if (mPage < 0)
-                    {
-                        GameData.Ins.ShowTips(Singleton<StringManager>.me.GetById(StringIndex.Name10), 2);//"你已经在第一页了" 
-                        mPage = 0;
-                    }
-                    else
-                    {
-                        DataMgr.DataManager.getLabourData().GetLabourOpenMsg(mPage);
-                    }
+                if (sex == 0)
+                {
+                    temp.IconSp.spriteName = "C0000_nv";
+                }
+                else
+                {
+                    temp.IconSp.spriteName = "C0000";
+                }
+            }
+            else
+            {
+                temp.IconSp.spriteName = UserData.me.GetHeadPort(headport);
+            }
+
+
+
+            // Worship is offered only for members at or above the player's own team level, and
+            // never for the player's own row, which is removed again below.
+            if (teamLv >= UserData.me.player.TeamLevel)
+            {
+                temp.mWorshipBtn.gameObject.SetActive(true);
+                labourItems.Add(temp);
+            }
+            else
+            {
+                temp.mWorshipBtn.gameObject.SetActive(false);
+            }
+            temp.UpdateWroShipBtn(!(UserData.me.player.Labour.DailyWorship == GetMaxDaily()));
+            if (pid == playerPid)
+            {
+                temp.mWorshipBtn.gameObject.SetActive(false);
+                labourItems.Remove(temp);
+            }
+
+            switch (zhiwu)
+            {
+                case 0:
+                    temp.ZhiWei.text = Singleton<StringManager>.me.GetById(StringIndex.Name28);
                     break;
-                case 1://下一页
-                    mPage++;
-                    // mCountPage is treated as the last valid zero-based page; going past it
-                    // clamps and sends no request.
-                    if (mPage > DataMgr.DataManager.getLabourData().mCountPage)
-                    {
-                        GameData.Ins.ShowTips(Singleton<StringManager>.me.GetById(StringIndex.Name12), 2);//"已经是最后一页了"
-                        mPage = DataMgr.DataManager.getLabourData().mCountPage;
-                    }
-                    else
-                    {
-                        DataMgr.DataManager.getLabourData().GetLabourOpenMsg(mPage);
-                    }
+                case 1:
+                    temp.ZhiWei.text = Singleton<StringManager>.me.GetById(StringIndex.Name29);
+                    break;
+                case 2:
+                    temp.ZhiWei.text =Singleton<StringManager>.me.GetById(StringIndex.Name30);
+                    break;
+            }
+
+            switch (IfOnline)
+            {
+                case 0:
+                    temp.IfOnline.text = getLastOnlineTime(lastTime);
+                    // Each offline row overwrites the shared time field, so after the loop it
+                    // holds the last offline member in sorted order.
+                    DataManager.getLabourData().time = lastTime;
+                    break;
+                case 1:
+                    temp.IfOnline.text = Singleton<StringManager>.me.GetById(StringIndex.Name32);
                     break;
                 default:
                     break;
             }
+
+            UIEventListener.Get(temp.mWorshipBtn.gameObject).onClick = OnItemWorshipClick;
         }
 
-        public void ShowYeShu()
-        {
-            // Shown one-based; for example mPage 0 with countPage 4 displays "1/5".
-            YeShu.text = (mPage + 1) + "/" + (countPage + 1);
-        }
-
-
-        GameObject go;
-        private void AddItem(int index, LabourListItem data)
+        /// <summary>
+        /// Formats the time since last online in the largest whole unit: months of 30 days, then
+        /// days, hours, minutes, and otherwise seconds.
+        /// </summary>
+        string getLastOnlineTime(long lastOnlineTime)
         {
 
-            go = PanelTools.AddChild(iconParent, ItemPrefab);
-            // Each row sits 110 units below the previous one, starting 10 units down.
-            go.transform.localPosition = new Vector3(10, (-10 - index * 110), 0);
-            LabourItemArr.Add(go);
-            _createItem = go.AddComponent<LabourCreatItem>();
-            _createItem.Init();
-            _createItem.id = data.ID;
-            _createItem.UpdateUI(data);
-            UIEventListener.Get(_createItem.ApplyBtn.gameObject).onClick = OnApplyJoinClick;
-        }
-        void OnApplyJoinClick(GameObject go)
-        {
-            // The id is read from the LabourCreatItem above the clicked button, so the same
-            // handler serves every row.
-            DataMgr.DataManager.getLabourData().JoinGonghuiStyle(go.GetComponentInParent<LabourCreatItem>().id);
+            DateTime dt = Utils.GetTime(Singleton<ServerTime>.me.serverTime.ToString());
+            DateTime tempTime = Utils.GetTime(lastOnlineTime.ToString());
+            TimeSpan ts = new TimeSpan(dt.Ticks);
+            TimeSpan ts1 = new TimeSpan(tempTime.Ticks);
+            TimeSpan ts2 = ts.Subtract(ts1);
+
+            if (ts2.Days >= 30)
+            {
+                return string.Format(Singleton<StringManager>.me.GetById(StringIndex.Name950), ts2.Days / 30);
+            }
+            else if (ts2.Days >= 1)
+            {
+                return string.Format(Singleton<StringManager>.me.GetById(StringIndex.Name951), ts2.Days);
+            }
+            else if (ts2.Hours >= 1)
+            {
+                return string.Format(Singleton<StringManager>.me.GetById(StringIndex.Name952), ts2.Hours);
+            }
+            else if (ts2.Minutes >= 1)
+            {
+                return string.Format(Singleton<StringManager>.me.GetById(StringIndex.Name953), ts2.Minutes);
+            }
+            else
+                return string.Format(Singleton<StringManager>.me.GetById(StringIndex.Name954), ts2.Seconds);
         }
 
+        void OnLabourPopHandler(GameObject go)
+        {
+            LabourItem temp = go.GetComponent<LabourItem>();
+            DataManager.getLabourData().nick = temp.ItemName.text;
+            // Level is parsed back from the label text, which AddItem filled from an int.
+            DataManager.getLabourData().lv = int.Parse(temp.Lv.text);
+            DataManager.getLabourData().zhiwu = temp.ZhiWei.text;
+            DataManager.getLabourData().icon = temp.IconSp.spriteName;
+            DataManager.getLabourData().pid = temp.mPid;
+            DataManager.getLabourData().time = temp.time;
+            DataManager.getLabourData().ifOnLine = temp.isOnline;
+
+            Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.LabourMgrPopPanel);
+
+        }
+
+        /// <summary>
+        /// 获取最大摸拜次数
+        /// </summary>
+        /// <returns>The max daily.</returns>
+        private int GetMaxDaily()
+        {
+            for (int i = 0; i < Singleton<Table<VipData>>.me.GetAllData().Count; i++)
+            {
+                VipData vipdata = Singleton<Table<VipData>>.me.GetAllData()[i] as VipData;
+                if (vipdata.Level == UserData.me.player.Vip)
+                {
+                    return vipdata.Labour;
+                }
+
+            }
+            return 0;
+        }
+
+        private void OnItemWorshipClick(GameObject go)
+        {
+            if (UserData.me.player.Labour.DailyWorship == GetMaxDaily())
+            {
+                PanelManage.me.ShowCommonTips(Singleton<StringManager>.me.GetById(StringIndex.Name33), ErrorID.Def);
+                return;
+            }
+
+            // Checked again at click time, because the button stays on rows that pass the level
+            // filter.
+            if (UserData.me.player.TeamLevel > go.GetComponentInParent<LabourItem>().TeamLevel)
+            {
+                PanelManage.me.ShowCommonTips(Singleton<StringManager>.me.GetById(StringIndex.Name34), ErrorID.Def);
+                return;
+            }
+
+
+            DataManager.getLabourData().mWorshipPid = go.GetComponentInParent<LabourItem>().mPid;
+            Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.LabourWorshipGetPanel);
+        }
+
+        void OnMgrClick(GameObject go)
+        {
+            Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.LabourMgrPanel);
+        }
+
+        void OnLogClick(GameObject go)
+        {
+            Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.LabourLogPanel);
+        }
 
         public void ClearItems()
         {
             for (int i = 0; i < LabourItemArr.Count; i++)
             {
-                // Destroys every row and then empties the list, so a rebuild never keeps old rows.
-                GameObject go = LabourItemArr[i];
-                GameObject.Destroy(go);
+                GameObject item = LabourItemArr[i];
+                UnityEngine.Object.Destroy(item);
             }
             LabourItemArr.Clear();
-        }
-
-        private void OnJoinClick(GameObject go)
-        {
-            DataMgr.DataManager.getLabourData().isSearch = false;
-            JoinArea.gameObject.SetActive(true);
-            CreateArea.gameObject.SetActive(false);
-            SearchArea.gameObject.SetActive(false);
-            JoinPressed.gameObject.SetActive(true);
-            CreatePressed.gameObject.SetActive(false);
-            SearchPressed.gameObject.SetActive(false);
-            JoinNormal.gameObject.SetActive(false);
-            CreateNormal.gameObject.SetActive(true);
-            SearchNormal.gameObject.SetActive(true);
-            UpdateUiFromLabour();
-        }
-
-        private void OnCreateClick(GameObject go)
-        {
-            DataMgr.DataManager.getLabourData().isSearch = false;
-            JoinArea.gameObject.SetActive(false);
-            CreateArea.gameObject.SetActive(true);
-            SearchArea.gameObject.SetActive(false);
-            JoinPressed.gameObject.SetActive(false);
-            CreatePressed.gameObject.SetActive(true);
-            SearchPressed.gameObject.SetActive(false);
-            JoinNormal.gameObject.SetActive(true);
-            CreateNormal.gameObject.SetActive(false);
-            SearchNormal.gameObject.SetActive(true);
-            // Handlers are reassigned on each tab switch; assignment replaces the old one, so they
-            // do not pile up.
-            UIEventListener.Get(LiulanBtn.gameObject).onClick = OnLabourIconClick;
-            UIEventListener.Get(CreateBtn.gameObject).onClick = OnCreateGonghuiClick;
-        }
-
-        void OnCreateGonghuiClick(GameObject go)
-        {
-            bool result = DataMgr.DataManager.getLabourData().IsUnlawCharacter(GonghuiName.label.text);
-
-            // The default placeholder name counts as no name entered.
-            if (GonghuiName.label.text == Singleton<StringManager>.me.GetById(StringIndex.Name13))
-            {
-                GameData.Ins.ShowTips(Singleton<StringManager>.me.GetById(StringIndex.Name13), 2);
-            }
-            else if (GonghuiName.label.text == "ELVIREN")
-            {
-                GameData.Ins.ShowTips(Singleton<StringManager>.me.GetById(StringIndex.Name14), 2);
-            }
-            else if (result)
-            {
-                GameData.Ins.ShowTips(Singleton<StringManager>.me.GetById(StringIndex.Name15), 2);
-            }
-            else if (Singleton<UserData>.me.player.Diamond >= 500) //创建公会所需的钻石数
-            {
-                DataMgr.DataManager.getLabourData().GetLabourCreate(GonghuiName.label.text, Singleton<UserData>.me.player.Labour.Icon);
-            }
-            else
-            {
-                GameData.Ins.ShowTips(Singleton<StringManager>.me.GetById(StringIndex.Name17), 2);
-            }
-        }
-
-        private void OnSearchClick(GameObject go)
-        {
-            DataMgr.DataManager.getLabourData().isSearch = true;
-            JoinArea.gameObject.SetActive(false);
-            CreateArea.gameObject.SetActive(false);
-            SearchArea.gameObject.SetActive(true);
-            JoinPressed.gameObject.SetActive(false);
-            CreatePressed.gameObject.SetActive(false);
-            SearchPressed.gameObject.SetActive(true);
-            JoinNormal.gameObject.SetActive(true);
-            CreateNormal.gameObject.SetActive(true);
-            SearchNormal.gameObject.SetActive(false);
-            UIEventListener.Get(SearchBtn.gameObject).onClick = OnSearchLabourClick;
-        }
-
-        private void OnSearchLabourClick(GameObject go)
-        {
-            int LabourId = 0;
-            // Non-numeric or empty input shows a tip and sends no search.
-            if (Int32.TryParse(idInput.label.text, out LabourId))
-            {
-                DataMgr.DataManager.getLabourData().GetLabourSearch(LabourId);
-            }
-            else
-            {
-                GameData.Ins.ShowTips(Singleton<StringManager>.me.GetById(StringIndex.Name18), 2);
-            }
-        }
-
-        /// <summary>
-        /// 搜索军团Handler
-        /// </summary>
-        GameObject labourGo;
-        public void SearchLabourHandler()
-        {
-            // Only the last created search row is tracked, so only that one is destroyed before
-            // new results are added.
-            if (labourGo != null)
-            {
-                PanelTools.DestroyGameObjectItem(labourGo);
-            }
-            for (int i = 0; i < DataMgr.DataManager.getLabourData().mSearchLabour.Labours.Count; i++)
-            {
-                labourGo = PanelTools.AddChild(SearchLabourParent, ItemPrefab);
-                _createItem = labourGo.AddComponent<LabourCreatItem>();
-                _createItem.Init();
-                // Every result is placed at the same position, so several results would overlap.
-                labourGo.transform.localPosition = new Vector3(0, -140, 0);
-                _createItem.id = DataMgr.DataManager.getLabourData().mSearchLabour.Labours[i].ID;
-                _createItem.UpdateUI(DataMgr.DataManager.getLabourData().mSearchLabour.Labours[i]);
-                UIEventListener.Get(_createItem.ApplyBtn.gameObject).onClick = OnApplyJoinClick;
-            }
-
-        }
-
-
-        private void OnLabourIconClick(GameObject go)
-        {
-            Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.LabourMgrIconPanel, null, true);
-        }
-        /// <summary>
-        /// 更新军团图标UI
-        /// </summary>
-        public void UpdateLabourIcon()
-        {
-            // Sprite names are one-based with a single zero-padded digit, for example icon index 0
-            // gives "icon/icon0001".
-            GonghuiIcon.spriteName = "icon/icon000" + (Singleton<UserData>.me.player.Labour.Icon + 1);
-        }
-
-    }
-    public class LabourCreatItem : UiCommon
-    {
-        private UISprite IconSp;
-        private UILabel Name;
-        private UILabel LvLimit;
-        public UIButton ApplyBtn;
-        private GameObject pHadShen;
-        public int id;
-        private UILabel GongHuiRenShu;
-        private UILabel nLvel;
-
-        /// <summary>
-        /// Must run before UpdateUI; it finds the child widgets that UpdateUI writes to.
-        /// </summary>
-        public override void Init()
-        {
-            base.Init();
-
-            IconSp = PanelTools.Find<UISprite>(gameObject, "ShenQingXinXi/TouXiang/TuPian");
-            Name = PanelTools.Find<UILabel>(gameObject, "ShenQingXinXi/TouXiang/MingZi");
-            LvLimit = PanelTools.Find<UILabel>(gameObject, "ShenQingXinXi/DengJiYaoQiu");
-            ApplyBtn = PanelTools.Find<UIButton>(gameObject, "ShenQingXinXi/JiaRu");
-            pHadShen = PanelTools.Find(gameObject, "ShenQingXinXi/YiShenQing");
-            GongHuiRenShu = PanelTools.Find<UILabel>(gameObject, "ShenQingXinXi/GongHuiRenShu");
-            nLvel = PanelTools.Find<UILabel>(gameObject, "ShenQingXinXi/LabourLv");
-        }
-        /// <summary>
-        /// 更新UI
-        /// </summary>
-        /// <param name="data">数据对象</param>
-        public void UpdateUI(LabourListItem data)
-        {
-            IconSp.spriteName = "icon/icon000" + (data.Icon + 1);
-            Name.text = data.Name;
-            LvLimit.text = Singleton<StringManager>.me.GetById(StringIndex.Name19) + data.Lvllimit +  Singleton<StringManager>.me.GetById(StringIndex.Name20);
-            GongHuiRenShu.text = data.Members + "/" + data.MaxLimit;
-            nLvel.text = "Lv." + data.Level;
-            // Sign 1 means an application has already been sent, so the apply button is swapped
-            // for the "applied" marker.
-            if (data.Sign == 1)
-            {
-                ApplyBtn.gameObject.SetActive(false);
-                pHadShen.gameObject.SetActive(true);
-            }
-            else
-            {
-                ApplyBtn.gameObject.SetActive(true);
-                pHadShen.SetActive(false);
-            }
         }
     }
 }
