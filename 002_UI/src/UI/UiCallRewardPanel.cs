@@ -50,7 +50,6 @@ namespace UI
         public int m_type;
         private UIScrollView scroll;
         private Dictionary<int, Item> diDropItems = new Dictionary<int, Item>();
-        private Dictionary<int, int> diDropCounts = new Dictionary<int, int>();
 
         private GameObject m_vipCallPanel;
 
@@ -343,7 +342,6 @@ namespace UI
         {
             TargetPos.Clear();
             diDropItems.Clear();
-            diDropCounts.Clear();
 
             Vector3 defultPos;
             // Parent offset -190 and start (0,190) put the cards' starting point at the panel's
@@ -557,7 +555,6 @@ namespace UI
             DelayExec();
             m_ShikongTimesXIanshi.text = Singleton<StringManager>.me.GetById(StringIndex.Name965) + 10 + " " + Singleton<StringManager>.me.GetById(StringIndex.Name966);
             diDropItems.Clear();
-            diDropCounts.Clear();
             // Feeds rounds 1 to 10, covering items 0 to 59, into the loot log.
             for (int i = 1; i < 11; i++)
             {
@@ -575,12 +572,11 @@ namespace UI
             {
                 if (diDropItems.ContainsKey(DataMgr.DataManager.getCallRewardData().mDropItem[i].item.Id))
                 {
-                    diDropCounts[DataMgr.DataManager.getCallRewardData().mDropItem[i].item.Id] += DataMgr.DataManager.getCallRewardData().mDropItem[i].count;
+                    diDropItems[DataMgr.DataManager.getCallRewardData().mDropItem[i].item.Id].count += DataMgr.DataManager.getCallRewardData().mDropItem[i].count;
                 }
                 else
                 {
-                    diDropItems[DataMgr.DataManager.getCallRewardData().mDropItem[i].item.Id] = DataMgr.DataManager.getCallRewardData().mDropItem[i];
-                    diDropCounts[DataMgr.DataManager.getCallRewardData().mDropItem[i].item.Id] = DataMgr.DataManager.getCallRewardData().mDropItem[i].count;
+                    diDropItems[DataMgr.DataManager.getCallRewardData().mDropItem[i].item.Id] = DataMgr.DataManager.getCallRewardData().mDropItem[i].Clone();
                 }
             }
 
@@ -593,7 +589,7 @@ namespace UI
             {
                 // The colour tags are NGUI markup, and "[-]" closes the quality colour before the
                 // count.
-                txt += (i == 0 ? Singleton<StringManager>.me.GetById(StringIndex.Name964) : "\n" + Singleton<StringManager>.me.GetById(StringIndex.Name964)) + GetColorStr(items[i].item.Quality) + "  " + items[i].item.Name + "[-]  *  " + diDropCounts[items[i].item.Id];
+                txt += (i == 0 ? Singleton<StringManager>.me.GetById(StringIndex.Name964) : "\n" + Singleton<StringManager>.me.GetById(StringIndex.Name964)) + GetColorStr(items[i].item.Quality) + "  " + items[i].item.Name + "[-]  *  " + items[i].count;
             }
             xiaoxiDes.text = txt;
             scroll.ResetPosition();
