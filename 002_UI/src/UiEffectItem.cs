@@ -28,12 +28,6 @@ public class UiEffectItem : MonoBehaviour
 
     public delegate void OnCallBackDelegate();
 
-    /// <summary>
-    /// Static, so the most recent Begin call overwrites the callback for every item still on
-    /// screen.
-    /// </summary>
-    public static OnCallBackDelegate OnCallBack;
-
     private OnCallBackDelegate m_callBack;
 
     //动画类型
@@ -77,8 +71,6 @@ public class UiEffectItem : MonoBehaviour
     /// </summary>
     public static UiEffectItem Begin(EffectTextType textType, EffectAnimationType animationType, EffectAnimationDirection animationDirection, Vector3 pos,string text,GameObject goParent,OnCallBackDelegate callBack,float delay)
     {
-        //保存之后做回调
-        OnCallBack = callBack;
         GameObject prefab = Resources.Load<GameObject>("UIPrefab/Effect/UIEffectAnimation");
         GameObject go = NGUITools.AddChild(goParent, prefab);
         UiEffectItem item = go.GetComponent<UiEffectItem>();
@@ -87,6 +79,7 @@ public class UiEffectItem : MonoBehaviour
         item.animationDirection = animationDirection;
         item.pos = pos;
         item.text = text;
+        //保存之后做回调
         item.m_callBack = callBack;
 
         return item;
