@@ -1403,7 +1403,8 @@ namespace BattleClient
 
         private void ProcessDoSkill(int iSkillIndex, List<int> listSkillTargets)
         {
-            if (GetSkillFromIndex(iSkillIndex) == null)
+            Skill skill = GetSkillFromIndex(iSkillIndex);
+            if (skill == null)
             {
                 Debuger.LogError("Error ProcessDoSkill:iSkillIndex(" + iSkillIndex + ")");
                 return;
@@ -1413,7 +1414,6 @@ namespace BattleClient
             skillProcessData = new SkillProcessData();
             skillProcessData.attacker = this;
 
-            Skill skill = GetSkillFromIndex(iSkillIndex);
             skillProcessData.skill = skill;
 
             int iSkillTargetCount = 0;
