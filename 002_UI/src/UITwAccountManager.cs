@@ -13,7 +13,7 @@ public class UITwAccountManager : UI.PanelBase
     /// <summary>
     /// The accounts service and the sign-in token addresses: settings, so a start can point them at another server.
     /// </summary>
-    public static string AccountsAddress = "http://api.accounts.example/mobile/user/";
+    public static string AccountsAddress = "https://api.accounts.example/mobile/user/";
     public static string TokenAddress = "http://203.0.113.20:10080/tw";
 
     public override string GetResPath()
@@ -99,10 +99,10 @@ public class UITwAccountManager : UI.PanelBase
     private void commonLogin(string passport, string pwd)
     {
         UnityEngine.PlayerPrefs.SetString("userName", userName.value);
-        UnityEngine.PlayerPrefs.SetString("userPwd", userPwd.value);
+        UnityEngine.PlayerPrefs.DeleteKey("userPwd");
         
        
-        SingletonMonoBehaviourNoCreate<Net.HttpMgr>.me.SendMsgStr(AccountsAddress + "passport.login.action.php", LoginCallBack, false, "get"
+        SingletonMonoBehaviourNoCreate<Net.HttpMgr>.me.SendMsgStr(AccountsAddress + "passport.login.action.php", LoginCallBack, false, "post"
          , Net.UrlParam.GenParams("passport", passport)
          , Net.UrlParam.GenParams("password", Utils.SHA1HashStringForUTF8String(pwd)));
     }

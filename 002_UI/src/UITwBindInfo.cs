@@ -63,7 +63,7 @@ public class UITwBindInfo : UI.PanelBase
             return;
         }
 
-        SingletonMonoBehaviourNoCreate<Net.HttpMgr>.me.SendMsgStr(UITwAccountManager.AccountsAddress + "passport.bindpassport.php", loginFbCallBack, false, "get"
+        SingletonMonoBehaviourNoCreate<Net.HttpMgr>.me.SendMsgStr(UITwAccountManager.AccountsAddress + "passport.bindpassport.php", loginFbCallBack, false, "post"
              , Net.UrlParam.GenParams("trd_uid", UnityEngine.PlayerPrefs.GetString("try_uid"))
              , Net.UrlParam.GenParams("newpassport", m_loginLbl.value)
              , Net.UrlParam.GenParams("password", m_pwdLbl.value)
@@ -81,7 +81,7 @@ public class UITwBindInfo : UI.PanelBase
 
             UnityEngine.PlayerPrefs.SetInt("prevSelectLoginType", 2);
             UnityEngine.PlayerPrefs.SetString("userName", m_loginLbl.value);
-            UnityEngine.PlayerPrefs.SetString("userPwd",  m_pwdLbl.value);            
+            UnityEngine.PlayerPrefs.DeleteKey("userPwd");            
 
             SetVisible(false);
 

@@ -16,7 +16,7 @@ public class UITwRegister : PanelBase
     /// <summary>
     /// The accounts service's sign-up address: a setting, so a start can point it at another server.
     /// </summary>
-    public static string RegisterAddress = "http://api.gamesite.example/mobile/user/passport.register.action.php";
+    public static string RegisterAddress = "https://api.gamesite.example/mobile/user/passport.register.action.php";
 
     public UITwRegister()
         : base()
@@ -67,7 +67,7 @@ public class UITwRegister : PanelBase
             return;
         }
 
-        SingletonMonoBehaviourNoCreate<HttpMgr>.me.SendMsgStr(RegisterAddress, callBack, false, "get",
+        SingletonMonoBehaviourNoCreate<HttpMgr>.me.SendMsgStr(RegisterAddress, callBack, false, "post",
             UrlParam.GenParams("passport", usrName.value),UrlParam.GenParams("password", Usrpwd.value));
     }
 
@@ -78,7 +78,7 @@ public class UITwRegister : PanelBase
         if (mlist["result"].ToString() == "1001")
         {
             PlayerPrefs.SetString("userName", usrName.value);
-            PlayerPrefs.SetString("userPwd", Usrpwd.value);
+            PlayerPrefs.DeleteKey("userPwd");
             SetVisible(false);
             PanelManage.me.ShowCommonTips(mlist["msg"].ToString(), ErrorID.Def);
             PlayerPrefs.SetInt("prevSelectLoginType", (int)Client.Data.LoginType.NORMAL);

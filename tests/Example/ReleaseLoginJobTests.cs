@@ -39,6 +39,25 @@ namespace Tests.Client
         }
 
         [Fact]
+        public void ASignUpThatSucceedsKeepsTheNameButNoPasswordOnTheDevice()
+        {
+            client.ToMain();
+            Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.TwAccountManager, null, true);
+            client.WithReply("mobile/user/passport.register.action.php",
+                System.Text.Json.Nodes.JsonNode.Parse("{\"result\": \"1001\", \"msg\": \"Signed up\", \"guid\": \"g1\", \"token\": \"t1\"}"), delegate
+                {
+                    client.Tap("TwAccountManager/AnchiorBottomLeft/RegisterButton");
+                    Assert.True(Program.Type("TwRegister/Login Input=newplayer") && Program.Type("TwRegister/Password Input=123456")
+                        && Program.Type("TwRegister/Password Repeat Input=123456"));
+                    client.Tap("TwRegister/Button");
+                });
+            Assert.Equal("newplayer", UnityEngine.PlayerPrefs.GetString("userName"));
+            Assert.False(UnityEngine.PlayerPrefs.HasKey("userPwd"));
+            UnityEngine.PlayerPrefs.DeleteKey("userName");
+            UnityEngine.PlayerPrefs.DeleteKey("prevSelectLoginType");
+        }
+
+        [Fact]
         public void TheLoginScreensShowTheStandInsServerList()
         {
             foreach (PanelID id in new[] { PanelID.TwLoginMain, PanelID.MlLoginMain, PanelID.ThaiLoginMain })
