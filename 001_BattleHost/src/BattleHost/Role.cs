@@ -982,7 +982,7 @@ namespace BattleHost
 			for (int i = 0; i < this.buffs.Count; i++)
 			{
 				Buff buff = this.buffs[i];
-				if (buff != null && buff.buffType == BuffType.Normal)
+				if (buff != null && buff.buffType == buffType)
 				{
 					this.RemoveBuff(buff, true);
 				}
