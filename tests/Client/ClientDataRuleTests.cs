@@ -50,6 +50,8 @@ namespace Tests.Client
             record["Achievements"]["UsedFrames"] = Bits(64, -1);
             record["Guide"]["Sequeue"] = Singleton<GuideManager>.me.stepCount;
             record.AsObject().Remove("Event");
+            // a piece missing from Equipment.csv comes before a known one
+            record["Bag"]["Equip"] = JsonNode.Parse("{\"1\": {\"Id\": 1, \"EquipId\": 99999, \"Level\": 1}, \"2\": {\"Id\": 2, \"EquipId\": 30101, \"Level\": 1}}");
             int[] lineUp = { 10001, 0, 10002, 0, 0, 0, 0 };
             bool hadLineUp = Singleton<PlayerPrefabManager>.me.HasKey(PlayerPreName.GridInstancePutongLast);
             Singleton<PlayerPrefabManager>.me.SetToLocalIntArray(PlayerPreName.GridInstancePutongLast, lineUp);
@@ -71,6 +73,7 @@ namespace Tests.Client
                 Assert.Empty(player.Instance.Instances);
                 Assert.Empty(player.Instance.DailyInstanceTimes);
                 Assert.Equal(new int[3], player.Kof.ReadyCards);
+                Assert.Equal(2, Singleton<EquipList>.me.GetSingleEquip(2).equip.Id);
                 Assert.Equal(record["ServerTime"].GetValue<long>(), Singleton<ServerTime>.me.serverTime);
             }
             finally

@@ -251,6 +251,13 @@ namespace Tests.Client
             {
                 client.Tap("MainPanel/AnchorTopLeft/DialButton");
                 Assert.Equal("Star Stone", client.Labels(PanelID.DialMain)["ZhuanPan/Item3/Label"]);
+                // a spin whose reply names no prize gives the back button back when it stops
+                client.WithReply("event/roulette", System.Text.Json.Nodes.JsonNode.Parse("[{\"MsgId\": 214, \"Data\": {\"Index\": 5, \"Times\": " + luck + "}}]"), delegate
+                {
+                    client.Tap("DialMain/GaoJiXuYuan");
+                    client.Run(6f, delegate { return false; });
+                });
+                Assert.True(PanelManage.me.getPanelById(PanelID.DialMain).Root.transform.Find("AnchorTopLeft/Button_Back").GetComponent<BoxCollider>().enabled);
                 client.Tap("DialMain/PuTongXuYuan");
                 client.Run(5f, delegate { return Program.Visible(PanelID.RewardBase); });
                 Assert.Equal(3, Player.Event.Roulette.Index);

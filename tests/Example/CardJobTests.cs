@@ -232,8 +232,12 @@ namespace Tests.Client
                 // the Leather Armour (1002) resolved from the bag: equip/disenchant answers 300 coins and an Advance Stone
                 client.Tap("MainPanel/AnchorBottomLeft/ButtonBag", "BagPanel/ScrollViewList/grid/004");
                 Assert.Equal("Leather Armour", Shown(PanelID.BagPanel)["DetailPanel/ItemName"]);
+                // strengthened with 5 Star Stones, of which the normal breakdown gives back 60%: 3
+                global::Client.Data.EquipList.me.GetSingleEquip(1002).equip.Items = new Dictionary<int, int> { { 20003, 5 } };
                 client.Tap("BagPanel/DetailPanel/SellBtn");
                 Shown(PanelID.EquipResolveInfo);
+                Assert.Contains(new KeyValuePair<string, string>("ScollViewBody/Scroll View/FenJieHuoDe/Grid/UiEquipResolveInfo_1/Num", "3"),
+                    Program.Labels(PanelID.EquipResolveInfo));
                 client.Tap("EquipResolveInfo/QueDingButton");
                 Assert.Equal("300", Shown(PanelID.EquipResolveFinish)["JinBi/Label"]);
                 Assert.Null(global::Client.Data.EquipList.me.GetSingleEquip(1002));

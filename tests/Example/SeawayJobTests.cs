@@ -39,7 +39,11 @@ namespace Tests.Client
             client.ToMain();
             client.Tap("MainPanel/AnchorBottomRight/ButtonActive", "ActivityMainScenePanel/scrollView/Select/WeiDaHangLuBtn", Enter,
                 "GreatRoute/YunSongButton", "GreatMyShip/StartButton", "GreatLuXian/SelectWay/Zhong", "GreatLuXian/ZiJiButton",
-                Cards + "10001", Cards + "10002", "GreatMyBoatDefend/QueDingButton");
+                Cards + "10001", "GreatMyBoatDefend/AnchorTopLeft/Button_Back");
+            // closed without saving: the defence stays as it was
+            Assert.Equal(new int[7], DataManager.getSeawayData().boatdefend);
+            // saved with two of the three heroes: the prompt's OK saves it
+            client.Tap("GreatLuXian/ZiJiButton", Cards + "10001", Cards + "10002", "GreatMyBoatDefend/QueDingButton", "PromptPanel3/Button1");
             Assert.Equal((int)BoatState.QUICK_MATCH, DataManager.getSeawayData().myBoat.boat.State);
             Assert.Equal(new[] { 10001, 10002, 0, 0, 0, 0, 0 }, DataManager.getSeawayData().boatdefend);
             System.Array.Clear(DataManager.getSeawayData().boatdefend);

@@ -278,6 +278,10 @@ namespace BattleClient
 				FillRoleDatas(ref battleData.roles,playerData);
                 currentBattleData = battleData;
 			}
+			else
+			{
+				return;
+			}
 			_DonnotDestroy();
 			StartCoroutine(_LoadingScene(listScenName));
 		}
@@ -451,8 +455,8 @@ namespace BattleClient
             // the flag.
             string folder = "D:/BattleCheckLog/";
             string name = server ? "Server.log" : "Client.log";
-            Singleton<Logger>.me.Open(folder + name);
             ParameterDef.CreateDirectory(folder);
+            Singleton<Logger>.me.Open(folder + name);
 		}
 		/// <summary>
 		/// 在服务器上面验证

@@ -53,7 +53,7 @@ namespace BattleClient
                 {
                     // Sheep form ends only once no sheep buff is left, so stacked copies keep the
                     // sheep model until the last one goes.
-                    if (!targetRole.HasBuffOfType(BattleInterface.BuffStatusType.BianYang))
+                    if (!roleBuffRemovedEvt.role.HasBuffOfType(BattleInterface.BuffStatusType.BianYang))
                     {
                         roleBuffRemovedEvt.role.buffExecute.BuffBianYangOver();
                     }

@@ -213,8 +213,11 @@ namespace UI
         {
             UpdateLogs();
 
-            // With no reward items there is no popup, and the colliders disabled during the spin
-            // stay disabled.
+            backColiider.enabled = true;
+            coinCollider.enabled = true;
+            diamondCollider.enabled = true;
+            vigourC0llider.enabled = true;
+            // With no reward items there is no popup.
             if (DataManager.getRewardBaseData().mItemList.Count == 0)
                 return;
             UIRewardBase dialReward = PanelManage.me.GetPanel<UIRewardBase>(PanelID.RewardBase);
@@ -222,11 +225,6 @@ namespace UI
             dialReward.UpdateUIList();
             SingletonMonoBehaviour<AudioManager>.me.Play("Audios/ui/U_0011", AudioManager.ChannelName.Sound);
             Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.RewardBase);
-
-            backColiider.enabled = true;
-            coinCollider.enabled = true;
-            diamondCollider.enabled = true;
-            vigourC0llider.enabled = true;
         }
         #region 按钮事件方法
 

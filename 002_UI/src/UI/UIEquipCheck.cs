@@ -412,12 +412,27 @@ namespace UI
             {
                 _equipArr = new int[13];
             }
+            // Each piece in cardEquip adds its base stat and its two star stats, counted as the
+            // card's totals count them (a whole star, Star / 10, adds its AddadAttr value).
+            for (int i = 0; i < cardEquip.Count; i++)
+            {
+                Equip equip = cardEquip[i];
+                int addad1 = 0;
+                int addad2 = 0;
+                for (int j = 0; j < equip.equip.Star / 10; j++)
+                {
+                    addad1 += j < equip.EquipDatas.AddadAttr1Value.Length ? equip.EquipDatas.AddadAttr1Value[j] : 0;
+                    addad2 += j < equip.EquipDatas.AddadAttr2Value.Length ? equip.EquipDatas.AddadAttr2Value[j] : 0;
+                }
+                CaculateEquipArr(equip.EquipDatas.BaseAttrProperty, equip.EquipDatas.BaseAttrValue + (equip.equip.Level - 1) * equip.EquipDatas.BaseAttrGrowth, isQian);
+                CaculateEquipArr(equip.EquipDatas.StarAttr1, equip.EquipDatas.StarAttr1Growth * equip.equip.Star + addad1, isQian);
+                CaculateEquipArr(equip.EquipDatas.StarAttr2, equip.EquipDatas.StarAttr2Growth * equip.equip.Star + addad2, isQian);
+            }
             UICardTeZhi Tz = PanelManage.me.GetPanel<UiCard>(PanelID.CardPanel).uiCardTeZhi;
             if (isQian)
             {
-                // Both branches read the same Flist from the card panel, so the after-swap totals
-                // come from that panel's current list and not from cardEquip. A type of 0 means
-                // "no property" and is skipped, because type - 1 would be -1.
+                // Both branches add the card panel's bonds (Flist), which the swap leaves as they
+                // are. A type of 0 means "no property" and is skipped, because type - 1 would be -1.
                 for (int i = 0; i < Tz.Flist.Count; i++)
                 {
                     if (Tz.Flist[i].mType != 0)

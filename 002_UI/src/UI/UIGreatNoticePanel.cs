@@ -126,7 +126,7 @@ namespace UI
                 
         }
         /// <summary>
-        /// Compact layout when there are no gains: text cut at the first full-width comma, item
+        /// Compact layout when there is nothing to list: text cut at the first full-width comma, item
         /// blocks hidden and the background shrunk to 208.
         /// </summary>
         private void ChangeItem()
@@ -196,8 +196,9 @@ namespace UI
 
                 }
             }
-            // No gains at all switches to the compact layout.
-            if (count == 0)
+            // No gains at all switches to the compact layout, but for a loss notice only when
+            // nothing was lost either.
+            if (count == 0 && (noticeType != NoticeType.IslandLose || System.Array.TrueForAll(mNotice.lose, value => value == 0)))
             {
                 ChangeItem();
                 return;

@@ -55,9 +55,8 @@ namespace UI
             pListAllGodCards = new List<Card>(Singleton<CardList>.me.mGodCards.ToArray());
             pListAllCards = new List<Card>(Singleton<CardList>.me.cards.ToArray());
             pListAllCards.Sort(new Comparison<Client.Data.Card>(Utils.CompareByHeroCards));
-            // The temp array is the same instance as boatdefend, so edits on this screen change
-            // the seaway data before saving.
-            GameData.Ins.m_gridTempArr = DataManager.getSeawayData().boatdefend;
+            // The temp array is a copy of boatdefend; saving (ToNextPanel) stores it.
+            GameData.Ins.m_gridTempArr = DataManager.getSeawayData().boatdefend.Clone() as int[];
         }
 
         protected override void SetYiJianShow()

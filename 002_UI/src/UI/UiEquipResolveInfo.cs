@@ -141,7 +141,7 @@ namespace UI
                 {
                     // Normal breakdown returns 60% of the guaranteed amount, rounded up, plus the
                     // possible amount; e.g. 5 guaranteed and 2 possible gives ceil(3.0)+2 = 5.
-                    itemData.count = (int)System.Math.Ceiling((double)fenjieitems[key].bideNum * 0.6f) + fenjieitems[key].kenengNum;
+                    itemData.count = (int)System.Math.Ceiling((double)fenjieitems[key].bideNum * 0.6) + fenjieitems[key].kenengNum;
                 }
                 if(resolveType == 1)
                 {

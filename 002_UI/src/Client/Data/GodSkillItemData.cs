@@ -25,11 +25,13 @@ namespace Client.Data
         public void UpdateData(int talentid)
         {
             // The level is raised before the lookup and rolled back if no next row exists, so
-            // skillData is left null at max level.
+            // skillData keeps the max level's row.
             this.level++;
-            skillData = Singleton<Table<TalentUpData>>.me.GetById(talentid);
-            if (skillData == null)
+            TalentUpData nextData = Singleton<Table<TalentUpData>>.me.GetById(talentid);
+            if (nextData == null)
                 this.level--;
+            else
+                skillData = nextData;
         }
     }
 }

@@ -777,9 +777,9 @@ namespace Client.Data
 				if (e.EquipDatas == null)
 				{                  
 					Debuger.Log(v.Value.EquipId + "---------------------------------------is not have  in  Equipment");
-					// An equip missing from the equipment table stops the whole loop, so the
-					// equips after it are not loaded.
-					return;
+					// An equip missing from the equipment table is skipped; the equips after it
+					// are still loaded.
+					continue;
 				}
 
 				// The 4-piece template for each suit is cached once, keyed by suite id.
