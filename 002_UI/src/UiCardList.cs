@@ -29,6 +29,11 @@ public class UiCardList : MonoBehaviour
         GlobalEventSet.SubscribeEvent(eEventType.GridDragDrop, this.OnGridDrogLaterUpdate, -1);
     }
 
+    private void OnDestroy()
+    {
+        GlobalEventSet.UnsubscribeEvent(eEventType.GridDragDrop, this.OnGridDrogLaterUpdate);
+    }
+
     /// <summary>
     /// Handles grid drag-drop events. A positive payload is a card id whose item loses its battle
     /// mark; zero or negative only redraws.

@@ -58,6 +58,18 @@ namespace SLG
         }
 
         /// <summary>
+        /// Removes subscriber from the event, each time it was added.
+        /// </summary>
+        public static void UnsubscribeEvent(eEventType type, Subscriber subscriber)
+        {
+            List<Entry> list;
+            if (me.mEvents.TryGetValue((int)type, out list))
+            {
+                list.RemoveAll(entry => entry.subscriber == subscriber);
+            }
+        }
+
+        /// <summary>
         /// Calls the event's subscribers with args. A subscriber that returns false, or has had its
         /// number of firings, is removed.
         /// </summary>
